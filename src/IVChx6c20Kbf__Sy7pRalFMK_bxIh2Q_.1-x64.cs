@@ -1,0 +1,136 @@
+using Microsoft.VisualBasic;
+using Microsoft.Win32;
+using System.CodeDom;
+using System.CodeDom.Compiler;
+using System.Security.Cryptography;
+using System.Security;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+
+namespace Torvaza {
+	namespace TorvazaSurveyingAndMaping {
+
+		/// <summary>
+		/// 矩阵类
+		/// </summary>
+		public partial class Matrix {
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public static Matrix Inverse(Matrix A) {
+				int n;
+				double dT0;
+				double pivot;
+				double temp;
+				int[] JS;
+				int[] IS3;
+				int i, j, k;
+				int c;
+				Matrix InvA;
+
+				n = FUVqB6xEhaRq7pSJuOL(A);
+				InvA = A;
+				JS = new int[n];
+				IS3 = new int[n];
+
+				for (k = 0; k < n; k++) {
+					dT0 = 0;
+					// Full pivoting searches the whole remaining submatrix for the entry of
+					// largest magnitude, which limits rounding growth.
+					for (i = k; i < n; i++) {
+						for (j = k; j < n; j++) {
+							temp = E4PNDNxkstugj5SAN3N(JqVM7WxTmqEvnpZi0Ql(InvA, i, j));
+							if (temp > dT0) {
+								dT0 = temp;
+								JS[k] = i;
+								// 主行
+								IS3[k] = j;
+								// 主列
+							}
+						}
+					}
+
+					// If even the largest remaining entry is below the tolerance, the matrix
+					// counts as singular and an empty matrix is returned; A may already be partly
+					// modified.
+					if (dT0 < EVrTo3hiBZ) {
+						return new Matrix();
+					}
+
+					c = JS[k];
+					if (c != k) {
+						for (j = 0; j < n; j++) {
+							temp = JqVM7WxTmqEvnpZi0Ql(InvA, k, j);
+							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, c, j));
+							DV8XOZxl57Oods3TSD4(InvA, c, j, temp);
+						}
+					}
+
+					c = IS3[k];
+					if (c != k) {
+						for (i = 0; i < n; i++) {
+							temp = JqVM7WxTmqEvnpZi0Ql(InvA, i, k);
+							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, c));
+							DV8XOZxl57Oods3TSD4(InvA, i, c, temp);
+						}
+					}
+
+					pivot = 1d / JqVM7WxTmqEvnpZi0Ql(InvA, k, k);
+					DV8XOZxl57Oods3TSD4(InvA, k, k, pivot);
+
+					for (j = 0; j < n; j++) {
+						if (j != k) {
+							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, k, j) * pivot);
+						}
+					}
+
+					for (i = 0; i < n; i++) {
+						if (i != k) {
+							for (j = 0; j < n; j++) {
+								if (j != k) {
+									DV8XOZxl57Oods3TSD4(InvA, i, j, JqVM7WxTmqEvnpZi0Ql(InvA, i, j) - JqVM7WxTmqEvnpZi0Ql(InvA, i, k) * JqVM7WxTmqEvnpZi0Ql(InvA, k, j));
+								}
+							}
+						}
+					}
+
+					// Column k gets -a(i,k)/pivot only after the update above, which still needs
+					// the old a(i,k).
+					for (i = 0; i < n; i++) {
+						if (i != k) {
+							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, k) * -pivot);
+						}
+					}
+				}
+
+				// Undo the swaps in reverse order of k, with rows and columns traded: a row swap
+				// at step k becomes a column swap of the inverse and vice versa.
+				for (k = n - 1; k >= 0; k--) {
+					c = IS3[k];
+					if (c != k) {
+						for (j = 0; j < n; j++) {
+							temp = JqVM7WxTmqEvnpZi0Ql(InvA, k, j);
+							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, c, j));
+							DV8XOZxl57Oods3TSD4(InvA, c, j, temp);
+						}
+					}
+
+					c = JS[k];
+					if (c != k) {
+						for (i = 0; i < n; i++) {
+							temp = JqVM7WxTmqEvnpZi0Ql(InvA, i, k);
+							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, c));
+							DV8XOZxl57Oods3TSD4(InvA, i, c, temp);
+						}
+					}
+				}
+
+				return InvA;
+			}
+
+		}
+
+
+	}
+}
