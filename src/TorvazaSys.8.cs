@@ -3,15 +3,12 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using  System.Text;
-using MSScriptControl;
 using Microsoft.Office.Interop.Excel;
 using System.Collections;
-using Ldyh控件类库;
 using System;
 using System.Drawing;
 using System.IO;
 using Torvaza.TorvazaSurveyingAndMaping;
-using office=Microsoft.Office.Core;
 
 namespace Torvaza
 {

@@ -1,7 +1,4 @@
-using Torvaza.TorvazaBaseLibrary;
-using Torvaza.TorvazaGISSoftStandard;
 using Torvaza.TorvazaSurveyingAndMaping;
-using TorvazaSurveyTable;
 using Microsoft.VisualBasic;
 using Microsoft.Win32;
 using System;

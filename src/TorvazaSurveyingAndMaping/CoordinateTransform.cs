@@ -1,5 +1,4 @@
 using System;
-using Torvaza.ShareTheMethod;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {

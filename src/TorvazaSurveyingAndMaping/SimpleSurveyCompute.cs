@@ -4,8 +4,6 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data.Sql;
-using Torvaza.DataBase;
-using Torvaza.Control;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {

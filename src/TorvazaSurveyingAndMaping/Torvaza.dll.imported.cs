@@ -1,12 +1,5 @@
 using System;
 using Torvaza;
-using Torvaza.Controls;
-using Torvaza.CPJSJ;
-using Torvaza.Office;
-using Torvaza.QMDGL;
-using Torvaza.ShuchuFile;
-using Torvaza.TablesCol;
-using Torvaza.用地处登记数据管理;
 using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping

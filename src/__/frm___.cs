@@ -6,7 +6,6 @@ using System.IO;
 using Torvaza;
 using Torvaza.控件类库;
 #endregion
-using Torvaza.OfficeOperate;
 using Torvaza.torvazaDirectoryFile;
 namespace Torvaza.图像
 {

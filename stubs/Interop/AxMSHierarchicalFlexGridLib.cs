@@ -1,0 +1,1 @@
+namespace AxMSHierarchicalFlexGridLib { public class AxMSHFlexGrid : System.Windows.Forms.Control {} }

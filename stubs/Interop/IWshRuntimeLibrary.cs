@@ -1,0 +1,1 @@
+namespace IWshRuntimeLibrary { public class WshShell {} }

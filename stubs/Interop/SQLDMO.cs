@@ -1,0 +1,1 @@
+namespace SQLDMO { internal class Placeholder_ {} }
