@@ -29,7 +29,7 @@ namespace Torvaza {
 				int c;
 				Matrix InvA;
 
-				n = FUVqB6xEhaRq7pSJuOL(A);
+				n = A.Row;
 				InvA = A;
 				JS = new int[n];
 				IS3 = new int[n];
@@ -40,7 +40,7 @@ namespace Torvaza {
 					// largest magnitude, which limits rounding growth.
 					for (i = k; i < n; i++) {
 						for (j = k; j < n; j++) {
-							temp = E4PNDNxkstugj5SAN3N(JqVM7WxTmqEvnpZi0Ql(InvA, i, j));
+							temp = System.Math.Abs(InvA[i, j]);
 							if (temp > dT0) {
 								dT0 = temp;
 								JS[k] = i;
@@ -61,27 +61,27 @@ namespace Torvaza {
 					c = JS[k];
 					if (c != k) {
 						for (j = 0; j < n; j++) {
-							temp = JqVM7WxTmqEvnpZi0Ql(InvA, k, j);
-							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, c, j));
-							DV8XOZxl57Oods3TSD4(InvA, c, j, temp);
+							temp = InvA[k, j];
+							InvA[k, j] = InvA[c, j];
+							InvA[c, j] = temp;
 						}
 					}
 
 					c = IS3[k];
 					if (c != k) {
 						for (i = 0; i < n; i++) {
-							temp = JqVM7WxTmqEvnpZi0Ql(InvA, i, k);
-							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, c));
-							DV8XOZxl57Oods3TSD4(InvA, i, c, temp);
+							temp = InvA[i, k];
+							InvA[i, k] = InvA[i, c];
+							InvA[i, c] = temp;
 						}
 					}
 
-					pivot = 1d / JqVM7WxTmqEvnpZi0Ql(InvA, k, k);
-					DV8XOZxl57Oods3TSD4(InvA, k, k, pivot);
+					pivot = 1d / InvA[k, k];
+					InvA[k, k] = pivot;
 
 					for (j = 0; j < n; j++) {
 						if (j != k) {
-							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, k, j) * pivot);
+							InvA[k, j] = InvA[k, j] * pivot;
 						}
 					}
 
@@ -89,7 +89,7 @@ namespace Torvaza {
 						if (i != k) {
 							for (j = 0; j < n; j++) {
 								if (j != k) {
-									DV8XOZxl57Oods3TSD4(InvA, i, j, JqVM7WxTmqEvnpZi0Ql(InvA, i, j) - JqVM7WxTmqEvnpZi0Ql(InvA, i, k) * JqVM7WxTmqEvnpZi0Ql(InvA, k, j));
+									InvA[i, j] = InvA[i, j] - InvA[i, k] * InvA[k, j];
 								}
 							}
 						}
@@ -99,7 +99,7 @@ namespace Torvaza {
 					// the old a(i,k).
 					for (i = 0; i < n; i++) {
 						if (i != k) {
-							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, k) * -pivot);
+							InvA[i, k] = InvA[i, k] * -pivot;
 						}
 					}
 				}
@@ -110,18 +110,18 @@ namespace Torvaza {
 					c = IS3[k];
 					if (c != k) {
 						for (j = 0; j < n; j++) {
-							temp = JqVM7WxTmqEvnpZi0Ql(InvA, k, j);
-							DV8XOZxl57Oods3TSD4(InvA, k, j, JqVM7WxTmqEvnpZi0Ql(InvA, c, j));
-							DV8XOZxl57Oods3TSD4(InvA, c, j, temp);
+							temp = InvA[k, j];
+							InvA[k, j] = InvA[c, j];
+							InvA[c, j] = temp;
 						}
 					}
 
 					c = JS[k];
 					if (c != k) {
 						for (i = 0; i < n; i++) {
-							temp = JqVM7WxTmqEvnpZi0Ql(InvA, i, k);
-							DV8XOZxl57Oods3TSD4(InvA, i, k, JqVM7WxTmqEvnpZi0Ql(InvA, i, c));
-							DV8XOZxl57Oods3TSD4(InvA, i, c, temp);
+							temp = InvA[i, k];
+							InvA[i, k] = InvA[i, c];
+							InvA[i, c] = temp;
 						}
 					}
 				}

@@ -72,4 +72,15 @@ namespace Torvaza
         /// </summary>
         public static string AdoNet远程连接字符串(string 服务器IP, string 服务器端口号, string 数据库名, string 服务器登陆用户名, string 服务器登陆密码) => string.Format("Data Source=tcp:{0},{1};Database={2};uid={3};pwd={4};packet size=4096", 服务器IP, 服务器端口号, 数据库名, 服务器登陆用户名, 服务器登陆密码);
     }
+
+    /// <summary>
+    /// 连接串中凭据文本的处理：原样返回，不做任何解码。
+    /// </summary>
+    public static class EncryptString
+    {
+        public static string lansavikBase64(string text)
+        {
+            return text;
+        }
+    }
 }

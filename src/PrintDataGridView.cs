@@ -675,6 +675,23 @@ namespace Torvaza {
                 throw new Exception(eX.Message);
             }
         }
+
+        /// <summary>
+        /// 打印预览DATAGRIDVIEW：打印其全部可见列
+        /// </summary>
+        public static void Print_DataGridView() {
+            PrintFields.Clear();
+            foreach (DataGridViewColumn dc in dgv.Columns) {
+                if (dc.Visible) PrintFields.Add(dc.HeaderText);
+            }
+            myPrintDoc.BeginPrint -= myPrintDocument_BeginPrint;
+            myPrintDoc.BeginPrint += myPrintDocument_BeginPrint;
+            myPrintDoc.PrintPage -= myPrintDocument_PrintPage;
+            myPrintDoc.PrintPage += myPrintDocument_PrintPage;
+            PrintPreviewDialog ppvw = new PrintPreviewDialog();
+            ppvw.Document = myPrintDoc;
+            ppvw.ShowDialog();
+        }
         #endregion 打印设置部分
 
     }//class PrintDataGridView

@@ -64,7 +64,7 @@ namespace Torvaza
         {
             ado1 = new TorvazaADODBApplication();
             AZWindows = new AutoZoomContrlsOfWindows();   
-            LdREGRoot = "SOFTWARE\\Microsoft\\Jet\\4.0\\Engines\\SelectFields";
+            LdREGRoot = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Jet\\4.0\\Engines\\SelectFields\\";
             ldadodbap = new TorvazaADODBApplication();
             TableNameFieldNameCell = new TableNameFieldName();
         }
@@ -72,7 +72,7 @@ namespace Torvaza
         {
             ado1 = new TorvazaADODBApplication();
             AZWindows = new AutoZoomContrlsOfWindows();
-            LdREGRoot = "SOFTWARE\\Microsoft\\Jet\\4.0\\Engines\\SelectFields";
+            LdREGRoot = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Jet\\4.0\\Engines\\SelectFields\\";
             ldadodbap = new TorvazaADODBApplication();
             TableNameFieldNameCell = new TableNameFieldName();            
 
@@ -289,13 +289,13 @@ namespace Torvaza
             strTables = "";
             fieldName = "";
 
-            rs = (ADODB.Recordset)ldadodbap.GetADORecordset("select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
+            rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
             if (rs.RecordCount > 0)
             {
                 rs.MoveFirst();
                 while (!rs.EOF)
                 {
-                    rsFields = (ADODB.Recordset)ldadodbap.GetADORecordset("select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
+                    rsFields = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
                     strTables = rs.Fields["TableName"].Value.ToString().Trim();
 
                     TreeNode tntable;
@@ -465,7 +465,7 @@ namespace Torvaza
 
             object nullvalue = "";
 
-            reg.RegWrite(LdREGRoot+"\\" + tableName, ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + tableName, ref key, ref nullvalue);
         }
         public void GetTableNameFieldNamesFromRegToList_1()
         {
@@ -513,7 +513,7 @@ namespace Torvaza
 
             nullvalue = "";
             bs = System.Text.Encoding.UTF8.GetBytes(tableName);
-            reg.RegWrite(LdREGRoot + "\\" + Convert.ToBase64String(bs), ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + Convert.ToBase64String(bs), ref key, ref nullvalue);
         }
         public void GetTableNameFieldNamesFromRegToList()
         {

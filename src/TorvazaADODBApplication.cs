@@ -25,7 +25,6 @@ namespace Torvaza
             this.cn = new ADODB.Connection();
             reg = new WshShell();
             this.TorvazaNetDB = new TorvazaDataBaseApplication();
-            D04WfvYRiMDVJ7GlyxJ(this);
         }
 
         public TorvazaADODBApplication(string serverIPorName, string databaseName, string userName, string userPassword)
@@ -35,7 +34,6 @@ namespace Torvaza
             this.cn = new ADODB.Connection();
             reg = new WshShell();
             this.TorvazaNetDB = new TorvazaDataBaseApplication();
-            D04WfvYRiMDVJ7GlyxJ(this);
             this.DatabaseName = databaseName;
             this.ServerIPOrName = serverIPorName;
             this.UserName = userName;
@@ -49,7 +47,6 @@ namespace Torvaza
             this.cn = new ADODB.Connection();
             reg = new WshShell();
             this.TorvazaNetDB = new TorvazaDataBaseApplication();
-            D04WfvYRiMDVJ7GlyxJ(this);
             this.DatabaseName = databaseName;
             this.ServerIPOrName = serverIPorName;
             this.UserName = userName;
@@ -450,7 +447,7 @@ namespace Torvaza
                 cn = ADOConnnectionMDF(ServerIPOrName, "master", UserName, UserPassword);
                 StrackNames = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
                 BB.Open(StrackNames, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
-                reg.RegDelete(LdREGRoot);
+                reg.RegDelete(LdREGRoot + "\\");
                 cn.Close();
             }
             else if (Tconnect == DialogResult.No)

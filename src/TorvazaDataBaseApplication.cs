@@ -1013,7 +1013,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 // Deletes every row whose field equals the trimmed text, not just one.
                 String strSQL1 = @"Delete " + tableName + @" where " + fieldName + @"='" + comboBox.Text.Trim().Replace("'", "''") + @"'";
                 //执行删除
-                ExecuteOneSQLString(strSQL1, Login.ConnectionString(serverIPorName, DBName));
+                ExecuteOneSQLString(strSQL1, "Data Source=" + serverIPorName + ";Initial Catalog=" + DBName + ";Integrated Security=True");
                 // The DataSource is cleared first because Items cannot be cleared while the box is
                 // bound.
                 comboBox.DataSource = null;
@@ -1045,7 +1045,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
             else
             {
                 strSQL1 = @"Insert into " + tableName + "(" + fieldName + @") values('" + comboBox.Text.Trim().Replace("'", "''") + @"')";
-                ExecuteOneSQLString(strSQL1, Login.ConnectionString(serverIPorName, DBName));
+                ExecuteOneSQLString(strSQL1, "Data Source=" + serverIPorName + ";Initial Catalog=" + DBName + ";Integrated Security=True");
                 // The typed text is saved because clearing and refilling the box resets Text.
                 string a = comboBox.Text;
                 comboBox.DataSource = null;
@@ -1085,7 +1085,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 {
                     // Every row with this title gets the new content.
                     strSQL = @"UPDATE " + tableName + @" set " + fieldContent + "='" + textBox.Text.Trim().Replace("'", "''") + "' Where " + fieldTitle + "='" + comboBox.Text.Trim().Replace("'", "''") + @"'";
-                    ExecuteOneSQLString(strSQL, Login.ConnectionString(serverIPorName, DBName));
+                    ExecuteOneSQLString(strSQL, "Data Source=" + serverIPorName + ";Initial Catalog=" + DBName + ";Integrated Security=True");
                     TFBak = true;
                 }
             }

@@ -185,9 +185,9 @@ namespace Torvaza
                 doc.Paragraphs.Last.Range.Font.Name = "宋体";
                 doc.Paragraphs.Last.Range.Text = "\r\n";
 
-                // Table rows = grid rows + 1 for the header row; Word cells are 1-based, so data
-                // row i lands in table row i + 2.
-                doc.Tables.Add(doc.Paragraphs.Last.Range, this.dGv.RowCount + 1, this.dGv.ColumnCount, ref missing, ref missing);
+                // Table rows = the header row + the grid's rows without its trailing new-row
+                // placeholder; Word cells are 1-based, so data row i lands in table row i + 2.
+                doc.Tables.Add(doc.Paragraphs.Last.Range, this.dGv.RowCount, this.dGv.ColumnCount, ref missing, ref missing);
 
                 for (var i = 0; i < this.dGv.ColumnCount; i++)
                 {
@@ -195,8 +195,7 @@ namespace Torvaza
 
                 }
 
-                // RowCount - 1 skips the trailing new-row placeholder, so the Word table's last
-                // row (RowCount + 1 allocated, header included) is left empty.
+                // RowCount - 1 skips the trailing new-row placeholder.
                 for (var i = 0; i < this.dGv.RowCount - 1; i++)
                 {
                     for (int j = 0; j < this.dGv.ColumnCount; j++)

@@ -149,9 +149,9 @@ namespace Torvaza
                 str = "0.0";
             }
 
-            // The decimal point is required here, because strArray[1] is read below. An empty
-            // input is therefore replaced by "0.0" rather than "0".
-            strArray = ((string)jpicNRddcp44djAdIIt(str)).Split(new Char[] { '.' });
+            // A point is appended, so strArray[1] exists (empty) also for a number written without
+            // one.
+            strArray = ((string)jpicNRddcp44djAdIIt(str) + ".").Split(new Char[] { '.' });
 
             // The integer part gets i - 1 while the decimal part gets j, so callers pass i one
             // higher than the value used here.
@@ -166,5 +166,19 @@ namespace Torvaza
             return str1;
         } 
         #endregion
+    }
+
+    /// <summary>
+    /// 计算用的舍入。
+    /// </summary>
+    public static class 计算
+    {
+        /// <summary>
+        /// 四舍六入五成双，保留n位小数。
+        /// </summary>
+        public static double 四舍六入(double x, int n)
+        {
+            return Math.Round(x, n, MidpointRounding.ToEven);
+        }
     }
 }

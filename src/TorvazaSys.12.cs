@@ -438,7 +438,7 @@ namespace Torvaza
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int jLTAmtRzmA1x60HHBPY (Object a)
 		{
-			return StringByteCount((string) a);
+			return 得到字符串字节数((string) a);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -69,8 +69,8 @@ namespace Torvaza
             {
                 // Columns 1 and 2 are converted, and column 0 is left alone. The array is changed
                 // in place and returned, so the caller's table is modified.
-                原坐标串[i, 1] = SimpleSurveyCompute.DpToDMS(原坐标串[i, 1]);
-                原坐标串[i, 2] = SimpleSurveyCompute.DpToDMS(原坐标串[i, 2]);
+                原坐标串[i, 1] = 角度单位转换(原坐标串[i, 1]);
+                原坐标串[i, 2] = 角度单位转换(原坐标串[i, 2]);
 
             }
             return 原坐标串;
@@ -91,8 +91,8 @@ namespace Torvaza
             {
                 // Here columns 0 and 1 are converted, for tables that have no name column. The
                 // caller's array is modified in place.
-                原坐标串[i, 0] = SimpleSurveyCompute.DpToDMS(原坐标串[i, 0]);
-                原坐标串[i, 1] = SimpleSurveyCompute.DpToDMS(原坐标串[i, 1]);
+                原坐标串[i, 0] = 角度单位转换(原坐标串[i, 0]);
+                原坐标串[i, 1] = 角度单位转换(原坐标串[i, 1]);
 
             }
             return 原坐标串;
@@ -172,7 +172,7 @@ namespace Torvaza
             }
             else if (角度串.Contains("°"))
             {
-                角度串 = sc.DecimalDegreetoDmsString(角度串).ToString();
+                角度串 = sc.DMSStringToDpMS(角度串).ToString();
             }
             return 角度串;
         }
@@ -196,9 +196,9 @@ namespace Torvaza
             // unchanged into the output, so a header and a trailing row keep their original text.
             for (int i = 1; i < 大地坐标新.GetLength(0)-1; i++)
             {
-                大地坐标新[i, 1] = sc.DecimalDegreetoDmsString(大地坐标新[i, 1]).ToString();
+                大地坐标新[i, 1] = sc.DMSStringToDpMS(大地坐标新[i, 1]).ToString();
 
-                大地坐标新[i, 2] = sc.DecimalDegreetoDmsString(大地坐标新[i, 2]).ToString();
+                大地坐标新[i, 2] = sc.DMSStringToDpMS(大地坐标新[i, 2]).ToString();
 
             }
             
@@ -246,8 +246,8 @@ namespace Torvaza
             for (int i = 1; i < 大地坐标新.GetLength(0)-1; i++)
             {
                 // The conversion is from DMS text to a number and then to radians.
-                大地坐标新[i, 1] = Convert.ToString(sc.GradientToRadian(sc.DecimalDegreetoDmsString(大地坐标新[i, 1])));
-                大地坐标新[i, 2] = Convert.ToString(sc.GradientToRadian(sc.DecimalDegreetoDmsString(大地坐标新[i, 2])));
+                大地坐标新[i, 1] = Convert.ToString(sc.DpMSToRadin(sc.DMSStringToDpMS(大地坐标新[i, 1])));
+                大地坐标新[i, 2] = Convert.ToString(sc.DpMSToRadin(sc.DMSStringToDpMS(大地坐标新[i, 2])));
             }
           
           
@@ -266,8 +266,8 @@ namespace Torvaza
             for (int i = 1; i < 大地坐标新.GetLength(0)-1 ; i++)
             {
                 // The radian value is turned back into degrees, so this produces decimal degrees.
-                大地坐标新[i, 1] = Convert.ToString(sc.RadianToAngle(sc.GradientToRadian((sc.DecimalDegreetoDmsString(大地坐标新[i, 1])))));
-                大地坐标新[i, 2] = Convert.ToString(sc.RadianToAngle(sc.GradientToRadian((sc.DecimalDegreetoDmsString(大地坐标新[i, 2])))));
+                大地坐标新[i, 1] = Convert.ToString(sc.RadinToDegree(sc.DpMSToRadin((sc.DMSStringToDpMS(大地坐标新[i, 1])))));
+                大地坐标新[i, 2] = Convert.ToString(sc.RadinToDegree(sc.DpMSToRadin((sc.DMSStringToDpMS(大地坐标新[i, 2])))));
             }
             #region 大地坐标输出弧度单位表格
 
@@ -284,12 +284,12 @@ namespace Torvaza
         {
             // The same table feeds both reports, the Excel one first and then the document report
             // with the two precision values.
-            DataTable DT = (DataTable)二维数组转DataTable(坐标点);
+            DataTable DT = (DataTable)数组到表(坐标点);
 
             //2.生成Excel达标报表
-            生成Excel报表(DT, 项目名称, 当前文件夹);
+            保存计算结果(DT, 项目名称, 当前文件夹);
 
-            生成文档报表(DT, 项目名称, 当前文件夹, 精度1, 精度2);
+            坐标DataTable表变网页(DT, 项目名称, 当前文件夹, 精度1, 精度2);
 
         }
     }

@@ -59,7 +59,7 @@ namespace Torvaza
             {
                 坐标表格.Append(指补数据间隔符);
                 坐标表格.Append(dc.ColumnName);
-                坐标表格.Append("</tr>");
+                坐标表格.Append("</td>");
             }
             坐标表格.Append("</tr>");
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -105,7 +105,7 @@ namespace Torvaza
                             坐标表格.Append(s.ToString());
                         }
                     }
-                    坐标表格.Append("</tr>");
+                    坐标表格.Append("</td>");
                 }
                 坐标表格.Append("</tr>");
             }
@@ -174,7 +174,7 @@ namespace Torvaza
                 // separator for the files to land inside that folder.
                 TorvazaWordApp.DataTableToText(dt, 保存文件路径 + 项目 + ".CSV");
                 TorvazaExcelApp excel = new TorvazaExcelApp();
-                excel.DataTableToWord_外业(dt, 保存文件路径 + 项目 + "Excel.xlsx");
+                excel.DataTabletoExcelkk(dt, 保存文件路径 + 项目 + "Excel.xlsx");
                 DataSet ds = new DataSet();
                 // Adding dt to a new DataSet throws if dt already belongs to another DataSet; the
                 // catch below swallows that and any other failure, so later outputs are skipped
@@ -232,6 +232,17 @@ namespace Torvaza
             return 结果文件路径;
         }
 
+        /// <summary>
+        /// 新建文本文件，写入全部内容（已有则覆盖）。
+        /// </summary>
+        /// <param name="文件路径"></param>
+        /// <param name="文本"></param>
+        /// <param name="编码"></param>
+        public static void 新建文本文件(string 文件路径, string 文本, Encoding 编码)
+        {
+            File.WriteAllText(文件路径, 文本, 编码);
+        }
+
         #region 时间差分类函数
         /// <summary>
         /// 现在时间(date)减去过去时间(str)。约等于计算处理程序的运行时间。如:double 运行时间 = 程序开始与结束之间过去的秒数.时间差分(程序结束的时间, 程序开始的时间);
@@ -240,7 +251,7 @@ namespace Torvaza
         /// <param name="过去时间">现在时间(date)减去过去时间(str)。约等于计算处理程序的运行时间。如:double 运行时间 = 程序开始与结束之间过去的秒数.时间差分(程序结束的时间, 程序开始的时间);</param>
         public static double 最近与过去时间差分(string 现在时间, string 过去时间)
         {
-            double d = 最近与过去时间差分(Torvaza.TorvazaSys.字符串转日期(现在时间), Torvaza.TorvazaSys.字符串转日期(过去时间));
+            double d = 最近与过去时间差分(Convert.ToDateTime(现在时间), Convert.ToDateTime(过去时间));
             return d;
         }
 
@@ -282,7 +293,7 @@ namespace Torvaza
         /// <param name="过去时间">年/月/日 时:分:秒/点  的字符串格式过去时间</param>
         public static double 最近与过去时间差秒(string 现在时间, string 过去时间)
         {
-            double 返回结果 = 最近与过去时间差秒(Torvaza.TorvazaSys.字符串转日期(现在时间), Torvaza.TorvazaSys.字符串转日期(过去时间));
+            double 返回结果 = 最近与过去时间差秒(Convert.ToDateTime(现在时间), Convert.ToDateTime(过去时间));
             return 返回结果;
         }
 
@@ -293,7 +304,7 @@ namespace Torvaza
         /// <param name="过去时间">date     类型的过去时间</param>
         public static double 最近与过去时间差秒(string 现在时间, DateTime 过去时间)
         {
-            double 返回结果 = 最近与过去时间差秒(Torvaza.TorvazaSys.字符串转日期(现在时间), 过去时间);
+            double 返回结果 = 最近与过去时间差秒(Convert.ToDateTime(现在时间), 过去时间);
             return 返回结果;
         }
 
@@ -304,7 +315,7 @@ namespace Torvaza
         /// <param name="过去时间">过去时间 年/月/日 时:分:秒/点  的字符串格式过去时间</param>
         public static double 最近与过去时间差秒(DateTime 现在时间, string 过去时间)
         {
-            double 返回结果 = 最近与过去时间差秒(现在时间, Torvaza.TorvazaSys.字符串转日期(过去时间));
+            double 返回结果 = 最近与过去时间差秒(现在时间, Convert.ToDateTime(过去时间));
             return 返回结果;
         }
 
@@ -326,7 +337,7 @@ namespace Torvaza
         public static double 现在与过去时间差秒(string 过去时间)
         {
             DateTime 现在时间 = DateTime.Now;
-            double 返回结果 = 最近与过去时间差秒(现在时间, Torvaza.TorvazaSys.字符串转日期(过去时间));
+            double 返回结果 = 最近与过去时间差秒(现在时间, Convert.ToDateTime(过去时间));
             return 返回结果;
         }
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Torvaza.TorvazaSurveyingAndMaping;
 
 
 
@@ -114,7 +115,7 @@ namespace Torvaza
             // rows. A 3×10 matrix is shown as 10×3, while a 10×3 matrix is shown as it is.
             if (jz.GetLength(1) > 列标号长度)
             {
-                jz = (double[,])矩阵转置(jz);
+                jz = (double[,])Matrix.MatrixTurn(jz);
             }
             Form dhj = new Form();
             dhj.WindowState = FormWindowState.Maximized;
@@ -270,9 +271,9 @@ namespace Torvaza
             int 数据文件字符串长度;
             bool isSplitByComma;
 
-            // The comma count is taken twice and added together.
+            // ASCII and full-width commas are counted together.
             数据文件字符串长度 = 数据文件字符串.Where(c => c == ',').Count();
-            数据文件字符串长度 += 数据文件字符串.Where(c => c == ',').Count();
+            数据文件字符串长度 += 数据文件字符串.Where(c => c == '，').Count();
             // A line with no commas is treated as not comma-separated.
             if (数据文件字符串长度 == 0)
             {

@@ -22,7 +22,7 @@ namespace Torvaza
             文本串 = File.ReadAllText(保含邮箱的文件);
             邮箱匹配集合 = null;
             邮箱列表 = new List<string>();
-            模式匹配字符串 = @"\w+([-+.]\w+)*@\w+([-.]\w+)*\.(w{2,}|com|net|cn)\b";
+            模式匹配字符串 = @"\w+([-+.]\w+)*@\w+([-.]\w+)*\.(\w{2,}|com|net|cn)\b";
             邮箱匹配集合 = new Regex(模式匹配字符串).Matches(文本串);
 
             foreach (Match 匹配 in 邮箱匹配集合)
@@ -84,10 +84,9 @@ namespace Torvaza
         public static string 取小数位(string 文本串, int 保留小数位)
         {
             string 结果;
-            string 第一小数位模式匹配 = @"\.\d";
+            string 第一小数位模式匹配 = @"\.\d+";
 
-            // The pattern matches only the dot and the first digit after it, so every match is two
-            // characters long and later digits are left in place.
+            // The pattern matches the dot and all the digits after it, which are cut or padded.
             MatchEvaluator 匹配评估器 = delegate (Match 匹配器)
             {
                 string 结果值 = 匹配器.Value;
@@ -114,6 +113,16 @@ namespace Torvaza
             字符串数组 = 读文件全文求字符串数组(数据文件路径);
             字符串数组 = 去空行去重复记录(字符串数组);
             return 字符串数组;
+        }
+
+        /// <summary>
+        /// 读文件全文，求各行的字符串数组
+        /// </summary>
+        /// <param name="数据文件路径"></param>
+        /// <returns></returns>
+        public static string[] 读文件全文求字符串数组(string 数据文件路径)
+        {
+            return File.ReadAllLines(数据文件路径);
         }
 
         /// <summary>

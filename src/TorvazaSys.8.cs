@@ -35,7 +35,7 @@ namespace Torvaza
             IEnumerable<TorvazaSurveyingAndMaping.Point> difference = null;
             int i, j;
 
-            t返回结果 = 文件路径分解(原坐标文件);
+            t返回结果 = 绝对路径分项(原坐标文件);
             s1 = string.Concat(t返回结果[0], t返回结果[3], "_去重后.txt");
             s2 = string.Concat(t返回结果[0], t返回结果[3], "_去除的点.txt");
             s3 = string.Concat(t返回结果[0], t返回结果[3], "_重复点.txt");
@@ -95,7 +95,7 @@ namespace Torvaza
 
                 for (j = i + 1; j < 全部坐标列表.Count; j++)
                 {
-                    距离 = ss.方位角(全部坐标列表[i].x, 全部坐标列表[i].y, 全部坐标列表[j].x, 全部坐标列表[j].y);
+                    距离 = ss.TwoPointDistance(全部坐标列表[i].x, 全部坐标列表[i].y, 全部坐标列表[j].x, 全部坐标列表[j].y);
                     d2 = Math.Abs(全部坐标列表[i].h - 全部坐标列表[j].h);
 
                     // A pair counts as a duplicate only when both the plan distance and the height
@@ -230,8 +230,7 @@ namespace Torvaza
             string 返回 = null;
             总串 = strElReplace(总串, " \t", " ");
             总串 = strElReplace(总串,"\t" , " ");
-            // A single replacement pass can leave runs of spaces, depending on whether
-            // strElReplace repeats until nothing changes.
+            // strElReplace repeats until nothing is left to replace, so runs of spaces become one.
             总串 = strElReplace(总串, "  ", " ");
             总串 = strElReplace(总串, "\t " , " ");
             总串 = strElReplace(总串, myDglbhsys.去掉回车换行, "");
@@ -273,10 +272,8 @@ namespace Torvaza
                 总串 = strElReplace(总串, "’", "'");
             }
             {
-                // Both forms of the closing quote are turned into the opening curly quote, not
-                // into a straight quote.
-                总串 = strElReplace(总串, " ”", "“");
-                总串 = strElReplace(总串, "”", "“");
+                总串 = strElReplace(总串, "“", "\"");
+                总串 = strElReplace(总串, "”", "\"");
             }
             返回 = 总串;
             return 返回;
@@ -304,6 +301,20 @@ namespace Torvaza
         }
         #endregion
 
+        #region 反复替换
+        /// <summary>
+        /// 反复替换，直到串中再没有旧串。
+        /// </summary>
+        public static string strElReplace(string 总串, string 旧串, string 新串)
+        {
+            while (总串.Contains(旧串))
+            {
+                总串 = 总串.Replace(旧串, 新串);
+            }
+            return 总串;
+        }
+        #endregion
+
         #region 去掉重复的字符串项
         public static string 去掉重复的字符串项(string myData)
         {
@@ -323,6 +334,17 @@ namespace Torvaza
         }
         #endregion
 
+    }
+
+    /// <summary>
+    /// 系统用的常用串。
+    /// </summary>
+    public static class myDglbhsys
+    {
+        /// <summary>
+        /// 回车换行（要去掉的行分隔）。
+        /// </summary>
+        public const string 去掉回车换行 = "\r\n";
     }
 
 }

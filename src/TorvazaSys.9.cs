@@ -26,10 +26,9 @@ namespace Torvaza
             for(int i = 0; i < xx.Length; i++)
             {
                 string t = xx[i];
-                // The check is a substring test on the whole accumulated text, so an item that is
-                // contained in an earlier one (such as "1" after "12") is dropped as a duplicate,
-                // and an empty item always counts as present.
-                bool ts = s.Contains(t);
+                // Each kept item is followed by FgStr(1), so the item is looked for whole, between
+                // separators; an item only contained in a kept one (such as "1" in "12") is kept.
+                bool ts = (FgStr(1) + s).Contains(FgStr(1) + t + FgStr(1));
                 if (ts == false)
                 {
                     s = s + t + FgStr(1);
@@ -62,9 +61,8 @@ namespace Torvaza
             for (int i = 0; i < xx.Length; i++)
             {
                 string t = xx[i];
-                // Same substring test as above: an item contained inside any item already kept is
-                // treated as a repeat and never added.
-                bool ts = s.Contains(t);
+                // Same whole-item test as above.
+                bool ts = (FgStr(1) + s).Contains(FgStr(1) + t + FgStr(1));
                 if (ts == false)
                 {
                     s = s + t + FgStr(1);
@@ -165,6 +163,18 @@ namespace Torvaza
 
             string[] s1 = 元素1.ToArray();
             return s1;
+        }
+        #endregion
+
+        #region 分隔符
+        /// <summary>
+        /// 按序号取分隔符：0为空格，1为逗号。
+        /// </summary>
+        /// <param name="序号"></param>
+        /// <returns></returns>
+        public static string FgStr(int 序号)
+        {
+            return new string[] { " ", "," }[序号];
         }
         #endregion
 
@@ -336,6 +346,22 @@ namespace Torvaza
         }
         #endregion
 
+        /// <summary>
+        /// 读取文本文件的全部内容
+        /// </summary>
+        public static string 读取文本文件(string 文件名)
+        {
+            return File.ReadAllText(文件名);
+        }
+
+        /// <summary>
+        /// 把文本分成行
+        /// </summary>
+        public static string[] 分批(string 文本)
+        {
+            return 文本.Trim().Split(new char[] { '\n' });
+        }
+
         #region 将"字符串数组"转换为"数字类型数组"
 
         /// <summary>
@@ -394,7 +420,7 @@ namespace Torvaza
 
             // Separators are unified in place, so the caller's array is changed as well as the
             // parsed result.
-            更换分割参数(分隔符, 原坐标s);//统一数组内的分隔符
+            单空格分隔行数据(分隔符, 原坐标s);//统一数组内的分隔符
 
             outmatrix = 字符串数组To双精度数组(原坐标s);
             return outmatrix;
@@ -405,7 +431,7 @@ namespace Torvaza
         {
             点数 = 原坐标s.Length;
 
-            更换分割参数(分隔符, 原坐标s);//统一数组内的分隔符
+            单空格分隔行数据(分隔符, 原坐标s);//统一数组内的分隔符
 
             double[,] outmatrix1 = 字符串数组To双精度数组(原坐标s, out 点名);
 
@@ -581,6 +607,30 @@ namespace Torvaza
             return 文件详情;
         }
         #endregion
+
+        /// <summary>
+        /// 文件是否存在
+        /// </summary>
+        public static bool 存在文件(string 文件名)
+        {
+            return File.Exists(文件名);
+        }
+
+        /// <summary>
+        /// 复制文件，可覆盖
+        /// </summary>
+        public static void 复制(string 源文件, string 目标文件, bool 覆盖)
+        {
+            File.Copy(源文件, 目标文件, 覆盖);
+        }
+
+        /// <summary>
+        /// 显示消息对话框
+        /// </summary>
+        public static DialogResult 对话框(string 消息)
+        {
+            return MessageBox.Show(消息);
+        }
 
         #region 文件备份的目标
         /// <summary>

@@ -4,6 +4,7 @@ using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -26,11 +27,11 @@ namespace Torvaza
         /// <summary>
         /// 常用的分隔符的存放。
         /// </summary>
-        public static string[] 分隔符 ;
+        public static string[] 分隔符 = new string[] { ",", " ", "\t", "，" };
         /// <summary>
         /// 系统用的通用计算。
         /// </summary>
-        public static SimpleSurveyCompute sc;
+        public static SimpleSurveyCompute sc = new SimpleSurveyCompute();
         public static string 现在时间串;
         public static string 当前时间串;
         public static string 当前日期时间串;
@@ -72,7 +73,7 @@ namespace Torvaza
                 // The row matches when that column's value occurs within the condition text. Only
                 // single quotes in the condition are doubled. The table name is inserted as it is.
                 SQLQurey字符串 +=" where instr('" + 条件字段.Replace("'", "''") + "',所求字段" + ")" + ">0";
-                dt = 行.SQLGetDataTable(SQLQurey字符串, 链接);
+                dt = 行.GetDataTable(SQLQurey字符串, 链接);
                 // An empty result gives "". Otherwise only the first row's value for 所求字段 is used.
                 if (dt.Rows.Count == 0) 结果 = "";
                 else 结果 = DataTableFirstRow(dt, 所求字段).ToString();
@@ -92,10 +93,31 @@ namespace Torvaza
             TorvazaADODBApplication 行 = new TorvazaADODBApplication();
             string SQLQurey字符串 = "";
             SQLQurey字符串 += "select * from " + 表名 + " ";
-            DataTable dt = 行.SQLGetDataTable(SQLQurey字符串, 链接);
+            DataTable dt = 行.GetDataTable(SQLQurey字符串, 链接);
             return dt;
         }
 
+        /// <summary>
+        /// 由统一约定的默认链接字符串，得到连到该数据库的链接字符串。
+        /// </summary>
+        /// <param name="数据库名"></param>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetConnectDatabaseString(string 数据库名)
+        {
+            SqlConnectionStringBuilder 链接 = new SqlConnectionStringBuilder(统一约定);
+            链接.InitialCatalog = 数据库名;
+            return 链接.ConnectionString;
+        }
+
+        /// <summary>
+        /// 数据表首行中该列的值。
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static object DataTableFirstRow(DataTable dt, string 列名)
+        {
+            return dt.Rows[0][列名];
+        }
 
         /// <summary>
         /// 只能用于外网连接获得唯一值（只针对多个有出入的外网连接情况），内网连接时获得 固定的 单个IP。

@@ -11,12 +11,11 @@ namespace Torvaza
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 字符串数组去冗余并排序(string[] strs)
          {
-            // Duplicates are removed, but the output is not sorted. The order is simply whatever
-            // HashSet enumeration gives.
+            // Duplicates are removed and the rest sorted.
             HashSet<string> tmpSet = new HashSet<string>();
             foreach (string v in strs)
                 tmpSet.Add(v);
-            string[] returnRes = tmpSet.ToArray();
+            string[] returnRes = tmpSet.OrderBy(v => v).ToArray();
             return returnRes;
          }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -103,7 +102,7 @@ namespace Torvaza
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 单空格分隔行数据(string 分隔符串, string[] readText)
         {//readText:数组 分隔符串:并列分隔符串
-            // Splits the separator list on commas, and the parts are passed on unused.
+            // Splits the separator list on commas; each part is one separator.
             string[] 行类型 = 分隔符串.Split(','); //分隔函数
             单空格分隔行数据(行类型, readText);// 行类型 数组
         }
@@ -113,8 +112,8 @@ namespace Torvaza
         {
             for (var i = 0; i < readText.Length; i++)
             {
-                // Only trims leading and trailing whitespace in place. The separators passed in
-                // are not used.
+                // Each run of the given separators becomes one space, in place.
+                readText[i] = string.Join(" ", readText[i].Split(分隔符, StringSplitOptions.RemoveEmptyEntries));
                 readText[i] = readText[i].Trim(); //去首尾空格
             }
         }

@@ -52,17 +52,17 @@ namespace Torvaza
             // Each byte count goes through ConvertBytes with 3 divisions by 1024 and keeps two
             // decimals.
             decimal n = Utility.ConvertBytes(mi.dwTotalPhys.ToString(),3 );
-            sb.Append("总物理内存  :" + n.ToString() + "MB\r\n");
+            sb.Append("总物理内存  :" + n.ToString() + "GB\r\n");
             n = Utility.ConvertBytes(mi.dwAvailPhys.ToString(), 3);
-            sb.Append("可使用物理内存 " + n.ToString() + "MB\r\n");
+            sb.Append("可使用物理内存 " + n.ToString() + "GB\r\n");
             n = Utility.ConvertBytes(mi.dwTotalPageFile.ToString(), 3);
-            sb.Append("总页面文件 : " + n.ToString() + "MB\r\n");
+            sb.Append("总页面文件 : " + n.ToString() + "GB\r\n");
             n = Utility.ConvertBytes(mi.dwAvailPageFile.ToString(), 3);
-            sb.Append("可使用页面文件 : " + n.ToString() + "MB\r\n");
+            sb.Append("可使用页面文件 : " + n.ToString() + "GB\r\n");
             n = Utility.ConvertBytes(mi.dwTotalVirtual.ToString(), 3);
-            sb.Append("总虚拟内存 : " + n.ToString() + "MB\r\n");
+            sb.Append("总虚拟内存 : " + n.ToString() + "GB\r\n");
             n = Utility.ConvertBytes(mi.dwAvailVirtual.ToString(), 3);
-            sb.Append("可使用虚拟内存 :" + n.ToString() + "MB\r\n");
+            sb.Append("可使用虚拟内存 :" + n.ToString() + "GB\r\n");
             return sb.ToString();
         }
     }

@@ -118,8 +118,6 @@ namespace ImageScripts
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WatermarkCommandBuilder() {
-            kDAYwPu5ndFOh3NqOp.HWFULSopCyIHD18Dd6.CtGksguzqMGgV();
-            UtHqDavUsoLsE3Q2vEu(this);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

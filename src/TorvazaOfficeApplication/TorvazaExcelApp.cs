@@ -64,10 +64,9 @@ namespace Torvaza.TorvazaOfficeApplication
             //释放句柄，否则Excel文件无法删除
             xlsSheet = null;
             xlsBook = null;
-            // Quit and ReleaseComObject are called without closing the workbook first. Alerts are
-            // already off, so Quit does not ask to save.
+            // Quit is called without closing the workbook first. Alerts are already off, so Quit
+            // does not ask to save.
             xlsApp.Quit();
-            Marshal.ReleaseComObject(xlsApp);
             xlsApp = null;
             GC.Collect();
         }
@@ -618,7 +617,6 @@ namespace Torvaza.TorvazaOfficeApplication
             xlsBook.SaveAs(pathExcel, missingValue, missingValue, missingValue, missingValue, missingValue,
                 Excel.XlSaveAsAccessMode.xlNoChange, missingValue, missingValue, missingValue, missingValue, missingValue);
             excelApp.Quit();
-            Marshal.ReleaseComObject(excelApp);
             excelApp = null;
             GC.Collect();
         }
@@ -729,17 +727,8 @@ namespace Torvaza.TorvazaOfficeApplication
                         r = r + rowCount + 4;       //空四行
                     }
 
-                    // A new file is written with SaveCopyAs. When the file already exists, Save()
-                    // writes the unsaved new workbook instead, which prompts for a name rather
-                    // than writing to xlsxFileName.
-                    if (!File.Exists((string)filemiss))
-                    {//判断文件是否存在
-                        xlsApp.ActiveWorkbook.SaveCopyAs(filemiss); //保存文件        
-                    }
-                    else
-                    {
-                        xlsApp.ActiveWorkbook.Save();
-                    }
+                    // SaveCopyAs writes the file whether or not it already exists.
+                    xlsApp.ActiveWorkbook.SaveCopyAs(filemiss); //保存文件        
                     xlsApp.Visible = true;
                 }
                 catch (Exception Ex)
@@ -796,14 +785,7 @@ namespace Torvaza.TorvazaOfficeApplication
                 range.Value2 = objData;
             }
             range.EntireColumn.AutoFit();
-            if (!File.Exists(strFileName))
-            {
-                xlWorkbook.SaveCopyAs(strFileName);
-            }
-            else
-            {
-                xlWorkbook.Save();
-            }
+            xlWorkbook.SaveCopyAs(strFileName);
             xlWorksheet = null;
             xlWorkbook = null;
             xlsApp.DisplayAlerts = false;

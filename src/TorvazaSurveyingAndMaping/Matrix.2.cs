@@ -123,7 +123,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 for (int j = 0; j < A.pLvTKFhRj6; j++)
                 {
-                    k.jj2TGoAwDD[i, j] = B.jj2TGoAwDD[1, j] * A.jj2TGoAwDD[i, j];
+                    k.jj2TGoAwDD[i, j] = B.jj2TGoAwDD[0, j] * A.jj2TGoAwDD[i, j];
                 }
             }
 
@@ -247,7 +247,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 for (int j = 0; j < a.FsJTxC8eZj; j++)
                 {
-                    a.jj2TGoAwDD[i, j] = Math.Round(jj2TGoAwDD[i, j], d);
+                    a.jj2TGoAwDD[i, j] = Math.Round(a.jj2TGoAwDD[i, j], d);
                 }
             }
             return a;

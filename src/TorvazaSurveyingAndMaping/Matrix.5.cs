@@ -18,7 +18,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 				k = i;
 				for (int j = i; j <= n - 1; j++)
 				{
-					if (a[j, i] > a[i, i])
+					if (System.Math.Abs(a[j, i]) > System.Math.Abs(a[k, i]))
 					{
 						k = j;
 					}
@@ -93,7 +93,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 				i = k;
 				for (j = k + 1; j < n; j++)
 				{
-					if (Sys.e(A[j, k]) > Sys.e(A[i, k]))
+					if (System.Math.Abs(A[j, k]) > System.Math.Abs(A[i, k]))
 					{
 						i = j;
 					}

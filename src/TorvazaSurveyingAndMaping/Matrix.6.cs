@@ -35,7 +35,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 {
                     for (int l = h; l < mA.Col; l++)
                     {
-                        dValue = Math.Abs(mA.GetValue(k, l));
+                        dValue = Math.Abs(mA[k, l]);
                         if (dValue > dMax)
                         {
                             dMax = dValue;
@@ -58,9 +58,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     // kept.
                     for (int r = 0; r < mA.Row; r++)
                     {
-                        dValue = mA.GetValue(r, h);
-                        mA.SetValue(mA.GetValue(r, iColIndex[h]), r, h);
-                        mA.SetValue(dValue, r, iColIndex[h]);
+                        dValue = mA[r, h];
+                        mA[r, h] = mA[r, iColIndex[h]];
+                        mA[r, iColIndex[h]] = dValue;
                     }
                 }
 
@@ -69,26 +69,26 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 {
                     for (int c = 0; c < mA.Col; c++)
                     {
-                        dValue = mA.GetValue(h, c);
-                        mA.SetValue(mA.GetValue(iPivotRow, c), h, c);
-                        mA.SetValue(dValue, iPivotRow, c);
+                        dValue = mA[h, c];
+                        mA[h, c] = mA[iPivotRow, c];
+                        mA[iPivotRow, c] = dValue;
                     }
                     for (int c = 0; c < mB.Col; c++)
                     {
-                        dValue = mB.GetValue(h, c);
-                        mB.SetValue(mB.GetValue(iPivotRow, c), h, c);
-                        mB.SetValue(dValue, iPivotRow, c);
+                        dValue = mB[h, c];
+                        mB[h, c] = mB[iPivotRow, c];
+                        mB[iPivotRow, c] = dValue;
                     }
                 }
 
                 //主元行归一化
                 for (int c = h + 1; c < mA.Col; c++)
                 {
-                    mA.SetValue(mA.GetValue(h, c) / mA.GetValue(h, h), h, c);
+                    mA[h, c] = mA[h, c] / mA[h, h];
                 }
                 for (int c = 0; c < mB.Col; c++)
                 {
-                    mB.SetValue(mB.GetValue(h, c) / mA.GetValue(h, h), h, c);
+                    mB[h, c] = mB[h, c] / mA[h, h];
                 }
 
                 //消去其余各行
@@ -102,11 +102,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     // and the B updates of row r.
                     for (int c = h + 1; c < mA.Col; c++)
                     {
-                        mA.SetValue(mA.GetValue(r, c) - mA.GetValue(r, h) * mA.GetValue(h, c), r, c);
+                        mA[r, c] = mA[r, c] - mA[r, h] * mA[h, c];
                     }
                     for (int c = 0; c < mB.Col; c++)
                     {
-                        mB.SetValue(mB.GetValue(r, c) - mA.GetValue(r, h) * mB.GetValue(h, c), r, c);
+                        mB[r, c] = mB[r, c] - mA[r, h] * mB[h, c];
                     }
                 }
             }
@@ -122,7 +122,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 // solution.
                 for (int r = h; r < mB.Row; r++)
                 {
-                    dValue = Math.Abs(mB.GetValue(r, q));
+                    dValue = Math.Abs(mB[r, q]);
                     if (dValue > dMax)
                     {
                         dMax = dValue;
@@ -140,18 +140,18 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     {
                         for (int r = 0; r < h; r++)
                         {
-                            mSolution.SetValue(-mA.GetValue(r, c), r, c - h);
+                            mSolution[r, c - h] = -mA[r, c];
                         }
                     }
                     for (int r = 0; r < h; r++)
                     {
-                        mSolution.SetValue(mB.GetValue(r, q), r, iCols - h);
+                        mSolution[r, iCols - h] = mB[r, q];
                     }
                     // Puts an identity block on the free unknowns, so each basis column sets
                     // exactly one of them to 1.
                     for (int c = 0; c < iCols - h; c++)
                     {
-                        mSolution.SetValue(1.0, c + h, c);
+                        mSolution[c + h, c] = 1.0;
                     }
                     mResult[q] = mSolution;
                 }
@@ -173,9 +173,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 {
                     for (int c = 0; c < mResult[n].Col; c++)
                     {
-                        dValue = mResult[n].GetValue(r, c);
-                        mResult[n].SetValue(mResult[n].GetValue(iColIndex[r], c), r, c);
-                        mResult[n].SetValue(dValue, iColIndex[r], c);
+                        dValue = mResult[n][r, c];
+                        mResult[n][r, c] = mResult[n][iColIndex[r], c];
+                        mResult[n][iColIndex[r], c] = dValue;
                     }
                 }
             }

@@ -142,9 +142,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			{
 				for (int j = 0; j < x.FsJTxC8eZj; j++)
 				{
-					num = X.AFYZ.AFFE.YYB(x[i, j], n);
+					num = Math.Round(x[i, j], n);
 					text = text + num.ToString("G32") + " ";
-					num = X.AFYZ.AFFE.YYB(x[i, j], n);
+					num = Math.Round(x[i, j], n);
 					Console.Write(num.ToString("G32") + " ");
 				}
 				Console.WriteLine();
@@ -152,6 +152,22 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			}
 			Console.WriteLine();
 			text += "\r\n";
+			return text;
+		}
+
+		/// <summary>
+		/// 二维数组各元素转为字符串（一元素一格）
+		/// </summary>
+		public static string[,] 到String矩阵(double[,] x)
+		{
+			string[,] text = new string[x.GetLength(0), x.GetLength(1)];
+			for (int i = 0; i < x.GetLength(0); i++)
+			{
+				for (int j = 0; j < x.GetLength(1); j++)
+				{
+					text[i, j] = x[i, j].ToString();
+				}
+			}
 			return text;
 		}
 

@@ -9,18 +9,18 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     /// </summary>
     public partial class Matrix
     {
-        private static double staticValue1;
-        private static double staticValue2;
-        double[,] dt;
+        private static double QXkTcJSjqC;
+        private static double QVsT452Je0;
+        double[,] jj2TGoAwDD;
         /// <summary>
         /// 矩阵的行数
         /// </summary>
-        int m;
+        int pLvTKFhRj6;
         /// <summary>
         /// 矩阵的列数
         /// </summary>
-        int n;
-        private static double staticValue3;
+        int FsJTxC8eZj;
+        private static double EVrTo3hiBZ;
 
         /// <summary>
         /// 构造函数。
@@ -34,9 +34,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public Matrix(int m, int n)
         {
-            this.m = m;
-            this.n = n;
-            dt = new double[this.m, this.n];
+            this.pLvTKFhRj6 = m;
+            this.FsJTxC8eZj = n;
+            jj2TGoAwDD = new double[this.pLvTKFhRj6, this.FsJTxC8eZj];
         }
 
         /// <summary>
@@ -45,9 +45,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="n"></param>
         public Matrix(int n)
         {
-            this.m = n;
-            this.n = n;
-            dt = new double[this.m, this.n];
+            this.pLvTKFhRj6 = n;
+            this.FsJTxC8eZj = n;
+            jj2TGoAwDD = new double[this.pLvTKFhRj6, this.FsJTxC8eZj];
         }
 
         /// <summary>
@@ -57,12 +57,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Matrix(double[,] a)
         {
             // Sizes come from the array bounds, so a 3×2 array gives m = 3 and n = 2.
-            this.m = a.GetUpperBound(0) + 1;
-            this.n = a.GetUpperBound(1) + 1;
-            dt = new double[m, n];
+            this.pLvTKFhRj6 = a.GetUpperBound(0) + 1;
+            this.FsJTxC8eZj = a.GetUpperBound(1) + 1;
+            jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
             // The array passed in is kept, not copied, so later writes through either the matrix
             // or the caller's array show in both; the array allocated just above is discarded.
-            dt = a;
+            jj2TGoAwDD = a;
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Matrix(double[] a)
         {
             //由一维数据创建一个矩阵
-            this.m = 1;
-            this.n = a.GetUpperBound(0) + 1;
-            this.dt = new double[m, n];
-            for (int i = 0; i < n; i++)
-                dt[0, i] = a[i];
+            this.pLvTKFhRj6 = 1;
+            this.FsJTxC8eZj = a.GetUpperBound(0) + 1;
+            this.jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
+            for (int i = 0; i < FsJTxC8eZj; i++)
+                jj2TGoAwDD[0, i] = a[i];
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // A null matrix converts to a null array instead of throwing; the returned array is
             // the matrix's own storage, not a copy.
             if (!ReferenceEquals(a, null))
-                return a.dt;
+                return a.jj2TGoAwDD;
             else
                 return null;
         }
@@ -118,9 +118,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // Only row 0 is read, so for a 2×3 matrix the result holds the 3 elements of the first
             // row and the other rows are dropped.
-            double[] aa = new double[a.n];
-            for (int i = 0; i < a.n; i++)
-                aa[i] = a.dt[0, i];
+            double[] aa = new double[a.FsJTxC8eZj];
+            for (int i = 0; i < a.FsJTxC8eZj; i++)
+                aa[i] = a.jj2TGoAwDD[0, i];
             return aa;
         }
 
@@ -131,11 +131,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             get
             {
-                return dt[x, y];
+                return jj2TGoAwDD[x, y];
             }
             set
             {
-                dt[x, y] = value;
+                jj2TGoAwDD[x, y] = value;
             }
         }
 
@@ -148,12 +148,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This makes an element-by-element deep copy, so the new matrix does not share storage
             // with A.
             int i, j;
-            this.m = A.m;
-            this.n = A.n;
-            this.dt = new double[m, n];
-            for (i = 0; i < m; i++)
-                for (j = 0; j < n; j++)
-                    dt[i, j] = A.dt[i, j];
+            this.pLvTKFhRj6 = A.pLvTKFhRj6;
+            this.FsJTxC8eZj = A.FsJTxC8eZj;
+            this.jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
+            for (i = 0; i < pLvTKFhRj6; i++)
+                for (j = 0; j < FsJTxC8eZj; j++)
+                    jj2TGoAwDD[i, j] = A.jj2TGoAwDD[i, j];
         }
 
         /// <summary>
@@ -165,15 +165,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             int i, j;
             // Both matrices must have the same number of rows and columns; a mismatch shows a
             // message and ends the program instead of throwing.
-            if (A.m != B.m || A.n != B.n)
+            if (A.pLvTKFhRj6 != B.pLvTKFhRj6 || A.FsJTxC8eZj != B.FsJTxC8eZj)
             {
                 MessageBox.Show("Matrix dimensions do not match (addition).");
                 Environment.Exit(0);
             }
-            C = new Matrix(A.m, A.n);
+            C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
 
-            for (i = 0; i < A.m; i++)
-                for (j = 0; j < A.n; j++)
+            for (i = 0; i < A.pLvTKFhRj6; i++)
+                for (j = 0; j < A.FsJTxC8eZj; j++)
                     C[i, j] = A[i, j] + B[i, j];
             return C;
         }
@@ -185,15 +185,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             Matrix C;
             int i, j;
-            if (A.m != B.m || A.n != B.n)
+            if (A.pLvTKFhRj6 != B.pLvTKFhRj6 || A.FsJTxC8eZj != B.FsJTxC8eZj)
             {
                 MessageBox.Show("Matrix dimensions do not match (subtraction).");
                 Environment.Exit(0);
             }
-            C = new Matrix(A.m, A.n);
+            C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
 
-            for (i = 0; i < A.m; i++)
-                for (j = 0; j < A.n; j++)
+            for (i = 0; i < A.pLvTKFhRj6; i++)
+                for (j = 0; j < A.FsJTxC8eZj; j++)
                     C[i, j] = A[i, j] - B[i, j];
             return C;
         }
@@ -212,20 +212,20 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public static Matrix operator *(Matrix A, Matrix B)
         {
             // The result is sized before the dimension check, from A's rows and B's columns.
-            Matrix C = new Matrix(A.m, B.n);
+            Matrix C = new Matrix(A.pLvTKFhRj6, B.FsJTxC8eZj);
             int i, j, k;
             // The product needs A's column count to equal B's row count; otherwise a message is
             // shown and the whole process exits, so this never returns to the caller.
-            if (A.n != B.m)
+            if (A.FsJTxC8eZj != B.pLvTKFhRj6)
             {
                 MessageBox.Show("Matrix dimensions do not match (multiplication).");
                 Environment.Exit(0);
             }
-            for (i = 0; i < A.m; i++)
-                for (j = 0; j < B.n; j++)
+            for (i = 0; i < A.pLvTKFhRj6; i++)
+                for (j = 0; j < B.FsJTxC8eZj; j++)
                 {
                     C[i, j] = 0.0;
-                    for (k = 0; k < A.n; k++)
+                    for (k = 0; k < A.FsJTxC8eZj; k++)
                         C[i, j] = C[i, j] + A[i, k] * B[k, j];
                 }
             return C;
@@ -234,10 +234,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //矩阵-数乘法
         public static Matrix operator *(Matrix A, double k)
         {
-            Matrix C = new Matrix(A.m, A.n);
+            Matrix C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
             int i, j;
-            for (i = 0; i < A.m; i++)
-                for (j = 0; j < A.n; j++)
+            for (i = 0; i < A.pLvTKFhRj6; i++)
+                for (j = 0; j < A.FsJTxC8eZj; j++)
                     C[i, j] = k * A[i, j];
             return C;
         }

@@ -404,12 +404,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             for (int i = 1; i < ljsj.Count; i++)
             {
                 angle = t.AzimuthAngle(ljsj[0], ljsj[i]);
-                // The station is passed as both the backsight and the vertex, so the backsight
-                // direction comes from a zero-length line from the station to itself.
-                jiao = t.RadinToDpMS(t.两边夹小角(ljsj[0], ljsj[0], ljsj[i]), 0);
+                // The first target is the backsight; the angle is turned at the station.
+                jiao = t.RadinToDpMS(t.两边夹小角(ljsj[1], ljsj[0], ljsj[i]), 0);
                 // Each target is appended as "name,angle″,azimuth°);"; the pieces are concatenated
                 // with no separator beyond that.
-                str = str + ljsj[i].点名 + "," + jiao.ToString("0.00″") + "," + angle.ToString("0.000000°") + ");";
+                str = str + ljsj[i].点名 + "," + jiao.ToString("0.00″") + "," + t.RadinToDegree(angle).ToString("0.000000°") + ");";
             }
             return str;
         }

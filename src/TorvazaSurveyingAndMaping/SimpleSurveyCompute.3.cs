@@ -124,8 +124,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 a = a + 2 * Math.PI;
             else if (a >= 2 * Math.PI)
                 a = a - 2 * Math.PI;
-            // An angle of exactly π takes neither branch and is returned unchanged as π.
-            if (a > Math.PI)
+            if (a >= Math.PI)
                 a = a - Math.PI;
             else if (a < Math.PI)
                 a = a + Math.PI;
@@ -172,10 +171,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             else if (frontAzimuthAngle >= 2 * Math.PI)
                 frontAzimuthAngle = frontAzimuthAngle - 2 * Math.PI;
 
-            dy = frontLevelDistance * Math.Sin(frontAzimuthAngle);
-            dx = frontLevelDistance * Math.Cos(frontAzimuthAngle);
-            // In this code Nx takes the sine part and Ey the cosine part. The out values and the
-            // returned deltas follow that pairing, and callers must keep it.
+            dy = frontLevelDistance * Math.Cos(frontAzimuthAngle);
+            dx = frontLevelDistance * Math.Sin(frontAzimuthAngle);
             frontNx = stationNx + dy;
             frontEy = stationEy + dx;
             // The third element is the front azimuth in degree-minute-second form, 4 decimals,
@@ -205,8 +202,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             dx = 前视平距 * Math.Cos(前视方位角);
             dy = 前视平距 * Math.Sin(前视方位角);
             H = 设站H + 设站到前视点的高差;
-            // Nx gets the sine component and Ey the cosine, the same pairing as BranchLead.
-            result = new double[] { 设站Nx + dy, 设站Ey + dx, H };
+            result = new double[] { 设站Nx + dx, 设站Ey + dy, H };
             return result;
         }
         /// <summary>

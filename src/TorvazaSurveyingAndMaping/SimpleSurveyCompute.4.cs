@@ -29,7 +29,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             bool bo;
             c = new SimpleSurveyCompute();
             ab = c.TwoPointDistance(xa, ya, xb, yb);
-            azimuth = c.TwoPointAzimuth(xa, ya, xb, yb);
+            azimuth = c.AzimuthAngle(xa, ya, xb, yb);
             // cosA is the projection of AP onto the line AB, from the law of cosines: (r² + ab² −
             // l²) / (2·ab).
             cosA = (r * r + ab * ab - l * l) / (2.0 * ab);
@@ -77,8 +77,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void 控制点计算y_N_x_M(double Mx, double My, double Nx, double Ny, double ab, out double Nxy, out double Mxy, out double Mx2y2)
         {
-            Mxy = -My - Ny + (Mx - Nx) / Math.Cos(DpMSToRadin(ab));
-            Nxy = -Mx - Nx - (My - Ny) / Math.Cos(DpMSToRadin(ab));
+            Mxy = -My - Ny + (Mx - Nx) / Math.Tan(DpMSToRadin(ab));
+            Nxy = -Mx - Nx - (My - Ny) / Math.Tan(DpMSToRadin(ab));
             Mx2y2 = My * (Mxy + My) + Mx * (Nxy + Mx);
         }
 
@@ -239,9 +239,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // The divisor is the cross product of AB and AC; it is zero when the three points are
             // collinear.
             tmp2 = (tmp1 * cosBC - xStoC * cosAB) / (tmp1 * yStoC - xStoC * sinAB);
-            // This divides by Xb − Xa, so A and B must not share an X value, or the result is
-            // infinity or NaN.
-            tmp3 = (cosAB - sinAB * tmp2) / tmp1;
+            tmp3 = (cosAB * yStoC - sinAB * cosBC) / (tmp1 * yStoC - xStoC * sinAB);
             第一个P点的X = Xa + tmp3;
             第一个P点的Y = Ya + tmp2;
             返回值 = new double[] { 第一个P点的X, 第一个P点的Y };
@@ -272,7 +270,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             else if (!(ss.IndexOf("′") == -1) && (ss.IndexOf("″") == -1))
             {
-                function = ConvertToDegree(ss);
+                function = ConvertHMSTo度(ss);
             }
             else
             {
@@ -308,6 +306,34 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             s = d2353.ToString() + "h" + d1235.ToString();
             dond1 = ConvertToDegree(s);
             return dond1;
+        }
+
+        /// <summary>
+        /// 度分秒字符串转为十进制度，度号可为°或h，分号可为′或m，秒号可为″或s，如32h30为32.5度
+        /// </summary>
+        /// <param name="s">度分秒字符串，形如nn°nn′或nnhnn</param>
+        /// <returns>十进制度</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static double ConvertToDegree(string s)
+        {
+            string[] parts = s.Trim().TrimStart('-').Split(new char[] { '°', 'h', '′', 'm', '″', 's' }, StringSplitOptions.RemoveEmptyEntries);
+            double degree = 0;
+            for (int i = 0; i < parts.Length && i < 3; i++)
+            {
+                degree = degree + Convert.ToDouble(parts[i]) / Math.Pow(60, i);
+            }
+            return s.Trim().StartsWith("-") ? -degree : degree;
+        }
+
+        /// <summary>
+        /// 角时字符串转为角度，一小时为15度
+        /// </summary>
+        /// <param name="ss">角时字符串，形如nn°nn′nn.nn″</param>
+        /// <returns>角度</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public double ConvertHMSTo度(string ss)
+        {
+            return ConvertToDegree(ss) * 15;
         }
 
         /// <summary>

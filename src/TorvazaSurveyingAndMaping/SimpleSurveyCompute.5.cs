@@ -89,7 +89,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 s = Systemwww.String.RemoveWellNumber(DMS).Split(charSeach);
                 S2 = s[2].Replace("\"", "");
                 D = Convert.ToDouble(S2);
-                S1 = s[0] + "." + s[1] + D.ToString("#.0000").Replace(".", "");
+                S1 = s[0] + "." + s[1] + D.ToString("00.0000").Replace(".", "");
                 rd = Convert.ToDouble(S1);
                }
             return rd;
@@ -109,9 +109,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             else { 
                 DMS = RadinToDMSString(radin);
                 s = Systemwww.String.RemoveWellNumber(DMS).Split(charSeach);
-                S2 = s[2].Replace("\"", "");
+                S2 = s[2].Replace("″", "");
                 D = Convert.ToDouble(S2);
-                S1 = s[0] + "." + s[1] + D.ToString("#.000000000000000").Replace(".", "");
+                S1 = s[0] + "." + s[1] + D.ToString("00.000000000000000").Replace(".", "");
                 rd = Convert.ToDouble(S1);
             }
             return rd;
@@ -278,7 +278,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             string[] sArray;
             bool Yes;
             double r;
-            s = DpMS.ToString("#.000000000000000");
+            s = Math.Abs(DpMS).ToString("0.000000000000000");
             sArray = s.Split(new char[] { '.' });
             a = sArray[0];
             A = Convert.ToDouble(a) * 3.141592653589793 / 180;
@@ -296,7 +296,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 B = Convert.ToDouble(c) / 3600 * 3.141592653589793 / 180;
                 r = A + Ay + B;
             }
-            return r;
+            return DpMS < 0 ? -r : r;
         }
 
         public double DpMSToRadin1(double dd)
@@ -309,7 +309,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             dd = Math.Abs(dd);
             b = (int)Math.Floor(dd);
             dd = dd - b;
-            c = (int)Math.Floor(dd * 100);
+            c = (int)Math.Floor(dd * 100 + 1E-9);
             dd = dd * 100 - c;
             d = dd * 100;
             dd = b * 3600 + c * 60 + d;

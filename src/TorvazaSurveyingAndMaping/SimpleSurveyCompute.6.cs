@@ -6,6 +6,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 {
     public partial class SimpleSurveyCompute
     {
+        static string 取字符串(int id)
+        {
+            return HiddenStrings.取字符串(id);
+        }
+
         /// <summary>
         /// 由图幅号得到带号及中央子午线
         /// </summary>

@@ -37,10 +37,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             经纬图号.Add("国家1：1000000经纬网图：" + 百万图号);
 
-            // Each entry has the form "label：scale code, 经差″, 纬差″, …, 行数". The label is the text
-            // before the first comma, and it keeps its full-width colon. Field 3 is passed as the
-            // scale code, and field 4 is the row count.
-            string[] 比例尺信息表 = { "二十万图：20,600,150,225,24", "十万图：10,300,75,225,48", "五万图：5,300 ,150,225 ,96", "二点五万图：2.5,150, 75, 225,192","一万图   ：1.0,  75,  37.5, 150, 384", "五千图  ：0.5, 75,  37.5, 150, 768", "二千图 ：0.2,  15,  7.5,  450 ," + 4 * 96 * Math.Pow(4, 3) };
+            // Each entry has the form "label：scale, 经差″, 纬差″, 比例尺码, 行数", the fields in 计算图号's
+            // argument order (GB/T 13989). The label is the text before the first comma, and it
+            // keeps its full-width colon.
+            string[] 比例尺信息表 = { "五十万图：50,10800,7200,B,2", "二十五万图：25,5400,3600,C,4", "十万图：10,1800,1200,D,12", "五万图：5,900,600,E,24", "二点五万图：2.5,450,300,F,48", "一万图：1.0,225,150,G,96", "五千图：0.5,112.5,75,H,192", "二千图：0.2,37.5,25,I,576" };
             foreach (string 图幅比例尺信息 in 比例尺信息表)
             {
                 string[] 图幅信息 = 图幅比例尺信息.Split(',');
@@ -89,51 +89,51 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             百万图号 = this.计算百万图号(经度秒, 纬度秒);
             经纬图号 += "百万" + 百万图号;
 
-            经差 = 7200;
-            纬差 = 10800;
-            比例尺码 = "50";
+            经差 = 10800;
+            纬差 = 7200;
+            比例尺码 = "B";
             行数 = 2;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家1：50万经纬网图" + 百万图号 + 子图号;
 
-            经差 = 3600;
-            纬差 = 5400;
-            比例尺码 = "25";
+            经差 = 5400;
+            纬差 = 3600;
+            比例尺码 = "C";
             行数 = 4;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家1：25万经纬网图" + 百万图号 + 子图号;
 
-            经差 = 1200;
-            纬差 = 1800;
-            比例尺码 = "10";
+            经差 = 1800;
+            纬差 = 1200;
+            比例尺码 = "D";
             行数 = 12;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家1：10万经纬网图" + 百万图号 + 子图号;
 
-            经差 = 600;
-            纬差 = 900;
-            比例尺码 = "5";
+            经差 = 900;
+            纬差 = 600;
+            比例尺码 = "E";
             行数 = 24;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家1：5万经纬网图" + 百万图号 + 子图号;
 
-            经差 = 300;
-            纬差 = 450;
-            比例尺码 = "2.5";
+            经差 = 450;
+            纬差 = 300;
+            比例尺码 = "F";
             行数 = 48;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家2：2500经纬网图" + 百万图号 + 子图号;
 
-            经差 = 150;
-            纬差 = 225;
-            比例尺码 = "1.0";
+            经差 = 225;
+            纬差 = 150;
+            比例尺码 = "G";
             行数 = 96;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家2：1万经纬网图" + 百万图号 + 子图号;
 
-            经差 = 75;
-            纬差 = 122.5;
-            比例尺码 = "0.5";
+            经差 = 112.5;
+            纬差 = 75;
+            比例尺码 = "H";
             行数 = 192;
             子图号 = this.计算图号(经度秒, 纬度秒, 经差, 纬差, 比例尺码, 行数);
             经纬图号 += "\r\n国家2：5千经纬网图" + 百万图号 + 子图号;
@@ -178,18 +178,16 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             // Sub-rows are counted from the top of the 4° band, so the index of the row from the
             // bottom is subtracted from 行数. 行数 must equal 14400 / 纬差, or the top row will not come
-            // out as 1. Example: 纬差 900, offset 8640″ gives index 9, and 24 - 9 = 15.
+            // out as 1. Example: 纬差 600, offset 8640″ gives index 14, and 24 - 14 = 10.
             行 = 行数 - (int)(纬度秒 % 14400d / 纬差);
             行码 = 行.ToString();
-            行码 = "0" + 行码;
-            // Only one "0" is prepended before keeping the last three characters. A one-digit
-            // value therefore gets two characters, such as "07", not "007".
+            行码 = "00" + 行码;
             行码 = Strings.Right(行码, 3);
             // This takes the offset within the 6° band, and columns count from 1 at its western
             // edge.
             列 = (int)(经度秒 % 21600d / 经差) + 1;
             列码 = 列.ToString();
-            列码 = "0" + 列码;
+            列码 = "00" + 列码;
             列码 = Strings.Right(列码, 3);
             首次行列 = "-" + 比例尺码 + "-" + 行码 + "-" + 列码;
 
@@ -199,7 +197,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         #endregion
         public SimpleSurveyCompute()
         {
-            InitializeComponent();
         }
     }
 }

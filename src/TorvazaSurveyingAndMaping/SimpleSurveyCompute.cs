@@ -46,7 +46,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 TorvazaDataBaseApplication1 = new TorvazaDataBaseApplication(); 
                 // Only the first table of the returned DataSet is counted. Any later result sets
                 // are ignored.
-                dt = (DataTable)TorvazaDataBaseApplication1.GetDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
+                dt = (DataTable)TorvazaDataBaseApplication1.QueryDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
                 recordCount = dt.Rows.Count;
                 
             }
@@ -546,8 +546,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public double AltitudeDifference(double dL, double dR, out double ix, out double verticalAngle, double slantDistance, double i, double v)
         {
             double m;
-            // This overload returns the angle in the form produced by RadinToDpMS, yet the angle
-            // is passed straight into cos and tan below.
+            // The 垂直角计算 overload with two out values gives the angle in radians, as cos and tan
+            // below take it.
             垂直角计算(dL, dR, out ix, out verticalAngle);
             m = AltitudeDifference(SlantToLevelDistance(slantDistance, verticalAngle), verticalAngle, i, v);
             return m; 

@@ -13,7 +13,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       // removed in a single pass.
       D_M_S = D_M_S.Replace(StaticProjectData.DecodeString(448), StaticProjectData.DecodeString(1500));
       D_M_S = D_M_S.Replace(StaticProjectData.DecodeString(1500), "");
-      return this.DpMSToRadin(this.ParseDouble(D_M_S));
+      return this.DpMSToRadin(TorvazaADODBApplication.ParseDouble(D_M_S));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -126,7 +126,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public double DMSStringToDpMS(string t1) => this.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));
+    public double DMSStringToDpMS(string t1) => TorvazaADODBApplication.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度加法(double a, double b, int i) => this.RadinToDpMS(this.DpMSToRadin(a) + this.DpMSToRadin(b), i);

@@ -267,15 +267,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
 
             /// <summary>
-            /// a1 must differ from b1, since the flattening line divides by a-b. b1 must be
-            /// nonzero, since e12 and c divide by it.
+            /// b1 must be nonzero, since e12 and c divide by it.
             /// </summary>
             public void 自定义(double a1, double b1)
             {
                 a = a1;
                 b = b1;
                 e2 = 1- (b * b) / (a * a);
-                扁率 = 1 / ((a - b) / a);
+                扁率 = (a - b) / a;
                 e12 = (a * a) / (b * b) - 1;
                 c = a * a/b;
                 // The base copies are refreshed on every call, so the curvature methods follow the

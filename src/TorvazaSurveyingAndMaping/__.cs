@@ -177,11 +177,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <summary>
         /// 垂线偏差分量
         /// </summary>
-        public void 垂线偏差分量(double Btw, double Ltw, double B, ref double L, ref double ee, double nn)
+        public void 垂线偏差分量(double Btw, double Ltw, double B, ref double L, ref double ee, ref double nn)
         {
-            // nn is a by-value parameter, so only ee (via ref) reaches the caller; L is passed by
-            // ref but never assigned here.
-            nn = (Ltw - L) * 1 / Math.Cos(Btw);
+            nn = (Ltw - L) * Math.Cos(Btw);
             ee = Btw - B;
         }
 
@@ -410,7 +408,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             设站纬度 = 求纬度B(设站x, 设站y);
             瞄点纬度 = 求纬度B(瞄点x, 瞄点y);
             大地方位角 = 求大地方位角(设站x, 设站y, 瞄点x, 瞄点y);
-            平均横坐标 = Ym(设站y, 瞄点y);
+            平均横坐标 = Ym(GeodeticSurvey.自然横坐标(设站y, Ey含500km), GeodeticSurvey.自然横坐标(瞄点y, Ey含500km));
 
             垂线偏差改正数 = 垂线偏差改正(ee, nn, a12, 大地方位角);
             标高差改正数 = 标高差改正(大地方位角, 瞄点纬度, 瞄点大地高H);

@@ -19,7 +19,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // The working copy of the XML is made here, so constructing the object writes a file.
             this.Xml文件路径 = this.Xml观测值集(全站仪Xml文件);
-            this.文件路径输出 = this.Xml文件路径 + ".txt";
+            this.文件路径输出 = 全站仪Xml文件 + ".txt";
         }
 
         /// <summary>
@@ -226,8 +226,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
 
         /// <summary>
-        /// Copies the export to a new file whose path is the input path with every "&lt;" removed,
-        /// rereading it with the system default encoding; later loads read this copy.
+        /// Copies the export to a new file beside it (extension .copy.xml), rereading it with the
+        /// system default encoding; later loads read this copy and the input is left as it is.
         /// </summary>
         string Xml观测值集(string xmlText)
         {
@@ -235,7 +235,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             string text = xmlText;
             string[] array = File.ReadAllLines(text, Encoding.Default);
-            string text2 = text.Replace("<", "");
+            string text2 = Path.ChangeExtension(text.Replace("<", ""), ".copy.xml");
             File.WriteAllLines(text2, array);
 
             return text2;

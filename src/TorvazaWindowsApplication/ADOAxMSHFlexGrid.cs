@@ -67,9 +67,8 @@ namespace Torvaza.TorvazaWindowsApplication
                 if (isEqual)
                 {
                     MSHFG.Row = i;
-                    // ColSel is assigned k and then l, so only l remains as the selection end
-                    // column.
-                    MSHFG.ColSel = k;
+                    // The selection runs from column k to column l.
+                    MSHFG.Col = k;
                     MSHFG.ColSel = l;
                     bool isData = MSHFG.Row > 0;
                     if (isData)

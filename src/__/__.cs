@@ -28,11 +28,10 @@ namespace Torvaza.图像 {
 
 			Bitmap bmPhoto=new System.Drawing.Bitmap(jpg像片文件名);
 			Rectangle rectPhoto=new Rectangle(0,0,bmPhoto.Width,bmPhoto.Height);
-			// Rows are read as Width*3 bytes each, with no per-row padding, so this copy assumes a
-			// 24-bit source whose row length in bytes comes out even.
-			System.Drawing.Imaging.BitmapData bmpDataPhoto=bmPhoto.LockBits(rectPhoto,System.Drawing.Imaging.ImageLockMode.ReadWrite,bmPhoto.PixelFormat);
+			// Both images are read and written as 24-bit rows that are Stride bytes apart.
+			System.Drawing.Imaging.BitmapData bmpDataPhoto=bmPhoto.LockBits(rectPhoto,System.Drawing.Imaging.ImageLockMode.ReadWrite,System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 			IntPtr ptrPhoto=bmpDataPhoto.Scan0;
-			int bytePhoto=bmPhoto.Width*bmPhoto.Height*3;
+			int bytePhoto=bmpDataPhoto.Stride*bmPhoto.Height;
 			byte[] bPhotoRGB=new byte[bytePhoto];
 			
             int left, right, up, down;
@@ -57,11 +56,11 @@ namespace Torvaza.图像 {
             // before UnlockBits.
             System.Runtime.InteropServices.Marshal.Copy(ptrPhoto, bPhotoRGB, 0, bytePhoto);
 
-			Bitmap newPho=new System.Drawing.Bitmap(newWidth,newHeight);
+			Bitmap newPho=new System.Drawing.Bitmap(newWidth,newHeight,System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 			Rectangle rectNew=new Rectangle(0,0,newPho.Width,newPho.Height);
 			System.Drawing.Imaging.BitmapData bmpDataNew=newPho.LockBits(rectNew,System.Drawing.Imaging.ImageLockMode.ReadWrite,newPho.PixelFormat);
 			IntPtr ptrNew=bmpDataNew.Scan0;
-			int byteNew=newPho.Width*newPho.Height*3;//3bytes是24色
+			int byteNew=bmpDataNew.Stride*newPho.Height;//3bytes是24色
 
 			byte[] bNewRGB=new byte[byteNew];
 
@@ -72,9 +71,9 @@ namespace Torvaza.图像 {
 			{
 				for(x=left;x<bmPhoto.Width-right;x++)
 				{
-					bNewRGB[(y-up)*newWidth*3+(x-left)*3]=bPhotoRGB[y*bmPhoto.Width*3+x*3];
-					bNewRGB[(y-up)*newWidth*3+(x-left)*3+1]=bPhotoRGB[y*bmPhoto.Width*3+x*3+1];
-					bNewRGB[(y-up)*newWidth*3+(x-left)*3+2]=bPhotoRGB[y*bmPhoto.Width*3+x*3+2];
+					bNewRGB[(y-up)*bmpDataNew.Stride+(x-left)*3]=bPhotoRGB[y*bmpDataPhoto.Stride+x*3];
+					bNewRGB[(y-up)*bmpDataNew.Stride+(x-left)*3+1]=bPhotoRGB[y*bmpDataPhoto.Stride+x*3+1];
+					bNewRGB[(y-up)*bmpDataNew.Stride+(x-left)*3+2]=bPhotoRGB[y*bmpDataPhoto.Stride+x*3+2];
 				}
 			}
 			System.Runtime.InteropServices.Marshal.Copy(bNewRGB,0,ptrNew,byteNew);
@@ -398,10 +397,8 @@ namespace Torvaza.图像 {
             FileInfo fh = new FileInfo(原图文件路径);
             string 旋转后的文件路径 = 原图文件路径.Replace(fh.Name, "000旋转" + fh.Name);
 
-            // The remainder keeps the sign, and Abs then drops it, so -30 and 30 both rotate by 30
-            // degrees.
+            // The remainder keeps the sign: a negative angle turns counterclockwise.
             float angle = 旋转角 % 360;
-            angle = Math.Abs(angle);
             Image image = Bitmap.FromFile(原图文件路径);
             double cos, sin;
             int width, height;//被旋转图像的长和宽
@@ -410,14 +407,10 @@ namespace Torvaza.图像 {
             cos = Math.Cos(angle * Math.PI / 180);
             //pi/180的作用是把角度转换为弧度，弧度为1时候为57.2958度
             sin = Math.Sin(angle * Math.PI / 180);
-            double Temp = 0.0;
-            // This equals (cos²-sin²)/cos, that is cos(2θ)/cos(θ). At 30° it is 0.866-0.25/0.866 ≈
-            // 0.577.
-            Temp = Math.Abs(cos) - Math.Abs(sin) * Math.Abs(sin) / Math.Abs(cos);
-            // At 30° a 400x300 image gives (346.4+150)/0.577 ≈ 860 wide and (200+259.8)/0.577 ≈
-            // 796 high.
-            int picWidth = (int)((width * Math.Abs(cos) + height * Math.Abs(sin)) / Temp);
-            int picHeight = (int)((width * Math.Abs(sin) + height * Math.Abs(cos)) / Temp);
+            // The canvas is the rotated image's bounding box. At 30° a 400x300 image gives
+            // 346.4+150 ≈ 496 wide and 200+259.8 ≈ 459 high.
+            int picWidth = (int)(width * Math.Abs(cos) + height * Math.Abs(sin));
+            int picHeight = (int)(width * Math.Abs(sin) + height * Math.Abs(cos));
             Bitmap bmp = new Bitmap(picWidth, picHeight);   //创建一个空画板
             Graphics g = Graphics.FromImage(bmp);
             g.InterpolationMode = InterpolationMode.Bilinear;
@@ -459,7 +452,6 @@ namespace Torvaza.图像 {
             // the "000旋转" file from the method above.
             string 旋转后的文件路径 = 原图文件路径.Replace(fh.Name, "000" + fh.Name);
             float 角度 = 旋转角 % 360;
-            角度 = Math.Abs(角度);
             Image 图像 = Bitmap.FromFile(原图文件路径);
             double cos, sin;
             int width, height;//被旋转图像的长和宽
@@ -468,10 +460,9 @@ namespace Torvaza.图像 {
             cos = Math.Cos(角度 * Math.PI / 180);
             //pi/180的作用是把角度转换为弧度，弧度为1时候为57.2958度
             sin = Math.Sin(角度 * Math.PI / 180);
-            // The denominator cos²-sin² is cos(2θ). It turns negative between 45° and 135°, and
-            // the Abs calls below keep the sizes positive.
-            int picWidth = (int)((width * cos + height * sin) / (cos*cos-sin*sin));
-            int picHeight = (int)((-width * sin+height * cos)/ (cos * cos - sin * sin));
+            // The canvas is the rotated image's bounding box.
+            int picWidth = (int)(width * Math.Abs(cos) + height * Math.Abs(sin));
+            int picHeight = (int)(width * Math.Abs(sin) + height * Math.Abs(cos));
             picWidth = Math.Abs(picWidth);
             picHeight = Math.Abs(picHeight);
 
@@ -668,9 +659,9 @@ namespace Torvaza.图像 {
         private static ImageFormat 取得图像类型(object a)
         {
             ImageFormat imageFormat;
-            // The argument must be a string, or this cast throws. Matching is exact and
-            // case-sensitive, so "PNG" falls through to JPEG.
-            string b = (string)a;
+            // The argument must be a string, or this cast throws. Matching ignores case, so "PNG"
+            // gives PNG.
+            string b = ((string)a).ToLower();
             // 确定图象的类型
             bool bb_emf = b == "emf";
             bool bb_Exif = b == "exif";

@@ -62,17 +62,18 @@ namespace Torvaza.图像
             y = xy.Y;
 
             // Row 0 holds the partial derivatives of x with respect to the first six parameters
-            // and zeros for the y parameters; row 1 mirrors this for y. The terms use the image
-            // coordinates xy while the residual uses the model evaluated at XYZ.
-            A[0, 0] = 1d; A[0, 1] = x; A[0, 2] = y;
-            A[0, 3] = x * x; A[0, 4] = x * y; A[0, 5] = y * y;
+            // and zeros for the y parameters; row 1 mirrors this for y. Like the model, the terms
+            // are in the coordinates X, Y of XYZ.
+            double X = XYZ.X, Y = XYZ.Y;
+            A[0, 0] = 1d; A[0, 1] = X; A[0, 2] = Y;
+            A[0, 3] = X * X; A[0, 4] = X * Y; A[0, 5] = Y * Y;
             A[0, 6] = 0d; A[0, 7] = 0d; A[0, 8] = 0d;
             A[0, 9] = 0d; A[0, 10] = 0d; A[0, 11] = 0d;
 
             A[1, 0] = 0d; A[1, 1] = 0d; A[1, 2] = 0d;
             A[1, 3] = 0d; A[1, 4] = 0d; A[1, 5] = 0d;
-            A[1, 6] = 1d; A[1, 7] = x; A[1, 8] = y;
-            A[1, 9] = x * x; A[1, 10] = x * y; A[1, 11] = y * y;
+            A[1, 6] = 1d; A[1, 7] = X; A[1, 8] = Y;
+            A[1, 9] = X * X; A[1, 10] = X * Y; A[1, 11] = Y * Y;
 
             ptTemp = XYZToxy(XYZ, ab);
             // Residual is observed minus computed, which is the constant term the normal equations
@@ -257,13 +258,11 @@ namespace Torvaza.图像
                     Point3D xy = new Point3D(X, Y, 0);
 
                     Point3D xyPIX = XYZToxy(xy, 方向和畸变解算参数);
-                    if (xyPIX.X < 0 || xyPIX.Y < 0 || xyPIX.X > 原图像文件.Width || xyPIX.Y > 原图像文件.Height)
+                    if (xyPIX.X < 0 || xyPIX.Y < 0 || xyPIX.X >= 原图像文件.Width || xyPIX.Y >= 原图像文件.Height)
                     {
                         continue;
                     }
-                    // Offset assumes 3 bytes per pixel. The bounds check admits X equal to the
-                    // width and Y equal to the height, and the cast truncates toward zero, so the
-                    // computed offset is not always within the row or buffer.
+                    // Offset assumes 3 bytes per pixel; the cast truncates toward zero.
                     pixel_old = (int)xyPIX.Y * strideOld + (int)xyPIX.X * 3;
                     pixel_new = Y * stride + X * 3;
                     buffer[pixel_new] = bufferOld[pixel_old];
@@ -333,7 +332,7 @@ namespace Torvaza.图像
                     Point3D xy = new Point3D(x, Y, 0);
 
                     Point3D xyPIX = XYZToxy(xy, 方向和畸变解算参数);
-                    if (xyPIX.X < 0 || xyPIX.Y < 0 || xyPIX.X > Newwidth || xyPIX.Y > Newheight)
+                    if (xyPIX.X < 0 || xyPIX.Y < 0 || xyPIX.X >= Newwidth || xyPIX.Y >= Newheight)
                     {
                         File.AppendAllText(@"d:/log.txt", xyPIX.X.ToString("#") + "," + xyPIX.Y.ToString("#") + Environment.NewLine);
                         continue;

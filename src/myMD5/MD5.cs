@@ -301,7 +301,6 @@ namespace myMD5
         public MD5()
         {
             InitializeRuntime();
-            PVy0rRt0hhDdl7vwv0(this);
         }
 
         static MD5()
@@ -313,12 +312,12 @@ namespace myMD5
 
         internal static long ShiftLeft(long value, long bits)
         {
-            return ahahHmmT6(value, bits);
+            return (value << (int)bits) & 4294967295L;
         }
 
         internal static long ShiftRight(long value, long bits)
         {
-            return gH2t5V6P2(value, bits);
+            return (value & 4294967295L) >> (int)bits;
         }
 
         internal static object LookupString(int index)
@@ -328,7 +327,6 @@ namespace myMD5
 
         internal static void InitializeRuntime()
         {
-            kDAYwPu5ndFOh3NqOp.HWFULSopCyIHD18Dd6.CtGksguzqMGgV();
         }
     }
 }

@@ -213,8 +213,8 @@ namespace Torvaza.torvazaDirectoryFile
             path = FileC.FileName;
             if (path.Trim() != "")
             {
-                strTxt = File.ReadAllText(path, System.Text.Encoding.Default);
-                File.WriteAllText(path + suffix, Convert.ToBase64String(Encoding.UTF8.GetBytes(strTxt)));
+                strTxt = Convert.ToBase64String(File.ReadAllBytes(path));
+                File.WriteAllText(path + suffix, strTxt);
                 MessageBox.Show("成功选择了" + suffix + "\r\n  文件:", "影美多媒体应用系统");
             }
         }
@@ -238,7 +238,7 @@ namespace Torvaza.torvazaDirectoryFile
             if (path.Trim() != "")
             {
                 strTxt = File.ReadAllText(path, System.Text.Encoding.Default);
-                File.WriteAllText(path + suffix, Encoding.UTF8.GetString(Convert.FromBase64String(strTxt)));
+                File.WriteAllBytes(path + suffix, Convert.FromBase64String(strTxt));
                 MessageBox.Show("成功选择了" + suffix + "\r\n  文件:", "影美多媒体应用系统");
             }
         }

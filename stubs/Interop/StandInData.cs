@@ -1,6 +1,7 @@
 // Shared by the stand-ins for SQL Server (stubs/SqlServer), ADODB and SQLDMO: where their
 // databases live. One SQLite file per database name in one data folder; the folder is the
-// TORVAZA_SQL_DATA environment variable, else torvaza-sql under the temporary folder.
+// TORVAZA_SQL_DATA environment variable, else torvaza-sql under the temporary folder; and the
+// SQL Server catalogue (sysobjects, information_schema.tables) those databases show.
 using System;
 using System.IO;
 using Mono.Data.Sqlite;
@@ -39,6 +40,27 @@ namespace Torvaza.Stubs
             var connection = new SqliteConnection("Data Source=" + path);
             connection.Open();
             return connection;
+        }
+
+        /// <summary>
+        /// Shows on an open connection the SQL Server catalogue the project's queries read, over
+        /// the user tables and views of its main database: sysobjects (name, xtype 'U', status)
+        /// and information_schema.tables (table_name, table_type 'BASE TABLE' or 'VIEW'), their
+        /// text compared case-insensitively as SQL Server's default collation does. Call it before
+        /// each statement: information_schema.tables is filled afresh from the database.
+        /// </summary>
+        public static void Catalogue(SqliteConnection connection)
+        {
+            const string user = "FROM main.sqlite_master WHERE substr(name, 1, 7) <> 'sqlite_'";
+            bool attached;
+            using (var command = new SqliteCommand("SELECT count(*) FROM pragma_database_list WHERE name = 'information_schema'", connection))
+                attached = Convert.ToInt32(command.ExecuteScalar()) > 0;
+            string sql = attached ? "" : "ATTACH DATABASE ':memory:' AS information_schema;"
+                + "CREATE TABLE information_schema.tables (table_name TEXT COLLATE NOCASE, table_type TEXT COLLATE NOCASE);"
+                + "CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, 'U' COLLATE NOCASE AS xtype, 1 AS status " + user + " AND type = 'table';";
+            sql += "DELETE FROM information_schema.tables;"
+                + "INSERT INTO information_schema.tables SELECT name, CASE type WHEN 'table' THEN 'BASE TABLE' ELSE 'VIEW' END " + user + " AND type IN ('table', 'view');";
+            using (var command = new SqliteCommand(sql, connection)) command.ExecuteNonQuery();
         }
     }
 }

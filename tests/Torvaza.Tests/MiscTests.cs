@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using Torvaza.TorvazaWindowsApplication;
+using Xunit;
+
+namespace Torvaza.Tests
+{
+    public class MiscTests
+    {
+        [Theory]
+        [InlineData("2147483648", 3, 2.00)]
+        [InlineData("128", 1, 0.13)]   // 0.125: the midpoint goes away from zero
+        [InlineData("1000", 0, 1000)]
+        public void ConvertBytes(string b, int n, double expect)
+        {
+            Assert.Equal((decimal)expect, Utility.ConvertBytes(b, n));
+        }
+
+        [Fact]
+        public void StripHTML_DropsTagsAndScriptsDecodesEntities()
+        {
+            Assert.Equal("Hello   World&\"x\"", studyClass.StripHTML("<p class='a'>Hello&nbsp;<b>World</b></p><script>alert(1)</script>&amp;&quot;x&quot;"));
+            // &lt; and &gt; decode to brackets that are then removed
+            Assert.Equal("b", studyClass.StripHTML("&lt;b&gt;"));
+        }
+
+        private static string 文件夹(params string[] names)
+        {
+            string dir = Ui.TempDir();
+            foreach (string n in names) File.WriteAllText(Path.Combine(dir, n), n);
+            return dir;
+        }
+
+        private static string[] 内容(string dir)
+        {
+            return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Path.GetFileName(f) + "=" + File.ReadAllText(f)).ToArray();
+        }
+
+        [Theory]
+        [InlineData(true, "图1.txt=a.txt", "图2.txt=b.txt", "图3.dat=c.dat")]
+        [InlineData(false, "图1.dat=c.dat", "图2.txt=b.txt", "图3.txt=a.txt")]
+        public void 批量更名文件名_NumbersInSortedOrder(bool 顺序, string f1, string f2, string f3)
+        {
+            string dir = 文件夹("b.txt", "c.dat", "a.txt");
+            文件更名.批量更名文件名("图{0}", dir, 顺序);
+            Assert.Equal(new[] { f1, f2, f3 }, 内容(dir));
+        }
+
+        [Fact]
+        public void 批量更名文件名_WithoutOrder_NumbersEveryFile()
+        {
+            string dir = 文件夹("x.txt", "y.txt");
+            文件更名.批量更名文件名("No{0:00}", dir);
+            var got = 内容(dir);
+            Assert.Equal(new[] { "No01.txt", "No02.txt" }, got.Select(s => s.Split('=')[0]));
+            Assert.Equal(new[] { "=x.txt", "=y.txt" }, got.Select(s => s.Substring(8)).OrderBy(s => s));
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Torvaza.Stubs;
+using Xunit;
+
+namespace Torvaza.Tests
+{
+    /// <summary>D6: the field-chooser dialog over an ADO connection to a database of several tables.</summary>
+    public class SelectFieldsTests : IDisposable
+    {
+        const string Db = "h3_fields";
+        const string Key = @"SOFTWARE\Microsoft\Jet\4.0\Engines\SelectFields";
+        readonly ADODB.Connection cn;
+
+        public SelectFieldsTests()
+        {
+            SqliteDb.Make(Db, "create table customer(id integer primary key, name text, phone text);"
+                + "create table Orders(no integer, cust integer); create view Big as select * from Orders where no > 100;");
+            cn = new TorvazaADODBApplication().ADOConnnectionMDF("localhost", Db, "sa", "pw");
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            SelectFields.TableNameFieldNames.Clear();
+        }
+
+        public void Dispose()
+        {
+            cn.Close();
+            File.Delete(StandInData.FileFor(Db));
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            SelectFields.TableNameFieldNames.Clear();
+        }
+
+        private static string[] Shape(TreeNode root)
+        {
+            return root.Nodes.Cast<TreeNode>().Select(t => t.Text + ":" + string.Join(",", t.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Checked ? "+" : "")))).ToArray();
+        }
+
+        [Fact] // D6: every table and view of the database in name order (case-insensitive), with its columns
+        public void CreatDBTree_ListsTablesAndViews()
+        {
+            using (var dialog = new SelectFields(cn))
+            {
+                Assert.Equal(new[] { Db, "localhost" }, new[] { dialog.DataName1, dialog.ServerName1 });
+                var tree = new TreeView();
+                dialog.CreatDBTree(cn, tree);
+                Assert.Equal(Db, tree.Nodes[0].Text);
+                Assert.Equal(new[] { "Big:no,cust", "customer:id,name,phone", "Orders:no,cust" }, Shape(tree.Nodes[0]));
+            }
+        }
+
+        [Fact] // D6: choices made in the dialog shape the SQL, and are read back from the registry later
+        public void Dialog_ChoicesSavedAndReadBack()
+        {
+            var dialog = new SelectFields(cn);
+            Assert.Equal("select customer.id,customer.name,customer.phone,Orders.no,Orders.cust   FROM       customer,Orders  ",
+                dialog.OnTablesFieldsNamePackSQLSentence("customer,Orders"));
+            string[] shown = null;
+            Ui.Run(() => dialog.ShowDialog(), f =>
+            {
+                if (!(f is SelectFields)) return false;
+                TreeNode root = Ui.Get<TreeView>(f, "treeViewSelected").Nodes[0];
+                shown = Shape(root);
+                root.Nodes.Cast<TreeNode>().First(t => t.Text == "customer").Nodes.Cast<TreeNode>().First(c => c.Text == "phone").Checked = false;
+                f.Width = 700;
+                return Ui.Click(Ui.Get<Button>(f, "btnOK"));
+            });
+            Assert.Equal(new[] { "customer:id+,name+,phone+", "Orders:no+,cust+" }, shown);
+            string chosen = "select customer.id,customer.name,Orders.no,Orders.cust   FROM       customer,Orders  ";
+            Assert.Equal(chosen, dialog.OnTablesFieldsNamePackSQLSentence("customer,Orders"));
+
+            SelectFields.TableNameFieldNames.Clear();
+            var later = new SelectFields(cn);
+            Assert.Equal(700, later.Width);
+            later.GetTableNameFieldNamesFromRegToList();
+            Assert.Equal(chosen, later.OnTablesFieldsNamePackSQLSentence("customer,Orders"));
+        }
+    }
+}

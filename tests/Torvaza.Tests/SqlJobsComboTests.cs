@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Torvaza.Tests
+{
+    /// <summary>
+    /// D3 combo-box writes (TorvazaDataBaseApplication.cs:1016, 1048, 1088) go to SqlConnection in the
+    /// class's own SqlClient form, as its reads do; they log in with integrated security, so they
+    /// need the Kerberos ticket of the "Integrated-security logins" set-up.
+    /// </summary>
+    public class SqlJobsComboTests
+    {
+        const string Db = "sqljobs";
+        readonly TorvazaDataBaseApplication app = new TorvazaDataBaseApplication();
+
+        public SqlJobsComboTests()
+        {
+            SqlStandIn.Exec(Db, "drop table if exists 地类; create table 地类(名称 nvarchar(20), 说明 nvarchar(50));"
+                + "insert into 地类 values('旱地', null), ('水田', '水稻')");
+        }
+
+        [Fact] // :1016 the delete reaches the server (before: SqlConnection refused the OLE DB Provider keyword)
+        public void DeleteComboBoxTextFromDB_删除语句到达服务器()
+        {
+            var box = new ComboBox { Text = "水田" };
+            var shown = SqlStandIn.Dialogs(() => app.DeleteComboBoxTextFromDB(SqlStandIn.Server, Db, "地类", "名称", box, new KeyEventArgs(Keys.Delete)));
+            // T-SQL's DELETE without FROM, written as it is, is SQLite's syntax error.
+            Assert.Contains("near \"地类\": syntax error", Assert.Single(shown));
+            Assert.Equal(new object[] { "旱地", "水田" }, box.Items.Cast<object>());
+            Assert.Equal("", box.Text);
+        }
+
+        [Theory] // :1048 a new name is inserted and the box refilled; a known one is not
+        [InlineData("园地", true, new[] { "旱地", "水田", "园地" })]
+        [InlineData("旱地", false, new[] { "旱地", "水田" })]
+        public void RefreshComboBox_新名称写入(string text, bool added, string[] rows)
+        {
+            var box = new ComboBox { Text = text };
+            Assert.Equal(added, app.RefreshComboBox(SqlStandIn.Server, Db, "地类", "名称", box));
+            Assert.Equal(rows, SqlStandIn.Rows(Db, "select 名称 from 地类 order by rowid"));
+            Assert.Equal(added ? rows : new string[0], box.Items.Cast<string>());
+            Assert.Equal(text, box.Text);
+        }
+
+        [Fact] // :1088 the text box's content is written to the title's row
+        public void RefreshComboBoxAndTextBox_内容写入()
+        {
+            var box = new ComboBox { Text = "旱地" };
+            Assert.True(app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" }));
+            Assert.Equal(new[] { "旱地|小麦", "水田|水稻" }, SqlStandIn.Rows(Db, "select 名称, 说明 from 地类 order by rowid"));
+            Assert.False(app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" }));
+        }
+    }
+}
