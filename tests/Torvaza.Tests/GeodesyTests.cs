@@ -95,6 +95,21 @@ namespace Torvaza.Tests
             Assert.InRange(e2 - (2 / 扁率倒数 - 1 / (扁率倒数 * 扁率倒数)), -1e-10, 1e-10);
         }
 
+        [Fact] // 椭球参数 of 54/80/84 against a and f: b = a(1-f), e² = 2f-f², e′² = e²/(1-e²), c = a²/b
+        public void 椭球参数自洽()
+        {
+            椭球参数 p = new 椭球参数();
+            double[,] v = { { p.a54, p.扁率54, p.b54, p.e254, p.e1254, p.c54 }, { p.a80, p.扁率80, p.b80, p.e280, p.e1280, p.c80 }, { p.a84, p.扁率84, p.b84, p.e284, p.e1284, p.c84 } };
+            for (int i = 0; i < 3; i++)
+            {
+                double a = v[i, 0], f = v[i, 1], e2 = 2 * f - f * f;
+                Assert.Equal(a * (1 - f), v[i, 2], 1e-4);
+                Assert.Equal(e2, v[i, 3], 1e-13);
+                Assert.Equal(e2 / (1 - e2), v[i, 4], 1e-13);
+                Assert.Equal(a / (1 - f), v[i, 5], 1e-4);
+            }
+        }
+
         [Fact] // 椭球自定义 keeps the flattening itself, like the other ellipsoids, not its inverse
         public void 自定义椭球扁率()
         {

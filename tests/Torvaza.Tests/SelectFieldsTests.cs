@@ -76,5 +76,13 @@ namespace Torvaza.Tests
             later.GetTableNameFieldNamesFromRegToList();
             Assert.Equal(chosen, later.OnTablesFieldsNamePackSQLSentence("customer,Orders"));
         }
+
+        [Fact] // D6: the plain-text pair of writer and reader meet as well
+        public void PlainTextChoices_SavedAndReadBack()
+        {
+            new SelectFields().SaveTableAndFieldsNameToReg_1("客户", "编号,名称");
+            new SelectFields().GetTableNameFieldNamesFromRegToList_1();
+            Assert.Equal(new[] { "客户:编号,名称" }, SelectFields.TableNameFieldNames.Select(t => t.TableName + ":" + t.FieldName));
+        }
     }
 }
