@@ -358,7 +358,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             dblRadToD = RadinToDegree(radin) + 1E-10;
             intDMS = (int)Math.Floor(dblRadToD);
             intMin = (int)Math.Floor((dblRadToD - intDMS) * 60);
-            dblSec = ((dblRadToD - intDMS) * 60 - intMin) * 60;
+            dblSec = Math.Round(((dblRadToD - intDMS) * 60 - intMin) * 60);
+            if (dblSec >= 60) { dblSec -= 60; intMin++; }
+            if (intMin >= 60) { intMin -= 60; intDMS++; }
             funStr = intDMS.ToString() + "°";
             if (intMin < 10)
             {
@@ -368,8 +370,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 funStr = funStr + intMin.ToString() + "′";
             }
-            // Seconds are rounded to whole units without a carry, so a value near 60 prints as 60″
-            // and does not roll over into the minutes.
+            // Seconds are rounded to whole units above, with 60″ carried into the minutes.
             funStr = funStr + dblSec.ToString("0.") + "″";
             if (intSign == 1)
             {

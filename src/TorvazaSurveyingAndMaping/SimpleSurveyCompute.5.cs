@@ -33,9 +33,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             DMS = RadinToDegree(radin) + 0.0000000001;
             a = Convert.ToInt32(Math.Floor(DMS));
             b = Convert.ToInt32(Math.Floor((DMS - a) * 60));
-            // Seconds keep their fraction here; rounding to d places happens only when the text is
-            // built, so a result such as 59.99995 rounded to 60 is not carried into the minutes.
-            S = ((DMS - a) * 60 - b) * 60;
+            // Seconds are rounded to d places here, and a result such as 59.99995 rounded to 60 is
+            // carried into the minutes (and on into the degrees).
+            S = Math.Round(((DMS - a) * 60 - b) * 60, d);
+            if (S >= 60) { S -= 60; b++; }
+            if (b >= 60) { b -= 60; a++; }
             str = a.ToString() + "°";
             Yes = b < 10;
             if (Yes) { str = str + "0" + b.ToString() + "′"; }

@@ -11,14 +11,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         SimpleSurveyCompute SS = new SimpleSurveyCompute();
 
         /// <summary>
-        /// 弧度转度分秒数值，秒取4位小数；先取整到0.0001″，使59.99996″进到下一分而不写成60″
-        /// </summary>
-        double 到度分秒(double 弧度)
-        {
-            return SS.RadinToDpMS(Math.Round(弧度 * 206264.80624709636 * 1e4) / 1e4 / 206264.80624709636, 4);
-        }
-
-        /// <summary>
         /// 根据坐标系确定地球参数：长半轴a，第一偏心率平方e2，扁率f（坐标系串同GeodeticSurvey.选择椭球）
         /// </summary>
         public static void 根据坐标系确定地球参数(string 坐标系, out double a, out double e2, out double f)
@@ -59,7 +51,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 if (Math.Abs(B1 - B) < 1e-14) { B = B1; break; }
                 B = B1;
             }
-            return new Point3D(到度分秒(B), 到度分秒(L), H);
+            return new Point3D(SS.RadinToDpMS(B, 4), SS.RadinToDpMS(L, 4), H);
         }
 
         /// <summary>
@@ -76,8 +68,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 int 带号 = (int)(NxEyH[i, 1] / 1000000);
                 double 中央子午线 = 带号 == 0 ? 0 : (分带.Trim() == "3" ? 3 * 带号 : 6 * 带号 - 3);
                 double[] Bl = GeodeticSurvey.高斯反算(NxEyH[i, 0], GeodeticSurvey.自然横坐标(NxEyH[i, 1], true), 椭球体);
-                BLH[i, 0] = 到度分秒(Bl[0]);
-                BLH[i, 1] = 到度分秒(Bl[1] + SS.DegreeToRadin(中央子午线));
+                BLH[i, 0] = SS.RadinToDpMS(Bl[0], 4);
+                BLH[i, 1] = SS.RadinToDpMS(Bl[1] + SS.DegreeToRadin(中央子午线), 4);
                 BLH[i, 2] = NxEyH[i, 2];
             }
             return BLH;

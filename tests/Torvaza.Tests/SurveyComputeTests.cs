@@ -33,6 +33,13 @@ namespace Torvaza.Tests
         }
 
         [Fact]
+        public void SecondsRoundedToSixtyCarryIntoTheMinutes()
+        {
+            Assert.Equal(8.3000, sc.RadinToDpMS(Rad(8, 29, 59.99996), 4), 9);
+            Assert.Equal("9°00′0″", sc.RadinToDMSString(Rad(8, 59, 59.7)));
+        }
+
+        [Fact]
         public void RadinToDpMSKeepsTheLeadingZeroOfSeconds()
         {
             Assert.Equal(8.300550, sc.RadinToDpMS(Rad(8, 30, 5.5), 4), 9);
