@@ -682,7 +682,12 @@ namespace Torvaza {
         public static void Print_DataGridView() {
             PrintFields.Clear();
             foreach (DataGridViewColumn dc in dgv.Columns) {
-                if (dc.Visible) PrintFields.Add(dc.HeaderText);
+                if (!dc.Visible) continue;
+                PrintFields.Add(dc.HeaderText);
+                // Mono's column InheritedStyle leaves out the grid's default style; the header is
+                // then measured and drawn with the grid's font and colour.
+                if (dc.InheritedStyle.Font == null) dc.DefaultCellStyle.Font = dgv.DefaultCellStyle.Font;
+                if (dc.InheritedStyle.ForeColor.IsEmpty) dc.DefaultCellStyle.ForeColor = dgv.DefaultCellStyle.ForeColor;
             }
             myPrintDoc.BeginPrint -= myPrintDocument_BeginPrint;
             myPrintDoc.BeginPrint += myPrintDocument_BeginPrint;

@@ -65,7 +65,7 @@ namespace Torvaza.TorvazaWindowsApplication {
             DateTime today = DateAndTime.Today;
             // Conversion.Str puts a leading space before non-negative numbers, so Trim is needed
             // or the year and month would carry a space.
-            return Microsoft.VisualBasic.Conversion.Str(DateAndTime.Year(today)).Trim() + "<year-month separator>" + Microsoft.VisualBasic.Conversion.Str(DateAndTime.Month(today)).Trim() + "<first-day suffix>";
+            return Conversion.Str(DateAndTime.Year(today)).Trim() + "<year-month separator>" + Conversion.Str(DateAndTime.Month(today)).Trim() + "<first-day suffix>";
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -79,7 +79,7 @@ namespace Torvaza.TorvazaWindowsApplication {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MonthFirstDate1(string Date1) {
             DateTime date = DateTime.Parse(Date1);
-            return Microsoft.VisualBasic.Conversion.Str(DateAndTime.Year(date)).Trim() + "<year-month separator>" + Microsoft.VisualBasic.Conversion.Str(DateAndTime.Month(date)).Trim() + "<first-day suffix>";
+            return Conversion.Str(DateAndTime.Year(date)).Trim() + "<year-month separator>" + Conversion.Str(DateAndTime.Month(date)).Trim() + "<first-day suffix>";
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

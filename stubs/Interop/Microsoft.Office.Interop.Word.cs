@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -123,6 +122,7 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<object> 块 = new List<object>();
         internal Documents 所属;
         internal string 文件名;
+        bool 存为网页;
         /// <summary>The selection: start and end as positions in the document's text.</summary>
         internal int 选区起点, 选区终点;
         readonly PageSetup pageSetup = new PageSetup();
@@ -164,17 +164,17 @@ namespace Microsoft.Office.Interop.Word
             ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
             ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
         {
-            bool 网页 = FileFormat != null && !(FileFormat is Missing) && Convert.ToInt32(FileFormat) == 8;
+            存为网页 = FileFormat != null && !(FileFormat is Missing) && Convert.ToInt32(FileFormat) == 8;
             文件名 = Path.GetFullPath(Convert.ToString(FileName));
-            File.WriteAllText(文件名, 网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
+            File.WriteAllText(文件名, 存为网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
         }
 
-        /// <summary>Closes the document; it is saved first only when SaveChanges is wdSaveChanges and it has a file.</summary>
+        /// <summary>Closes the document; when SaveChanges is wdSaveChanges and it has a file, it is saved there first as before.</summary>
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
             if (SaveChanges is WdSaveOptions && (WdSaveOptions)SaveChanges == WdSaveOptions.wdSaveChanges && 文件名 != null)
             {
-                object 名 = 文件名, 格式 = 文件名.EndsWith(".html", StringComparison.OrdinalIgnoreCase) || 文件名.EndsWith(".htm", StringComparison.OrdinalIgnoreCase) ? (object)8 : Missing.Value, 缺 = Missing.Value;
+                object 名 = 文件名, 格式 = 存为网页 ? (object)8 : Missing.Value, 缺 = Missing.Value;
                 SaveAs(ref 名, ref 格式, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺);
             }
             if (所属 == null) return;
@@ -361,17 +361,22 @@ namespace Microsoft.Office.Interop.Word
             foreach (object b in 块)
             {
                 Paragraph p = b as Paragraph;
-                if (p != null) { sb.Append("<p>").Append(WebUtility.HtmlEncode(p.文字)).Append("</p>\r\n"); continue; }
+                if (p != null) { sb.Append("<p>").Append(网页转义(p.文字)).Append("</p>\r\n"); continue; }
                 sb.Append("<table border=1>\r\n");
                 foreach (Row row in ((Table)b).行)
                 {
                     sb.Append("<tr>");
-                    foreach (Cell c in row.单元格) sb.Append("<td>").Append(WebUtility.HtmlEncode(c.文字)).Append("</td>");
+                    foreach (Cell c in row.单元格) sb.Append("<td>").Append(网页转义(c.文字)).Append("</td>");
                     sb.Append("</tr>\r\n");
                 }
                 sb.Append("</table>\r\n");
             }
             return sb.Append("</body>\r\n</html>\r\n").ToString();
+        }
+
+        static string 网页转义(string 文字)
+        {
+            return 文字.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
     }
 
@@ -529,7 +534,9 @@ namespace Microsoft.Office.Interop.Word
                     while (i + 1 < 文.Length && 文[i + 1] == ' ') i++;
                     止.Add(i + 1);
                 }
-                if (止.Count == 0 || 止.Last() < 文.Length) 止.Add(文.Length);
+                // What follows the last stop (the paragraph or cell mark) belongs to the last sentence.
+                if (止.Count > 0 && 文.Substring(止.Last()).Trim('\r', '\a', ' ') == "") 止[止.Count - 1] = 文.Length;
+                else 止.Add(文.Length);
                 if (Index < 1 || Index > 止.Count) throw 错误.无此成员();
                 int 起 = Index == 1 ? 0 : 止[Index - 2];
                 return new Range(范围.文档, null, 范围.Start + 起, 范围.Start + 止[Index - 1]);

@@ -23,9 +23,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
 namespace Torvaza.TorvazaWindowsApplication
 {
-    // Found before Microsoft.VisualBasic.Conversion by the files of this namespace.
+    // Found before Microsoft.VisualBasic.Conversion by the files of this namespace; Str is
+    // Visual Basic's own, handed on.
     public static class Conversion
     {
         public static string Chr(int id) { return ""; }
+
+        public static string Str(object number) { return Microsoft.VisualBasic.Conversion.Str(number); }
     }
 }

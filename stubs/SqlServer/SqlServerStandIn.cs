@@ -1,7 +1,8 @@
 // Stands in for Microsoft SQL Server: listens on 127.0.0.1, speaks the part of TDS 7.4 (MS-TDS)
-// that System.Data.SqlClient uses (PRELOGIN without encryption, LOGIN7 with a SQL login, SQL
-// batches, RPC sp_executesql) and hands each statement as it is to SQLite through
-// Mono.Data.Sqlite, one database file per database name (StandInData).
+// that System.Data.SqlClient uses (PRELOGIN without encryption, LOGIN7 with a SQL login or with an
+// integrated-security token that GSSAPI checks (kerberos/setup.sh makes the realm and keytab), SQL
+// batches, RPC sp_executesql) and hands each statement as it is to SQLite through Mono.Data.Sqlite,
+// one database file per database name (StandInData).
 // Usage: mono SqlServerStandIn.exe <port> [data folder]
 using System;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -187,9 +189,9 @@ namespace Torvaza.Stubs.SqlServer
         }
 
         /// <summary>
-        /// LOGIN7: any SQL login and password is taken; the database named in the login (master when
-        /// none) picks the SQLite file. A login that carries an integrated-security (SSPI) token is
-        /// refused here.
+        /// LOGIN7: any SQL login and password is taken; a login that carries an integrated-security
+        /// (SSPI) token is taken once GSSAPI accepts the token (Accept). The database named in the
+        /// login (master when none) picks the SQLite file.
         /// </summary>
         bool Login(byte[] m)
         {
@@ -197,9 +199,10 @@ namespace Torvaza.Stubs.SqlServer
             string database = field(68);
             if (database == "") database = "master";
             int sspiLength = BitConverter.ToUInt16(m, 80);
-            if ((m[25] & 0x80) != 0 || sspiLength > 0)
+            string refused = (m[25] & 0x80) != 0 || sspiLength > 0 ? Accept(Slice(m, BitConverter.ToUInt16(m, 78), sspiLength)) : null;
+            if (refused != null)
             {
-                Send(ErrorAnswer("Login failed: integrated security is not accepted by this stand-in.", false));
+                Send(ErrorAnswer("Login failed: " + refused, false));
                 return false;
             }
             try
@@ -225,6 +228,49 @@ namespace Torvaza.Stubs.SqlServer
             Done(w, 0xFD, 0, 0, 0);
             Send(w);
             return true;
+        }
+
+        /// <summary>
+        /// Integrated security: hands the client's token (SPNEGO/Kerberos) to the machine's GSSAPI,
+        /// which checks it with the service key of the keytab KRB5_KTNAME names; while GSSAPI needs
+        /// more legs, its reply goes back in an SSPI token and the client's next SSPI message is
+        /// taken. Null once the context is complete, else GSSAPI's reason.
+        /// </summary>
+        string Accept(byte[] token)
+        {
+            IntPtr context = IntPtr.Zero;
+            try
+            {
+                while (true)
+                {
+                    uint major, minor, released;
+                    var output = new Gss.Buffer();
+                    GCHandle pinned = GCHandle.Alloc(token, GCHandleType.Pinned);
+                    try
+                    {
+                        var input = new Gss.Buffer { Length = (UIntPtr)token.Length, Value = pinned.AddrOfPinnedObject() };
+                        major = Gss.gss_accept_sec_context(out minor, ref context, IntPtr.Zero, ref input, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, ref output, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+                    }
+                    finally { pinned.Free(); }
+                    byte[] reply = new byte[(int)output.Length];
+                    if (reply.Length > 0) Marshal.Copy(output.Value, reply, 0, reply.Length);
+                    Gss.gss_release_buffer(out released, ref output);
+                    if ((major & 0xFFFF0000) != 0) return Gss.Status(major, 1) + " " + Gss.Status(minor, 2);
+                    if (major != 1) return null; // GSS_S_COMPLETE
+                    BinaryWriter w = Writer();
+                    w.Write((byte)0xED);
+                    w.Write((ushort)reply.Length);
+                    w.Write(reply);
+                    Send(w);
+                    byte type;
+                    if ((token = ReadMessage(out type)) == null || type != 0x11) return "the client sent no SSPI message.";
+                }
+            }
+            finally
+            {
+                uint minor;
+                if (context != IntPtr.Zero) Gss.gss_delete_sec_context(out minor, ref context, IntPtr.Zero);
+            }
         }
 
         /// <summary>Offset after ALL_HEADERS, which TDS 7.2 and later put before a batch or RPC.</summary>
@@ -490,6 +536,43 @@ namespace Torvaza.Stubs.SqlServer
                 case TypeCode.DateTime: return 'd';
                 default: return t == typeof(byte[]) ? 'x' : 's';
             }
+        }
+    }
+
+    /// <summary>The calls of the machine's GSSAPI (MIT libgssapi_krb5) that Accept makes.</summary>
+    static class Gss
+    {
+        const string Library = "libgssapi_krb5.so.2";
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct Buffer
+        {
+            public UIntPtr Length;
+            public IntPtr Value;
+        }
+
+        [DllImport(Library)]
+        public static extern uint gss_accept_sec_context(out uint minor, ref IntPtr context, IntPtr acceptorCredential, ref Buffer input, IntPtr channelBindings,
+            IntPtr sourceName, IntPtr mechanism, ref Buffer output, IntPtr flags, IntPtr timeValid, IntPtr delegatedCredential);
+
+        [DllImport(Library)]
+        public static extern uint gss_release_buffer(out uint minor, ref Buffer buffer);
+
+        [DllImport(Library)]
+        public static extern uint gss_delete_sec_context(out uint minor, ref IntPtr context, IntPtr output);
+
+        [DllImport(Library)]
+        static extern uint gss_display_status(out uint minor, uint status, int type, IntPtr mechanism, ref uint more, ref Buffer text);
+
+        /// <summary>GSSAPI's text for a major (type 1) or mechanism's (type 2) status code.</summary>
+        public static string Status(uint status, int type)
+        {
+            uint minor, more = 0;
+            var text = new Buffer();
+            if (gss_display_status(out minor, status, type, IntPtr.Zero, ref more, ref text) != 0) return "GSSAPI status " + status + ".";
+            string shown = Marshal.PtrToStringAnsi(text.Value, (int)text.Length);
+            gss_release_buffer(out minor, ref text);
+            return shown + ".";
         }
     }
 }

@@ -37,7 +37,9 @@ namespace Torvaza.Tests
         public void RefreshComboBox_新名称写入(string text, bool added, string[] rows)
         {
             var box = new ComboBox { Text = text };
-            Assert.Equal(added, app.RefreshComboBox(SqlStandIn.Server, Db, "地类", "名称", box));
+            bool result = !added;
+            Assert.Empty(SqlStandIn.Dialogs(() => result = app.RefreshComboBox(SqlStandIn.Server, Db, "地类", "名称", box)));
+            Assert.Equal(added, result);
             Assert.Equal(rows, SqlStandIn.Rows(Db, "select 名称 from 地类 order by rowid"));
             Assert.Equal(added ? rows : new string[0], box.Items.Cast<string>());
             Assert.Equal(text, box.Text);
@@ -47,9 +49,14 @@ namespace Torvaza.Tests
         public void RefreshComboBoxAndTextBox_内容写入()
         {
             var box = new ComboBox { Text = "旱地" };
-            Assert.True(app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" }));
+            var results = new bool[2];
+            Assert.Empty(SqlStandIn.Dialogs(() =>
+            {
+                results[0] = app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" });
+                results[1] = app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" });
+            }));
+            Assert.Equal(new[] { true, false }, results);
             Assert.Equal(new[] { "旱地|小麦", "水田|水稻" }, SqlStandIn.Rows(Db, "select 名称, 说明 from 地类 order by rowid"));
-            Assert.False(app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "名称", "说明", box, new TextBox { Text = "小麦" }));
         }
     }
 }

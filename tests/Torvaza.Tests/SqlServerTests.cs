@@ -42,7 +42,7 @@ namespace Torvaza.Tests
         }
 
         /// <summary>
-        /// Runs the action, answering each message box it shows with the button of that result
+        /// Runs the action, answering each message box it shows with the button of that name
         /// (closing it when it has none); returns the captions and texts shown.
         /// </summary>
         public static List<string> Dialogs(Action action, DialogResult answer = DialogResult.None)
@@ -55,7 +55,7 @@ namespace Torvaza.Tests
                 {
                     var text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                     shown.Add(f.Text + "|" + text?.GetValue(f));
-                    Button button = f.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == answer);
+                    Button button = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == answer.ToString());
                     if (button != null) button.PerformClick(); else f.Close();
                 }
             };

@@ -19,7 +19,8 @@ namespace Torvaza.Tests
             var f = new frm缩略图();
             var steps = new Func<Form, bool>[] { x => first(f) }.Concat(more)
                 .Concat(new Func<Form, bool>[] { Ui.Ok, x => { f.Close(); return true; } }).ToArray();
-            Ui.Run(() => f.ShowDialog(), steps);
+            // disposed here, so the message box and file dialog it owned are let go before they are finalized
+            Ui.Run(() => { using (f) f.ShowDialog(); }, steps);
         }
 
         private static bool 确定(Form f)
@@ -51,6 +52,21 @@ namespace Torvaza.Tests
                 Assert.Equal(new Size(40, 30), a.Size);
                 Assert.Equal(new Size(20, 15), b.Size);
             }
+        }
+
+        [Theory]
+        [InlineData(false, 1)]  // no folder chosen: only the closing message
+        [InlineData(true, 2)]   // no *.JPG in the folder: told so first
+        public void Batch_WithoutFolderOrFiles_MakesNothing(bool 选定, int 消息数)
+        {
+            string dir = Ui.TempDir();
+            ImageTests.图(dir, "a.png", 20, 20, 4, ImageFormat.Png);
+            运行(f =>
+            {
+                文件夹(f, 选定 ? dir : "");
+                return 确定(f);
+            }, Enumerable.Repeat<Func<Form, bool>>(Ui.Ok, 消息数 - 1).ToArray());
+            Assert.Equal(new[] { "a.png" }, Directory.GetFiles(dir).Select(Path.GetFileName));
         }
 
         [Fact]
