@@ -256,7 +256,7 @@ namespace Torvaza.Stubs.SqlServer
                     if (reply.Length > 0) Marshal.Copy(output.Value, reply, 0, reply.Length);
                     Gss.gss_release_buffer(out released, ref output);
                     if ((major & 0xFFFF0000) != 0) return Gss.Status(major, 1) + " " + Gss.Status(minor, 2);
-                    if (major != 1) return null; // GSS_S_COMPLETE
+                    if ((major & 1) == 0) return null; // complete: no GSS_S_CONTINUE_NEEDED
                     BinaryWriter w = Writer();
                     w.Write((byte)0xED);
                     w.Write((ushort)reply.Length);

@@ -75,7 +75,7 @@ namespace Torvaza.Tests
             var shown = SqlStandIn.Dialogs(() => exists = app.DBWhetherExists(server, Db, 0));
             Assert.False(exists);
             Assert.Contains("查询有问题需要检查脚本如下", Assert.Single(shown));
-            Assert.Contains("SqlException", shown[0]);
+            Assert.Contains("near \".\": syntax error", shown[0]); // SQLite has no three-part names
         }
 
         [Fact] // FieldFillComboBox0: the box is bound to the query's rows with the members named

@@ -7,7 +7,7 @@ namespace Torvaza.Tests
     /// <summary>
     /// D3 combo-box writes (TorvazaDataBaseApplication.cs:1016, 1048, 1088) go to SqlConnection in the
     /// class's own SqlClient form, as its reads do; they log in with integrated security, so they
-    /// need the Kerberos ticket of the "Integrated-security logins" set-up.
+    /// need the Kerberos ticket that stubs/SqlServer/kerberos/setup.sh gets.
     /// </summary>
     public class SqlJobsComboTests
     {
@@ -29,6 +29,30 @@ namespace Torvaza.Tests
             Assert.Contains("near \"地类\": syntax error", Assert.Single(shown));
             Assert.Equal(new object[] { "旱地", "水田" }, box.Items.Cast<object>());
             Assert.Equal("", box.Text);
+        }
+
+        [Fact] // FieldFillComboBox adds the first column's values to what the box holds; a rejected query is shown, then throws
+        public void FieldFillComboBox_追加与出错()
+        {
+            var box = new ComboBox();
+            box.Items.Add("原有");
+            app.FieldFillComboBox(SqlStandIn.Server, Db, "地类", "名称", box);
+            Assert.Equal(new object[] { "原有", "旱地", "水田" }, box.Items.Cast<object>());
+            var shown = SqlStandIn.Dialogs(() => Assert.Throws<System.NullReferenceException>(() => app.FieldFillComboBox(SqlStandIn.Server, Db, "地类", "无此列", box)));
+            Assert.Contains("no such column: 无此列", Assert.Single(shown));
+        }
+
+        [Theory] // DeleteComboBoxTextAndTextBoxFromDB: the delete runs only for the Delete key; the text box is cleared for any key
+        [InlineData(Keys.Delete, 1, new[] { "旱地", "水田" }, "")]
+        [InlineData(Keys.Enter, 0, new string[0], "水田")]
+        public void DeleteComboBoxTextAndTextBoxFromDB_按键(Keys key, int messages, string[] items, string text)
+        {
+            var box = new ComboBox { Text = "水田" };
+            var textBox = new TextBox { Text = "水稻" };
+            Assert.Equal(messages, SqlStandIn.Dialogs(() => app.DeleteComboBoxTextAndTextBoxFromDB(SqlStandIn.Server, Db, "地类", "名称", box, textBox, new KeyEventArgs(key))).Count);
+            Assert.Equal(items, box.Items.Cast<string>());
+            Assert.Equal(text, box.Text);
+            Assert.Equal("", textBox.Text);
         }
 
         [Theory] // :1048 a new name is inserted and the box refilled; a known one is not

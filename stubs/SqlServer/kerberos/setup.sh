@@ -13,10 +13,10 @@ dir="${2:-$(mktemp -d)}"
 mkdir -p "$dir" && dir="$(cd "$dir" && pwd)"
 kdc_port="${KDC_PORT:-14388}"
 host="$(getent hosts 127.0.0.1 | awk '{ print $2; exit }')"
+host="${host:-127.0.0.1}"
 for f in krb5.conf kdc.conf; do
     sed -e "s|@DIR@|$dir|g" -e "s|@KDC_PORT@|$kdc_port|g" -e "s|@HOST@|$host|g" "$here/$f.in" > "$dir/$f"
 done
-: > "$dir/kadm5.acl"
 export KRB5_CONFIG="$dir/krb5.conf" KRB5_KDC_PROFILE="$dir/kdc.conf" KRB5CCNAME="FILE:$dir/ccache"
 kdb5_util create -s -r TORVAZA.TEST -P "$(head -c 24 /dev/urandom | base64)" > /dev/null
 kadmin.local > /dev/null <<END
@@ -32,5 +32,6 @@ cat > "$dir/env" <<END
 export KRB5_CONFIG="$dir/krb5.conf"
 export KRB5CCNAME="FILE:$dir/ccache"
 export KRB5_KTNAME="FILE:$dir/sqlserver.keytab"
+export KRB5RCACHEDIR="$dir"
 END
 cat "$dir/env"
