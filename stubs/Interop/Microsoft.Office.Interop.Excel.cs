@@ -79,8 +79,6 @@ namespace Microsoft.Office.Interop.Excel
             this.程序 = 程序;
         }
 
-        public int Count { get { return 列表.Count; } }
-
         /// <summary>A new workbook; with a file name as Template, its first sheet holds that file's cells.</summary>
         public Workbook Add(object Template = null)
         {
@@ -133,7 +131,7 @@ namespace Microsoft.Office.Interop.Excel
             for (int i = 0; i < Math.Max(1, 表数); i++) 表.Add(new Worksheet());
         }
 
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
         public Sheets Worksheets { get { return new Sheets(this); } }
         public Sheets Sheets { get { return new Sheets(this); } }
         public object ActiveSheet { get { return 第一表; } }
@@ -184,7 +182,7 @@ namespace Microsoft.Office.Interop.Excel
             this.簿 = 簿;
         }
 
-        public int Count { get { return 簿.表.Count; } }
+        internal int Count { get { return 簿.表.Count; } }
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object Index] { get { return get_Item(Index); } }
 

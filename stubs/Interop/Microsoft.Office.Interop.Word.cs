@@ -78,8 +78,6 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<Document> 列表 = new List<Document>();
         internal Document 活动文档;
 
-        public int Count { get { return 列表.Count; } }
-
         /// <summary>A new document; with a template file, its lines become the first paragraphs.</summary>
         public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
         {
@@ -460,8 +458,8 @@ namespace Microsoft.Office.Interop.Word
             this.终点 = 终点;
         }
 
-        public int Start { get { int 起, 止; 范围(out 起, out 止); return 起; } }
-        public int End { get { int 起, 止; 范围(out 起, out 止); return 止; } }
+        internal int Start { get { int 起, 止; 范围(out 起, out 止); return 起; } }
+        internal int End { get { int 起, 止; 范围(out 起, out 止); return 止; } }
 
         void 范围(out int 起, out int 止)
         {
@@ -772,7 +770,7 @@ namespace Microsoft.Office.Interop.Word
             this.表 = 表;
         }
 
-        public int Count { get { return 表.行.Count; } }
+        internal int Count { get { return 表.行.Count; } }
 
         public Row this[int Index]
         {

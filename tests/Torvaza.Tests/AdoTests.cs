@@ -84,6 +84,19 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { 3.5 }, app.SolveConverges("select sum(金额) from 账", cn).Select(Convert.ToDouble));
         }
 
+        [Fact] // D4: the LINQ check does not find the database on the stand-in, so ConnectDB restores the backup
+               // (RESTORE is SQL Server's own: the server's error is shown), then connects by ADO
+        public void ConnectDB_RestoresThenConnects()
+        {
+            var server = new TorvazaADODBApplication(SqlStandIn.Server, "", "", Db, "sa", "pw");
+            int connected = -2;
+            var shown = SqlStandIn.Dialogs(() => connected = server.ConnectDB());
+            Assert.Equal(1, connected);
+            Assert.Contains("RESTORE DATABASE [绿宇皇化妆品]", Assert.Single(shown));
+            Assert.Equal(Db, server.cn.DefaultDatabase);
+            server.cn.Close();
+        }
+
         [Theory] // D4: a client connects by the server's name or by its address, the instance appended
         [InlineData("服务器", "", "服务器\\绿宇皇化妆品")]
         [InlineData("", "127.0.0.1", "127.0.0.1\\绿宇皇化妆品")]

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using Torvaza.Stubs;
 using Xunit;
@@ -53,6 +55,26 @@ namespace Torvaza.Tests
             string file = Path.Combine(dir, "表.txt");
             dba.OutDBTablesNameAndFieldsName("localhost", "sa", "pw", Db, file);
             Assert.Equal("\n\n【点】点号,x,y,\n【线】id,起点,\n【sqlite_sequence】name,seq,", File.ReadAllText(file));
+        }
+
+        [Fact] // D2: rows are read by a three-part name, SQL Server's own: the server's error is shown, no file written
+        public void OutDBTablesIncludeKeyword_ThreePartNameRejected()
+        {
+            string file = Path.Combine(dir, "含.txt");
+            var shown = SqlStandIn.Dialogs(() => dba.OutDBTablesIncludeKeyword(SqlStandIn.Server, "sa", "pw", Db, file, false, "A"));
+            Assert.Contains("near \".\": syntax error", Assert.Single(shown));
+            Assert.False(File.Exists(file));
+        }
+
+        [Theory] // D2: a DELETE for each table but the excluded ones, system tables spared only when some are;
+                 // the three-part name is SQL Server's own, so each comes back as the server's error
+        [InlineData("'点'", "线")]
+        [InlineData("", "点,线,sqlite_sequence")]
+        public void DeleteTablesAllRecord_AllButTheExcluded(string excluded, string deleted)
+        {
+            var shown = SqlStandIn.Dialogs(() => dba.DeleteTablesAllRecord(SqlStandIn.Server, "sa", "pw", Db, excluded));
+            Assert.Equal(deleted.Split(','), shown.Select(m => Regex.Match(m, @"Delete From \[h3_dmo\]\.dbo\.\[(.*?)\]\..*syntax error").Groups[1].Value));
+            Assert.Equal(1, SqliteDb.Count(Db, "线"));
         }
     }
 }
