@@ -319,10 +319,10 @@ namespace Torvaza
 
         public static System.Text.RegularExpressions.MatchCollection 取两字串间的串(string 开始串, string 结束串, string 大量文本)
         {
-            // The start and end strings go into the regex pattern unescaped, so their
-            // metacharacters take effect. The lazy ".*?" without Singleline never matches across a
+            // The start and end strings are matched as plain text (净化Html文件 also removes them
+            // with a plain Replace). The lazy ".*?" without Singleline never matches across a
             // line break.
-            string p = @"" + 开始串 + "" + "(?<ss>.*?)" + 结束串 + "";
+            string p = @"" + Regex.Escape(开始串) + "" + "(?<ss>.*?)" + Regex.Escape(结束串) + "";
             System.Text.RegularExpressions.MatchCollection mm =
                 System.Text.RegularExpressions.Regex.Matches(大量文本, p);
 

@@ -15,10 +15,18 @@ namespace Torvaza.Tests
     /// through SQL Server with integrated security (another issue), so the grid and table are put
     /// where DataToDGV puts its query's answer. Needs a printer queue (CUPS) for the preview.
     /// </summary>
-    public class PrintTests
+    public class PrintTests : IDisposable
     {
-        static void 放入(string 字段, object 值) =>
-            typeof(PrintDataGridView).GetField(字段, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 值);
+        static FieldInfo 字段(string 名) => typeof(PrintDataGridView).GetField(名, BindingFlags.NonPublic | BindingFlags.Static);
+        static void 放入(string 名, object 值) => 字段(名).SetValue(null, 值);
+
+        readonly object 原表格 = 字段("dgv").GetValue(null), 原数据 = 字段("dtSource").GetValue(null);
+
+        public void Dispose()
+        {
+            放入("dgv", 原表格);
+            放入("dtSource", 原数据);
+        }
 
         static void 填表(Form 窗, int 行数)
         {
@@ -131,7 +139,7 @@ namespace Torvaza.Tests
         [Fact]
         public void 页面设置选的左边距用于之后的打印预览()
         {
-            var 文档 = (PrintDocument)typeof(PrintDataGridView).GetField("myPrintDoc", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var 文档 = (PrintDocument)字段("myPrintDoc").GetValue(null);
             var 原边距 = (Margins)文档.DefaultPageSettings.Margins.Clone();
             try
             {
