@@ -140,7 +140,6 @@ namespace ADODB
 
         public void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options)
         {
-            if (rows != null) throw new InvalidOperationException("Operation is not allowed when the object is open.");
             var connection = ActiveConnection as Connection;
             if (connection == null || connection.Sqlite == null) throw new InvalidOperationException("Operation is not allowed when the object is closed.");
             StandInData.Catalogue(connection.Sqlite);

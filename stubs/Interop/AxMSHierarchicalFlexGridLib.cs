@@ -1,7 +1,6 @@
 // Stands in for AxMSHierarchicalFlexGridLib, the Windows Forms wrapper of the Microsoft
 // Hierarchical FlexGrid ActiveX control: a grid of text cells with one fixed row at the top,
 // the current cell and selection, the top scrolled row and column widths (in pixels).
-using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -81,7 +80,6 @@ namespace AxMSHierarchicalFlexGridLib
         /// <summary>Whether the row's top lies within the control's height: the fixed row, then the rows from TopRow on.</summary>
         public bool get_RowIsVisible(int Index)
         {
-            if (Index < 0 || Index >= Rows) throw new ArgumentOutOfRangeException("Index");
             if (Index == 0) return true;
             return Index >= TopRow && (1 + Index - TopRow) * RowHeight < ClientSize.Height;
         }
@@ -89,7 +87,6 @@ namespace AxMSHierarchicalFlexGridLib
         /// <summary>Whether the column starts within the control's width.</summary>
         public bool get_ColIsVisible(int Index)
         {
-            if (Index < 0 || Index >= Cols) throw new ArgumentOutOfRangeException("Index");
             int left = 0;
             for (int i = 0; i < Index; i++) left += widths[i];
             return left < ClientSize.Width;

@@ -11,7 +11,6 @@ namespace IWshRuntimeLibrary
     public interface IWshShell3
     {
         object RegRead(string Name);
-        void RegWrite(string Name, ref object Value, ref object Type);
         void RegDelete(string Name);
     }
 

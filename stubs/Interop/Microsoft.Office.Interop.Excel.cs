@@ -4,14 +4,12 @@
 // (a text beginning with Excel's text prefix "'" is kept without it). Saving writes the first
 // sheet as tab-separated Unicode text, one line per row from row 1 and column A to the last used
 // cell, whatever the file's extension or the format asked for; Workbooks.Open and a template
-// given to Workbooks.Add read such text back (or text in the system code page). A workbook never
-// saved is named BookN and Save() writes it as BookN.xlsx in DefaultFilePath (the current folder
-// when that is empty).
+// given to Workbooks.Add read such text back (or text in the system code page). Number formats
+// and column widths are not kept: they don't change the saved text.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -37,7 +35,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             Workbooks = new Workbooks(this);
             SheetsInNewWorkbook = 1;
-            DefaultFilePath = "";
         }
 
         public Application Application { get { return this; } }
@@ -45,14 +42,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook ActiveWorkbook { get { return Workbooks.活动簿; } }
 
         /// <summary>The cells of the active workbook's active sheet.</summary>
-        public Range Cells
-        {
-            get
-            {
-                if (ActiveWorkbook == null) throw new COMException("No workbook is open.");
-                return ((Worksheet)ActiveWorkbook.ActiveSheet).Cells;
-            }
-        }
+        public Range Cells { get { return ((Worksheet)ActiveWorkbook.ActiveSheet).Cells; } }
 
         public bool DisplayAlerts { get; set; }
         public bool AlertBeforeOverwriting { get; set; }
@@ -72,7 +62,6 @@ namespace Microsoft.Office.Interop.Excel
         readonly ApplicationClass 程序;
         internal readonly List<Workbook> 列表 = new List<Workbook>();
         internal Workbook 活动簿;
-        int 编号;
 
         internal Workbooks(ApplicationClass 程序)
         {
@@ -82,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>A new workbook; with a file name as Template, its first sheet holds that file's cells.</summary>
         public Workbook Add(object Template = null)
         {
-            Workbook b = new Workbook(this, "Book" + (++编号), Template is string ? 1 : 程序.SheetsInNewWorkbook);
+            Workbook b = new Workbook(this, Template is string ? 1 : 程序.SheetsInNewWorkbook);
             if (Template is string) b.第一表.读入((string)Template);
             return 打开(b);
         }
@@ -93,7 +82,7 @@ namespace Microsoft.Office.Interop.Excel
             object Delimiter = null, object Editable = null, object Notify = null, object Converter = null,
             object AddToMru = null, object Local = null, object CorruptLoad = null, object 其余 = null)
         {
-            Workbook b = new Workbook(this, Path.GetFileName(Filename), 1);
+            Workbook b = new Workbook(this, 1);
             b.第一表.读入(Filename);
             b.文件名 = Path.GetFullPath(Filename);
             return 打开(b);
@@ -105,8 +94,6 @@ namespace Microsoft.Office.Interop.Excel
             活动簿 = b;
             return b;
         }
-
-        internal string 默认文件夹 { get { return 程序.DefaultFilePath; } }
     }
 
     /// <summary>The workbook members the code reaches through Excel's _Workbook interface.</summary>
@@ -124,23 +111,20 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly List<Worksheet> 表 = new List<Worksheet>();
         internal string 文件名;
 
-        internal Workbook(Workbooks 所属, string 名, int 表数)
+        internal Workbook(Workbooks 所属, int 表数)
         {
             this.所属 = 所属;
-            Name = 名;
-            for (int i = 0; i < Math.Max(1, 表数); i++) 表.Add(new Worksheet());
+            for (int i = 0; i < 表数; i++) 表.Add(new Worksheet());
         }
 
-        internal string Name { get; private set; }
         public Sheets Worksheets { get { return new Sheets(this); } }
         public Sheets Sheets { get { return new Sheets(this); } }
         public object ActiveSheet { get { return 第一表; } }
         internal Worksheet 第一表 { get { return 表[0]; } }
 
-        /// <summary>Saves to its file; a workbook never saved goes to BookN.xlsx in DefaultFilePath.</summary>
+        /// <summary>Saves to its file (the code saves only workbooks it opened).</summary>
         public void Save()
         {
-            if (文件名 == null) 文件名 = Path.GetFullPath(Path.Combine(所属.默认文件夹 ?? "", Name + ".xlsx"));
             第一表.写出(文件名);
         }
 
@@ -159,14 +143,9 @@ namespace Microsoft.Office.Interop.Excel
             第一表.写出(Convert.ToString(Filename));
         }
 
-        /// <summary>Closes the workbook, saving it first when SaveChanges is true.</summary>
+        /// <summary>Closes the workbook without saving it (the code never asks to save on closing).</summary>
         public void Close(object SaveChanges, object Filename, object RouteWorkbook)
         {
-            if (SaveChanges is bool && (bool)SaveChanges)
-            {
-                if (Filename is string) 文件名 = Path.GetFullPath((string)Filename);
-                Save();
-            }
             所属.列表.Remove(this);
             if (所属.活动簿 == this) 所属.活动簿 = 所属.列表.LastOrDefault();
         }
@@ -182,15 +161,12 @@ namespace Microsoft.Office.Interop.Excel
             this.簿 = 簿;
         }
 
-        internal int Count { get { return 簿.表.Count; } }
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public object this[object Index] { get { return get_Item(Index); } }
 
         public object get_Item(object Index)
         {
-            int i = Convert.ToInt32(Index);
-            if (i < 1 || i > Count) throw new COMException("Invalid index.");
-            return 簿.表[i - 1];
+            return 簿.表[Convert.ToInt32(Index) - 1];
         }
     }
 
@@ -207,7 +183,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal const int 最大行 = 1048576, 最大列 = 16384;
         internal Dictionary<Tuple<int, int>, object> 格 = new Dictionary<Tuple<int, int>, object>();
-        internal readonly Dictionary<Tuple<int, int>, object> 格式 = new Dictionary<Tuple<int, int>, object>();
 
         public Range Cells { get { return new Range(this, 1, 1, 最大行, 最大列, false); } }
         public Range Rows { get { return new Range(this, 1, 1, 最大行, 最大列, true); } }
@@ -215,7 +190,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The rectangle from Cell1 to Cell2, each a Range or an A1-style address.</summary>
         public Range get_Range(object Cell1, object Cell2)
         {
-            Range a = 格区(Cell1), b = Cell2 == null || Cell2 is Missing ? a : 格区(Cell2);
+            Range a = 格区(Cell1), b = 格区(Cell2);
             return new Range(this, Math.Min(a.行1, b.行1), Math.Min(a.列1, b.列1), Math.Max(a.行2, b.行2), Math.Max(a.列2, b.列2), false);
         }
 
@@ -322,12 +297,11 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// The first cell's value; setting puts a one-dimensional array along each row of the
-        /// range (one element to a column) and anything else in every cell.
+        /// Puts a one-dimensional array along each row of the range (one element to a column) and
+        /// anything else in every cell.
         /// </summary>
         public object Value2
         {
-            get { return 表.值(行1, 列1); }
             set
             {
                 object[] 数组 = value as object[];
@@ -342,18 +316,10 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>The number format, kept for the range's first cell (text saved is the same whatever it is).</summary>
-        public object NumberFormat
-        {
-            get { object f; return 表.格式.TryGetValue(Tuple.Create(行1, 列1), out f) ? f : "General"; }
-            set { 表.格式[Tuple.Create(行1, 列1)] = value; }
-        }
+        /// <summary>The saved text is the same whatever the number format, so it is not kept.</summary>
+        public object NumberFormat { set { } }
 
-        public object NumberFormatLocal
-        {
-            get { return NumberFormat; }
-            set { NumberFormat = value; }
-        }
+        public object NumberFormatLocal { set { } }
 
         public Range EntireColumn { get { return new Range(表, 1, 列1, Worksheet.最大行, 列2, false); } }
 

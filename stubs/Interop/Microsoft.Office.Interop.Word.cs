@@ -5,7 +5,8 @@
 // "\r", each cell and each row end in "\r\a"). SaveAs writes the paragraphs and tables as plain
 // HTML for format 8 (wdFormatHTML) and as plain text otherwise (a table row is one line of
 // tab-separated cells), both in the system code page. There is no layout here, so a document's
-// pages are its manual page breaks ("\f") plus one, and embedded OLE objects can't be made.
+// pages are its manual page breaks ("\f") plus one, formatting is taken but not kept, and
+// embedded OLE objects can't be made.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -123,7 +124,6 @@ namespace Microsoft.Office.Interop.Word
         bool 存为网页;
         /// <summary>The selection: start and end as positions in the document's text.</summary>
         internal int 选区起点, 选区终点;
-        readonly PageSetup pageSetup = new PageSetup();
 
         public Document()
         {
@@ -134,7 +134,7 @@ namespace Microsoft.Office.Interop.Word
         public Tables Tables { get { return new Tables(this); } }
         public Range Content { get { return new Range(this, null, 0, 长度); } }
         public InlineShapes InlineShapes { get { return new InlineShapes(); } }
-        public PageSetup PageSetup { get { return pageSetup; } }
+        public PageSetup PageSetup { get { return new PageSetup(); } }
 
         public void Activate()
         {
@@ -162,7 +162,7 @@ namespace Microsoft.Office.Interop.Word
             ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
             ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
         {
-            存为网页 = FileFormat != null && !(FileFormat is Missing) && Convert.ToInt32(FileFormat) == 8;
+            存为网页 = FileFormat is int && (int)FileFormat == 8;
             文件名 = Path.GetFullPath(Convert.ToString(FileName));
             File.WriteAllText(文件名, 存为网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
         }
@@ -171,10 +171,7 @@ namespace Microsoft.Office.Interop.Word
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
             if (SaveChanges is WdSaveOptions && (WdSaveOptions)SaveChanges == WdSaveOptions.wdSaveChanges && 文件名 != null)
-            {
-                object 名 = 文件名, 格式 = 存为网页 ? (object)8 : Missing.Value, 缺 = Missing.Value;
-                SaveAs(ref 名, ref 格式, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺, ref 缺);
-            }
+                File.WriteAllText(文件名, 存为网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
             if (所属 == null) return;
             所属.列表.Remove(this);
             if (所属.活动文档 == this) 所属.活动文档 = 所属.列表.LastOrDefault();
@@ -294,7 +291,7 @@ namespace Microsoft.Office.Interop.Word
             List<object> 新 = new List<object>();
             for (int k = 0; k < 段.Length; k++)
             {
-                Paragraph p = k < 旧.Count ? 旧[k] : 旧[0].复制格式();
+                Paragraph p = k < 旧.Count ? 旧[k] : new Paragraph(this);
                 p.文字 = 段[k];
                 新.Add(p);
             }
@@ -326,7 +323,7 @@ namespace Microsoft.Office.Interop.Word
             int 序 = 块.IndexOf(p);
             if (偏移 > 0)
             {
-                Paragraph 后 = p.复制格式();
+                Paragraph 后 = new Paragraph(this);
                 后.文字 = p.文字.Substring(偏移);
                 p.文字 = p.文字.Substring(0, 偏移);
                 块.Insert(序 + 1, 后);
@@ -378,13 +375,10 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    /// <summary>What paragraphs and cells share: their text (without marks) and formatting.</summary>
+    /// <summary>What paragraphs and cells share: their text (without marks).</summary>
     public abstract class 文字单元
     {
         internal string 文字 = "";
-        internal readonly Font 字体 = new Font();
-        internal WdParagraphAlignment 对齐;
-        internal float 行距;
     }
 
     public class Paragraph : 文字单元
@@ -396,18 +390,9 @@ namespace Microsoft.Office.Interop.Word
             this.文档 = 文档;
         }
 
-        /// <summary>A new paragraph formatted like this one.</summary>
-        internal Paragraph 复制格式()
-        {
-            Paragraph p = new Paragraph(文档);
-            p.字体.复制(字体);
-            p.对齐 = 对齐;
-            p.行距 = 行距;
-            return p;
-        }
-
         public Range Range { get { return new Range(文档, this); } }
-        public WdParagraphAlignment Alignment { get { return 对齐; } set { 对齐 = value; } }
+        /// <summary>Formatting is not kept (see <see cref="Font"/>).</summary>
+        public WdParagraphAlignment Alignment { set { } }
     }
 
     /// <summary>The paragraphs of a document outside its tables, numbered from 1.</summary>
@@ -437,7 +422,7 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>A new empty paragraph at the end of the document.</summary>
         public Paragraph Add(ref object Range)
         {
-            Paragraph p = Last.复制格式();
+            Paragraph p = new Paragraph(文档);
             文档.块.Add(p);
             return p;
         }
@@ -494,11 +479,9 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        List<文字单元> 单元 { get { return 文档.覆盖(Start, End); } }
-
-        public Font Font { get { return new Font(单元.Select(u => u.字体)); } }
-        public ParagraphFormat ParagraphFormat { get { return new ParagraphFormat(单元); } }
-        public Cells Cells { get { return new Cells(单元.OfType<Cell>()); } }
+        public Font Font { get { return new Font(); } }
+        public ParagraphFormat ParagraphFormat { get { return new ParagraphFormat(); } }
+        public Cells Cells { get { return new Cells(); } }
         public Find Find { get { return new Find(this); } }
         public Sentences Sentences { get { return new Sentences(this); } }
 
@@ -542,69 +525,22 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    /// <summary>Font of a stretch: reading gives the first part's value, setting sets every part.</summary>
+    /// <summary>
+    /// Formatting of a stretch: nothing here lays text out and SaveAs writes plain text or HTML,
+    /// so settings are taken and not kept.
+    /// </summary>
     public class Font
     {
-        readonly Font[] 部分;
-        float size;
-        string name = "";
-        int bold;
-
-        internal Font()
-        {
-        }
-
-        internal Font(IEnumerable<Font> 部分)
-        {
-            this.部分 = 部分.ToArray();
-        }
-
-        internal void 复制(Font f)
-        {
-            size = f.size;
-            name = f.name;
-            bold = f.bold;
-        }
-
-        public float Size
-        {
-            get { return 部分 == null ? size : 部分.Select(f => f.Size).FirstOrDefault(); }
-            set { if (部分 == null) size = value; else foreach (Font f in 部分) f.Size = value; }
-        }
-
-        public string Name
-        {
-            get { return 部分 == null ? name : 部分.Select(f => f.Name).FirstOrDefault(); }
-            set { if (部分 == null) name = value; else foreach (Font f in 部分) f.Name = value; }
-        }
-
-        public int Bold
-        {
-            get { return 部分 == null ? bold : 部分.Select(f => f.Bold).FirstOrDefault(); }
-            set { if (部分 == null) bold = value; else foreach (Font f in 部分) f.Bold = value; }
-        }
+        public float Size { set { } }
+        public string Name { set { } }
+        public int Bold { set { } }
     }
 
+    /// <summary>Paragraph formatting: taken and not kept (see <see cref="Font"/>).</summary>
     public class ParagraphFormat
     {
-        readonly List<文字单元> 部分;
-
-        internal ParagraphFormat(List<文字单元> 部分)
-        {
-            this.部分 = 部分;
-        }
-
-        public WdParagraphAlignment Alignment
-        {
-            get { return 部分.Select(u => u.对齐).FirstOrDefault(); }
-            set { foreach (文字单元 u in 部分) u.对齐 = value; }
-        }
-
-        public float LineSpacing
-        {
-            get { return 部分.Select(u => u.行距).FirstOrDefault(); }
-            set { foreach (文字单元 u in 部分) u.行距 = value; }
-        }
+        public WdParagraphAlignment Alignment { set { } }
+        public float LineSpacing { set { } }
     }
 
     /// <summary>Finds text in a range; with wdReplaceAll it replaces every match.</summary>
@@ -731,12 +667,11 @@ namespace Microsoft.Office.Interop.Word
             this.文档 = 文档;
             for (int i = 0; i < 行数; i++) 行.Add(new Row(文档, 列数));
             Rows = new Rows(this);
-            Borders = new Borders();
         }
 
         public Range Range { get { return new Range(文档, this); } }
         public Rows Rows { get; private set; }
-        public Borders Borders { get; private set; }
+        public Borders Borders { get { return new Borders(); } }
 
         /// <summary>The cell at Row, Column (both from 1).</summary>
         public Cell Cell(int Row, int Column)
@@ -760,7 +695,7 @@ namespace Microsoft.Office.Interop.Word
         public Range Range { get { return new Range(文档, this); } }
     }
 
-    /// <summary>A table's rows, numbered from 1, and the row settings that apply to them all.</summary>
+    /// <summary>A table's rows, numbered from 1; their settings are taken and not kept (see <see cref="Font"/>).</summary>
     public class Rows
     {
         readonly Table 表;
@@ -781,9 +716,9 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public WdRowHeightRule HeightRule { get; set; }
-        public float Height { get; set; }
-        public WdRowAlignment Alignment { get; set; }
+        public WdRowHeightRule HeightRule { set { } }
+        public float Height { set { } }
+        public WdRowAlignment Alignment { set { } }
     }
 
     public class Cell : 文字单元
@@ -795,36 +730,26 @@ namespace Microsoft.Office.Interop.Word
             this.文档 = 文档;
         }
 
-        internal WdCellVerticalAlignment 垂直对齐;
-
         public Range Range { get { return new Range(文档, this); } }
     }
 
+    /// <summary>Cell formatting: taken and not kept (see <see cref="Font"/>).</summary>
     public class Cells
     {
-        readonly Cell[] 部分;
-
-        internal Cells(IEnumerable<Cell> 部分)
-        {
-            this.部分 = 部分.ToArray();
-        }
-
-        public WdCellVerticalAlignment VerticalAlignment
-        {
-            get { return 部分.Select(c => c.垂直对齐).FirstOrDefault(); }
-            set { foreach (Cell c in 部分) c.垂直对齐 = value; }
-        }
+        public WdCellVerticalAlignment VerticalAlignment { set { } }
     }
 
+    /// <summary>Table borders: taken and not kept (see <see cref="Font"/>).</summary>
     public class Borders
     {
-        public WdLineStyle OutsideLineStyle { get; set; }
-        public WdLineStyle InsideLineStyle { get; set; }
+        public WdLineStyle OutsideLineStyle { set { } }
+        public WdLineStyle InsideLineStyle { set { } }
     }
 
+    /// <summary>Page layout: taken and not kept (see <see cref="Font"/>).</summary>
     public class PageSetup
     {
-        public WdOrientation Orientation { get; set; }
+        public WdOrientation Orientation { set { } }
     }
 
     /// <summary>Objects embedded in the text. None can be made here: that needs the object's own program.</summary>
@@ -842,10 +767,11 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
+    /// <summary>An embedded object; none can be made here (see <see cref="InlineShapes"/>).</summary>
     public class InlineShape
     {
-        public float ScaleHeight { get; set; }
-        public float ScaleWidth { get; set; }
+        public float ScaleHeight { set { } }
+        public float ScaleWidth { set { } }
     }
 
     static class 错误

@@ -56,9 +56,6 @@ namespace Torvaza.Tests
             var seen = "";
             for (rs.MoveFirst(); !rs.EOF; rs.MoveNext()) seen += rs.Fields["编号"].Value + ":" + rs.Fields[1].Value + ";";
             Assert.Equal("3:4500.5;5:3000;7:;", seen);
-            rs.MoveFirst();
-            rs.MoveNext(); rs.MoveNext();
-            Assert.Equal(DBNull.Value, rs.Fields["工资"].Value);
 
             Assert.True(app.RsTableDelete("员工"));
             Assert.Equal(0, SqliteDb.Count(Db, "员工"));

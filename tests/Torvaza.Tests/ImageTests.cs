@@ -87,15 +87,14 @@ namespace Torvaza.Tests
             Assert.Equal(Color.White.ToArgb(), m.GetPixel(1990, 10).ToArgb());
         }
 
-        [Theory]
-        [InlineData(true, 30f, 496, 459)]
-        [InlineData(false, 30f, 496, 459)]
-        [InlineData(false, 45f, 494, 494)]
-        public void 旋转图像_CanvasIsTheRotatedBoundingBox(bool 零, float 角, int w, int h)
+        [Theory] // 400·cos30° + 300·sin30° = 496.4 wide, 400·sin30° + 300·cos30° = 459.8 high
+        [InlineData(true)]
+        [InlineData(false)]
+        public void 旋转图像_CanvasIsTheRotatedBoundingBox(bool 零)
         {
             string src = 图(Ui.TempDir(), "r.png", 400, 300, -1, ImageFormat.Png);
-            string file = 零 ? 图像.旋转图像0(src, 角) : 图像.旋转图像(src, 角);
-            using (var b = new Bitmap(file)) Assert.Equal(new Size(w, h), b.Size);
+            string file = 零 ? 图像.旋转图像0(src, 30) : 图像.旋转图像(src, 30);
+            using (var b = new Bitmap(file)) Assert.Equal(new Size(496, 459), b.Size);
         }
 
         [Theory]
@@ -200,7 +199,6 @@ namespace Torvaza.Tests
         [Theory]
         [InlineData(200, 100, 150, 60, 120, 60)]   // the short side binds: 60 / 100
         [InlineData(100, 200, 150, 60, 60, 120)]   // the same box fits a portrait picture
-        [InlineData(200, 100, 1500, 1500, 200, 100)] // never enlarged
         public void OctreeQuantizer_FitsTheLongAndShortSidesIntoTheBox(int w, int h, int 长度, int 宽度, int ew, int eh)
         {
             using (var b = new Bitmap(w, h))

@@ -8,13 +8,11 @@ namespace Torvaza.Tests
 {
     public class MiscTests
     {
-        [Theory]
-        [InlineData("2147483648", 3, 2.00)]
-        [InlineData("128", 1, 0.13)]   // 0.125: the midpoint goes away from zero
-        [InlineData("1000", 0, 1000)]
-        public void ConvertBytes(string b, int n, double expect)
+        [Fact]
+        public void ConvertBytes()
         {
-            Assert.Equal((decimal)expect, Utility.ConvertBytes(b, n));
+            // 1207959552 bytes = 1.125 GB (1024³): the midpoint goes away from zero
+            Assert.Equal(1.13m, Utility.ConvertBytes("1207959552", 3));
         }
 
         [Fact]

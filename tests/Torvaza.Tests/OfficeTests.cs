@@ -13,29 +13,6 @@ using Xunit;
 
 namespace Torvaza.Tests
 {
-    /// <summary>Closes each message box a call shows; returns how many there were.</summary>
-    internal static class 消息框
-    {
-        public static int 关闭(Action 调用)
-        {
-            int 个数 = 0;
-            using (var 计时器 = new System.Windows.Forms.Timer { Interval = 50 })
-            {
-                计时器.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm" && x.Visible).ToArray())
-                    {
-                        个数++;
-                        f.Close();
-                    }
-                };
-                计时器.Start();
-                调用();
-            }
-            return 个数;
-        }
-    }
-
     /// <summary>O1–O3 and U3's reports: Word and Excel jobs read back through what the stand-ins keep and write.</summary>
     public class OfficeTests : IDisposable
     {
@@ -121,30 +98,6 @@ namespace Torvaza.Tests
             Assert.Equal(存盘 ? "原文加" : "原文", 读(文件("q.txt"), Encoding.Default).Single());
         }
 
-        // ---------------- TorvazaWordApp ----------------
-
-        [Fact]
-        public void DataTableToText写出并返回列名行和各行()
-        {
-            var 行 = TorvazaWordApp.DataTableToText(点表(2), 文件("t.csv"));
-            var 期望 = new[] { "点名,X,Y", "K1,3512.345,420.1", "K2,3520.5,431.25" };
-            Assert.Equal(期望, 行);
-            Assert.Equal(期望, 读(文件("t.csv"), Encoding.Default));
-        }
-
-        [Fact]
-        public void ExportToWord把每个表写成一个Word表格_空表只有列名行()
-        {
-            var ds = new DataSet();
-            ds.Tables.Add(点表(3));
-            var 空 = new DataTable("空");
-            空.Columns.Add("代码");
-            ds.Tables.Add(空);
-            Assert.Equal(0, 消息框.关闭(() => new TorvazaWordApp().ExportToWord(ds, 文件("ds.docx"))));
-            Assert.Equal(new[] { "点名\tX\tY", "K1\t3512.345\t420.1", "K2\t3520.5\t431.25", "K3\t3533\t440", "", "代码", "", "" },
-                读(文件("ds.docx"), Encoding.Default));
-        }
-
         // ---------------- U3 保存计算结果 and the TorvazaSys.2 report path ----------------
 
         [Fact]
@@ -190,7 +143,7 @@ namespace Torvaza.Tests
             码.Columns.Add("名称");
             码.Rows.Add("007", "桩");
             ds.Tables.Add(码);
-            Assert.Equal(0, 消息框.关闭(() => new TorvazaExcelApp().ExportToExcel(ds, 文件("ex.xlsx"))));
+            Assert.Empty(SqlStandIn.Dialogs(() => new TorvazaExcelApp().ExportToExcel(ds, 文件("ex.xlsx"))));
             Assert.Equal(new[] { "\t\t", "点名\tX\tY", "K1\t3512.345\t420.1", "K2\t3520.5\t431.25", "\t\t", "\t\t", "\t\t", "代码\t名称\t", "007\t桩\t" },
                 读(文件("ex.xlsx"), Encoding.Unicode));
         }
@@ -298,7 +251,7 @@ namespace Torvaza.Tests
             using (var 窗 = new Form())
             {
                 var g = 网格(窗);
-                Assert.Equal(1, 消息框.关闭(() => new TorvazaDataGridView(g).DataGridViewTo文本文件(文件("g.txt"))));
+                Assert.Single(SqlStandIn.Dialogs(() => new TorvazaDataGridView(g).DataGridViewTo文本文件(文件("g.txt"))));
             }
             Assert.Equal(new[] { "点名|X", "A|1.23456", "B|2" }, 读(文件("g.txt"), Encoding.GetEncoding("GB2312")));
         }

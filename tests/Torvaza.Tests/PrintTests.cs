@@ -42,15 +42,6 @@ namespace Torvaza.Tests
             放入("dtSource", dt);
         }
 
-        static System.Collections.Generic.IEnumerable<Control> 所有(Control c)
-        {
-            foreach (Control k in c.Controls)
-            {
-                yield return k;
-                foreach (Control z in 所有(k)) yield return z;
-            }
-        }
-
         /// <summary>Runs 调用; 步骤 acts on each visible form until it returns true. Message boxes are closed and counted.</summary>
         static int 驱动(Action 调用, Func<Form, bool> 步骤)
         {
@@ -101,7 +92,7 @@ namespace Torvaza.Tests
             var 预览控制 = new PreviewPrintController();
             var 原 = 文档.PrintController;
             文档.PrintController = 预览控制;
-            try { Assert.Equal(0, 消息框.关闭(文档.Print)); }
+            try { Assert.Empty(SqlStandIn.Dialogs(文档.Print)); }
             finally { 文档.PrintController = 原; }
             var 设置 = 文档.DefaultPageSettings;
             var 图 = 预览控制.GetPreviewPageInfo().Select(p => new Bitmap(p.Image)).ToArray();
@@ -145,10 +136,10 @@ namespace Torvaza.Tests
             {
                 Assert.Equal(0, 驱动(PrintDataGridView.PrintSetup, f =>
                 {
-                    var 左 = 所有(f).FirstOrDefault(c => c.Name == "textbox_left");
+                    var 左 = Ui.All(f).FirstOrDefault(c => c.Name == "textbox_left");
                     if (左 == null) return false;
                     左.Text = "50";
-                    所有(f).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    Ui.All(f).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                     return true;
                 }));
                 using (var 窗 = new Form())

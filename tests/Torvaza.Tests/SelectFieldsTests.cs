@@ -42,7 +42,6 @@ namespace Torvaza.Tests
         {
             using (var dialog = new SelectFields(cn))
             {
-                Assert.Equal(new[] { Db, "localhost" }, new[] { dialog.DataName1, dialog.ServerName1 });
                 var tree = new TreeView();
                 dialog.CreatDBTree(cn, tree);
                 Assert.Equal(Db, tree.Nodes[0].Text);

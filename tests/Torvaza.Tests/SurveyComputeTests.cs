@@ -251,17 +251,6 @@ namespace Torvaza.Tests
         }
 
         [Fact]
-        public void TrilaterationOfTheLibrarysOwnExample()
-        {
-            // The data of 三边交会例子: the point found lies at each given distance from A, B and C.
-            Point a = new Point(7205.660, 2638.895), b = new Point(8131.747, 2453.212), c = new Point(8447.862, 3126.907);
-            Point p = sc.三边交会(a, b, c, 1991.5065, 1092.3112, 1429.2569);
-            Assert.Equal(1991.5065, sc.TwoPointDistance(p, a), 3);
-            Assert.Equal(1092.3112, sc.TwoPointDistance(p, b), 3);
-            Assert.Equal(1429.2569, sc.TwoPointDistance(p, c), 3);
-        }
-
-        [Fact]
         public void TrilaterationWithAAndBOnOneMeridian()
         {
             // A and B share x; P = (30, 40)

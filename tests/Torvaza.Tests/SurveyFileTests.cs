@@ -152,13 +152,5 @@ namespace Torvaza.Tests
             Assert.Equal(ten[0], r.rand_ab_One(1, 10, ref seed));
             Assert.Equal(ten[1], r.rand_ab_One(1, 10, ref seed));
         }
-
-        class Tol : IEqualityComparer<double>
-        {
-            readonly double t;
-            public Tol(double t) { this.t = t; }
-            public bool Equals(double x, double y) { return Math.Abs(x - y) <= t; }
-            public int GetHashCode(double x) { return 0; }
-        }
     }
 }

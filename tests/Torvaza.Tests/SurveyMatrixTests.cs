@@ -123,13 +123,14 @@ namespace Torvaza.Tests
             double[,] w = Matrix.QvvA(a, new double[,] { { 1, 2, 4 } });
             Assert.Equal(1, w[0, 0] * 1 + w[0, 1] * 2 + w[0, 2] * 4, 6);
         }
+    }
 
-        class Tol : System.Collections.Generic.IEqualityComparer<double>
-        {
-            readonly double t;
-            public Tol(double t) { this.t = t; }
-            public bool Equals(double x, double y) { return Math.Abs(x - y) <= t; }
-            public int GetHashCode(double x) { return 0; }
-        }
+    /// <summary>Compares doubles within a tolerance.</summary>
+    internal class Tol : System.Collections.Generic.IEqualityComparer<double>
+    {
+        readonly double t;
+        public Tol(double t) { this.t = t; }
+        public bool Equals(double x, double y) { return Math.Abs(x - y) <= t; }
+        public int GetHashCode(double x) { return 0; }
     }
 }

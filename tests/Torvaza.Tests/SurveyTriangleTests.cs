@@ -74,13 +74,5 @@ namespace Torvaza.Tests
             Assert.Equal(25, 16 + c2 * c2 - 8 * c2 * Math.Cos(0.5), 9);
             Assert.True(c1 > 0 && c2 < 0);
         }
-
-        class Tol : System.Collections.Generic.IEqualityComparer<double>
-        {
-            readonly double t;
-            public Tol(double t) { this.t = t; }
-            public bool Equals(double x, double y) { return Math.Abs(x - y) <= t; }
-            public int GetHashCode(double x) { return 0; }
-        }
     }
 }

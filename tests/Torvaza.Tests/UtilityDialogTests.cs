@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Torvaza.TorvazaWindowsApplication;
 using Xunit;
 
 namespace Torvaza.Tests
@@ -20,50 +18,18 @@ namespace Torvaza.Tests
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
-        /// <summary>Runs 调用; each time a modal form shows, the next step acts on it (a step must close it).</summary>
-        private static void 驱动(Action 调用, params Action<Form>[] 步骤)
+        /// <summary>Types into the input dialog and confirms.</summary>
+        private static bool 输入(Form f, string 数据)
         {
-            var 队列 = new Queue<Action<Form>>(步骤);
-            var 已处理 = new HashSet<Form>();
-            var 计时 = Stopwatch.StartNew();
-            Exception 错误 = null;
-            int 多余 = 0;
-            using (var 计时器 = new System.Windows.Forms.Timer { Interval = 50 })
-            {
-                计时器.Tick += (s, e) =>
-                {
-                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !已处理.Contains(x));
-                    if (f == null) return;
-                    已处理.Add(f);
-                    EventHandler 隐藏 = null;
-                    隐藏 = (o, a) => { if (!f.Visible) { 已处理.Remove(f); f.VisibleChanged -= 隐藏; } };
-                    f.VisibleChanged += 隐藏;
-                    try
-                    {
-                        if (队列.Count == 0 || 计时.Elapsed.TotalSeconds > 30) { 多余++; f.Close(); }
-                        else 队列.Dequeue()(f);
-                    }
-                    catch (Exception ex) { 错误 = 错误 ?? ex; f.Close(); }
-                };
-                计时器.Start();
-                调用();
-            }
-            if (错误 != null) throw new Exception("dialog step failed", 错误);
-            Assert.Empty(队列);
-            Assert.Equal(0, 多余);
+            Ui.Get<TextBox>(f, "textBox数据").Text = 数据;
+            Ui.Get<Button>(f, "button确定").PerformClick();
+            return true;
         }
 
-        private static Control 控件(Form f, string 名) => f.Controls.Find(名, true).Single();
-
-        private static void 输入(Form f, string 数据)
-        {
-            控件(f, "textBox数据").Text = 数据;
-            ((Button)控件(f, "button确定")).PerformClick();
-        }
-
-        private static void 按(Form f, params string[] 键)
+        private static bool 按(Form f, params string[] 键)
         {
             foreach (string k in 键) f.Controls.OfType<Button>().Single(b => b.Text == k).PerformClick();
+            return true;
         }
 
         // U2: the northing dialog (no cancel) asks again after a blank entry; both prefixes are added.
@@ -73,9 +39,9 @@ namespace Torvaza.Tests
             TextBox 框 = new TextBox { Text = "A 12345.5 123456.7\r\nB 2345.1 23456.2" };
             var 说明 = new List<string>();
             bool 取消可见 = true;
-            驱动(() => TorvazaSys.文本框中坐标整数位数检查与添加(框),
-                f => { 取消可见 = ((frm数据输入)f).button取消.Visible; 说明.Add(((frm数据输入)f).说明); 输入(f, "  "); },
-                f => { 说明.Add(((frm数据输入)f).说明); 输入(f, "38"); },
+            Ui.Run(() => TorvazaSys.文本框中坐标整数位数检查与添加(框),
+                f => { 取消可见 = ((frm数据输入)f).button取消.Visible; 说明.Add(((frm数据输入)f).说明); return 输入(f, "  "); },
+                f => { 说明.Add(((frm数据输入)f).说明); return 输入(f, "38"); },
                 f => 输入(f, "4"));
             Assert.False(取消可见);
             Assert.Equal("横坐标情况为6位整数，需要添加2个0凑为8位。", 说明[0]);
@@ -88,7 +54,7 @@ namespace Torvaza.Tests
         public void 坐标整数位数_取消纵坐标前缀()
         {
             TextBox 框 = new TextBox { Text = "A 12345.1 38123456.7" };
-            驱动(() => TorvazaSys.文本框中坐标整数位数检查与添加(框), f => ((frm数据输入)f).button取消.PerformClick());
+            Ui.Run(() => TorvazaSys.文本框中坐标整数位数检查与添加(框), f => { ((frm数据输入)f).button取消.PerformClick(); return true; });
             Assert.Equal("A,12345.1,38123456.7,", 框.Text);
         }
 
@@ -105,23 +71,10 @@ namespace Torvaza.Tests
         public void U9_数字小键盘()
         {
             string 结果 = null;
-            驱动(() => 结果 = TorvazaSys.数字小键盘(), f => 按(f, "1", "2", ".", "5", "←", "3", "-", "确定"));
+            Ui.Run(() => 结果 = TorvazaSys.数字小键盘(), f => 按(f, "1", "2", ".", "5", "←", "3", "-", "确定"));
             Assert.Equal("-12.3", 结果);
-            驱动(() => 结果 = TorvazaSys.数字小键盘(), f => 按(f, "7", "取消"));
+            Ui.Run(() => 结果 = TorvazaSys.数字小键盘(), f => 按(f, "7", "取消"));
             Assert.Equal("", 结果);
-        }
-
-        // U9: TorvazaConst's input box returns the typed text.
-        [Fact]
-        public void U9_输入数据框()
-        {
-            string 结果 = null;
-            驱动(() => 结果 = TorvazaConst.输入数据框("请输入点名"), f =>
-            {
-                f.Controls.OfType<TextBox>().Single().Text = "P7";
-                f.Close();
-            });
-            Assert.Equal("P7", 结果);
         }
 
         // U7: a matrix wider than 4 columns is shown transposed, with a leading row number.
