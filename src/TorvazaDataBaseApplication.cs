@@ -987,8 +987,8 @@ USE MASTER EXEC sp_detach_db '{0}' ";
             // The first column of each row is added as the item.
             strSQL = @"Select " + fieldName + @" From " + tabelName;
             myQJ = GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
-            // GetTabelOfQueryOneString returns null on failure, so a failed query throws here.
-            if (myQJ.Rows.Count > 0)
+            // GetTabelOfQueryOneString shows its message and returns null on failure; the box is then left without items.
+            if (myQJ != null && myQJ.Rows.Count > 0)
             {
                 foreach (DataRow d in myQJ.Rows)
                 {
@@ -1038,7 +1038,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
             }
             strSQL1 = @"Select * From " + tableName + @" where " + fieldName + "='" + comboBox.Text.Trim().Replace("'", "''") + "'";
             myDataSet = GetTabelOfQueryOneString(strSQL1, serverIPorName, DBName);
-            if (myDataSet.Rows.Count > 0)//若数据表已有记录则返回值为false
+            if (myDataSet == null || myDataSet.Rows.Count > 0)//若数据表已有记录则返回值为false
             {
                 bl = false;
             }
@@ -1077,7 +1077,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 // returned.
                 strSQL = @"Select * From " + tableName + @" where " + fieldTitle + "='" + comboBox.Text.Trim().Replace("'", "''") + "' and " + fieldContent + "='" + textBox.Text.Trim().Replace("'", "''") + @"'";
                 myDataTable = GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
-                if (myDataTable.Rows.Count > 0)
+                if (myDataTable == null || myDataTable.Rows.Count > 0)
                 {
                     TFBak = false;
                 }

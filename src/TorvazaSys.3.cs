@@ -14,9 +14,7 @@ public partial class TorvazaSys
         /// <param name="文本框"></param>
         public static string[, ] 文本框数据变为二维数组(TextBox 文本框)
         {
-            // Splits on '\n' only, so with "\r\n" line ends each row except the last keeps a
-            // trailing '\r' on its third field.
-            string[] split1 = 文本框.Text.Split('\n');
+            string[] split1 = 文本框.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
         int len = split1.Length;
             for (int index0 = 0; index0 < len; index0++)
                 split1[index0] = split1[index0].Replace(分隔符[0], 分隔符[1]);

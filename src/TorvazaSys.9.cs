@@ -70,9 +70,11 @@ namespace Torvaza
             }
 
             s = s.Trim();
-            // The split is on a comma regardless of what FgStr(1) returns, so the items come apart
-            // only when that separator is a comma; the trailing separator leaves an empty last
-            // element.
+            //去掉串尾的分隔符
+            while (s.Length > 0 && s.Substring(s.Length - 1) == FgStr(1))
+            {
+                s = s.Substring(0, s.Length - 1);
+            }
             string[] hr = s.Split(',');
             return hr;
         }

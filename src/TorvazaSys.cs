@@ -69,10 +69,9 @@ namespace Torvaza
             else
             {
                 SQLQurey字符串 += "select * from " + 表名 + " ";
-                // 所求字段 is inside the SQL text as a literal column name, not the parameter's value.
-                // The row matches when that column's value occurs within the condition text. Only
+                // The row matches when the named column's value occurs within the condition text. Only
                 // single quotes in the condition are doubled. The table name is inserted as it is.
-                SQLQurey字符串 +=" where instr('" + 条件字段.Replace("'", "''") + "',所求字段" + ")" + ">0";
+                SQLQurey字符串 +=" where instr('" + 条件字段.Replace("'", "''") + "'," + 所求字段 + ")" + ">0";
                 dt = 行.GetDataTable(SQLQurey字符串, 链接);
                 // An empty result gives "". Otherwise only the first row's value for 所求字段 is used.
                 if (dt.Rows.Count == 0) 结果 = "";

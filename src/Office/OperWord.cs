@@ -48,7 +48,6 @@ namespace Office
         /// <param name="para">第几段</param>
         public void SelectRange(int para)
         {
-            wordDoc = new Document();
             docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[para].Range;
             this.docRan.Select();
         }

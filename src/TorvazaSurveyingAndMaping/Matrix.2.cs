@@ -112,7 +112,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix MUL(Matrix A, Matrix B)
         {
-            if (A.pLvTKFhRj6 != B.FsJTxC8eZj)
+            if (A.FsJTxC8eZj != B.FsJTxC8eZj)
             {
                 Console.WriteLine("error!");
                 Environment.Exit(0);
@@ -121,7 +121,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             Matrix k = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
             for (int i = 0; i < A.pLvTKFhRj6; i++)
             {
-                for (int j = 0; j < A.pLvTKFhRj6; j++)
+                for (int j = 0; j < A.FsJTxC8eZj; j++)
                 {
                     k.jj2TGoAwDD[i, j] = B.jj2TGoAwDD[0, j] * A.jj2TGoAwDD[i, j];
                 }

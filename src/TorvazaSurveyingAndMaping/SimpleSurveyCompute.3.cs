@@ -432,22 +432,19 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // 0.068 m.
             kA = (1 - kv) * (aBD / 6370) * aBD / 2000;//(1-k)*D^2/2R
             kB = (1 - kv) * (bBD / 6370) * bBD / 2000;
-            // The height from A is used only when its vertical angle is positive. Otherwise 高程A
-            // stays 0 but is still added into the sum, so the average is taken over the used legs
-            // alone.
-            if (verticalAngleA > 0)
+            // A leg's height is used when its vertical angle was observed (not zero), up or down;
+            // an unobserved leg leaves its height 0 and the average is taken over the used legs.
+            if (verticalAngleA != 0)
             {
                 高程A = aH + AltitudeDifference(aBD, verticalAngleA, i, v) + kA;//计算出A点到计算点的高差，再求出计算点高程
                 n++;
             }
-            if (verticalAngleB > 0)
+            if (verticalAngleB != 0)
             {
                 高程B = bH + AltitudeDifference(bBD, verticalAngleB, i, v) + kB;
                 n++;
             }
-            // n counts only legs with a vertical angle above zero. If neither angle is positive, n
-            // is 0 and the division gives NaN. Zero or negative angles drop that leg from the
-            // average entirely.
+            // n counts the legs with an observed vertical angle.
             pH = (高程A + 高程B) / n;
             // The result array holds the heights from A and B, their disagreement, and each leg's
             // curvature correction, so the caller can check the spread between the two legs.

@@ -137,17 +137,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public double 球面角超(double a, double b, double c, double Rm)
         {
-            double 球面角超1,球面角超2,球面角超3,三球面角超平均值,
-                三球面角超之和;
-            // Each term is a product of two sides times π over Rm²; the three are averaged, so the
-            // inputs and Rm must share one length unit.
-            球面角超1 = (a * b) * Math.PI / (Rm * Rm);
-            球面角超2 = (b * c) * Math.PI / (Rm * Rm);
-            球面角超3 = (a * c) * Math.PI / (Rm * Rm);
-
-            三球面角超之和 = 球面角超1 + 球面角超2 + 球面角超3;
-            三球面角超平均值 = 三球面角超之和 / 3;
-            return 三球面角超平均值;
+            // The excess is the triangle's plane area (Heron) over Rm², in radians; the sides and
+            // Rm must share one length unit.
+            double 半周长 = (a + b + c) / 2;
+            return Math.Sqrt(半周长 * (半周长 - a) * (半周长 - b) * (半周长 - c)) / (Rm * Rm);
         }
         /// <summary>
         /// 三角形
@@ -468,9 +461,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public double 坐标方位角到大地方位角(double T12, double r, double d12)
         {
             double A12;
-            // Exact inverse of 大地方位角到坐标方位角 for the same r and d12 only if both d12 carry opposite
-            // signs by caller convention.
-            A12 = T12 + r + d12;
+            // Inverse of 大地方位角到坐标方位角 (T = A − r + d) for the same r and d12.
+            A12 = T12 + r - d12;
             return A12;
         }
         public double 方向改化12(double Bm, double x1, double y1, double x2, double y2)

@@ -153,7 +153,7 @@ namespace Torvaza.TorvazaWindowsApplication
         /// </summary>
         public static void SelectFirstRowInFlexGrid(AxMSHFlexGrid MSHFG)
         {
-            MSHFG.ColSel = 1;
+            MSHFG.Row = 1;
             MSHFG.ColSel = MSHFG.Cols - 1;
             bool isData = MSHFG.Row > 0;
             if (isData)

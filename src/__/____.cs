@@ -215,9 +215,9 @@ namespace Torvaza.图像
             string 目标图像文件路径 = 光栅图像文件路径.Replace(fileInfo.Name, "校正" + fileInfo.Name);
             Bitmap 原图像文件 = new Bitmap(光栅图像文件路径);
             Rectangle lockRectOld = new Rectangle(0, 0, 原图像文件.Width, 原图像文件.Height);
-            // Source pixels are read from a copy in bufferOld; rows are stride bytes apart, which
-            // can be more than width times bytes per pixel.
-            BitmapData bmData_old = 原图像文件.LockBits(lockRectOld, ImageLockMode.ReadWrite, 原图像文件.PixelFormat);
+            // Source pixels are read as 24-bit RGB from a copy in bufferOld; rows are stride bytes
+            // apart, which can be more than width times 3.
+            BitmapData bmData_old = 原图像文件.LockBits(lockRectOld, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             IntPtr scan0Old = bmData_old.Scan0;
             int strideOld = bmData_old.Stride;
             int lengthOld = strideOld * 原图像文件.Height;
@@ -226,9 +226,9 @@ namespace Torvaza.图像
 
             int newW = 原图像文件.Width;
             int newH = 原图像文件.Height;
-            // Output has the source's size and pixel format, and is initially zero-filled, so
+            // Output has the source's size, is 24-bit RGB, and is initially zero-filled, so
             // output pixels that map outside the source stay black.
-            Bitmap norbenc = new Bitmap(newW, newH, 原图像文件.PixelFormat);
+            Bitmap norbenc = new Bitmap(newW, newH, PixelFormat.Format24bppRgb);
             //将Bitmap锁定到系统内存中,获得BitmapData
             BitmapData bmData = norbenc.LockBits(lockRectOld, ImageLockMode.ReadWrite, norbenc.PixelFormat);
             IntPtr scan0 = bmData.Scan0;
@@ -262,7 +262,7 @@ namespace Torvaza.图像
                     {
                         continue;
                     }
-                    // Offset assumes 3 bytes per pixel; the cast truncates toward zero.
+                    // 3 bytes per pixel; the cast truncates toward zero.
                     pixel_old = (int)xyPIX.Y * strideOld + (int)xyPIX.X * 3;
                     pixel_new = Y * stride + X * 3;
                     buffer[pixel_new] = bufferOld[pixel_old];

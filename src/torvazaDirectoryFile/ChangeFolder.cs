@@ -175,7 +175,7 @@ namespace Torvaza.torvazaDirectoryFile
             sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Data"));
             sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Temp"));
             sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Store\\"));
-            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(pathOfFolder) + " " + Quote(drive + "\\FolderSafe\\Store\\"));
+            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(pathOfFolder) + " " + Quote(drive + "\\FolderSafe\\Store\\" + pathOfFolder.Substring(pathOfFolder.LastIndexOf("\\") + 1)));
             sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
             sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
             sIn.WriteLine("exit");
@@ -263,7 +263,7 @@ namespace Torvaza.torvazaDirectoryFile
             string strRst = null;
             sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Data"));
             sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Store\\"));
-            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(path + "\\FolderSafe\\Store\\" + name) + " " + Quote(parent));
+            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(path + "\\FolderSafe\\Store\\" + name) + " " + Quote(pathOfFolder));
             sIn.WriteLine("cipher /D " + Quote(pathOfFolder));
             sIn.WriteLine("exit");
 

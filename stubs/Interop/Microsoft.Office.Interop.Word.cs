@@ -162,9 +162,11 @@ namespace Microsoft.Office.Interop.Word
             ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
             ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
         {
-            存为网页 = FileFormat is int && (int)FileFormat == 8;
-            文件名 = Path.GetFullPath(Convert.ToString(FileName));
-            File.WriteAllText(文件名, 存为网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
+            bool 网页 = FileFormat is int && (int)FileFormat == 8;
+            string 名 = Path.GetFullPath(Convert.ToString(FileName));
+            File.WriteAllText(名, 网页 ? 网页文本() : 纯文本(), System.Text.Encoding.Default);
+            存为网页 = 网页; // only a write that succeeds renames the document
+            文件名 = 名;
         }
 
         /// <summary>Closes the document; when SaveChanges is wdSaveChanges and it has a file, it is saved there first as before.</summary>

@@ -62,6 +62,15 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { 2, 3, 2 }, new[] { g.Row, g.ColSel, g.TopRow });
         }
 
+        [Fact] // D7 slip: SelectFirstRowInFlexGrid set ColSel twice and stayed on the current row
+        public void SelectFirstRow_MovesToRowOne()
+        {
+            AxMSHFlexGrid g = Grid("1,甲,a", "2,乙,b", "3,丙,c");
+            g.Row = 3;
+            ADOAxMSHFlexGrid.SelectFirstRowInFlexGrid(g);
+            Assert.Equal(new[] { 1, 3, 1 }, new[] { g.Row, g.ColSel, g.TopRow });
+        }
+
         [Fact] // D7: column widths of the grids on a form, nested ones too, saved and restored
         public void ColumnWidths_SavedAndRestored()
         {

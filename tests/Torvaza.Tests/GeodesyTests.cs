@@ -116,6 +116,16 @@ namespace Torvaza.Tests
             Assert.Equal(Pγ, A * 秒, 1e-2);
         }
 
+        [Fact] // Slips: 球面角超 averaged products of sides, and 坐标方位角到大地方位角 added d12
+        public void 概算_球面角超与方位角互化()
+        {
+            概算 gs = new 概算("北京-54坐标系", false);
+            // sides 12, 15, 18 km: plane area 89.294 km² (Heron) over Rm² = 0.4538″
+            Assert.Equal(0.4538, gs.球面角超(12000, 15000, 18000, 6371000) * 秒, 1e-4);
+            double T = gs.大地方位角到坐标方位角(1.0, 0.02, 3e-5);
+            Assert.Equal(1.0, gs.坐标方位角到大地方位角(T, 0.02, 3e-5), 1e-15);
+        }
+
         [Fact] // 垂线偏差分量 undoes 大地到天文坐标 and hands back both components
         public void 垂线偏差分量是大地到天文坐标的逆()
         {

@@ -81,6 +81,10 @@ namespace Torvaza.Tests
             w.Insert("改. ");
             Assert.Equal("第一句. 改. 第三句.\r", w.ParagraphText(1));
             Assert.Equal("尾段\r", w.Read(2, true));
+            // Slip: SelectRange(int) put a new document in place of the open one and threw.
+            w.SelectRange(2);
+            w.Insert("末段\r");
+            Assert.Equal("末段\r", w.ParagraphText(2));
             w.CloseFile(1);
         }
 
@@ -93,6 +97,8 @@ namespace Torvaza.Tests
             w.NewDoc();
             w.Insert("原文");
             w.SaveFile(文件("q.txt"));
+            // Slip: a failed SaveAs renamed the document, so Quit then saved to the failed path and threw.
+            Assert.NotEqual("", w.SaveFile(Path.Combine(目录, "无此目录", "r.txt")));
             w.Insert("加");
             w.Quit(保存类型);
             Assert.Equal(存盘 ? "原文加" : "原文", 读(文件("q.txt"), Encoding.Default).Single());

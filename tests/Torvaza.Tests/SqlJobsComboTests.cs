@@ -31,15 +31,24 @@ namespace Torvaza.Tests
             Assert.Equal("", box.Text);
         }
 
-        [Fact] // FieldFillComboBox adds the first column's values to what the box holds; a rejected query is shown, then throws
+        [Fact] // FieldFillComboBox adds the first column's values to what the box holds; a rejected query is shown and adds nothing
         public void FieldFillComboBox_追加与出错()
         {
             var box = new ComboBox();
             box.Items.Add("原有");
             app.FieldFillComboBox(SqlStandIn.Server, Db, "地类", "名称", box);
             Assert.Equal(new object[] { "原有", "旱地", "水田" }, box.Items.Cast<object>());
-            var shown = SqlStandIn.Dialogs(() => Assert.Throws<System.NullReferenceException>(() => app.FieldFillComboBox(SqlStandIn.Server, Db, "地类", "无此列", box)));
+            // Slip: the failed query's null table was read and threw NullReferenceException.
+            var shown = SqlStandIn.Dialogs(() => app.FieldFillComboBox(SqlStandIn.Server, Db, "地类", "无此列", box));
             Assert.Contains("no such column: 无此列", Assert.Single(shown));
+            Assert.Equal(3, box.Items.Count);
+            bool[] results = { true, true };
+            Assert.Equal(3, SqlStandIn.Dialogs(() =>
+            {
+                results[0] = app.RefreshComboBox(SqlStandIn.Server, Db, "地类", "无此列", new ComboBox { Text = "园地" });
+                results[1] = app.RefreshComboBoxAndTextBox(SqlStandIn.Server, Db, "地类", "无此列", "说明", new ComboBox { Text = "园地" }, new TextBox { Text = "果树" });
+            }).Count);
+            Assert.Equal(new[] { false, false }, results);
         }
 
         [Theory] // DeleteComboBoxTextAndTextBoxFromDB: the delete runs only for the Delete key; the text box is cleared for any key

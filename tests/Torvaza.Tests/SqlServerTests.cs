@@ -198,16 +198,17 @@ namespace Torvaza.Tests
         [Fact] // U10 通用查询 through GetConnectDatabaseString and 统一约定
         public void 通用查询()
         {
-            SqlStandIn.Exec(Db, "drop table if exists 地名; create table 地名(代码 nvarchar(10), 所求字段 nvarchar(10));"
+            SqlStandIn.Exec(Db, "drop table if exists 地名; create table 地名(代码 nvarchar(10), 名称 nvarchar(10));"
                 + "insert into 地名 values('110', '北京'), ('310', '上海')");
             string saved = TorvazaSys.统一约定;
             TorvazaSys.统一约定 = SqlStandIn.ConStr;
             try
             {
                 Assert.Equal(new[] { "110", "310" }, TorvazaSys.通用查询(Db, "地名").Rows.Cast<DataRow>().Select(r => (string)r["代码"]));
-                Assert.Equal("上海", TorvazaSys.通用查询(Db, "地名", "上海市", "所求字段"));
-                Assert.Equal("", TorvazaSys.通用查询(Db, "地名", "广州市", "所求字段"));
-                Assert.Equal("", TorvazaSys.通用查询(Db, "地名", "", "所求字段"));
+                // Slip: the SQL named the column 所求字段 literally instead of the one asked for.
+                Assert.Equal("上海", TorvazaSys.通用查询(Db, "地名", "上海市", "名称"));
+                Assert.Equal("", TorvazaSys.通用查询(Db, "地名", "广州市", "名称"));
+                Assert.Equal("", TorvazaSys.通用查询(Db, "地名", "", "名称"));
             }
             finally { TorvazaSys.统一约定 = saved; }
         }

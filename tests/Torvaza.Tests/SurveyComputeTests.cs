@@ -232,6 +232,10 @@ namespace Torvaza.Tests
             Assert.Equal(10 + 50 * Math.Tan(0.1) + ka, h[0], 9);
             Assert.Equal(12 + bp * Math.Tan(0.05) + kb, h[1], 9);
             Assert.Equal((h[0] + h[1]) / 2, ph, 9);
+            // Slip: only upward sights were used, so two downward sights gave NaN.
+            h = sc.Pxyh(0, 0, 10, 60, -0.1, 0, 100, 12, 30, -0.05, 1.5, 1.5, 0.13, out px, out py, out ph);
+            Assert.Equal(10 - 50 * Math.Tan(0.1) + ka, h[0], 9);
+            Assert.Equal((h[0] + h[1]) / 2, ph, 9);
         }
 
         [Fact]

@@ -44,6 +44,10 @@ namespace Torvaza.Tests
         {
             AssertIdentity(M(), Matrix.Inverse(M()));
             AssertIdentity(M(), !(Matrix)M());
+            // Slip: Inverse worked on its operand, so after !n the caller's n held the inverse.
+            Matrix operand = M();
+            AssertIdentity(operand, !operand);
+            Assert.Equal(M(), (double[,])operand);
             AssertIdentity(M(), Matrix.约当法求逆0(M()));
             AssertIdentity(M(), Matrix.约当法求逆(M()));
             AssertIdentity(M(), Matrix.invertMatrix(M()));
@@ -93,10 +97,11 @@ namespace Torvaza.Tests
         [Fact]
         public void MulScalesColumnsByTheOneRowOfB()
         {
-            // Same rule as 矩阵向量乘: column j times B[0, j].
-            Matrix k = Matrix.MUL(new double[,] { { 1, 2 }, { 3, 4 } }, new double[,] { { 10, 100 } });
-            Assert.Equal(new double[,] { { 10, 200 }, { 30, 400 } }, (double[,])k);
-            Assert.Equal((double[,])k, (double[,])Matrix.矩阵向量乘(new double[,] { { 1, 2 }, { 3, 4 } }, new double[,] { { 10, 100 } }));
+            // Same rule as 矩阵向量乘: column j times B[0, j]. Slip: A's row count stood for its
+            // column count, so a 2×3 A printed "error!" and ended the process.
+            Matrix k = Matrix.MUL(new double[,] { { 1, 2, 3 }, { 4, 5, 6 } }, new double[,] { { 10, 100, 1000 } });
+            Assert.Equal(new double[,] { { 10, 200, 3000 }, { 40, 500, 6000 } }, (double[,])k);
+            Assert.Equal((double[,])k, (double[,])Matrix.矩阵向量乘(new double[,] { { 1, 2, 3 }, { 4, 5, 6 } }, new double[,] { { 10, 100, 1000 } }));
         }
 
         [Fact]

@@ -62,7 +62,8 @@ namespace Torvaza.Tests
         [Fact]
         public void 文本框数据变为二维数组_逗号分隔()
         {
-            TextBox 框 = new TextBox { Text = "A,1,2\nB 3 4" };
+            // Slip: "\r\n" line ends left a '\r' on each row's last field.
+            TextBox 框 = new TextBox { Multiline = true, Text = "A,1,2\r\nB 3 4" };
             Assert.Equal(new[,] { { "A", "1", "2" }, { "B", "3", "4" } }, TorvazaSys.文本框数据变为二维数组(框));
         }
 

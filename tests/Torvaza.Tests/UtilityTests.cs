@@ -96,7 +96,7 @@ namespace Torvaza.Tests
         public void 去掉重复的字符串项_按整项比较()
         {
             Assert.Equal("12,1,3", TorvazaSys.去掉重复的字符串项(new[] { "12", "1", "12", "3" }));
-            Assert.Equal(new[] { "ab", "b", "" }, TorvazaSys.去掉重复的字符串元素(new[] { "ab", "b", "ab" }));
+            Assert.Equal(new[] { "ab", "b" }, TorvazaSys.去掉重复的字符串元素(new[] { "ab", "b", "ab" }));
         }
 
         // Slip: only the first decimal digit was matched ("1.2345" to 2 places gave "1.20345").
