@@ -55,28 +55,8 @@ namespace Torvaza
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 去掉重复的字符串元素(string[] x)
         {
-            string s = "";
-            string[] xx = x;
-
-            for (int i = 0; i < xx.Length; i++)
-            {
-                string t = xx[i];
-                // Same whole-item test as above.
-                bool ts = (FgStr(1) + s).Contains(FgStr(1) + t + FgStr(1));
-                if (ts == false)
-                {
-                    s = s + t + FgStr(1);
-                }
-            }
-
-            s = s.Trim();
-            //去掉串尾的分隔符
-            while (s.Length > 0 && s.Substring(s.Length - 1) == FgStr(1))
-            {
-                s = s.Substring(0, s.Length - 1);
-            }
-            string[] hr = s.Split(',');
-            return hr;
+            // The same whole-item pass as 去掉重复的字符串项, its string then split at the separators.
+            return 去掉重复的字符串项(x).Split(',');
         }
         #endregion
 
