@@ -1,10 +1,9 @@
 // Stands in for ADODB, the COM library of Microsoft ActiveX Data Objects (ADO): the connection,
-// recordset, fields and properties the library calls. Statements run on SQLite through
-// Mono.Data.Sqlite, over the data folder and name-to-file rule of Torvaza.Stubs.StandInData.
+// recordset, fields and properties the library calls. Statements run as the SQL Server stand-in
+// runs them, in a Torvaza.Stubs.StandInSession over the databases of Torvaza.Stubs.StandInData.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Mono.Data.Sqlite;
 using Torvaza.Stubs;
 
 namespace ADODB
@@ -23,12 +22,12 @@ namespace ADODB
     /// <summary>
     /// A connection to one database. Open understands the strings the library builds:
     /// ODBC's "Driver={SQL Server};Server=…;Database=…" and OLE DB's "Provider=SQLOLEDB;…;Initial
-    /// Catalog=…" open the database of that name in the data folder (master when none is named);
+    /// Catalog=…" open the database of that name, which the server must hold (master when none is named);
     /// Jet's "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=&lt;file&gt;" opens the SQLite file at that path.
     /// </summary>
     public class Connection : _Connection
     {
-        internal SqliteConnection Sqlite;
+        internal StandInSession Session;
         private string database = "";
         private string dataSource = "";
 
@@ -51,7 +50,7 @@ namespace ADODB
 
         public void Open(string ConnectionString, string UserID, string Password, int Options)
         {
-            if (Sqlite != null) throw new InvalidOperationException("Operation is not allowed when the object is open.");
+            if (Session != null) throw new InvalidOperationException("Operation is not allowed when the object is open.");
             var parts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (string part in ConnectionString.Split(';'))
             {
@@ -64,23 +63,20 @@ namespace ADODB
             {
                 parts.TryGetValue("Data Source", out path);
                 if (string.IsNullOrEmpty(path) || !File.Exists(path)) throw new FileNotFoundException("Could not find file '" + path + "'.", path);
-                Sqlite = StandInData.OpenFile(path);
                 database = Path.GetFileNameWithoutExtension(path);
+                Session = new StandInSession(database, path);
                 dataSource = path;
                 return;
             }
             if (!parts.TryGetValue("Database", out database) && !parts.TryGetValue("Initial Catalog", out database)) database = "master";
             if (!parts.TryGetValue("Server", out dataSource) && !parts.TryGetValue("Data Source", out dataSource)) dataSource = "";
-            if (!database.Equals("master", StringComparison.OrdinalIgnoreCase) && !File.Exists(StandInData.FileFor(database)))
-                throw new InvalidOperationException("Cannot open database \"" + database + "\" requested by the login. The login failed.");
-            Sqlite = StandInData.Open(database);
+            Session = new StandInSession(database);
         }
 
         public void Close()
         {
-            if (Sqlite == null) throw new InvalidOperationException("Operation is not allowed when the object is closed.");
-            Sqlite.Dispose();
-            Sqlite = null;
+            if (Session == null) throw new InvalidOperationException("Operation is not allowed when the object is closed.");
+            Session = null;
         }
     }
 
@@ -141,28 +137,12 @@ namespace ADODB
         public void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options)
         {
             var connection = ActiveConnection as Connection;
-            if (connection == null || connection.Sqlite == null) throw new InvalidOperationException("Operation is not allowed when the object is closed.");
-            StandInData.Catalogue(connection.Sqlite);
+            if (connection == null || connection.Session == null) throw new InvalidOperationException("Operation is not allowed when the object is closed.");
             var sets = new Queue<KeyValuePair<string[], List<object[]>>>();
-            using (var command = new SqliteCommand(Convert.ToString(Source), connection.Sqlite))
-            using (SqliteDataReader reader = command.ExecuteReader())
-            {
-                do
-                {
-                    if (reader.FieldCount == 0) continue;
-                    var columns = new string[reader.FieldCount];
-                    for (int i = 0; i < columns.Length; i++) columns[i] = reader.GetName(i);
-                    var result = new List<object[]>();
-                    while (reader.Read())
-                    {
-                        var row = new object[columns.Length];
-                        reader.GetValues(row);
-                        result.Add(row);
-                    }
-                    sets.Enqueue(new KeyValuePair<string[], List<object[]>>(columns, result));
-                } while (reader.NextResult());
-                recordsAffected = reader.RecordsAffected;
-            }
+            long changes;
+            foreach (StandInResult result in connection.Session.Execute(Convert.ToString(Source), null, out changes))
+                sets.Enqueue(new KeyValuePair<string[], List<object[]>>(result.Names, result.Rows));
+            recordsAffected = (int)changes;
             if (sets.Count == 0) sets.Enqueue(new KeyValuePair<string[], List<object[]>>(new string[0], new List<object[]>()));
             Load(sets);
         }

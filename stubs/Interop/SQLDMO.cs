@@ -1,10 +1,9 @@
 // Stands in for SQLDMO, the COM library of SQL Distributed Management Objects (SQL-DMO): the
 // server, databases, tables and columns the library walks, and their scripts. Every server is
-// this machine: its databases are the SQLite files of Torvaza.Stubs.StandInData's data folder.
+// this machine: its databases are those the SQL Server stand-in holds (Torvaza.Stubs.StandInData).
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.InteropServices;
 using Mono.Data.Sqlite;
 using Torvaza.Stubs;
@@ -36,11 +35,11 @@ namespace SQLDMO
 
     public class Databases
     {
-        /// <summary>The database of that name; throws when the server has none.</summary>
+        /// <summary>The database of that name; throws when the server holds none.</summary>
         public Database Item(object Index, object Owner)
         {
             string name = Convert.ToString(Index);
-            if (string.IsNullOrWhiteSpace(name) || !File.Exists(StandInData.FileFor(name)))
+            if (string.IsNullOrWhiteSpace(name) || !StandInData.Exists(name))
                 throw new COMException("[SQL-DMO]The name '" + name + "' was not found in the Databases collection.");
             return new Database { Name = name };
         }
@@ -111,7 +110,7 @@ namespace SQLDMO
             }
         }
 
-        /// <summary>The CREATE statements SQLite holds for the table and its indexes, each closed by GO.</summary>
+        /// <summary>The CREATE statements SQLite holds for the table and its indexes, each ended by ';' and closed by GO.</summary>
         public string Script(SQLDMO_SCRIPT_TYPE ScriptType, object ScriptFilePath, object NewName, SQLDMO_SCRIPT2_TYPE Script2Type)
         {
             string script = "";
@@ -120,7 +119,7 @@ namespace SQLDMO
             {
                 command.Parameters.AddWithValue("@name", Name);
                 using (SqliteDataReader reader = command.ExecuteReader())
-                    while (reader.Read()) script += reader.GetString(0) + "\r\nGO\r\n";
+                    while (reader.Read()) script += reader.GetString(0) + ";\r\nGO\r\n";
             }
             return script;
         }

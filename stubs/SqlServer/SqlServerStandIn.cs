@@ -1,8 +1,8 @@
 // Stands in for Microsoft SQL Server: listens on 127.0.0.1, speaks the part of TDS 7.4 (MS-TDS)
 // that System.Data.SqlClient uses (PRELOGIN without encryption, LOGIN7 with a SQL login or with an
 // integrated-security token that GSSAPI checks (kerberos/setup.sh makes the realm and keytab), SQL
-// batches, RPC sp_executesql) and hands each statement as it is to SQLite through Mono.Data.Sqlite,
-// one database file per database name (StandInData).
+// batches, RPC sp_executesql) and runs each batch in the client's StandInSession: on SQLite through
+// Mono.Data.Sqlite, one database file per database the stand-in holds (StandInData).
 // Usage: mono SqlServerStandIn.exe <port> [data folder]
 using System;
 using System.Collections.Generic;
@@ -43,7 +43,9 @@ namespace Torvaza.Stubs.SqlServer
         static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
         readonly TcpClient client;
         readonly Stream stream;
-        SqliteConnection db;
+        StandInSession session;
+        string database;
+        bool reset;
         byte packetId;
 
         public TdsSession(TcpClient client)
@@ -75,7 +77,6 @@ namespace Torvaza.Stubs.SqlServer
             catch (SocketException) { }
             finally
             {
-                if (db != null) db.Dispose();
                 client.Close();
             }
         }
@@ -90,6 +91,7 @@ namespace Torvaza.Stubs.SqlServer
             {
                 if (!ReadFully(header, 8)) return null;
                 type = header[0];
+                if (message.Length == 0 && (header[1] & 0x18) != 0) reset = true; // a pooled connection is reset to its login's database
                 var body = new byte[((header[2] << 8) | header[3]) - 8];
                 if (!ReadFully(body, body.Length)) return null;
                 message.Write(body, 0, body.Length);
@@ -191,12 +193,12 @@ namespace Torvaza.Stubs.SqlServer
         /// <summary>
         /// LOGIN7: any SQL login and password is taken; a login that carries an integrated-security
         /// (SSPI) token is taken once GSSAPI accepts the token (Accept). The database named in the
-        /// login (master when none) picks the SQLite file.
+        /// login (master when none) must be one the stand-in holds.
         /// </summary>
         bool Login(byte[] m)
         {
             Func<int, string> field = at => Encoding.Unicode.GetString(m, BitConverter.ToUInt16(m, at), BitConverter.ToUInt16(m, at + 2) * 2);
-            string database = field(68);
+            database = field(68);
             if (database == "") database = "master";
             int sspiLength = BitConverter.ToUInt16(m, 80);
             string refused = (m[25] & 0x80) != 0 || sspiLength > 0 ? Accept(Slice(m, BitConverter.ToUInt16(m, 78), sspiLength)) : null;
@@ -207,11 +209,11 @@ namespace Torvaza.Stubs.SqlServer
             }
             try
             {
-                db = StandInData.Open(database);
+                session = new StandInSession(database);
             }
             catch (Exception e)
             {
-                Send(ErrorAnswer("Cannot open database \"" + database + "\" requested by the login. " + e.Message, false));
+                Send(ErrorAnswer(e.Message, false));
                 return false;
             }
             BinaryWriter w = Writer();
@@ -394,8 +396,8 @@ namespace Torvaza.Stubs.SqlServer
         }
 
         /// <summary>
-        /// Runs the statements on SQLite and answers with each result (column metadata, rows, a
-        /// count), then the rows changed; an error SQLite raises comes back as a SQL error.
+        /// Runs the batch in the session and answers with each result (column metadata, rows, a
+        /// count), the database a USE went to, then the rows changed; an error comes back as a SQL error.
         /// </summary>
         BinaryWriter Execute(string sql, List<KeyValuePair<string, object>> values, bool rpc)
         {
@@ -403,24 +405,15 @@ namespace Torvaza.Stubs.SqlServer
             byte doneToken = rpc ? (byte)0xFF : (byte)0xFD;
             try
             {
-                StandInData.Catalogue(db);
-                long before = TotalChanges();
-                using (SqliteCommand command = db.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    if (values != null)
-                        foreach (var value in values) command.Parameters.Add(new SqliteParameter(value.Key, value.Value));
-                    using (SqliteDataReader reader = command.ExecuteReader())
-                    {
-                        do
-                        {
-                            if (reader.FieldCount > 0) WriteResult(w, reader, doneToken);
-                        } while (reader.NextResult());
-                    }
-                    // As SQL Server, a count only where the batch has a statement that changes rows (DDL gives -1).
-                    bool counted = Regex.IsMatch(sql, @"\b(insert|update|delete|replace)\b", RegexOptions.IgnoreCase);
-                    Done(w, doneToken, (ushort)((rpc ? 0x01 : 0) | (counted ? 0x10 : 0)), 0, TotalChanges() - before);
-                }
+                if (reset) session = new StandInSession(database);
+                reset = false;
+                string before = session.Database;
+                long changes;
+                foreach (StandInResult result in session.Execute(sql, values, out changes)) WriteResult(w, result, doneToken);
+                if (session.Database != before) EnvChange(w, 1, Encoding.Unicode.GetBytes(session.Database), Encoding.Unicode.GetBytes(before));
+                // As SQL Server, a count only where the batch has a statement that changes rows (DDL gives -1).
+                bool counted = Regex.IsMatch(sql, @"\b(insert|update|delete|replace)\b", RegexOptions.IgnoreCase);
+                Done(w, doneToken, (ushort)((rpc ? 0x01 : 0) | (counted ? 0x10 : 0)), 0, changes);
                 if (rpc)
                 {
                     w.Write((byte)0x79);
@@ -430,15 +423,10 @@ namespace Torvaza.Stubs.SqlServer
             }
             catch (Exception e)
             {
-                Error(w, e is SqliteException ? (int)((SqliteException)e).ErrorCode : 50000, e is SqliteException ? e.Message.Replace(Environment.NewLine, " ") : e.GetType().Name + ": " + e.Message);
+                Error(w, e is SqliteException && ((SqliteException)e).ErrorCode != 0 ? (int)((SqliteException)e).ErrorCode : 50000, e is SqliteException ? e.Message.Replace(Environment.NewLine, " ") : e.GetType().Name + ": " + e.Message);
                 Done(w, rpc ? (byte)0xFE : (byte)0xFD, 0x02, 0, 0);
             }
             return w;
-        }
-
-        long TotalChanges()
-        {
-            using (var command = new SqliteCommand("SELECT total_changes()", db)) return (long)command.ExecuteScalar();
         }
 
         /// <summary>
@@ -446,21 +434,15 @@ namespace Torvaza.Stubs.SqlServer
         /// as int (bigint when one does not fit or the column is declared bigint), reals as float,
         /// booleans as bit, dates as datetime, blobs as varbinary(max), the rest as nvarchar(max).
         /// </summary>
-        static void WriteResult(BinaryWriter w, SqliteDataReader reader, byte doneToken)
+        static void WriteResult(BinaryWriter w, StandInResult result, byte doneToken)
         {
-            int n = reader.FieldCount;
-            var rows = new List<object[]>();
-            while (reader.Read())
-            {
-                var row = new object[n];
-                reader.GetValues(row);
-                rows.Add(row);
-            }
+            int n = result.Names.Length;
+            List<object[]> rows = result.Rows;
             var kinds = new char[n];
             for (int i = 0; i < n; i++)
             {
-                bool big = reader.GetDataTypeName(i).IndexOf("bigint", StringComparison.OrdinalIgnoreCase) >= 0;
-                kinds[i] = KindOf(reader.GetFieldType(i), null, big);
+                bool big = result.Types[i].IndexOf("bigint", StringComparison.OrdinalIgnoreCase) >= 0;
+                kinds[i] = KindOf(result.FieldTypes[i], null, big);
                 char found = ' ';
                 foreach (object[] row in rows)
                 {
@@ -487,7 +469,7 @@ namespace Torvaza.Stubs.SqlServer
                     case 'x': w.Write(new byte[] { 0xA5, 0xFF, 0xFF }); break;
                     default: w.Write(new byte[] { 0xE7, 0xFF, 0xFF }); w.Write(Collation); break;
                 }
-                BVarChar(w, reader.GetName(i));
+                BVarChar(w, result.Names[i]);
             }
             foreach (object[] row in rows)
             {

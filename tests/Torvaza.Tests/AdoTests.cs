@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Torvaza.Stubs;
 using Xunit;
@@ -32,7 +33,7 @@ namespace Torvaza.Tests
         {
             SqliteDb.Make(Db, "create table 员工(编号 integer, 姓名 text, 工资 real);"
                 + "insert into 员工 values(3, '张三', 4500.5), (7, '李四', null), (5, '王五', 3000);"
-                + "create table 空表(序号 integer);");
+                + "create table 空表(序号 integer); create table 考勤(日期 text, 编号 integer, 时数 real, primary key(编号, 日期));");
             app.cn = app.ADOConnnectionMDF("localhost", Db, "sa", "pw");
         }
 
@@ -61,14 +62,17 @@ namespace Torvaza.Tests
             Assert.Equal(0, SqliteDb.Count(Db, "员工"));
         }
 
-        [Fact] // D4: table names from sysobjects (xtype 'u' meets 'U'); keys need SQL Server's sysindexes
+        [Fact] // D4: table names from sysobjects (xtype 'u' meets 'U'); primary-key columns in column order from sysindexes,
+               // none for a table without one or a name that is no table; sp_MShelpcolumns' fields for each table
         public void Schema_TableNamesAndKeys()
         {
-            Assert.Equal(new[] { "员工|", "空表|" }, app.GetDBAllKeys(app.cn).OrderBy(s => s));
-            Assert.Equal("", app.KeyWordsFromDB(app.cn, "员工"));
-            Assert.Equal(new[] { "员工", "空表" }, TorvazaADODBApplication.取得库表名数组("localhost", Db, "sa", "pw").OrderBy(s => s));
-            // sp_MShelpcolumns is SQL Server's own: the stand-in answers it with an error
-            Assert.ThrowsAny<SqliteException>(() => app.NamesOfDBTablesAndFields(app.cn));
+            Assert.Equal(new[] { "员工|", "空表|", "考勤|日期,编号" }, app.GetDBAllKeys(app.cn).OrderBy(s => s));
+            Assert.Equal("日期,编号", app.KeyWordsFromDB(app.cn, "考勤"));
+            Assert.Equal("", app.GetTableKeyWord(app.cn, "无此表"));
+            Assert.Equal(",日期,编号", TorvazaADODBApplication.取得表字段名串("localhost", Db, "sa", "pw", "考勤"));
+            Assert.Equal(new[] { "员工", "空表", "考勤" }, TorvazaADODBApplication.取得库表名数组("localhost", Db, "sa", "pw").OrderBy(s => s));
+            string nl = Environment.NewLine, fields = "    表名col_name,col_id,col_typename," + nl;
+            Assert.Equal(nl + "员工" + fields + nl + "空表" + fields + nl + "考勤" + fields, app.NamesOfDBTablesAndFields(app.cn));
         }
 
         [Fact] // D4: Jet's Data Source names a file, opened as SQLite
@@ -81,17 +85,45 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { 3.5 }, app.SolveConverges("select sum(金额) from 账", cn).Select(Convert.ToDouble));
         }
 
-        [Fact] // D4: the LINQ check does not find the database on the stand-in, so ConnectDB restores the backup
-               // (RESTORE is SQL Server's own: the server's error is shown), then connects by ADO
-        public void ConnectDB_RestoresThenConnects()
+        [Fact] // D4: ConnectDB finds the database through LINQ's check and connects by ADO
+        public void ConnectDB_Connects()
         {
             var server = new TorvazaADODBApplication(SqlStandIn.Server, "", "", Db, "sa", "pw");
             int connected = -2;
-            var shown = SqlStandIn.Dialogs(() => connected = server.ConnectDB());
+            Assert.Empty(SqlStandIn.Dialogs(() => connected = server.ConnectDB()));
             Assert.Equal(1, connected);
-            Assert.Contains("RESTORE DATABASE [绿宇皇化妆品]", Assert.Single(shown));
             Assert.Equal(Db, server.cn.DefaultDatabase);
             server.cn.Close();
+        }
+
+        [Theory] // D4: without the database, ConnectDB restores BackupDB\绿宇皇化妆品3.mdf into the current folder; with .mdf/.ldf files
+                 // there it attaches them, and when that fails (master has no sysdiagrams) asks, checks sysdatabases on master
+                 // and forgets the connection settings
+        [InlineData(false, 1)]
+        [InlineData(true, 0)]
+        public void ConnectDB_RestoresOrAttaches(bool files, int result)
+        {
+            const string Shop = "绿宇皇化妆品";
+            string dir = Ui.TempDir(), saved = Environment.CurrentDirectory, root = @"HKEY_CURRENT_USER\SOFTWARE\Torvaza\ConnectDB";
+            Directory.CreateDirectory(Path.Combine(dir, "BackupDB"));
+            SqlStandIn.Exec("master", "drop table if exists sysdiagrams");
+            if (SqlStandIn.Rows("master", "select name from master.dbo.sysdatabases where name = '" + Shop + "'").Count > 0) SqlStandIn.Exec("master", "DROP DATABASE [" + Shop + "]");
+            new TorvazaDataBaseApplication().BackupDB(Db, Path.Combine(dir, "BackupDB", Shop + (files ? ".mdf" : "3.mdf")), SqlStandIn.For("master"));
+            if (files) File.WriteAllText(Path.Combine(dir, "BackupDB", Shop + "_log.ldf"), "");
+            var server = new TorvazaADODBApplication(SqlStandIn.Server, "", root, Shop, "sa", "pw");
+            server.BulitDBLDCmmEDWriteRegedit(SqlStandIn.Server, Shop, "sa", "pw");
+            int connected = -2;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                var shown = SqlStandIn.Dialogs(() => connected = server.ConnectDB(), DialogResult.Yes);
+                Assert.Equal(files ? 4 : 0, shown.Count);
+            }
+            finally { Environment.CurrentDirectory = saved; }
+            Assert.Equal(result, connected);
+            if (!files) Assert.Equal(Path.Combine(dir, Shop + "_Data.mdf"), new TorvazaDataBaseApplication().DBNameToFullPath(Shop, SqlStandIn.For("master")));
+            Assert.Equal(files, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Torvaza\ConnectDB") == null);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Torvaza\ConnectDB", false);
         }
 
         [Theory] // D4: a client connects by the server's name or by its address, the instance appended

@@ -49,7 +49,7 @@ namespace Torvaza.Tests
             }
         }
 
-        [Fact] // D6: choices made in the dialog shape the SQL, and are read back from the registry later
+        [Fact] // D6: choices made in the dialog (a key column stays chosen) shape the SQL, and are read back from the registry later
         public void Dialog_ChoicesSavedAndReadBack()
         {
             var dialog = new SelectFields(cn);
@@ -59,9 +59,15 @@ namespace Torvaza.Tests
             Ui.Run(() => dialog.ShowDialog(), f =>
             {
                 if (!(f is SelectFields)) return false;
-                TreeNode root = Ui.Get<TreeView>(f, "treeViewSelected").Nodes[0];
-                shown = Shape(root);
-                root.Nodes.Cast<TreeNode>().First(t => t.Text == "customer").Nodes.Cast<TreeNode>().First(c => c.Text == "phone").Checked = false;
+                TreeView tree = Ui.Get<TreeView>(f, "treeViewSelected");
+                shown = Shape(tree.Nodes[0]);
+                // a click unchecks each column; the tree's handler checks the key column (sysindexes) again
+                foreach (TreeNode column in tree.Nodes[0].Nodes.Cast<TreeNode>().First(t => t.Text == "customer").Nodes.Cast<TreeNode>().Where(c => c.Text == "phone" || c.Text == "id"))
+                {
+                    column.Checked = false;
+                    typeof(TreeView).GetMethod("OnNodeMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(column, MouseButtons.Left, 1, 0, 0) });
+                }
                 f.Width = 700;
                 return Ui.Click(Ui.Get<Button>(f, "btnOK"));
             });

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using Torvaza.Stubs;
 using Xunit;
@@ -43,7 +41,7 @@ namespace Torvaza.Tests
             string file = Path.Combine(dir, "库.sql");
             dba.SQLScriptSaveToFile("localhost", "sa", "pw", Db, file);
             string script = "CREATE DATABASE [h3_dmo]\r\nGO\r\n\r\nUSE [h3_dmo]\r\nGO\r\n"
-                + Create点 + "\r\nGO\r\n" + Index点 + "\r\nGO\r\n" + Create线 + "\r\nGO\r\n";
+                + Create点 + ";\r\nGO\r\n" + Index点 + ";\r\nGO\r\n" + Create线 + ";\r\nGO\r\n";
             Assert.Equal(script, File.ReadAllText(file + "_GO"));
             Assert.Equal(script.Replace("GO\r\n", "\n"), File.ReadAllText(file));
             Assert.ThrowsAny<COMException>(() => dba.SQLScriptSaveToFile("localhost", "sa", "pw", "h3_无此库", file));
@@ -57,24 +55,21 @@ namespace Torvaza.Tests
             Assert.Equal("\n\n【点】点号,x,y,\n【线】id,起点,\n【sqlite_sequence】name,seq,", File.ReadAllText(file));
         }
 
-        [Fact] // D2: rows are read by a three-part name, SQL Server's own: the server's error is shown, no file written
-        public void OutDBTablesIncludeKeyword_ThreePartNameRejected()
+        [Fact] // D2: each user table's rows that hold the keyword, read by three-part names on a master connection
+        public void OutDBTablesIncludeKeyword_RowsWithTheKeyword()
         {
             string file = Path.Combine(dir, "含.txt");
-            var shown = SqlStandIn.Dialogs(() => dba.OutDBTablesIncludeKeyword(SqlStandIn.Server, "sa", "pw", Db, file, false, "A"));
-            Assert.Contains("near \".\": syntax error", Assert.Single(shown));
-            Assert.False(File.Exists(file));
+            Assert.Empty(SqlStandIn.Dialogs(() => dba.OutDBTablesIncludeKeyword(SqlStandIn.Server, "sa", "pw", Db, file, false, "A")));
+            Assert.Equal("\n\n【点】点号,x,y,A,1,2,\n\n【线】id,起点,1,A,\n", File.ReadAllText(file));
         }
 
-        [Theory] // D2: a DELETE for each table but the excluded ones, system tables spared only when some are;
-                 // the three-part name is SQL Server's own, so each comes back as the server's error
-        [InlineData("'点'", "线")]
-        [InlineData("", "点,线,sqlite_sequence")]
-        public void DeleteTablesAllRecord_AllButTheExcluded(string excluded, string deleted)
+        [Theory] // D2: every table but the excluded ones is emptied; system tables too when none is excluded
+        [InlineData("'点'", 1, 0, 1)]
+        [InlineData("", 0, 0, 0)]
+        public void DeleteTablesAllRecord_AllButTheExcluded(string excluded, long 点, long 线, long sequence)
         {
-            var shown = SqlStandIn.Dialogs(() => dba.DeleteTablesAllRecord(SqlStandIn.Server, "sa", "pw", Db, excluded));
-            Assert.Equal(deleted.Split(','), shown.Select(m => Regex.Match(m, @"Delete From \[h3_dmo\]\.dbo\.\[(.*?)\]\..*syntax error").Groups[1].Value));
-            Assert.Equal(1, SqliteDb.Count(Db, "线"));
+            Assert.Empty(SqlStandIn.Dialogs(() => dba.DeleteTablesAllRecord(SqlStandIn.Server, "sa", "pw", Db, excluded)));
+            Assert.Equal(new[] { 点, 线, sequence }, new[] { SqliteDb.Count(Db, "点"), SqliteDb.Count(Db, "线"), SqliteDb.Count(Db, "sqlite_sequence") });
         }
     }
 }

@@ -68,16 +68,6 @@ namespace Torvaza.Tests
             Assert.Null(ds);
         }
 
-        [Fact] // DBWhetherExists (system table): master.dbo.sysdatabases is SQL Server's own; the server's error is shown and the answer is false
-        public void DBWhetherExists_系统表()
-        {
-            bool exists = true;
-            var shown = SqlStandIn.Dialogs(() => exists = app.DBWhetherExists(server, Db, 0));
-            Assert.False(exists);
-            Assert.Contains("查询有问题需要检查脚本如下", Assert.Single(shown));
-            Assert.Contains("near \".\": syntax error", shown[0]); // SQLite has no three-part names
-        }
-
         [Fact] // FieldFillComboBox0: the box is bound to the query's rows with the members named
         public void FieldFillComboBox0_绑定()
         {

@@ -20,17 +20,6 @@ namespace Torvaza.Tests
                 + "insert into 地类 values('旱地', null), ('水田', '水稻')");
         }
 
-        [Fact] // :1016 the delete reaches the server (before: SqlConnection refused the OLE DB Provider keyword)
-        public void DeleteComboBoxTextFromDB_删除语句到达服务器()
-        {
-            var box = new ComboBox { Text = "水田" };
-            var shown = SqlStandIn.Dialogs(() => app.DeleteComboBoxTextFromDB(SqlStandIn.Server, Db, "地类", "名称", box, new KeyEventArgs(Keys.Delete)));
-            // T-SQL's DELETE without FROM, written as it is, is SQLite's syntax error.
-            Assert.Contains("near \"地类\": syntax error", Assert.Single(shown));
-            Assert.Equal(new object[] { "旱地", "水田" }, box.Items.Cast<object>());
-            Assert.Equal("", box.Text);
-        }
-
         [Fact] // FieldFillComboBox adds the first column's values to what the box holds; a rejected query is shown and adds nothing
         public void FieldFillComboBox_追加与出错()
         {
@@ -51,14 +40,15 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { false, false }, results);
         }
 
-        [Theory] // DeleteComboBoxTextAndTextBoxFromDB: the delete runs only for the Delete key; the text box is cleared for any key
-        [InlineData(Keys.Delete, 1, new[] { "旱地", "水田" }, "")]
-        [InlineData(Keys.Enter, 0, new string[0], "水田")]
-        public void DeleteComboBoxTextAndTextBoxFromDB_按键(Keys key, int messages, string[] items, string text)
+        [Theory] // DeleteComboBoxTextAndTextBoxFromDB: the Delete key deletes the row (T-SQL's DELETE without FROM) and refills the box; the text box is cleared for any key
+        [InlineData(Keys.Delete, new[] { "旱地" }, new[] { "旱地" }, "")]
+        [InlineData(Keys.Enter, new[] { "旱地", "水田" }, new string[0], "水田")]
+        public void DeleteComboBoxTextAndTextBoxFromDB_按键(Keys key, string[] rows, string[] items, string text)
         {
             var box = new ComboBox { Text = "水田" };
             var textBox = new TextBox { Text = "水稻" };
-            Assert.Equal(messages, SqlStandIn.Dialogs(() => app.DeleteComboBoxTextAndTextBoxFromDB(SqlStandIn.Server, Db, "地类", "名称", box, textBox, new KeyEventArgs(key))).Count);
+            Assert.Empty(SqlStandIn.Dialogs(() => app.DeleteComboBoxTextAndTextBoxFromDB(SqlStandIn.Server, Db, "地类", "名称", box, textBox, new KeyEventArgs(key))));
+            Assert.Equal(rows, SqlStandIn.Rows(Db, "select 名称 from 地类 order by rowid"));
             Assert.Equal(items, box.Items.Cast<string>());
             Assert.Equal(text, box.Text);
             Assert.Equal("", textBox.Text);

@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using Torvaza.OtherSqlHelper;
+using Torvaza.Stubs;
 using Torvaza.TorvazaSurveyingAndMaping;
 using Xunit;
 
@@ -23,8 +24,10 @@ namespace Torvaza.Tests
         /// <summary>A SQL-login connection string to a database of the stand-in.</summary>
         public static string For(string db) => new SqlConnectionStringBuilder(ConStr) { InitialCatalog = db }.ConnectionString;
 
+        /// <summary>Runs a statement in a database of the stand-in, made first when the server has none.</summary>
         public static void Exec(string db, string sql)
         {
+            StandInData.Open(db).Dispose();
             using (var c = new SqlConnection(For(db))) { c.Open(); new SqlCommand(sql, c).ExecuteNonQuery(); }
         }
 
@@ -73,6 +76,7 @@ namespace Torvaza.Tests
 
         public SqlServerTests()
         {
+            StandInData.Open(new SqlConnectionStringBuilder(SqlStandIn.ConStr).InitialCatalog).Dispose();
             SqlStandIn.Exec(Db, "drop table if exists 控制点; create table 控制点(点号 nvarchar(20), 等级 int, x float, 备注 nvarchar(50));"
                 + "insert into 控制点 values('G01', 2, 3378627.25, '一'), ('G02', 3, 3378600.5, null), ('G03', 2, 3378700.75, '三')");
         }
