@@ -346,7 +346,7 @@ namespace Torvaza.Stubs
                 if (StandInData.Exists(name)) throw Error("Database '" + name + "' already exists. Choose a different database name.");
                 if (File.Exists(path)) throw Error("Cannot create file '" + path + "' because it already exists. Change the file path or the file name, and retry the operation.");
                 StandInData.Register(name, path);
-                using (SqliteConnection database = StandInData.OpenFile(path)) StandInData.Run(database, "VACUUM");
+                StandInData.OpenFile(path).Dispose(); // SQLite makes the (empty) file
                 return;
             }
             if (name.Equals("master", StringComparison.OrdinalIgnoreCase) || !StandInData.Exists(name))

@@ -107,7 +107,7 @@ namespace Torvaza.Tests
             string dir = Ui.TempDir(), saved = Environment.CurrentDirectory, root = @"HKEY_CURRENT_USER\SOFTWARE\Torvaza\ConnectDB";
             Directory.CreateDirectory(Path.Combine(dir, "BackupDB"));
             SqlStandIn.Exec("master", "drop table if exists sysdiagrams");
-            if (SqlStandIn.Rows("master", "select name from master.dbo.sysdatabases where name = '" + Shop + "'").Count > 0) SqlStandIn.Exec("master", "DROP DATABASE [" + Shop + "]");
+            SqlStandIn.Drop(Shop);
             new TorvazaDataBaseApplication().BackupDB(Db, Path.Combine(dir, "BackupDB", Shop + (files ? ".mdf" : "3.mdf")), SqlStandIn.For("master"));
             if (files) File.WriteAllText(Path.Combine(dir, "BackupDB", Shop + "_log.ldf"), "");
             var server = new TorvazaADODBApplication(SqlStandIn.Server, "", root, Shop, "sa", "pw");

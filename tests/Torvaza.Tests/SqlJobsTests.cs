@@ -21,11 +21,6 @@ namespace Torvaza.Tests
             SqlStandIn.Exec(Db, "drop table if exists 成果; create table 成果(点号 nvarchar(20) primary key, 高程 float); insert into 成果 values('BM1', 45.5), ('BM2', 47.25)");
         }
 
-        static void Drop(string db)
-        {
-            if (SqlStandIn.Rows("master", "select name from master.dbo.sysdatabases where name = '" + db + "'").Count > 0) SqlStandIn.Exec("master", "DROP DATABASE [" + db + "]");
-        }
-
         string[] 成果(string db) => SqlStandIn.Rows(db, "select 点号, 高程 from 成果 order by 点号").ToArray();
 
         [Fact] // BackupDB writes the backup; RestoreDB asks over an existing database (No keeps it, Yes restores); after DropDB it restores without asking
@@ -53,7 +48,7 @@ namespace Torvaza.Tests
         public void RestoreMoveDBAsNewDB_DetachDB_AttachDBFile()
         {
             string bak = Path.Combine(dir, "sqladmin.bak"), moved = "sqladmin_移", mdf = Path.Combine(dir, moved + "_Data.mdf");
-            foreach (string db in new[] { moved, "sqladmin_附", "sqladmin_附2" }) Drop(db);
+            foreach (string db in new[] { moved, "sqladmin_附", "sqladmin_附2" }) SqlStandIn.Drop(db);
             SqlStandIn.Exec("master", "create table if not exists sysdiagrams(name nvarchar(128))");
             app.BackupDB(Db, bak, master);
             Assert.Empty(SqlStandIn.Dialogs(() => app.RestoreMoveDBAsNewDB(server, "", "", bak, moved, dir)));

@@ -31,6 +31,13 @@ namespace Torvaza.Tests
             using (var c = new SqlConnection(For(db))) { c.Open(); new SqlCommand(sql, c).ExecuteNonQuery(); }
         }
 
+        /// <summary>Drops a database through the library when the stand-in holds it.</summary>
+        public static void Drop(string db)
+        {
+            var app = new TorvazaDataBaseApplication();
+            if (app.DBWhetherExists(Server, db, 0)) app.DropDB(Server, "sa", "x", db, For("master"));
+        }
+
         /// <summary>Each row's values joined by '|'.</summary>
         public static List<string> Rows(string db, string sql)
         {
