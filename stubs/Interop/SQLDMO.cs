@@ -68,7 +68,7 @@ namespace SQLDMO
 
         internal Tables(string database)
         {
-            using (SqliteConnection connection = StandInData.Open(database))
+            using (SqliteConnection connection = StandInData.OpenFile(StandInData.HeldFile(database)))
             using (var command = new SqliteCommand("SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY rowid", connection))
             using (SqliteDataReader reader = command.ExecuteReader())
                 while (reader.Read()) items.Add(new Table(database, reader.GetString(0)));
@@ -102,7 +102,7 @@ namespace SQLDMO
             get
             {
                 var columns = new Columns();
-                using (SqliteConnection connection = StandInData.Open(database))
+                using (SqliteConnection connection = StandInData.OpenFile(StandInData.HeldFile(database)))
                 using (var command = new SqliteCommand("PRAGMA table_info(\"" + Name.Replace("\"", "\"\"") + "\")", connection))
                 using (SqliteDataReader reader = command.ExecuteReader())
                     while (reader.Read()) columns.Add(new Column { Name = Convert.ToString(reader["name"]) });
@@ -114,7 +114,7 @@ namespace SQLDMO
         public string Script(SQLDMO_SCRIPT_TYPE ScriptType, object ScriptFilePath, object NewName, SQLDMO_SCRIPT2_TYPE Script2Type)
         {
             string script = "";
-            using (SqliteConnection connection = StandInData.Open(database))
+            using (SqliteConnection connection = StandInData.OpenFile(StandInData.HeldFile(database)))
             using (var command = new SqliteCommand("SELECT sql FROM sqlite_master WHERE tbl_name = @name AND sql IS NOT NULL ORDER BY type <> 'table', rowid", connection))
             {
                 command.Parameters.AddWithValue("@name", Name);

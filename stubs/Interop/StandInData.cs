@@ -37,33 +37,49 @@ namespace Torvaza.Stubs
             return Path.Combine(Folder, Name(database).ToLowerInvariant() + ".sqlite");
         }
 
-        /// <summary>The file of a database name on the list (names compare case-insensitively), else its file in the data folder.</summary>
-        public static string FileFor(string database)
+        /// <summary>The file of a database name on the list (names compare case-insensitively), else null.</summary>
+        static string Listed(SqliteConnection list, string database)
         {
-            using (SqliteConnection list = OpenList())
-                return Scalar(list, "SELECT filename FROM sysdatabases WHERE name = @p0", Name(database)) as string ?? DefaultFile(database);
+            return Scalar(list, "SELECT filename FROM sysdatabases WHERE name = @p0", Name(database)) as string;
         }
 
-        /// <summary>Whether the server holds the database: master always, else a name on the list whose file is there.</summary>
+        /// <summary>The file of a database name on the list, else its file in the data folder.</summary>
+        public static string FileFor(string database)
+        {
+            using (SqliteConnection list = OpenList()) return Listed(list, database) ?? DefaultFile(database);
+        }
+
+        /// <summary>The file of a database the server holds: master always, else a name on the list whose file is there; null for any other.</summary>
+        public static string HeldFile(string database)
+        {
+            using (SqliteConnection list = OpenList()) return HeldFile(list, database);
+        }
+
+        static string HeldFile(SqliteConnection list, string database)
+        {
+            bool master = Name(database).Equals("master", StringComparison.OrdinalIgnoreCase);
+            string file = Listed(list, database) ?? (master ? DefaultFile(database) : null);
+            return master || File.Exists(file) ? file : null;
+        }
+
+        /// <summary>Whether the server holds the database (HeldFile).</summary>
         public static bool Exists(string database)
         {
-            using (SqliteConnection list = OpenList())
-            {
-                string file = Scalar(list, "SELECT filename FROM sysdatabases WHERE name = @p0", Name(database)) as string;
-                return Name(database).Equals("master", StringComparison.OrdinalIgnoreCase) || file != null && File.Exists(file);
-            }
+            return HeldFile(database) != null;
         }
 
         /// <summary>The databases held, master first: name and file.</summary>
         public static List<KeyValuePair<string, string>> Databases()
         {
-            var held = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("master", FileFor("master")) };
             using (SqliteConnection list = OpenList())
             using (var command = new SqliteCommand("SELECT name, filename FROM sysdatabases WHERE name <> 'master' ORDER BY rowid", list))
             using (SqliteDataReader reader = command.ExecuteReader())
+            {
+                var held = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("master", HeldFile(list, "master")) };
                 while (reader.Read())
                     if (File.Exists(reader.GetString(1))) held.Add(new KeyValuePair<string, string>(reader.GetString(0), reader.GetString(1)));
-            return held;
+                return held;
+            }
         }
 
         /// <summary>Puts a database on the list, or points its name at another file.</summary>
@@ -81,8 +97,12 @@ namespace Torvaza.Stubs
         /// <summary>An open connection to a database, which is put on the list with a new file in the data folder when it is not there.</summary>
         public static SqliteConnection Open(string database)
         {
-            string file = FileFor(database);
-            using (SqliteConnection list = OpenList()) Run(list, "INSERT OR IGNORE INTO sysdatabases VALUES(@p0, @p1)", Name(database), file);
+            string file;
+            using (SqliteConnection list = OpenList())
+            {
+                file = Listed(list, database) ?? DefaultFile(database);
+                Run(list, "INSERT OR IGNORE INTO sysdatabases VALUES(@p0, @p1)", Name(database), file);
+            }
             return OpenFile(file);
         }
 
@@ -220,9 +240,9 @@ namespace Torvaza.Stubs
 
         SqliteConnection Connect()
         {
-            if (file == null && !StandInData.Exists(Database))
-                throw new SqliteException("Cannot open database \"" + Database + "\". The database does not exist.");
-            SqliteConnection connection = StandInData.OpenFile(file ?? StandInData.FileFor(Database));
+            string path = file ?? StandInData.HeldFile(Database);
+            if (path == null) throw new SqliteException("Cannot open database \"" + Database + "\". The database does not exist.");
+            SqliteConnection connection = StandInData.OpenFile(path);
             StandInData.Catalogue(connection);
             catalogued = TotalChanges(connection);
             return connection;
@@ -349,9 +369,9 @@ namespace Torvaza.Stubs
                 StandInData.OpenFile(path).Dispose(); // SQLite makes the (empty) file
                 return;
             }
-            if (name.Equals("master", StringComparison.OrdinalIgnoreCase) || !StandInData.Exists(name))
+            string file = StandInData.HeldFile(name);
+            if (name.Equals("master", StringComparison.OrdinalIgnoreCase) || file == null)
                 throw Error("Cannot drop the database '" + name + "', because it does not exist or you do not have permission.");
-            string file = StandInData.FileFor(name);
             StandInData.Unregister(name);
             File.Delete(file);
         }
@@ -366,9 +386,9 @@ namespace Torvaza.Stubs
             Match m = Regex.Match(piece, @"^BACKUP\s+DATABASE\s+(" + Id + @")\s+TO\s+DISK\s*=\s*(" + Text + ")", RegexOptions.IgnoreCase);
             if (m.Success)
             {
-                string name = Identifier(m.Groups[1].Value);
-                if (!StandInData.Exists(name)) throw Error("Database '" + name + "' does not exist. Make sure that the name is entered correctly. BACKUP DATABASE is terminating abnormally.");
-                File.Copy(StandInData.FileFor(name), Local(Literal(m.Groups[2].Value)), true);
+                string name = Identifier(m.Groups[1].Value), file = StandInData.HeldFile(name);
+                if (file == null) throw Error("Database '" + name + "' does not exist. Make sure that the name is entered correctly. BACKUP DATABASE is terminating abnormally.");
+                File.Copy(file, Local(Literal(m.Groups[2].Value)), true);
                 return;
             }
             m = Regex.Match(piece, @"^RESTORE\s+DATABASE\s+(" + Id + @")\s+FROM\s+DISK\s*=\s*(" + Text + @")(?:\s+WITH\s+MOVE\s+" + Text + @"\s+TO\s+(" + Text + "))?", RegexOptions.IgnoreCase);
@@ -376,7 +396,7 @@ namespace Torvaza.Stubs
             string database = Identifier(m.Groups[1].Value), backup = Local(Literal(m.Groups[2].Value));
             if (!File.Exists(backup))
                 throw Error("Cannot open backup device '" + Literal(m.Groups[2].Value) + "'. Operating system error 2(The system cannot find the file specified.). RESTORE DATABASE is terminating abnormally.");
-            string target = m.Groups[3].Success ? Local(Literal(m.Groups[3].Value)) : StandInData.Exists(database) ? StandInData.FileFor(database) : StandInData.DefaultFile(database);
+            string target = m.Groups[3].Success ? Local(Literal(m.Groups[3].Value)) : StandInData.HeldFile(database) ?? StandInData.DefaultFile(database);
             File.Copy(backup, target, true);
             StandInData.Register(database, target);
         }
@@ -384,10 +404,11 @@ namespace Torvaza.Stubs
         /// <summary>A stored procedure call: its name, then its values, positional or as @name = value.</summary>
         List<StandInResult> Procedure(SqliteConnection connection, string call)
         {
-            string name = Identifier(call).ToLowerInvariant();
+            Match procedure = Regex.Match(call.Trim(), "^(?:" + Id + ")");
+            string name = Identifier(procedure.Value).ToLowerInvariant();
             var values = new List<string>();
             var named = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (Match a in Regex.Matches(call.Trim().Substring(Regex.Match(call.Trim(), "^(?:" + Id + ")").Length), @"(?:(@\w+)\s*=\s*)?(" + Text + @"|[^\s,]+)"))
+            foreach (Match a in Regex.Matches(call.Trim().Substring(procedure.Length), @"(?:(@\w+)\s*=\s*)?(" + Text + @"|[^\s,]+)"))
             {
                 values.Add(Literal(a.Groups[2].Value));
                 if (a.Groups[1].Success) named[a.Groups[1].Value] = values[values.Count - 1];
@@ -479,8 +500,9 @@ namespace Torvaza.Stubs
             if (database.Equals(Database, StringComparison.OrdinalIgnoreCase)) return "main";
             string schema = "\"" + database.Replace("\"", "\"\"") + "\"";
             if (attached.Contains(schema)) return schema;
-            if (!StandInData.Exists(database)) throw Error("Database '" + database + "' does not exist. Make sure that the name is entered correctly.");
-            StandInData.Run(connection, "ATTACH DATABASE @p0 AS " + schema, StandInData.FileFor(database));
+            string file = StandInData.HeldFile(database);
+            if (file == null) throw Error("Database '" + database + "' does not exist. Make sure that the name is entered correctly.");
+            StandInData.Run(connection, "ATTACH DATABASE @p0 AS " + schema, file);
             attached.Add(schema);
             return schema;
         }
