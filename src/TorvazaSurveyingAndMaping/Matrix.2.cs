@@ -14,9 +14,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Det(Matrix a)
         {
-            // The elimination works in place on a, so the caller's matrix holds the reduced form
-            // afterwards. For a one-by-one matrix the loop is skipped and the single element is
-            // returned.
+            // The elimination works on a copy, so the caller's matrix is left as it was. For a
+            // one-by-one matrix the loop is skipped and the single element is returned.
+            a = new Matrix(a);
             int n = a.pLvTKFhRj6;
             int pivotRow = 0;
             int pivotCol = 0;

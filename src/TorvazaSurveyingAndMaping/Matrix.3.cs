@@ -31,14 +31,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
             }
 
-            // Negative diagonal entries are flipped to positive, so the result is the inverse of
-            // the altered copy, not of AA itself.
-            for (int row = 0; row < size; row++)
-            {
-                if (copy[row, row] < 0d)
-                    copy[row, row] = Math.Abs(copy[row, row]);
-            }
-
             // The check runs after the cleanup loops, which do nothing when size is 0; an empty
             // matrix ends the whole process.
             if (size == 0)
@@ -63,6 +55,23 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             for (int pivot = 0; pivot < size; pivot++)
             {
+                // Column pivoting: the row with the largest entry in this column is swapped up;
+                // a column with no nonzero entry left means the matrix has no inverse.
+                int best = pivot;
+                for (int row = pivot + 1; row < size; row++)
+                {
+                    if (Math.Abs(augmented[row, pivot]) > Math.Abs(augmented[best, pivot]))
+                        best = row;
+                }
+                if (augmented[best, pivot] == 0d)
+                    return null;
+                for (int col = pivot; col < 2 * size; col++)
+                {
+                    double swap = augmented[pivot, col];
+                    augmented[pivot, col] = augmented[best, col];
+                    augmented[best, col] = swap;
+                }
+
                 double factor = augmented[pivot, pivot];
                 if (factor != 1d)
                 {
@@ -73,8 +82,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     }
                 }
 
-                // Only rows below the pivot are cleared here, and no row swaps are made, so a
-                // pivot that reaches zero after earlier steps divides by zero.
+                // Only rows below the pivot are cleared here; the rows above are cleared by the
+                // back substitution.
                 for (int row = size - 1; row > pivot; row--)
                 {
                     factor = augmented[row, pivot];

@@ -49,9 +49,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 if ((d + 1.0) == 1.0)
                 {
                     System.Windows.Forms.MessageBox.Show("正刚阵。");
-                    // The whole process ends with exit code 0, and nothing is returned to the
-                    // caller.
-                    Environment.Exit(0);
+                    // The caller gets null, as from the other inversions that fail.
+                    return null;
                 }
                 for (int j = 0; j < nn; j++)
                 {
@@ -158,7 +157,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 if ((d + 1.0) == 1.0)
                 {
                     System.Windows.Forms.MessageBox.Show("正刚阵。");
-                    Environment.Exit(0);
+                    return null;
                 }
                 for (int j = 0; j < nn; j++)
                 {

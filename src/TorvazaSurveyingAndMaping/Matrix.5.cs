@@ -99,10 +99,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 					}
 				}
 				js[k] = i;
-				// On a zero pivot the loop stops, and A is returned only partly transformed.
+				// On a zero pivot the matrix has no inverse, and null is returned.
 				if (A[i, k] == 0.0)
 				{
-					break;
+					return null;
 				}
 				if (i != k)
 				{

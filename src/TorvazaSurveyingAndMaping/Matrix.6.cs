@@ -129,9 +129,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     }
                 }
 
-                // This is an exact zero test with no tolerance, so small rounding residues make
-                // the column count as unsolvable.
-                if (dMax == 0.0)
+                // Residues below the rank are tested with the same precision as the pivots, so
+                // rounding leftovers do not make a consistent column count as unsolvable.
+                if (dMax < QXkTcJSjqC)
                 {
                     // The matrix has one column per free unknown plus a final particular column.
                     // For example, 3 unknowns at rank 2 give a 3×2 matrix.

@@ -83,7 +83,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			if (mtx.pLvTKFhRj6 != mtx.FsJTxC8eZj)
 			{
 				MessageBox.Show("The matrix is not square.");
-				Environment.Exit(0);
+				return null;
 			}
 			Matrix matrix = mtx;
 			// Repeated multiplication only, with no fractional or negative powers. A val of 1 or

@@ -32,6 +32,10 @@ namespace Torvaza.Tests
             Assert.Equal(new double[,] { { 7, 10 }, { 15, 22 } }, (double[,])(a ^ 2));
             Assert.Equal(-16, Matrix.MatrixDetValue(M()), 9);
             Assert.Equal(-16, Matrix.Det(M()), 9);
+            // Slip: Det eliminated in the caller's matrix.
+            Matrix d = M();
+            Matrix.Det(d);
+            Assert.Equal(M(), (double[,])d);
             // a zero pivot is swapped with a lower row: [[0,2],[3,4]] = -6
             Assert.Equal(-6, Matrix.MatrixDetValue(new double[,] { { 0, 2 }, { 3, 4 } }), 9);
             Assert.Equal(0, Matrix.MatrixDetValue(new double[,] { { 1, 2 }, { 2, 4 } }), 9);
@@ -51,10 +55,15 @@ namespace Torvaza.Tests
             AssertIdentity(M(), Matrix.约当法求逆0(M()));
             AssertIdentity(M(), Matrix.约当法求逆(M()));
             AssertIdentity(M(), Matrix.invertMatrix(M()));
-            // 任意矩阵求逆 and 实对称矩阵求逆 are for normal matrices (positive diagonal, symmetric)
+            // 实对称矩阵求逆 is for symmetric matrices
             double[,] n = { { 4, 1, 2 }, { 1, 3, 0.5 }, { 2, 0.5, 5 } };
             AssertIdentity(n, Matrix.任意矩阵求逆(n));
             AssertIdentity(n, Matrix.实对称矩阵求逆(n));
+            // Slips in 任意矩阵求逆: a negative diagonal entry was made positive, and a pivot that
+            // reached zero (here the second, 4 - 2·2) was divided by.
+            double[,] g = { { -2, 1 }, { 1, 3 } }, z = { { 1, 2, 3 }, { 2, 4, 5 }, { 3, 5, 6 } };
+            AssertIdentity(g, Matrix.任意矩阵求逆(g));
+            AssertIdentity(z, Matrix.任意矩阵求逆(z));
         }
 
         [Fact]
@@ -84,6 +93,24 @@ namespace Torvaza.Tests
             // inconsistent: x + 2y = 3 and 2x + 4y = 7
             Matrix none = Matrix.DJordan(new double[,] { { 1, 2 }, { 2, 4 } }, new double[,] { { 3 }, { 7 } })[0];
             Assert.Equal(0, none.Row);
+            // Slip: the rounding residue of x + 2y = 0.1, 3x + 6y = 0.3 made it unsolvable.
+            Matrix r = Matrix.DJordan(new double[,] { { 1, 2 }, { 3, 6 } }, new double[,] { { 0.1 }, { 0.3 } })[0];
+            Assert.Equal(0.1, r[0, 1] + 2 * r[1, 1], 9);
+        }
+
+        [Fact]
+        public void FailuresComeBackToTheCaller()
+        {
+            // Slips: a singular matrix to 约当法求逆0, or a non-square one to ^, ended the process
+            // (exit code 0); invertMatrix returned a half-reduced matrix as the inverse.
+            double[,] s = { { 1, 2 }, { 2, 4 } };
+            Matrix j = M(), p = M();
+            Assert.Single(SqlStandIn.Dialogs(() => j = Matrix.约当法求逆0(s)));
+            Assert.Single(SqlStandIn.Dialogs(() => p = (Matrix)new double[,] { { 1, 2 } } ^ 2));
+            Assert.Null(j);
+            Assert.Null(p);
+            Assert.Null(Matrix.任意矩阵求逆(s));
+            Assert.Null(Matrix.invertMatrix(s));
         }
 
         [Fact]
