@@ -98,8 +98,7 @@ namespace Torvaza.Email
             bool result_send = false;
 
             // This only checks for an '@' somewhere in the whole string, not in each address. A
-            // malformed entry still throws FormatException when it is parsed, and that happens
-            // outside any try block.
+            // malformed entry makes Send return false when it is parsed.
             if (to_email_str == "" || to_email_str.IndexOf('@') == -1)
             {
                 System.Windows.Forms.MessageBox.Show("请输入正确的接收邮件地址");
@@ -116,17 +115,33 @@ namespace Torvaza.Email
             //每个地址单独发送一封邮件
             for (int i = 0; i < arrayEmailAddresses.Length; i++)
             {
+                // An empty entry, as a trailing comma leaves, names no recipient.
+                if (arrayEmailAddresses[i].Trim() == "")
+                {
+                    continue;
+                }
+
                 // A new MailMessage and SmtpClient are built for each address, so each recipient
                 // gets a separate copy and never sees the others.
-                MailAddress address = new MailAddress(arrayEmailAddresses[i]);
-                ccCollection.Add(address);
+                MailAddress address;
+                MailMessage mail;
+                try
+                {
+                    address = new MailAddress(arrayEmailAddresses[i]);
+                    ccCollection.Add(address);
 
-                MailAddress from = new MailAddress(from_email_str);
+                    MailAddress from = new MailAddress(from_email_str);
 
-                MailMessage mail = new MailMessage(from, address);
+                    mail = new MailMessage(from, address);
 
-                //邮件回复地址
-                mail.ReplyTo = new MailAddress(reply_email_str, "", System.Text.Encoding.GetEncoding(936));
+                    //邮件回复地址
+                    mail.ReplyTo = new MailAddress(reply_email_str, "", System.Text.Encoding.GetEncoding(936));
+                }
+                catch (Exception)
+                {
+                    result_send = false;
+                    return result_send;
+                }
 
                 //邮件标题的编码
                 mail.SubjectEncoding = System.Text.Encoding.UTF8;
@@ -206,9 +221,16 @@ namespace Torvaza.Email
                             System.IO.File.AppendAllText(emailSenderLogFilePathStr, "无法发送邮件,等待重新发送...\r\n");
                             Application.DoEvents();// 解决持续发送失败的问题
                             System.Threading.Thread.Sleep(5000);
-                            // This resend is not wrapped in its own try, so if it fails, the
-                            // exception leaves Send instead of becoming a false return.
-                            sc.Send(mail);
+                            // If this resend fails too, Send returns false.
+                            try
+                            {
+                                sc.Send(mail);
+                            }
+                            catch (SmtpException)
+                            {
+                                result_send = false;
+                                return result_send;
+                            }
                         }
                         else
                         {

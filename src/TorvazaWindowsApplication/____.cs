@@ -36,7 +36,7 @@ namespace Torvaza.TorvazaWindowsApplication
         {
             FolderBrowserDialog 浏览文件夹 = new FolderBrowserDialog();
             string destFileName = null;
-            浏览文件夹.ShowDialog();
+            if (浏览文件夹.ShowDialog() != DialogResult.OK) return;
             destFileName = 浏览文件夹.SelectedPath;
             批量更名文件名(新文件名, destFileName, 图号顺序);
         }

@@ -35,7 +35,7 @@ namespace Torvaza.torvazaDirectoryFile
         /// <param name="index">图标索引</param>
         public void ChangeIcon(string iconPath, string index)
         {
-            const string strSection = "ExtShellFolderViews"; 
+            const string strSection = ".ShellClassInfo"; 
             const string strIndexKey = "iconindex";
             const string strKey = "iconfile";             
 
@@ -63,9 +63,9 @@ namespace Torvaza.torvazaDirectoryFile
         /// <param name="imagePath">路径</param>
         public void ChangeImage(string imagePath)
         {
-            const string strSection = "LocalizedResourceName";  
-            const string strKey = "ResourceIconID";             
-            const string strValue = "icon.ico";                 
+            const string strSection = "ExtShellFolderViews";  
+            const string strKey = "{BE098140-A513-11D0-A3A4-00C04FD706EC}";             
+            const string strValue = "IconArea_Image";                 
 
             if ((new FileInfo(pathOfFolder + "\\Desktop.ini")).Exists)
             {
@@ -176,6 +176,8 @@ namespace Torvaza.torvazaDirectoryFile
             sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Temp"));
             sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Store\\"));
             sIn.WriteLine("xcopy /E /I /H /Y " + Quote(pathOfFolder) + " " + Quote(drive + "\\FolderSafe\\Store\\" + pathOfFolder.Substring(pathOfFolder.LastIndexOf("\\") + 1)));
+            sIn.WriteLine("if not errorlevel 1 rd /S /Q " + Quote(pathOfFolder));
+            sIn.WriteLine("md " + Quote(pathOfFolder));
             sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
             sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
             sIn.WriteLine("exit");

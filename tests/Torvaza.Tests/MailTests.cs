@@ -45,7 +45,8 @@ namespace Torvaza.Tests
             string file = Path.Combine(Ui.TempDir(), "成果.dat");
             byte[] data = Guid.NewGuid().ToByteArray().Concat(Enumerable.Range(0, 300).Select(i => (byte)i)).ToArray();
             File.WriteAllBytes(file, data);
-            var mail = new 邮件发送("a@example.com,b@example.com", "sender@example.com", subject, "正文 body",
+            // the trailing comma leaves an empty entry, which names no recipient
+            var mail = new 邮件发送("a@example.com,b@example.com,", "sender@example.com", subject, "正文 body",
                 "localhost", "", "", file, "reply@example.com", 端口, false);
             bool sent = false;
             Ui.Run(() => sent = mail.Send()); // a failure's message box is closed, not waited on
@@ -66,11 +67,46 @@ namespace Torvaza.Tests
         }
 
         [Fact]
-        public void Send_RefusesARecipientWithoutAt()
+        public void Send_RefusesARecipientWithoutAtOrAnEmptyReplyTo()
         {
             bool sent = true;
             var mail = new 邮件发送("nobody", "sender@example.com", "s", "b", "localhost", "", "", "", "reply@example.com", 端口, false);
             Ui.Run(() => sent = mail.Send(), Ui.Ok);
+            Assert.False(sent);
+            sent = true;
+            mail = new 邮件发送("a@example.com", "sender@example.com", "s", "b", "localhost", "", "", "", "", 端口, false);
+            Ui.Run(() => sent = mail.Send());
+            Assert.False(sent);
+        }
+
+        [Fact]
+        public void Send_ReturnsFalseWhenTheResendToABusyMailboxFails()
+        {
+            // a server that answers every RCPT with 450 (mailbox busy)
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            server.Start();
+            new System.Threading.Thread(() =>
+            {
+                while (true)
+                    try
+                    {
+                        using (var c = server.AcceptTcpClient())
+                        using (var r = new StreamReader(c.GetStream()))
+                        using (var w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                        {
+                            w.WriteLine("220 busy");
+                            for (string l; (l = r.ReadLine()) != null && !l.StartsWith("QUIT");)
+                                w.WriteLine(l.StartsWith("RCPT") ? "450 mailbox busy" : l.StartsWith("DATA") ? "354 go" : "250 ok");
+                            w.WriteLine("221 bye");
+                        }
+                    }
+                    catch (Exception) { if (!server.Server.IsBound) return; }
+            }) { IsBackground = true }.Start();
+            bool sent = true;
+            var mail = new 邮件发送("a@example.com", "sender@example.com", "s", "b", "127.0.0.1", "", "", "",
+                "reply@example.com", ((System.Net.IPEndPoint)server.LocalEndpoint).Port, false);
+            try { Ui.Run(() => sent = mail.Send()); }
+            finally { server.Stop(); }
             Assert.False(sent);
         }
     }

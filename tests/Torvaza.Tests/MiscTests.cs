@@ -55,5 +55,12 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { "No01.txt", "No02.txt" }, got.Select(s => s.Split('=')[0]));
             Assert.Equal(new[] { "=x.txt", "=y.txt" }, got.Select(s => s.Substring(8)).OrderBy(s => s));
         }
+
+        [Fact]
+        public void 批量更名文件名_FolderDialogCancelled_DoesNothing()
+        {
+            Ui.Run(() => 文件更名.批量更名文件名("图{0}", true),
+                f => Ui.Click(Ui.All(f).OfType<System.Windows.Forms.Button>().First(b => b.Text == "Cancel")));
+        }
     }
 }
