@@ -232,9 +232,9 @@ namespace Torvaza.图像 {
                                 部分图像[x - col * 分割图像宽, y - row * 分割图像高] = bmMain.GetPixel(x, y);
                         }
                     }
-                    // The "-row-col" suffix goes in before each '.' in the path. For example,
+                    // The "-row-col" suffix goes in before the last '.' in the path. For example,
                     // "a.jpg" at row 1, column 2 becomes "a-1-2.jpg".
-                    图像文件名 = 目标图像文件.Replace(".", "-" + row.ToString() + "-" + col.ToString() + ".");
+                    图像文件名 = 目标图像文件.Insert(目标图像文件.LastIndexOf('.'), "-" + row.ToString() + "-" + col.ToString());
                     图像合并(部分图像, 图像文件名);
                 }
             }
@@ -271,8 +271,8 @@ namespace Torvaza.图像 {
                     // Clone keeps the source pixel format, and each part is disposed once it is
                     // saved.
                     Bitmap bmPart = bmMain.Clone(rect, bmMain.PixelFormat);
-                    // Names carry the top-left corner, for example "a_300_0.jpg".
-                    图像文件名 = 原图文件路径.Replace(".", "_" + x.ToString() + "_" + y.ToString() + ".");
+                    // Names carry the top-left corner before the last '.', for example "a_300_0.jpg".
+                    图像文件名 = 原图文件路径.Insert(原图文件路径.LastIndexOf('.'), "_" + x.ToString() + "_" + y.ToString());
                     bmPart.Save(图像文件名, System.Drawing.Imaging.ImageFormat.Jpeg);
                     bmPart.Dispose();
                 }

@@ -289,7 +289,9 @@ namespace Torvaza.图像
         /// <returns></returns>
         public string 摄影测量像片纠正1(string 光栅图像文件路径, List<Point3D> 光栅p, List<Point3D> 图上p)
         {
-            File.Delete(@"d:/log.txt");
+            // Pixels that map outside the source are logged in log.txt beside the raster image.
+            string 日志文件路径 = Path.Combine(Path.GetDirectoryName(光栅图像文件路径), "log.txt");
+            File.Delete(日志文件路径);
             Point3D[] 光栅P = 光栅p.ToArray();
             Point3D[] 图上P = 图上p.ToArray();
             double[,] 方向和畸变解算参数 = new double[_参数个数, 1];
@@ -334,7 +336,7 @@ namespace Torvaza.图像
                     Point3D xyPIX = XYZToxy(xy, 方向和畸变解算参数);
                     if (xyPIX.X < 0 || xyPIX.Y < 0 || xyPIX.X >= Newwidth || xyPIX.Y >= Newheight)
                     {
-                        File.AppendAllText(@"d:/log.txt", xyPIX.X.ToString("#") + "," + xyPIX.Y.ToString("#") + Environment.NewLine);
+                        File.AppendAllText(日志文件路径, xyPIX.X.ToString("#") + "," + xyPIX.Y.ToString("#") + Environment.NewLine);
                         continue;
                     }
 

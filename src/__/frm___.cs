@@ -78,9 +78,13 @@ namespace Torvaza.图像
             {
                 缩略图路径 = s;
                 FileInfo 原图 = new FileInfo(s);
-                Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(s, 原图.Name + ".bak");
-                // The original is renamed to name + ".bak" in the same folder, and s now points at
-                // it, so the resize reads from the .bak file and writes to the original path.
+                // The original is renamed to name + ".bak" in the same folder (a .bak left by an
+                // earlier run already holds the original and is kept), and s now points at it, so
+                // the resize reads from the .bak file and writes to the original path.
+                if (!File.Exists(s + ".bak"))
+                {
+                    Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(s, 原图.Name + ".bak");
+                }
                 s = s + ".bak";
                 // When overwriting, the output format is taken from the source pattern, e.g.
                 // "*.JPG" gives "JPG", so the chosen output format is ignored; a name with a
@@ -151,6 +155,11 @@ namespace Torvaza.图像
         private void 单张生成缩略图()
         {
             string 原图路径 = 文件路径.Text.Trim();
+            if (原图路径 == "")
+            {
+                MessageBox.Show("没有选择文件");
+                return;
+            }
             塘词成功生成缩略图2(原图路径);
         }
 

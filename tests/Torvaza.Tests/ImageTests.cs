@@ -56,7 +56,8 @@ namespace Torvaza.Tests
         [Fact]
         public void 图像分割_CutsTilesAndEdgeRemainders()
         {
-            string dir = Ui.TempDir();
+            // a dot in a folder name, as in "C:\Users\a.b\"
+            string dir = Directory.CreateDirectory(Path.Combine(Ui.TempDir(), "v1.2")).FullName;
             string src = 图(dir, "t.png", 100, 60, 85, ImageFormat.Png);
             new 图像().图像分割(src, 40, 40);
             var tiles = Directory.GetFiles(dir, "t_*").Select(Path.GetFileName).OrderBy(n => n).ToArray();
@@ -68,6 +69,8 @@ namespace Torvaza.Tests
                 Assert.Equal(new Size(20, 20), last.Size);
                 Assert.True(近(last.GetPixel(15, 10), Color.Blue));
             }
+            new 图像().图像分割(src, Path.Combine(dir, "u.png"), 60, 40);
+            Assert.True(File.Exists(Path.Combine(dir, "u-1-1.png")));
         }
 
         [Fact]

@@ -70,21 +70,32 @@ namespace Torvaza.Tests
         }
 
         [Fact]
-        public void Batch_OverwriteKeepsThePngFormat()
+        public void Batch_OverwriteKeepsThePngFormatAndTheOriginalOnASecondRun()
         {
             string dir = Ui.TempDir();
             ImageTests.图(dir, "p.PNG", 80, 60, 4, ImageFormat.Png);
-            运行(f =>
-            {
-                文件夹(f, dir);
-                Ui.Get<ComboBox>(f, "原扩展名").Text = "PNG";
-                Ui.Get<CheckBox>(f, "是否覆盖原图").Checked = true;
-                return 确定(f);
-            });
+            for (int i = 0; i < 2; i++)
+                运行(f =>
+                {
+                    文件夹(f, dir);
+                    Ui.Get<ComboBox>(f, "原扩展名").Text = "PNG";
+                    Ui.Get<CheckBox>(f, "是否覆盖原图").Checked = true;
+                    return 确定(f);
+                });
             string p = Path.Combine(dir, "p.PNG");
-            Assert.True(File.Exists(p + ".bak"));
             Assert.Equal(0x89, File.ReadAllBytes(p)[0]);
             using (var b = new Bitmap(p)) Assert.Equal(new Size(40, 30), b.Size);
+            using (var b = new Bitmap(p + ".bak")) Assert.Equal(new Size(80, 60), b.Size);
+        }
+
+        [Fact]
+        public void Single_WithoutAFile_WarnsBeforeTheClosingMessage()
+        {
+            运行(f =>
+            {
+                Ui.Get<RadioButton>(f, "单张").Checked = true;
+                return 确定(f);
+            }, Ui.Ok);
         }
 
         [Fact]
