@@ -331,12 +331,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             list.Add(TwoPointDistance(A, B));
             list.Add(TwoPointDistance(B, C));
             list.Add(TwoPointDistance(C, A));
-            // Each vertex angle is measured from the previous point toward the next (C→A→B at A,
-            // and so on), so the winding order of A, B, C decides whether the interior or reflex
-            // angle comes out.
-            list.Add(RadinToDpMS(两边夹角(C, A, B), 4));//A
-            list.Add(RadinToDpMS(两边夹角(A, B, C), 4));//B
-            list.Add(RadinToDpMS(两边夹角(B, C, A), 4));//C
+            // Each vertex angle is the smaller angle between the two sides there (C→A→B at A, and
+            // so on), so the interior angle comes out whatever the winding order of A, B, C.
+            list.Add(RadinToDpMS(两边夹小角(C, A, B), 4));//A
+            list.Add(RadinToDpMS(两边夹小角(A, B, C), 4));//B
+            list.Add(RadinToDpMS(两边夹小角(B, C, A), 4));//C
             // The seventh entry is the angular misclosure in arc-seconds: the three angles are
             // turned back to radians, π is subtracted and the excess is multiplied by
             // 206264.806247096 seconds per radian. For an exact triangle the result is near zero;
@@ -404,8 +403,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             for (int i = 1; i < ljsj.Count; i++)
             {
                 angle = t.AzimuthAngle(ljsj[0], ljsj[i]);
-                // The first target is the backsight; the angle is turned at the station.
-                jiao = t.RadinToDpMS(t.两边夹小角(ljsj[1], ljsj[0], ljsj[i]), 0);
+                // The first target is the backsight; the angle is turned at the station, clockwise
+                // from the backsight when the format asks for 0 to 360 degrees.
+                jiao = t.RadinToDpMS(数据文件格式.Contains("360") ? t.两边夹角(ljsj[i], ljsj[0], ljsj[1]) : t.两边夹小角(ljsj[1], ljsj[0], ljsj[i]), 0);
                 // Each target is appended as "name,angle″,azimuth°);"; the pieces are concatenated
                 // with no separator beyond that.
                 str = str + ljsj[i].点名 + "," + jiao.ToString("0.00″") + "," + t.RadinToDegree(angle).ToString("0.000000°") + ");";

@@ -258,8 +258,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             if (ss.IndexOf("°") == -1)
             {
                 MessageBox.Show("角时格式不正确");
-                // The process exits here, so the conversion after it is never reached.
-                Environment.Exit(0);
+                // The conversion still runs after the message (h, m and s are read as marks too);
+                // text that is no number throws FormatException.
                 function = ConvertHMSTo度(ss);
             }
             else if ((ss.IndexOf("′") == -1) && (ss.IndexOf("″") == -1))

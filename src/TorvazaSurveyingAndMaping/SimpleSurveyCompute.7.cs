@@ -15,7 +15,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
                 // Each item must contain a full-width colon "：". Whatever comes after the first
                 // one is kept, and an item without it throws an exception.
-                ret.Add(item.Split('：')[1].Replace("地形图", ""));
+                ret.Add(item.Split(new char[] { '：' }, 2)[1].Replace("地形图", ""));
             }
             return ret;
         }

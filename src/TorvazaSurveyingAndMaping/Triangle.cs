@@ -53,22 +53,22 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
         /// <summary>
         /// Each read reruns the full solve, which can show message boxes. The value comes from the
-        /// field P, which the solving methods overwrite in place.
+        /// solved point, and is NaN when the known values do not fix P.
         /// </summary>
         public double pX
         {
             get
             {
-                Pxy();
-                return P.x;
+                Point p = Pxy();
+                return p == null ? double.NaN : p.x;
             }
         }
         public double pY
         {
             get
             {
-                Pxy();
-                return P.y;
+                Point p = Pxy();
+                return p == null ? double.NaN : p.y;
             }
         }
         public Point pXY
@@ -146,12 +146,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             Point p = null;
 
             // Without both known points nothing can be solved, so this shows the point names and
-            // ends the whole process instead of returning.
+            // returns null, as for too few known values below.
             if (A == null || B == null)
             {
                 s1 = string.Format("为空的点名为：{0},{1},{2}", P?.点名, A?.点名, B?.点名);
                 MessageBox.Show(s1, "提示");
-                Environment.Exit(0);
+                return null;
             }
             // Judge also sets 已知条件计数器, which the two checks below rely on, so it must run before
             // them.
@@ -657,11 +657,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 b = false;
                 if (a < 0)
                 { a += 6.283185307179586; }
-                else
-                {
-                    if (a > 3.141592653589793)
-                    { a = 6.283185307179586 - a; }
-                }
+                if (a > 3.141592653589793)
+                { a = 6.283185307179586 - a; }
             }
             return b;
         }

@@ -160,9 +160,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public double 三角形测角中误差(double[] w)
         {
             double m单个三角形测角中误差;
-            // Takes the mean of the values in w as given and then the root, so w is expected to
-            // hold already squared misclosures; an empty array gives NaN.
-            m单个三角形测角中误差 = Math.Sqrt(w.Sum() / w.Length);
+            // Ferrero's formula m = √([ww]/3n) over the n triangle misclosures w; an empty array
+            // gives NaN.
+            m单个三角形测角中误差 = Math.Sqrt(w.Sum(x => x * x) / (3 * w.Length));
             return m单个三角形测角中误差;
         }
         #endregion

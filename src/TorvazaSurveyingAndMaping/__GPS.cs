@@ -135,12 +135,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 if (node2.Name != "wpt")//确定是 <gpx> 下的 <wpt lat = "<B>" lon = "<L>">
                     continue;
-                // lat and lon are read only when a waypoint has exactly these two attributes, in
-                // that order.
-                if (node2.Attributes.Count == 2 && node2.Attributes[0].Name == "lat" && node2.Attributes[1].Name == "lon")
+                // lat and lon are read by name, whatever other attributes a waypoint has and in
+                // any order; a waypoint without them is skipped.
+                if (node2.Attributes["lat"] != null && node2.Attributes["lon"] != null)
                 {
-                    纬度 = node2.Attributes[0].Value;//lat 纬度 对应x坐标
-                    经度 = node2.Attributes[1].Value;//lon 经度 对应y坐标
+                    纬度 = node2.Attributes["lat"].Value;//lat 纬度 对应x坐标
+                    经度 = node2.Attributes["lon"].Value;//lon 经度 对应y坐标
+                    // A waypoint without ele or name keeps them empty, not the previous one's.
+                    高程 = "";
+                    点名 = "";
                     nodeList = node2.ChildNodes;
                     // ele and name can appear in any order, so each is looked for in its own pass.
                     foreach (XmlNode eleNode in nodeList)//设置数据  节点不一定按顺序出现
@@ -160,6 +163,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                         }
                     }
                 }
+                else continue;
 
                 x_84 = Convert.ToDouble(纬度);
                 y_84 = Convert.ToDouble(经度);

@@ -16,13 +16,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public 设站点 复制设站点()
         {
-            // This is a shallow copy. The clone shares the same 瞄准点集 list object, so adding,
-            // removing or editing targets through one station shows in the other.
-            return this.MemberwiseClone() as 设站点;
+            // The clone gets its own 瞄准点集 holding copies of the targets, so adding, removing or
+            // editing targets through one station does not show in the other.
+            设站点 copy = this.MemberwiseClone() as 设站点;
+            copy.瞄准点集 = 瞄准点集?.ConvertAll(item => item.复制瞄准点());
+            return copy;
         }
         /// <summary>
-        /// Only the outer list is new. Each station's target list stays shared with the source. A
-        /// null argument throws in foreach.
+        /// Each station is copied with its own target list. A null argument throws in foreach.
         /// </summary>
         public static List<设站点> 复制设站点集(List<设站点> 设站点集)
         {

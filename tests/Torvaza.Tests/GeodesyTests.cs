@@ -122,6 +122,9 @@ namespace Torvaza.Tests
             概算 gs = new 概算("北京-54坐标系", false);
             // sides 12, 15, 18 km: plane area 89.294 km² (Heron) over Rm² = 0.4538″
             Assert.Equal(0.4538, gs.球面角超(12000, 15000, 18000, 6371000) * 秒, 1e-4);
+            // Ferrero: misclosures +3″, −3″, +6″ give m = √(54/9) = √6″
+            double[] w = { 3, -3, 6 };
+            Assert.Equal(Math.Sqrt(6), gs.三角形测角中误差(w), 12);
             double T = gs.大地方位角到坐标方位角(1.0, 0.02, 3e-5);
             Assert.Equal(1.0, gs.坐标方位角到大地方位角(T, 0.02, 3e-5), 1e-15);
         }

@@ -17,6 +17,8 @@ namespace Torvaza.Tests
                 "J-50-F-008-005", "J-50-G-015-010", "J-50-H-030-019", "J-50-I-090-055" };
             Assert.Equal(应为.Length, 图号.Count);
             for (int i = 0; i < 应为.Length; i++) Assert.EndsWith(应为[i], 图号[i]);
+            // standardizing keeps all after the first colon, the 1:1M sheet number included
+            Assert.EndsWith("：J-50", new SimpleSurveyCompute().图号标准化(图号)[0]);
         }
 
         [Fact] // the built-in sample 108°18′46″E, 34°50′01″N (L mod 6° = 1126″, B mod 4° = 10201″)

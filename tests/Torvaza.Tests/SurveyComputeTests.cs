@@ -110,6 +110,10 @@ namespace Torvaza.Tests
             Assert.Equal(36.52116315, list[4], 8);   // 36°52′11.6315″
             Assert.Equal(53.07483685, list[5], 8);   // 53°07′48.3685″
             Assert.True(Math.Abs(list[6]) < 0.001);  // misclosure in seconds
+            // the other winding order gives the same interior angles
+            list = sc.三角形三边三内角(a, c, b);
+            Assert.Equal(90.0, list[3], 9);
+            Assert.True(Math.Abs(list[6]) < 0.001);
             Assert.Equal(90.0, sc.三角形最大角(a, b, c), 9);
             Assert.True(SimpleSurveyCompute.P点在P1到P2有向直线的那一侧(a, b, c) > 0);
             Assert.True(SimpleSurveyCompute.P点在P1到P2有向直线的那一侧(a, c, b) < 0);
@@ -183,6 +187,18 @@ namespace Torvaza.Tests
             Assert.Equal(0.162653303, di, 8);
             // 20·tan(1°) − 10·tan(2°) + 0.1
             Assert.Equal(0.099893604, sc.无关性沉降量计算(0.1, 10, 20, 2, 1), 8);
+        }
+
+        [Fact]
+        public void CopiedStationsHaveTheirOwnTargets()
+        {
+            var station = new 设站点(new Point(0, 0));
+            station.瞄准点集.Add(new 瞄准点 { 平距 = 100 });
+            var copy = 设站点.复制设站点集(new System.Collections.Generic.List<设站点> { station })[0];
+            copy.瞄准点集[0].平距 = 99.9;
+            copy.瞄准点集.Add(new 瞄准点());
+            Assert.Single(station.瞄准点集);
+            Assert.Equal(100, station.瞄准点集[0].平距);
         }
 
         // ---- S6 traverse, intersection, resection ----

@@ -45,6 +45,8 @@ namespace Torvaza.Tests
             string report = SimpleSurveyCompute.设站点到诸点方位角水平角计算(path);
             Assert.Equal("O" + TorvazaStation.站点到诸点方位角水平角计算节点
                 + "B,0.00″,0.000000°);C,90.00″,90.000000°);D,135.00″,225.000000°);", report);
+            // the overload for 0 to 360 degrees turns clockwise from B to D through 225°
+            Assert.EndsWith("D,225.00″,225.000000°);", SimpleSurveyCompute.设站点到诸点方位角水平角计算(path, 0));
         }
 
         // ---- S13 ----
@@ -85,6 +87,11 @@ namespace Torvaza.Tests
             var read = gps.读取手持GPS中点的84大地坐标(gpx);
             Assert.Equal(new[] { "P1", "28.150512", "113.223045", "37.987", "P2", "28.2", "113.01", "40" },
                 read.SelectMany(p => new[] { p.点名, p.B, p.L, p.H }));
+            // lat and lon read by name; a waypoint without ele or name keeps neither from the last one
+            File.WriteAllText(gpx, "<?xml version=\"1.0\"?>\n<gpx><wpt lat=\"28.25\" lon=\"113.5\"><ele>37</ele><name>P1</name></wpt>"
+                + "<wpt lat=\"28.5\" lon=\"113.25\"/><wpt lon=\"113.75\" lat=\"28.75\" sym=\"Flag\"><name>P3</name></wpt></gpx>");
+            Assert.Equal(new[] { "P1", "28.15", "113.3", "37", "", "28.3", "113.15", "", "P3", "28.45", "113.45", "" },
+                gps.读取手持GPS中点的84大地坐标(gpx).SelectMany(p => new[] { p.点名, p.B, p.L, p.H }));
         }
 
         // ---- S15 ----

@@ -65,6 +65,18 @@ namespace Torvaza.Tests
         }
 
         [Fact]
+        public void UnsolvedPIsNaNAndANegativeLeftAngleIsFolded()
+        {
+            // left angle and right side alone don't fit Pxy: NaN, not the unsolved 0 or a crash on no P
+            Assert.True(double.IsNaN(new Triangle(A(), B(), new Point(), 50 * D, 0, 0, 0, BP).pX));
+            Assert.True(double.IsNaN(new Triangle(A(), B(), null, 50 * D, 0, 0, 0, BP).pY));
+            // backsight C due south read 200°, P read 111°: AP lies 1° past AB, left angle −1° folds to 1°
+            double a = 0;
+            Assert.False(new Triangle().判断三角形左点0(0, 0, 0, 100, -100, 0, 200 * D, 111 * D, ref a));
+            Assert.Equal(1 * D, a, 12);
+        }
+
+        [Fact]
         public void ThirdSideFromTwoSidesAndAnAngle()
         {
             double c1 = 0, c2 = 0;
