@@ -13,17 +13,14 @@ namespace Torvaza.TorvazaOfficeApplication
 {
     public class TorvazaExcelApp
     {
-        //此处将会带来进程堆积
-
         Excel.ApplicationClass xlsApp;
         object missing;
 
         public TorvazaExcelApp()
         {
 
-            // Each instance starts its own Excel process. Only DataTabletoExcelkk quits it;
-            // ExportToExcel leaves it open and visible.
-            xlsApp = new Excel.ApplicationClass();
+            // The instance's Excel is started by ExportToExcel and DataTabletoExcelkk, which use
+            // it; DataTabletoExcelkk quits it, ExportToExcel leaves it open and visible.
             missing = Type.Missing;
         }
 
@@ -410,7 +407,7 @@ namespace Torvaza.TorvazaOfficeApplication
             return false;
         }
 
-        public static void Excel表格变为文本(string filepath)
+        public static string Excel表格变为文本(string filepath)
         {
             Excel.Application app = null;
             Excel.Workbook workbook = null;
@@ -423,11 +420,13 @@ namespace Torvaza.TorvazaOfficeApplication
             app.DisplayAlerts = false;
 #pragma warning restore CS0618 // Type or member is obsolete
             workbook.Save();
+            string 表名 = worksheet.Name;
             worksheet = null;
             workbook.Close(System.Type.Missing, System.Type.Missing, System.Type.Missing);
             workbook = null;
             app.Quit();
             app = null;
+            return 表名;
         }
 
         /// <summary>
@@ -440,8 +439,9 @@ namespace Torvaza.TorvazaOfficeApplication
         {
             // The workbook is rewritten first with every cell set to text format. This is done so
             // the OLE DB driver reads numbers the way they appear instead of guessing column
-            // types.
-            Excel表格变为文本(Excel文件名);
+            // types. It also gives the first sheet's name, which the provider's list of tables
+            // (sorted by name, named ranges among them) does not tell.
+            string 第一表 = Excel表格变为文本(Excel文件名) + "$";
             //1. 连接字符串
             string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;" + "data source=" + Excel文件名 + ";Extended Properties='Excel 8.0;HDR=YES;IMEX=1;'"; //此连接只能操作Excel2007之前(.xls)文件
             // The Jet string treats the first row as headers (HDR=YES), but the ACE fallback
@@ -463,9 +463,7 @@ namespace Torvaza.TorvazaOfficeApplication
                     Conn.Open();
                     //3. 检索 Excel工作簿中的样例  得到工作簿中的工作表名称集合
                     DataTable DataTableTemp = Conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, null);
-                    // Column 2 of the schema table is TABLE_NAME. Row 0 is taken as the first
-                    // sheet in the order the provider lists them.
-                    sheetName = DataTableTemp.Rows[0][2].ToString().Trim();   //取第一个工作表
+                    sheetName = 第一表;   //取第一个工作表
                     //4. 查询该表格工作簿的数据并填充到数据集中
                     string strExcel = "select * from  [" + sheetName.Replace("]", "]]") + "]";
                     OleDbDataAdapter MyData = new OleDbDataAdapter(strExcel, strConn);
@@ -492,7 +490,7 @@ namespace Torvaza.TorvazaOfficeApplication
                         Conn.Open();
                         //4. 检索 Excel工作簿中的样例  得到工作簿中的工作表名称集合
                         DataTable DataTableTemp = Conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, null);
-                        sheetName = DataTableTemp.Rows[0][2].ToString().Trim();   //取第一个工作表
+                        sheetName = 第一表;   //取第一个工作表
                         //5. 查询该表格工作簿的数据并填充到数据集中
                         string strExcel = "select * from  [" + sheetName.Replace("]", "]]") + "]";
                         OleDbDataAdapter MyData = new System.Data.OleDb.OleDbDataAdapter(strExcel, strConnAce);
@@ -532,16 +530,16 @@ namespace Torvaza.TorvazaOfficeApplication
         /// <param name="pathExcel">Excel文件名</param>
         public void TxtToExcelNew(string pathTxt, string pathExcel)
         {
-            // These tokens act as field separators in Split, so error markers and these quote
-            // characters are dropped and the text around them becomes separate cells. Tabs are not
-            // in the list, so a tab-separated line stays a single field unless one of these tokens
-            // appears in it.
-            string[] PartName = { "#NAME", "#REF", "#N/A", "#NULL", "‘", "”", "..." };
+            // These tokens act as field separators in Split: the tab between fields, and error
+            // markers and these quote characters, which are dropped so the text around them
+            // becomes separate cells.
+            string[] PartName = { "\t", "#NAME", "#REF", "#N/A", "#NULL", "‘", "”", "..." };
             int columnIndex = 1;
-            // This reader is opened only to read a first line that is never used, and it stays
-            // open while File.ReadAllLines reads the same file.
+            // This reader is opened only to read a first line that is never used, and is closed
+            // so the text file can be written again.
             StreamReader reader = new StreamReader(pathTxt);
             string firstLine = reader.ReadLine();
+            reader.Close();
             object missingValue = Type.Missing;
             Excel.ApplicationClass excelApp = new Excel.ApplicationClass();
             excelApp.Application.Workbooks.Add(true);
@@ -582,7 +580,7 @@ namespace Torvaza.TorvazaOfficeApplication
         /// <param name="pathExcel">Excel文件名</param>
         public void TxtToExcelAdd(string pathTxt, string pathExcel)
         {
-            string[] PartName = { "#NAME", "#REF", "#N/A", "#NULL", "‘", "”", "..." };
+            string[] PartName = { "\t", "#NAME", "#REF", "#N/A", "#NULL", "‘", "”", "..." };
             int columnIndex = 1;
             List<string> lines = new List<string>();
             string[] allLines = File.ReadAllLines(pathTxt, Encoding.Default);
@@ -628,10 +626,9 @@ namespace Torvaza.TorvazaOfficeApplication
         /// <returns>Excel文件名</returns>
         public string TxtToExcelNew(string pathTxt)
         {
-            // Only the ".txt" text is replaced, including any ".txt" found elsewhere in the path.
-            // A path without ".txt" gives back the same path, so the text file would be
-            // overwritten.
-            string pathExcel = pathTxt.Replace(".txt", ".xls");
+            // The file's extension, whatever its case, becomes ".xls", so the text file is never
+            // the one written.
+            string pathExcel = Path.ChangeExtension(pathTxt, ".xls");
             TxtToExcelNew(pathTxt, pathExcel);
             return pathExcel;
         }
@@ -699,6 +696,7 @@ namespace Torvaza.TorvazaOfficeApplication
             if (flag)
             {
                 filemiss = xlsxFileName;
+                if (xlsApp == null) xlsApp = new Excel.ApplicationClass();
                 xlsApp.Application.Workbooks.Add(missing); //新建一个Excel文件
                 try
                 {
@@ -756,6 +754,7 @@ namespace Torvaza.TorvazaOfficeApplication
             int rowNum = tmpDataTable.Rows.Count;
             int columnNum = tmpDataTable.Columns.Count;
             int columnIndex = 0;
+            if (xlsApp == null) xlsApp = new Excel.ApplicationClass();
             xlsApp.DefaultFilePath = "";
             xlsApp.DisplayAlerts = true;
             xlsApp.SheetsInNewWorkbook = 1;
@@ -790,8 +789,8 @@ namespace Torvaza.TorvazaOfficeApplication
             xlWorkbook = null;
             xlsApp.DisplayAlerts = false;
             xlsApp.Quit();
-            // After Quit the shared application field is set to null, so any later call on this
-            // instance that uses xlsApp will fail.
+            // After Quit the shared application field is set to null, so a later call on this
+            // instance starts a new Excel.
             xlsApp = null;
             GC.Collect();  // 强行销毁 
         }

@@ -114,7 +114,7 @@ namespace Microsoft.Office.Interop.Excel
         internal Workbook(Workbooks 所属, int 表数)
         {
             this.所属 = 所属;
-            for (int i = 0; i < 表数; i++) 表.Add(new Worksheet());
+            for (int i = 0; i < 表数; i++) 表.Add(new Worksheet { Name = "Sheet" + (i + 1) });
         }
 
         public Sheets Worksheets { get { return new Sheets(this); } }
@@ -183,6 +183,9 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal const int 最大行 = 1048576, 最大列 = 16384;
         internal Dictionary<Tuple<int, int>, object> 格 = new Dictionary<Tuple<int, int>, object>();
+
+        /// <summary>The sheet's name: Excel's default for a new sheet (the saved text keeps no names).</summary>
+        public string Name { get; internal set; }
 
         public Range Cells { get { return new Range(this, 1, 1, 最大行, 最大列, false); } }
         public Range Rows { get { return new Range(this, 1, 1, 最大行, 最大列, true); } }

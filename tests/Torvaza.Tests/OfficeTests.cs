@@ -172,22 +172,26 @@ namespace Torvaza.Tests
         }
 
         [Fact]
-        public void TxtToExcelNew每行一格_错误标记分开各格_去掉填充符()
+        public void TxtToExcelNew按制表符和错误标记分格_去掉填充符()
         {
-            File.WriteAllLines(文件("n.txt"), new[] { "a\tb", "12#REF34", "x-----y" }, Encoding.Default);
-            string 表 = new TorvazaExcelApp().TxtToExcelNew(文件("n.txt"));
+            File.WriteAllLines(文件("n.TXT"), new[] { "a\tb\tc", "12#REF34", "x\t-----\ty" }, Encoding.Default);
+            string 表 = new TorvazaExcelApp().TxtToExcelNew(文件("n.TXT"));
+            // Slip: only a lower-case ".txt" was replaced, so the sheet was saved over "n.TXT" itself.
             Assert.Equal(文件("n.xls"), 表);
-            // Row 1 is the one cell "a<tab>b"; row 2 is split into two cells at #REF.
-            Assert.Equal(new[] { "a\tb\t", "12\t34", "xy\t" }, 读(表, Encoding.Unicode));
+            // Slip: tabs were no separator, so each tab-separated line stayed one cell in column A.
+            Assert.Equal(new[] { "a\tb\tc", "12\t34\t", "x\t\ty" }, 读(表, Encoding.Unicode));
+            // Slip: the text file was left open, so writing it again failed with a sharing violation.
+            File.WriteAllText(文件("n.TXT"), "");
         }
 
         [Fact]
         public void TxtToExcelAdd把文本各行插在已有表格之前()
         {
             File.WriteAllText(文件("a.xls"), "旧1\t旧2\r\n", Encoding.Unicode);
-            File.WriteAllLines(文件("a.txt"), new[] { "n1", "n2" }, Encoding.Default);
+            File.WriteAllLines(文件("a.txt"), new[] { "n1\t1", "n2\t2" }, Encoding.Default);
             new TorvazaExcelApp().TxtToExcelAdd(文件("a.txt"), 文件("a.xls"));
-            Assert.Equal(new[] { "n1\t", "n2\t", "旧1\t旧2" }, 读(文件("a.xls"), Encoding.Unicode));
+            // Slip: each tab-separated line was written into the one cell of column A.
+            Assert.Equal(new[] { "n1\t1", "n2\t2", "旧1\t旧2" }, 读(文件("a.xls"), Encoding.Unicode));
         }
 
         [Fact]
