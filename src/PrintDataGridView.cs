@@ -162,6 +162,14 @@ namespace Torvaza {
         /// 当前打印位置的Y坐标
         /// </summary>
         static int currentY;
+        /// <summary>
+        /// 合计或单据部分已打印的行数，换页后从下一行接着打印
+        /// </summary>
+        static int iBlockLinesDone;
+        /// <summary>
+        /// 本页合计或单据部分已经过的行数
+        /// </summary>
+        static int iBlockLine;
 
         /// <summary>
         /// 数据格式
@@ -260,6 +268,7 @@ namespace Torvaza {
                 startpage = 1;
                 newPage = true;
                 iCurrentRow = 0;
+                iBlockLinesDone = 0;
             } catch (Exception eX) {
                 MessageBox.Show(eX.Message, "数据打印错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -284,6 +293,7 @@ namespace Torvaza {
             // Each page starts drawing at the top margin. Headers, rows and sums all move down
             // from here.
             currentY = margin.Top;
+            iBlockLine = 0;
             margin = e.MarginBounds;
             int offsetx = margin.Left;
             try {
@@ -501,28 +511,37 @@ namespace Torvaza {
         static bool DrawSumLine(PrintPageEventArgs e, string title, string aggregate) {
             string typeName = "";
             string sumText = "";
-            // The caption goes in the first printed column, using the second column's width, so at
-            // least two printed columns are needed.
-            e.Graphics.DrawString(title, fontGroup, Brushes.Gray, new RectangleF((int)ListColumnOffsetX[0], currentY, (int)ListColumnWidth[1], rowHeight), NStringFormat);
-            // Table column i is drawn at printed column i. This assumes the DataTable columns and
-            // the printed columns match in number and order.
-            for (int i = 0; i < dtSource.Columns.Count; i++) {
-                typeName = dtSource.Columns[i].DataType.ToString();
+            // A line printed on an earlier page of this job is not printed again.
+            if (iBlockLine++ < iBlockLinesDone) return true;
+            // A line that would reach the bottom margin is not drawn; the next page starts with it.
+            if (currentY + rowHeight >= e.MarginBounds.Height + e.MarginBounds.Top) {
+                NextPage(e);
+                return false;
+            }
+            // The caption goes in the first printed column.
+            e.Graphics.DrawString(title, fontGroup, Brushes.Gray, new RectangleF((int)ListColumnOffsetX[0], currentY, (int)ListColumnWidth[0], rowHeight), NStringFormat);
+            // i counts only printed columns, matching the list indexes filled by CalculateColumns;
+            // each shows the aggregate of the table column it is bound to.
+            int i = 0;
+            foreach (DataGridViewColumn dc in dgv.Columns) {
+                if (!dc.Visible) continue;
+                if (!PrintFields.Contains(dc.HeaderText)) continue;
+                DataColumn column = dtSource.Columns[dc.DataPropertyName];
+                typeName = column == null ? "" : column.DataType.ToString();
                 if (typeName == "System.Decimal" || typeName == "System.Double" || typeName == "System.Int32") {
-                    // This builds an expression such as "Sum(金额)" for DataTable.Compute. Only
-                    // Decimal, Double and Int32 columns are aggregated.
-                    double sum = Convert.ToDouble(dtSource.Compute(aggregate + "(" + dtSource.Columns[i].ToString() + ")", ""));
-                    sumText = sum.ToString(数据格式);
-                    e.Graphics.DrawString(sumText, fontSum, Brushes.Black, new RectangleF((int)ListColumnOffsetX[i], currentY, (int)ListColumnWidth[i], rowHeight), NStringFormat);
+                    // This builds an expression such as "Sum([金额])" for DataTable.Compute. Only
+                    // Decimal, Double and Int32 columns are aggregated; one with no values gives
+                    // DBNull and is left blank.
+                    object sum = dtSource.Compute(aggregate + "([" + column.ColumnName + "])", "");
+                    if (sum != DBNull.Value) {
+                        sumText = Convert.ToDouble(sum).ToString(数据格式);
+                        e.Graphics.DrawString(sumText, fontSum, Brushes.Black, new RectangleF((int)ListColumnOffsetX[i], currentY, (int)ListColumnWidth[i], rowHeight), NStringFormat);
+                    }
                 }
-                // The bottom check runs after each column is drawn. The sum line advances by
-                // rowHeight only when every column fits.
-                if (currentY + rowHeight >= e.MarginBounds.Height + e.MarginBounds.Top) {
-                    NextPage(e);
-                    return false;
-                }
+                i++;
             }
             currentY = currentY + rowHeight;
+            iBlockLinesDone++;
             return true;
         }
 
@@ -576,14 +595,18 @@ namespace Torvaza {
         static bool DrawLabelLine(PrintPageEventArgs e, string label, string value) {
             // Labels get a fixed 80-unit column, and values take the rest of the margin width.
             int labelWidth = 80;
-            e.Graphics.DrawString(label, new Font("楷体_GB2312", dgv.Font.Size, FontStyle.Bold), Brushes.Black, new RectangleF(e.MarginBounds.Left, currentY, labelWidth, rowHeight), NStringFormat);
-            e.Graphics.DrawString(value, new Font("楷体_GB2312", dgv.Font.Size), Brushes.Black, new RectangleF(e.MarginBounds.Left + labelWidth, currentY, e.MarginBounds.Width - labelWidth, rowHeight), NStringFormat);
-            // The fit test uses rowHeight (22), but the line advances by lineSpacing (20).
+            // A line printed on an earlier page of this job is not printed again.
+            if (iBlockLine++ < iBlockLinesDone) return true;
+            // The fit test uses rowHeight (22), but the line advances by lineSpacing (20). A line
+            // that does not fit is not drawn; the next page starts with it.
             if (currentY + rowHeight >= e.MarginBounds.Height + e.MarginBounds.Top) {
                 NextPage(e);
                 return false;
             }
+            e.Graphics.DrawString(label, new Font("楷体_GB2312", dgv.Font.Size, FontStyle.Bold), Brushes.Black, new RectangleF(e.MarginBounds.Left, currentY, labelWidth, rowHeight), NStringFormat);
+            e.Graphics.DrawString(value, new Font("楷体_GB2312", dgv.Font.Size), Brushes.Black, new RectangleF(e.MarginBounds.Left + labelWidth, currentY, e.MarginBounds.Width - labelWidth, rowHeight), NStringFormat);
             currentY = currentY + lineSpacing;
+            iBlockLinesDone++;
             return true;
         }
         #endregion 打印页部分
@@ -608,8 +631,10 @@ namespace Torvaza {
             dtSource = mydb.GetTabelOfQueryOneString(strSQL, serverName, DbName);
             FormatNumbers(dtSource, 数据格式);
             Form form = new Form();
-            // The grid is placed on a form so it has a binding context. Without one, setting
-            // DataSource would produce no rows to print.
+            // A grid of its own is placed on a form so it has a binding context. Without one,
+            // setting DataSource would produce no rows to print. A caller's grid from the display
+            // overload stays where it is.
+            dgv = new DataGridView();
             form.Controls.Add(dgv);
             dgv.DataSource = dtSource;
             DataGridViewSet(dgv);
@@ -625,10 +650,11 @@ namespace Torvaza {
                 typeName = table.Columns[i].DataType.ToString();
                 if (typeName == "System.Decimal" || typeName == "System.Double" || typeName == "System.Int32") {
                     foreach (DataRow dr in table.Rows) {
-                        // The value is rounded through the format string. Assigning the string to
-                        // a numeric column converts it back, so the column keeps its numeric type
-                        // and DrawSumLine still aggregates it.
-                        dr[i] = Convert.ToDouble(dr[i].ToString()).ToString(format);
+                        // The value is rounded through the format string and stored back as a
+                        // number, so an integer column takes a decimal format too, and the column
+                        // keeps its numeric type for DrawSumLine. NULL stays NULL.
+                        if (dr[i] == DBNull.Value) continue;
+                        dr[i] = Convert.ToDouble(Convert.ToDouble(dr[i].ToString()).ToString(format));
                     }
                 }
             }
@@ -638,8 +664,8 @@ namespace Torvaza {
         /// 查询数据并打印结账单据
         /// </summary>
         public static void DataToDGV(string strSQL, string serverName, string DbName, string 主标题, string 点菜结账时间会员号1, string 各餐桌费小表1, double 餐桌点菜费和1, double 实收额1, string 操作者祝词1) {
-            // 打印类型 stays 1 after this call, and DrawPage chooses the receipt over the sum lines
-            // while it is 1.
+            // DrawPage chooses the receipt over the sum lines while 打印类型 is 1; it is 0 again
+            // once this print is done.
             打印类型 = 1;
             点菜结账时间会员号 = 点菜结账时间会员号1;
             各餐桌费小表 = 各餐桌费小表1;
@@ -651,10 +677,12 @@ namespace Torvaza {
             dtSource = mydb.GetTabelOfQueryOneString(strSQL, serverName, DbName);
             FormatNumbers(dtSource, 数据格式);
             Form form = new Form();
+            dgv = new DataGridView();
             form.Controls.Add(dgv);
             dgv.DataSource = dtSource;
             DataGridViewSet(dgv);
             Print_DataGridView();
+            打印类型 = 0;
         }
         #endregion 数据部分
 

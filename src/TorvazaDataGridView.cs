@@ -13,7 +13,7 @@ namespace Torvaza
     public class TorvazaDataGridView : DataGridView
     {
         /// <summary>
-        /// All settings and exports act on dGv, not on this control itself.
+        /// All settings and exports act on dGv: this control itself, or the grid it wraps.
         /// </summary>
         public DataGridView dGv;
         private object missing;
@@ -22,7 +22,7 @@ namespace Torvaza
         public TorvazaDataGridView()
         {
             missing = Missing.Value;
-            this.dGv = new DataGridView();
+            this.dGv = this;
         }
         /// <summary>
         /// Wraps an existing grid so the presets apply to a control built elsewhere.
@@ -186,8 +186,10 @@ namespace Torvaza
                 doc.Paragraphs.Last.Range.Text = "\r\n";
 
                 // Table rows = the header row + the grid's rows without its trailing new-row
-                // placeholder; Word cells are 1-based, so data row i lands in table row i + 2.
-                doc.Tables.Add(doc.Paragraphs.Last.Range, this.dGv.RowCount, this.dGv.ColumnCount, ref missing, ref missing);
+                // placeholder, where it shows one; Word cells are 1-based, so data row i lands in
+                // table row i + 2.
+                int 数据行数 = this.dGv.NewRowIndex < 0 ? this.dGv.RowCount : this.dGv.NewRowIndex;
+                doc.Tables.Add(doc.Paragraphs.Last.Range, 数据行数 + 1, this.dGv.ColumnCount, ref missing, ref missing);
 
                 for (var i = 0; i < this.dGv.ColumnCount; i++)
                 {
@@ -195,18 +197,17 @@ namespace Torvaza
 
                 }
 
-                // RowCount - 1 skips the trailing new-row placeholder.
-                for (var i = 0; i < this.dGv.RowCount - 1; i++)
+                for (var i = 0; i < 数据行数; i++)
                 {
                     for (int j = 0; j < this.dGv.ColumnCount; j++)
                     {
                         // IsNumeric decides the format: numeric text is re-emitted with 数值格式, so
                         // 1.23456 becomes "1.235" (or "1.2346" for 系数/比例 titles); anything else is
-                        // copied as text.
-                        bool flag3 = !Microsoft.VisualBasic.Information.IsNumeric(this.dGv.Rows[i].Cells[j].Value.ToString());
+                        // copied as text, and an empty cell as empty text.
+                        bool flag3 = !Microsoft.VisualBasic.Information.IsNumeric(Convert.ToString(this.dGv.Rows[i].Cells[j].Value));
                         if (flag3)
                         {
-                            doc.Tables[1].Cell(i + 2, j + 1).Range.Text = this.dGv.Rows[i].Cells[j].Value.ToString().TrimEnd(new char[0]);
+                            doc.Tables[1].Cell(i + 2, j + 1).Range.Text = Convert.ToString(this.dGv.Rows[i].Cells[j].Value).TrimEnd(new char[0]);
                         }
                         else
                         {
@@ -240,9 +241,9 @@ namespace Torvaza
                 doc.Tables[1].Rows[1].Range.Font.Size = 11f;
                 doc.Tables[1].Rows.Alignment = Microsoft.Office.Interop.Word.WdRowAlignment.wdAlignRowCenter;
 
-                // Only a literal ".docx" is replaced; a name without it keeps its extension, so
-                // the cleanup step below reads whatever name results.
-                object fileName2 = docx文件名.Replace(".docx", ".html");
+                // The name's extension, in any case, is changed to ".html"; the cleanup step below
+                // reads that file.
+                object fileName2 = Path.ChangeExtension(docx文件名, ".html");
                 this.SaveAs多格式(doc, fileName2, obj);// 保存
                 doc.Close(ref missing, ref missing, ref missing);
 
@@ -275,34 +276,34 @@ namespace Torvaza
             }
             int num = 1000;
             object fileName = Dwg图路径;
-            // Word is started before the try, so an exception in AddOLEObject leaves this instance
-            // running.
+            // Word is quit in the finally below, so an exception in AddOLEObject does not leave
+            // this instance running.
             Microsoft.Office.Interop.Word.Application application = new Microsoft.Office.Interop.Word.ApplicationClass();
-            Document document = application.Documents.Add(ref this.missing, ref this.missing, ref this.missing, ref this.missing);
-            //页面为竖向A4,方便打印
-            application.ActiveDocument.PageSetup.Orientation = Microsoft.Office.Interop.Word.WdOrientation.wdOrientPortrait;
-
-            //等待文件生成
-            while (!System.IO.File.Exists(Dwg图路径))
-            {
-                System.Threading.Thread.Sleep(num);
-            }
-            object classType = "AutoCAD.Drawing";
-            document.InlineShapes.AddOLEObject(ref classType, ref fileName, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing);
-
             try
             {
-                // Scaling is best-effort; a failure here does not stop the save.
-                document.InlineShapes[1].ScaleHeight = 700f;
-                document.InlineShapes[1].ScaleWidth = 700f;
-            }
-            catch { };
+                Document document = application.Documents.Add(ref this.missing, ref this.missing, ref this.missing, ref this.missing);
+                //页面为竖向A4,方便打印
+                application.ActiveDocument.PageSetup.Orientation = Microsoft.Office.Interop.Word.WdOrientation.wdOrientPortrait;
 
-            try
-            {
-                // The .html name is derived from the .dwg path; a path without ".dwg" keeps its
-                // extension.
-                object fileName2 = fileName.ToString().Replace(".dwg", ".html");
+                //等待文件生成
+                while (!System.IO.File.Exists(Dwg图路径))
+                {
+                    System.Threading.Thread.Sleep(num);
+                }
+                object classType = "AutoCAD.Drawing";
+                document.InlineShapes.AddOLEObject(ref classType, ref fileName, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing);
+
+                try
+                {
+                    // Scaling is best-effort; a failure here does not stop the save.
+                    document.InlineShapes[1].ScaleHeight = 700f;
+                    document.InlineShapes[1].ScaleWidth = 700f;
+                }
+                catch { };
+
+                // The .html name is the drawing's path with its extension, in any case, changed,
+                // so the drawing itself is never written over.
+                object fileName2 = Path.ChangeExtension(fileName.ToString(), ".html");
                 this.SaveAs多格式(document, fileName2, 8);
                 document.Close(ref this.missing, ref this.missing, ref this.missing);
                 string source = "网页文件\\html模板\\docx打印纠偏.html";
@@ -346,16 +347,17 @@ namespace Torvaza
                     text += this.dGv.Columns[i].HeaderText;
                 }
                 sw.WriteLine(text);
-                for (var i = 0; i < this.dGv.RowCount - 1; i++)
+                // The trailing new-row placeholder, where the grid shows one, is left out.
+                int 数据行数 = this.dGv.NewRowIndex < 0 ? this.dGv.RowCount : this.dGv.NewRowIndex;
+                for (var i = 0; i < 数据行数; i++)
                 {
                     string aData = "";
                     for (int j = 0; j < this.dGv.ColumnCount; j++)
                     {
                         if (j > 0)
                             aData += "|";
-                        // A null cell value throws here; the exception is shown in a message box
-                        // instead of propagating.
-                        aData += this.dGv.Rows[i].Cells[j].Value.ToString();
+                        // An empty cell is written as empty text.
+                        aData += Convert.ToString(this.dGv.Rows[i].Cells[j].Value);
                     }
                     sw.WriteLine(aData);
 

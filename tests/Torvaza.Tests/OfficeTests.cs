@@ -242,17 +242,19 @@ namespace Torvaza.Tests
         }
 
         [Theory]
-        [InlineData("坐标", "1.235", "2.000")]
-        [InlineData("比例系数", "1.2346", "2.0000")]
-        public void DataGridViewToWord存为网页_表格恰为列名行加各数据行(string 标题, string 值1, string 值2)
+        [InlineData("坐标", "1.235", "2.000", "g.docx")]
+        [InlineData("比例系数", "1.2346", "2.0000", "g.DOCX")]
+        public void DataGridViewToWord存为网页_表格恰为列名行加各数据行(string 标题, string 值1, string 值2, string 文件名)
         {
             using (var 窗 = new Form())
             {
-                new TorvazaDataGridView(网格(窗)).DataGridViewToWord(文件("g.docx"), 标题);
+                var g = 网格(窗);
+                g.Rows.Add("C");
+                new TorvazaDataGridView(g).DataGridViewToWord(文件(文件名), 标题);
             }
             string 网页 = File.ReadAllText(文件("g.html"), Encoding.Default);
             Assert.Contains("<p>" + 标题 + "</p>", 网页);
-            Assert.Contains("<tr><td>点名</td><td>X</td></tr>\r\n<tr><td>A</td><td>" + 值1 + "</td></tr>\r\n<tr><td>B</td><td>" + 值2 + "</td></tr>\r\n</table>", 网页);
+            Assert.Contains("<tr><td>点名</td><td>X</td></tr>\r\n<tr><td>A</td><td>" + 值1 + "</td></tr>\r\n<tr><td>B</td><td>" + 值2 + "</td></tr>\r\n<tr><td>C</td><td></td></tr>\r\n</table>", 网页);
         }
 
         [Fact]
@@ -261,9 +263,11 @@ namespace Torvaza.Tests
             using (var 窗 = new Form())
             {
                 var g = 网格(窗);
-                Assert.Single(SqlStandIn.Dialogs(() => new TorvazaDataGridView(g).DataGridViewTo文本文件(文件("g.txt"))));
+                g.Rows.Add("C");
+                g.AllowUserToAddRows = false;
+                Assert.Equal("|数据导出成功", Assert.Single(SqlStandIn.Dialogs(() => new TorvazaDataGridView(g).DataGridViewTo文本文件(文件("g.txt")))));
             }
-            Assert.Equal(new[] { "点名|X", "A|1.23456", "B|2" }, 读(文件("g.txt"), Encoding.GetEncoding("GB2312")));
+            Assert.Equal(new[] { "点名|X", "A|1.23456", "B|2", "C|" }, 读(文件("g.txt"), Encoding.GetEncoding("GB2312")));
         }
 
         [Fact]
@@ -301,6 +305,18 @@ namespace Torvaza.Tests
                 Assert.Equal("1", g.Rows[1].HeaderCell.Value);
                 Assert.Equal(高亮 ? Color.Red : Color.Empty, g.Rows[1].Cells[1].Style.ForeColor);
                 Assert.Equal(Color.Empty, g.Rows[0].Cells[1].Style.ForeColor);
+            }
+        }
+
+        [Fact] // the control itself, placed on a form, shows the array
+        public void 无参构造的控件自己显示数组()
+        {
+            using (var 窗 = new Form())
+            {
+                var t = new TorvazaDataGridView();
+                窗.Controls.Add(t);
+                t.显示数组(new double[,] { { 1.5 } }, 1);
+                Assert.Equal("1.5", t.Rows[0].Cells[0].Value.ToString());
             }
         }
 

@@ -11,9 +11,9 @@ using Xunit;
 namespace Torvaza.Tests
 {
     /// <summary>
-    /// O4: PrintDataGridView's print preview and page setup, from a filled grid. Its queries go
-    /// through SQL Server with integrated security (another issue), so the grid and table are put
-    /// where DataToDGV puts its query's answer. Needs a printer queue (CUPS) for the preview.
+    /// O4: PrintDataGridView's print preview and page setup, from a filled grid: most tests put the
+    /// grid and table where DataToDGV puts its query's answer; one runs DataToDGV's queries through
+    /// the SQL Server stand-in with integrated security. Needs a printer queue (CUPS) for the preview.
     /// </summary>
     public class PrintTests : IDisposable
     {
@@ -26,20 +26,25 @@ namespace Torvaza.Tests
         {
             放入("dgv", 原表格);
             放入("dtSource", 原数据);
+            PrintDataGridView.打印类型 = 0;
+            PrintDataGridView.CellRectangleLine = true;
         }
 
-        static void 填表(Form 窗, int 行数)
+        /// <summary>Fills a grid on 窗 with 行数 rows of 点名 and X; 改 may add columns first.</summary>
+        static DataGridView 填表(Form 窗, int 行数, Action<DataTable> 改 = null)
         {
             var dt = new DataTable();
             dt.Columns.Add("点名");
             dt.Columns.Add("X", typeof(double));
             for (int i = 1; i <= 行数; i++) dt.Rows.Add("P" + i, 100.5 * i);
+            改?.Invoke(dt);
             var g = new DataGridView();
             窗.Controls.Add(g);
             g.DataSource = dt;
             PrintDataGridView.DataGridViewSet(g);
             放入("dgv", g);
             放入("dtSource", dt);
+            return g;
         }
 
         /// <summary>Runs 调用; 步骤 acts on each visible form until it returns true. Message boxes are closed and counted.</summary>
@@ -66,12 +71,12 @@ namespace Torvaza.Tests
             return 消息;
         }
 
-        /// <summary>Shows the preview; once its pages are made, takes its document and closes it.</summary>
-        static PrintDocument 预览()
+        /// <summary>Shows the preview (through 调用 if given); once its pages are made, takes its document and closes it.</summary>
+        static PrintDocument 预览(Action 调用 = null)
         {
             PrintDocument 文档 = null;
             int 次 = 0;
-            Assert.Equal(0, 驱动(PrintDataGridView.Print_DataGridView, f =>
+            Assert.Equal(0, 驱动(调用 ?? PrintDataGridView.Print_DataGridView, f =>
             {
                 if (!(f is PrintPreviewDialog) || Application.OpenForms.Cast<Form>().Any(x => x.Visible && x.GetType().Name == "PrintingDialog") || ++次 < 10) return false;
                 文档 = ((PrintPreviewDialog)f).Document;
@@ -152,6 +157,99 @@ namespace Torvaza.Tests
                 }
             }
             finally { 文档.DefaultPageSettings.Margins = 原边距; }
+        }
+
+        /// <summary>
+        /// Prints the job through its BeginPrint and PrintPage handlers on pages whose margin box is
+        /// 300 by 高 at (10, 10); for each page, the y where each line of dark text inside it begins.
+        /// </summary>
+        static int[][] 各页文字行(int 高)
+        {
+            var 页 = new System.Collections.Generic.List<int[]>();
+            Action<string, object> 调用 = (名, e) => typeof(PrintDataGridView).GetMethod(名, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { null, e });
+            Assert.Empty(SqlStandIn.Dialogs(() =>
+            {
+                调用("myPrintDocument_BeginPrint", new PrintEventArgs());
+                PrintPageEventArgs e;
+                do
+                {
+                    using (var 图 = new Bitmap(320, 高 + 60))
+                    using (var g = Graphics.FromImage(图))
+                    {
+                        g.Clear(Color.White);
+                        调用("myPrintDocument_PrintPage", e = new PrintPageEventArgs(g, new Rectangle(10, 10, 300, 高), new Rectangle(0, 0, 320, 高 + 60), new PageSettings()));
+                        bool[] 暗 = Enumerable.Range(9, 高 + 1).Select(y => Enumerable.Range(10, 300).Any(x => 图.GetPixel(x, y).GetBrightness() < 0.4f)).ToArray();
+                        页.Add(Enumerable.Range(1, 高).Where(i => 暗[i] && !暗[i - 1]).Select(i => i + 9).ToArray());
+                    }
+                } while (e.HasMorePages && 页.Count < 10);
+            }));
+            return 页.ToArray();
+        }
+
+        [Theory] // the sums (0) or the receipt (1) split by the page's end go on where they stopped
+        [InlineData(0)]
+        [InlineData(1)]
+        public void 合计或结账单跨页时接着打印不重复(int 打印类型)
+        {
+            PrintDataGridView.打印类型 = 打印类型;
+            PrintDataGridView.点菜结账时间会员号 = "12:00,V01,Li";
+            PrintDataGridView.各餐桌费小表 = "T1 12.5";
+            PrintDataGridView.操作者祝词 = "Thanks";
+            PrintDataGridView.CellRectangleLine = false;
+            using (var 窗 = new Form())
+            {
+                填表(窗, 3);
+                预览();
+                int[] 整页 = 各页文字行(1000).Single();
+                // The page now ends 8 below the start of the third line from the end.
+                int[][] 两页 = 各页文字行(整页[整页.Length - 3] + 8 - 10);
+                Assert.Equal(2, 两页.Length);
+                Assert.Equal(整页.Length, 两页.Sum(p => p.Length));
+            }
+        }
+
+        [Theory] // a hidden column, a number column with no values, one named with brackets, a single printed column
+        [InlineData("备注")]
+        [InlineData("点名,备注,高程(m)")]
+        public void 有隐去列和空数值列时合计照常打印(string 隐去)
+        {
+            using (var 窗 = new Form())
+            {
+                var g = 填表(窗, 3, dt =>
+                {
+                    dt.Columns.Add("备注").SetOrdinal(1);
+                    dt.Columns.Add("高程(m)", typeof(double));
+                });
+                foreach (string 列 in 隐去.Split(',')) g.Columns[列].Visible = false;
+                预览();
+            }
+        }
+
+        [Fact] // DataToDGV's queries: the displayed grid stays; NULL and an int column take 数据格式; a receipt print leaves plain prints to the sums
+        public void 查询打印_结账单后回到合计_显示的表格留在原处()
+        {
+            const string 库 = "sqlprint";
+            SqlStandIn.Exec(库, "drop table if exists 账; create table 账(菜名 nvarchar(20), 份数 int, 金额 float);"
+                + "insert into 账 values('Fish', 2, 58.456), ('Soup', 1, null)");
+            string sql = "select * from 账", 服务器 = SqlStandIn.Server;
+            PrintDataGridView.数据格式 = "0.00";
+            try
+            {
+                using (var 窗 = new Form())
+                {
+                    var g = new DataGridView();
+                    窗.Controls.Add(g);
+                    PrintDataGridView.DataToDGV(g, sql, 服务器, 库);
+                    预览(() => PrintDataGridView.DataToDGV(sql, 服务器, 库, "结账", "12:00,V01,Li", "T1", 58.46, 60, "Thanks"));
+                    Assert.Equal(0, PrintDataGridView.打印类型);
+                    Assert.Same(窗, g.Parent);
+                    PrintDataGridView.DataToDGV(g, sql, 服务器, 库);
+                    预览(() => PrintDataGridView.DataToDGV(sql, 服务器, 库));
+                    Assert.Equal(58.46, ((DataTable)字段("dtSource").GetValue(null)).Rows[0]["金额"]);
+                    Assert.Same(窗, g.Parent);
+                }
+            }
+            finally { PrintDataGridView.数据格式 = ""; }
         }
     }
 }
