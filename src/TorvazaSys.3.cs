@@ -21,7 +21,7 @@ public partial class TorvazaSys
         int index1 = 0;
         string[, ] array2 = new string[len, 3];
             while (index1 < len) {
-        string[] split2 = split1[index1].Split(' ');
+        string[] split2 = split1[index1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // One row with fewer than three space-separated parts makes the whole result null.
             // Parts after the third are ignored.
             if (split2.Length < 3) return null;
@@ -64,7 +64,7 @@ public partial class TorvazaSys
         }
     private string[, ] 文本框行变为二维数组(TextBox 文本框)
     {
-            string[] 行集 = 文本框.Text.Split('\n');
+            string[] 行集 = 文本框.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
     int 行数 =行集.Length;
             for (int g = 0; g < 行数; g++)
             {
@@ -73,13 +73,13 @@ public partial class TorvazaSys
     string[, ] 结果 = new string[行数, 3];
             for (int i = 0; i < 行数; i++)
             {
-                string[] 分开 = 行集[i].Split(' ');
+                string[] 分开 = 行集[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (分开.Length == 3)
                 {
                     结果[i, 0] = 分开[0];
+                    结果[i, 1] = 分开[1];
+                    结果[i, 2] = 分开[2];
                 }
-                结果[i, 1] = 分开[1];
-                结果[i, 2] = 分开[2];
             }
         return 结果;
     }
@@ -316,9 +316,8 @@ public partial class TorvazaSys
         /// <param name="串"></param>
         public static string[] 串变一维数组(string 串)
         {
-            // Trim removes outer blanks. Repeated inner spaces still produce empty entries, which
-            // shift later coordinates into other columns.
-            var 一维数组 = 串.Trim().Split(new char[] {' '}); //去除行首行尾的空格
+            // Trim removes outer blanks; a run of inner spaces counts as one separator.
+            var 一维数组 = System.Text.RegularExpressions.Regex.Split(串.Trim(), " +"); //去除行首行尾的空格
     return 一维数组;
         }
         /// <summary>

@@ -176,16 +176,14 @@ namespace Torvaza
                 TorvazaExcelApp excel = new TorvazaExcelApp();
                 excel.DataTabletoExcelkk(dt, 保存文件路径 + 项目 + "Excel.xlsx");
                 DataSet ds = new DataSet();
-                // Adding dt to a new DataSet throws if dt already belongs to another DataSet; the
-                // catch below swallows that and any other failure, so later outputs are skipped
-                // silently.
-                ds.Tables.Add(dt);
+                // A copy is added, as dt may already belong to another DataSet.
+                ds.Tables.Add(dt.Copy());
                 TorvazaWordApp word = new TorvazaWordApp();
                 word.DataSetToTable(ds, 保存文件路径 + 项目 + ".docx");
             }
             catch
             {
-
+                throw;
             }
         }
 

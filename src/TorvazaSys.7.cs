@@ -206,9 +206,9 @@ namespace Torvaza
                 }
 
                 非空行数++;
-                // The field count is the number of pieces from splitting on single spaces, so two
-                // spaces in a row add an empty field. Example: "1 2 3" gives 3.
-                行字段数 = s.Split(' ').Length;
+                // The field count is the number of pieces between the separators in 分隔符, as the
+                // caller unifies them; a run of them counts once. Example: "1  2\t3" gives 3.
+                行字段数 = s.Split(分隔符, StringSplitOptions.RemoveEmptyEntries).Length;
 
                 // Only the first non-blank line is checked. Returning with more than two fields
                 // ends the loop, so later lines are never counted.

@@ -57,9 +57,8 @@ namespace Torvaza
                 {
                     continue;
                 }
-                // Splitting on a single space means repeated spaces or tabs yield empty fields and
-                // shift the columns; callers are expected to normalise separators first.
-                坐标行串数组2 = 坐标行串数组[i].Split(new char[] { ' ' });
+                // A run of spaces counts as one separator; tabs are not separators here.
+                坐标行串数组2 = 坐标行串数组[i].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 pt坐标 = new TorvazaSurveyingAndMaping.Point();
                 p坐标注记 += 1;
 

@@ -471,20 +471,19 @@ namespace Torvaza
                 原坐标s[i] = 原坐标s[i].Trim();
             }
 
-            // Splitting on single spaces counts every space, so two spaces between values give an
-            // extra empty column and push the count past 3 or 4.
-            列数 = 原坐标s[0].Split(' ').Length;//空格也记数
+            // A run of spaces between values counts as one separator.
+            列数 = 原坐标s[0].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length;
 
             点名 = new string[点数];
             outmatrix = new double[点数, 3];
             s1 = null;
             // The layout is decided from the first line only: every later line is read with the
             // same column count, so a shorter line throws IndexOutOfRangeException.
-            首行列数 = 原坐标s[0].Split(' ').Length;
+            首行列数 = 原坐标s[0].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length;
 
             for (int i = 0; i < 点数; i++)
             {
-                s1 = 原坐标s[i].Split(' ');
+                s1 = 原坐标s[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // With four columns the first field is kept as the point name and the remaining
                 // three fill x, y and z, e.g. "P1 100 200 30" gives name P1 and row {100, 200,

@@ -198,9 +198,7 @@ namespace Torvaza
         public static string 取得文件路径(string 全路径)
         {
             FileInfo 文件 = new FileInfo(全路径);
-            // FullName returns the full absolute path including the file name, not just the
-            // directory.
-            string 路径 = 文件.FullName;
+            string 路径 = 文件.DirectoryName;
             return 路径;
         }
 

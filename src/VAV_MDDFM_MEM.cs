@@ -16,12 +16,12 @@ namespace Torvaza
             /// Percentage from 0 to 100, shown on its own first line.
             /// </summary>
             public uint dwMemoryLoad;
-            public uint dwTotalPhys;
-            public uint dwAvailPhys;
-            public uint dwTotalPageFile;
-            public uint dwAvailPageFile;
-            public uint dwTotalVirtual;
-            public uint dwAvailVirtual;
+            public System.UIntPtr dwTotalPhys;
+            public System.UIntPtr dwAvailPhys;
+            public System.UIntPtr dwTotalPageFile;
+            public System.UIntPtr dwAvailPageFile;
+            public System.UIntPtr dwTotalVirtual;
+            public System.UIntPtr dwAvailVirtual;
         }
 
         [DllImport("kernel32")]

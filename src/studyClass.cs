@@ -13,9 +13,11 @@ namespace Torvaza
             // Order matters: script blocks are removed before the generic tag pattern, so script
             // bodies go along with their tags. Entities are decoded only after tags are stripped,
             // so an encoded &lt; becomes a literal '<' that the tag pattern never sees.
+            // Attribute names and values are matched atomically and a value needs '=', so text after a
+            // stray '<' fails at once instead of being tried every way it can be split.
             string[] aryReg ={
-            @"<script[^>]*?>.*?</script>",
-            @"<(\/\s*)?!?((\w+:)?\w+)(\w+(\s*=?\s*(([""'])(\\[""'tbnr]|[^\7])*?\7|\w+)|.{0})|\s)*?(\/\s*)?>",
+            @"<script[^>]*?>[\s\S]*?</script>",
+            @"<(\/\s*)?!?((\w+:)?\w+)((?>[\w:-]+)(\s*=\s*(?>(([""'])(\\[""'tbnr]|[^\7])*?\7|[^\s""'=<>`]+))|.{0})|\s)*?(\/\s*)?>",
             @"([\r\n])[\s]+",
             @"&(quot|#34);",
             @"&(amp|#38);",

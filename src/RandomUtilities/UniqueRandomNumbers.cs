@@ -43,9 +43,13 @@ namespace RandomUtilities
             // the same sequence.
             Random random = new Random((int)(DateTime.Now.Ticks));
             System.Collections.ObjectModel.Collection<int> result = new System.Collections.ObjectModel.Collection<int>();
+            // Only max - min distinct values can be drawn; asking for more would draw for ever.
+            if(count > (long)max - min) throw new ArgumentOutOfRangeException("count");
             int[] values = new int[count];
             int candidate = 0;
-            // Each value is checked against the whole array, including slots not yet filled.
+            // Each value is checked against the whole array; slots not yet filled hold min - 1,
+            // which is never drawn, so they match nothing.
+            for(int k = 0; k <= count - 1; k++) values[k] = min - 1;
             for(int k = 0; k <= count - 1; k++)
             {
                 candidate = random.Next(min, max);
@@ -61,8 +65,10 @@ namespace RandomUtilities
         {
             Random random = new Random((int)(DateTime.Now.Ticks));
             System.Collections.ObjectModel.Collection<long> result = new System.Collections.ObjectModel.Collection<long>();
+            if(count > (long)max - min) throw new ArgumentOutOfRangeException("count");
             int[] values = new int[count];
             int candidate = 0;
+            for(int k = 0; k <= count - 1; k++) values[k] = min - 1;
             for(int k = 0; k <= count - 1; k++)
             {
                 candidate = random.Next(min, max);

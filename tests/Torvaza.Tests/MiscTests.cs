@@ -23,6 +23,31 @@ namespace Torvaza.Tests
             Assert.Equal("b", studyClass.StripHTML("&lt;b&gt;"));
         }
 
+        // Slips: a script over several lines kept its body; a hyphenated attribute or an unquoted value
+        // with '/' or '.' kept its tag; words after a stray '<' were tried every way they split.
+        [Fact]
+        public void StripHTML_多行脚本_属性_散落的小于号()
+        {
+            Assert.Equal("ab", studyClass.StripHTML("a<script>\nvar x = 1;\n</script>b"));
+            Assert.Equal("ad", studyClass.StripHTML("<div data-x=\"1\">a</div><a href=b/c.html>d</a>"));
+            string 正文 = "if a<b then the sum of all the values is ok and the next one is too";
+            var 剥 = System.Threading.Tasks.Task.Run(() => studyClass.StripHTML(正文));
+            Assert.True(剥.Wait(10000));
+            Assert.Equal(正文.Replace("<", ""), 剥.Result);
+        }
+
+        // Slips: 0 was never drawn (unfilled slots held 0), and a count the range can't hold drew for ever.
+        [Fact]
+        public void GetSortedUniqueInts_含零_数目过多()
+        {
+            Type 类 = typeof(Utility).Assembly.GetType("RandomUtilities.UniqueRandomNumbers");
+            object 随机 = Activator.CreateInstance(类, true);
+            var 取 = 类.GetMethod("GetSortedUniqueInts");
+            Assert.Equal(new[] { -1, 0, 1 }, (System.Collections.ObjectModel.Collection<int>)取.Invoke(随机, new object[] { 3, -1, 2 }));
+            var 异常 = Assert.Throws<System.Reflection.TargetInvocationException>(() => 取.Invoke(随机, new object[] { 4, -1, 2 }));
+            Assert.IsType<ArgumentOutOfRangeException>(异常.InnerException);
+        }
+
         private static string 文件夹(params string[] names)
         {
             string dir = Ui.TempDir();

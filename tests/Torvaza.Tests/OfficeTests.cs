@@ -116,6 +116,17 @@ namespace Torvaza.Tests
             Assert.Equal(制表.Concat(new[] { "", "" }), 读(文件("导线.docx"), Encoding.Default));
         }
 
+        // Slips: a table already in a DataSet got no Word file, and every failure was swallowed.
+        [Fact]
+        public void 保存计算结果_表已属DataSet_失败时报错()
+        {
+            DataTable dt = 点表(1);
+            new DataSet().Tables.Add(dt);
+            TorvazaSys.保存计算结果(dt, "集", 目录 + "/");
+            Assert.Equal(new[] { "点名\tX\tY", "K1\t3512.345\t420.1", "", "" }, 读(文件("集.docx"), Encoding.Default));
+            Assert.ThrowsAny<Exception>(() => TorvazaSys.保存计算结果(点表(1), "无", 文件("无此目录") + "/"));
+        }
+
         [Fact]
         public void 大地坐标冒号分隔经保存计算结果和网页输出成果()
         {

@@ -67,6 +67,18 @@ namespace Torvaza.Tests
             Assert.Equal(new[,] { { "A", "1", "2" }, { "B", "3", "4" } }, TorvazaSys.文本框数据变为二维数组(框));
         }
 
+        // Slips: a comma and a space (two spaces once unified) shifted the columns; a line of fewer
+        // than three parts threw in 文本框行变为二维数组, whose "\r\n" lines kept a '\r'.
+        [Fact]
+        public void 文本框行_连续空格与短行()
+        {
+            TextBox 框 = new TextBox { Multiline = true, Text = "A, 1, 2\r\nB  3 4" };
+            Assert.Equal(new[,] { { "A", "1", "2" }, { "B", "3", "4" } }, TorvazaSys.文本框数据变为二维数组(框));
+            框.Text = "A 1 2\r\n";
+            var 行 = typeof(TorvazaSys).GetMethod("文本框行变为二维数组", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(new[,] { { "A", "1", "2" }, { null, null, null } }, 行.Invoke(new TorvazaSys(), new object[] { 框 }));
+        }
+
         // U9: the keypad returns what was keyed on OK (back-space, point, minus) and "" on cancel.
         [Fact]
         public void U9_数字小键盘()

@@ -60,6 +60,24 @@ namespace Torvaza.Tests
             Assert.Equal("x y", TorvazaSys.单空格分隔行数据(";", "x;;y"));
         }
 
+        // Slips: two spaces between values gave an empty field, so columns shifted or the count grew.
+        [Fact]
+        public void 连续空格算一个分隔符()
+        {
+            Assert.Equal(new[] { "P1", "1", "2" }, TorvazaSys.串变一维数组(" P1  1 2"));
+            Assert.Equal(3, TorvazaSys.字段数(文件("f.txt", "1  2 3\r\n")));
+            Assert.Equal(new double[,] { { 1, 2, 3 } }, TorvazaSys.字符串数组To双精度数组(new[] { "P1  1 2  3" }, out string[] 名));
+            string 去重后 = TorvazaSys.去重复坐标点0(1.0, 0.01, 文件("sp.txt", "1  0 0 10\r\n2 5 5 10\r\n"));
+            Assert.Equal(new[] { "1,0,0,10", "2,5,5,10" }, File.ReadAllLines(去重后));
+        }
+
+        // Slip: the path helper gave the whole path, file name included, not its folder.
+        [Fact]
+        public void 取得文件路径_所在目录()
+        {
+            Assert.Equal(目录, TorvazaSys.取得文件路径(Path.Combine(目录, "a.txt")));
+        }
+
         // U3: d:m:s text becomes packed d°mmss text; the name column stays.
         [Fact]
         public void U3_DMStoDpMS_点名NxEy()
