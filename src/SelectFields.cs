@@ -393,7 +393,7 @@ namespace Torvaza
                 blefi = dChild.Nodes.Count > 0;
                 if (blefi)
                 {
-                    c += SubNodesRecursionSelectedNumber(dChild);
+                    c += SubNodesRecursionSelectedNumber(dChild.Nodes[0]);
                 }
             }
             

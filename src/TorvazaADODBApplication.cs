@@ -378,7 +378,7 @@ namespace Torvaza
             string SQL;
             ADODB.Recordset RsType, RsTmp;
             string RetS = "";
-            RsType = GetADORecordset("select name from sysobjects where xtype='u' and status >0");
+            RsType = GetADORecordset(cn, "select name from sysobjects where xtype='u' and status >0");
             if (RsType.RecordCount > 0)
             {
                 RsType.MoveFirst();
@@ -386,12 +386,13 @@ namespace Torvaza
                 while (RsType.EOF == false)
                 {
                     SQL = "sp_MShelpcolumns @tabname = N'" + RsType.Fields["name"].Value.ToString().Replace("'", "''") + "'";
-                    RsTmp = GetADORecordset(SQL);
+                    RsTmp = GetADORecordset(cn, SQL);
                     RetS = RetS + System.Environment.NewLine + RsType.Fields["name"].Value.ToString() + "    表名";
-                    I = RsTmp.Fields.Count - 1;
+                    I = RsTmp.RecordCount - 1;
                     while (I >= 0)
                     {
-                        RetS = RetS + RsTmp.Fields[RsTmp.Fields.Count - I - 1].Name + ",";
+                        RetS = RetS + RsTmp.Fields["col_name"].Value.ToString() + ",";
+                        RsTmp.MoveNext();
                         I = I - 1;
                     }
                     RsTmp.Close();
@@ -417,7 +418,8 @@ namespace Torvaza
                 return connectServerDBNumber;
             }
 
-            Sk = AskAttachDatabase() == DialogResult.Yes;
+            DialogResult answer = AskAttachDatabase();
+            Sk = answer == DialogResult.Yes;
             if (Sk == true)
             {
                 MessageBox.Show("文件正在被使用，您可以使用附加的 方式使用数据库，\r\n需要先与正在操作Server的工作者协商关闭数据库事情,或重启Server之后\r\n软件正以脱机演示版运行！", "提示信息");
@@ -425,7 +427,7 @@ namespace Torvaza
                 return connectServerDBNumber;
             }
 
-            Sk = AskAttachDatabase() == DialogResult.No;
+            Sk = answer == DialogResult.No;
             if (Sk == true)
             {
                 MessageBox.Show("打开云数据库通知：\r\n驱动数据平台服务器数据库（非本化妆品软件同简称的绿地钰百数据库名称）文件失败,\r\n请找管理员软件检查服务器端相关数据库文件情况!");
@@ -446,9 +448,15 @@ namespace Torvaza
             {
                 cn = ADOConnnectionMDF(ServerIPOrName, "master", UserName, UserPassword);
                 StrackNames = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
-                BB.Open(StrackNames, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
+                if (cn != null)
+                {
+                    BB.Open(StrackNames, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
+                }
                 reg.RegDelete(LdREGRoot + "\\");
-                cn.Close();
+                if (cn != null)
+                {
+                    cn.Close();
+                }
             }
             else if (Tconnect == DialogResult.No)
             {
@@ -467,7 +475,7 @@ namespace Torvaza
             {
                 cn = ADOConnnectionMDF(ServerIPOrName, DatabaseName, UserName, UserPassword);
 
-                result = true;
+                result = cn != null;
             }
             else
             {
@@ -479,7 +487,7 @@ namespace Torvaza
                     if (Condition == true)
                     {
                         cn = ADOConnnectionMDF(ServerIPOrName, DatabaseName, UserName, UserPassword);
-                        result = true;
+                        result = cn != null;
                     }
                     else
                     {
@@ -492,7 +500,7 @@ namespace Torvaza
                     TheFolder = new DirectoryInfo(System.Environment.CurrentDirectory);
                     TorvazaNetDB.RestoreMoveDBAsNewDB(ServerIPOrName, "", "", TheFolder.ToString() + @"\BackupDB\绿宇皇化妆品3.mdf", "绿宇皇化妆品", TheFolder.ToString());
                     cn = ADOConnnectionMDF(ServerIPOrName, DatabaseName, UserName, UserPassword);
-                    result = true;
+                    result = cn != null;
                 }
             }
             return result;
@@ -509,12 +517,12 @@ namespace Torvaza
             else if (serverIP == "" && serverName != "")
             {
                 cn = ADOConnnectionMDF(serverName + SQLServerInstance, DatabaseName, UserName, UserPassword);
-                ReturnArg = true;
+                ReturnArg = cn != null;
             }
             else if (serverName == "" && serverIP != "")
             {
                 cn = ADOConnnectionMDF(serverIP + SQLServerInstance, DatabaseName, UserName, UserPassword);
-                ReturnArg = true;
+                ReturnArg = cn != null;
             }
             else
             {

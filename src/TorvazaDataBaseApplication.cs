@@ -53,16 +53,15 @@ namespace Torvaza
                 SqlConnection conn = new SqlConnection(@"Data Source=" + serverNameOrIP + ";Initial catalog=master;Integrated Security=True;");
                 conn.Open();
 
-                // This statement runs before the attach. If it throws, the attach is skipped and
-                // the method returns false.
-                comm = new SqlCommand("exec sp_updateextendedproperty @name=N'microsoft_database_tools_support',@value=1,@level0type=N'SCHEMA',@level0name=N'dbo',@level1type=N'TABLE',@level1name=N'sysdiagrams'", conn);
-                comm.ExecuteNonQuery();
                 // Attaches only when no database of that name exists yet. The log path is built
                 // from the data path, so "D:\db\Sales.mdf" gives "D:\db\Sales_log.ldf". Replace
                 // acts on every ".mdf" in the path, not just the extension. Single quotes are
                 // doubled so names and paths stay inside their T-SQL literals.
                 dbBuildSQL = "if db_id('" + dbName.Replace("'", "''") + "') is null exec sp_attach_db '" + dbName.Replace("'", "''") + "','" + dbFileAllPath.Replace("'", "''") + "','" + dbFileAllPath.Replace(".mdf", "_log.ldf").Replace("'", "''") + "'";
                 comm = new SqlCommand(dbBuildSQL, conn);
+                comm.ExecuteNonQuery();
+                // The attached database's diagram table, where it has one, is marked as a tools table.
+                comm = new SqlCommand("use " + QuoteIdentifier(dbName) + " if object_id(N'sysdiagrams') is not null exec sp_updateextendedproperty @name=N'microsoft_database_tools_support',@value=1,@level0type=N'SCHEMA',@level0name=N'dbo',@level1type=N'TABLE',@level1name=N'sysdiagrams'", conn);
                 comm.ExecuteNonQuery();
                 conn.Close();
             }
@@ -125,9 +124,9 @@ namespace Torvaza
             {
                 SQLDMO.Table msTables;
                 msTables = (SQLDMO.Table)ienumerator.Current;
-                // Tables whose attribute value prints as "1" are treated as system tables and left
-                // out of the script.
-                if (msTables.Attributes.ToString().Equals("1"))
+                // Tables whose attributes carry the system-object flag are system tables and are
+                // left out of the script.
+                if ((msTables.Attributes & SQLDMO.SQLDMO_TABLEATT_TYPE.SQLDMOTabAtt_SystemObject) != 0)
                 {
                     continue;
                 }
@@ -333,7 +332,8 @@ namespace Torvaza
             string strConnection; //数据库连接字符串
             strConnection = @"Data Source=" + serverName + ";Initial catalog=master;Integrated Security=True;";
             DialogResult dr;
-            // The Yes answer falls through to the restore. No and Cancel both abort.
+            // The Yes answer falls through to the restore, which then replaces the database. No
+            // and Cancel both abort.
             flag = DBWhetherExists(serverName, userName, userPassword, dbName);
             if (flag)
             {
@@ -349,7 +349,7 @@ namespace Torvaza
             // inside the literals.
             strSQL = @"RESTORE DATABASE {0} FROM DISK = '{1}'
      WITH MOVE '{3}' TO '{2}\{3}_Data.mdf',
-     MOVE '{3}_Log' TO '{2}\{3}_Log.ldf'";
+     MOVE '{3}_Log' TO '{2}\{3}_Log.ldf'" + (flag ? ", REPLACE" : "");
             strSQL = string.Format(strSQL, QuoteIdentifier(dbName), bdBakPathFileName.Replace("'", "''"), dbPath.Replace("'", "''"), dbName.Replace("'", "''"));
 
             // This connects to master, so the target database is not in use by this connection
@@ -374,7 +374,7 @@ namespace Torvaza
             }
 
             // 还原的SQL命令
-            strSQL = @"RESTORE DATABASE {0} FROM DISK = '{1}'";
+            strSQL = @"RESTORE DATABASE {0} FROM DISK = '{1}'" + (flag ? " WITH REPLACE" : "");
             strSQL = string.Format(strSQL, QuoteIdentifier(dbName), bdBakPathFileName.Replace("'", "''"));
 
             ExecuteOneSQLString(strSQL, strConnection);
@@ -652,7 +652,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                     msTables = (SQLDMO.Table)ienumerator.Current;
                     SQLDMO.SQLDMO_TABLEATT_TYPE ty = msTables.Attributes; //判断是否为系统表
                     // When tf is true, system tables are included as well.
-                    if (ty.ToString().Equals("1") && (!tf))
+                    if ((ty & SQLDMO.SQLDMO_TABLEATT_TYPE.SQLDMOTabAtt_SystemObject) != 0 && (!tf))
                     {
                         continue; //跳过系统表
                     }
@@ -743,7 +743,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                             continue; //跳过指定表
                         }
                         SQLDMO.SQLDMO_TABLEATT_TYPE ty = msTables.Attributes; //判断是否为系统表
-                        if (ty.ToString().Equals("1"))
+                        if ((ty & SQLDMO.SQLDMO_TABLEATT_TYPE.SQLDMOTabAtt_SystemObject) != 0)
                         {
                             continue; //跳过系统表
                         }
@@ -918,20 +918,20 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);//去掉末尾的分隔符
             }
             // Statement count must match names: "select a;select b" needs two table names. A ";"
-            // inside a string literal is counted too. On a mismatch the whole process ends, not
-            // just this call.
+            // inside a string literal is counted too. On a mismatch the message is shown and null
+            // is returned, as for a failed query.
             if (Regex.Matches(strSQL, ";").Count != tabelsName.Length - 1)
             {
                 MessageBox.Show("查询语句个数与指定数据表个数不一致", "提示");
-                Environment.Exit(0);
+                return null;
             }
             foreach (string tableName in tabelsName)
             {
-                // An empty name also ends the process instead of returning.
+                // An empty name is shown and null returned as well.
                 if (string.IsNullOrEmpty(tableName))
                 {
                     MessageBox.Show("指定数据表名称不能为空", "提示");
-                    Environment.Exit(0);
+                    return null;
                 }
             }
             try

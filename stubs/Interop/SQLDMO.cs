@@ -14,10 +14,10 @@ namespace SQLDMO
     public enum SQLDMO_SCRIPT2_TYPE { SQLDMOScript2_Default }
 
     /// <summary>
-    /// A table's attributes: 1 for a system table (SQLite's own sqlite_… tables), 0 for a user
-    /// table. The values carry no names, so they print as their numbers, as the callers read them.
+    /// A table's attribute flags, as SQL-DMO numbers them: SQLDMOTabAtt_SystemObject (2) for a
+    /// system table (SQLite's own sqlite_… tables), none for a user table.
     /// </summary>
-    public enum SQLDMO_TABLEATT_TYPE { }
+    public enum SQLDMO_TABLEATT_TYPE { SQLDMOTabAtt_SystemObject = 2 }
 
     public class SQLServer
     {
@@ -94,7 +94,7 @@ namespace SQLDMO
 
         public SQLDMO_TABLEATT_TYPE Attributes
         {
-            get { return (SQLDMO_TABLEATT_TYPE)(Name.StartsWith("sqlite_", StringComparison.OrdinalIgnoreCase) ? 1 : 0); }
+            get { return Name.StartsWith("sqlite_", StringComparison.OrdinalIgnoreCase) ? SQLDMO_TABLEATT_TYPE.SQLDMOTabAtt_SystemObject : 0; }
         }
 
         public Columns Columns

@@ -379,7 +379,8 @@ namespace Torvaza.Stubs
         /// <summary>
         /// BACKUP DATABASE … TO DISK = '…' copies the database's file to the backup file. RESTORE
         /// DATABASE … FROM DISK = '…' copies a backup to the data path of the first WITH MOVE, else
-        /// over the database's file, else to a new file in the data folder, and lists it.
+        /// over the database's file, else to a new file in the data folder, and lists it. A database
+        /// the server holds is overwritten only WITH REPLACE (its file goes when MOVE puts it elsewhere).
         /// </summary>
         static void BackupOrRestore(string piece)
         {
@@ -396,8 +397,11 @@ namespace Torvaza.Stubs
             string database = Identifier(m.Groups[1].Value), backup = Local(Literal(m.Groups[2].Value));
             if (!File.Exists(backup))
                 throw Error("Cannot open backup device '" + Literal(m.Groups[2].Value) + "'. Operating system error 2(The system cannot find the file specified.). RESTORE DATABASE is terminating abnormally.");
-            string target = m.Groups[3].Success ? Local(Literal(m.Groups[3].Value)) : StandInData.HeldFile(database) ?? StandInData.DefaultFile(database);
+            string held = StandInData.HeldFile(database), target = m.Groups[3].Success ? Local(Literal(m.Groups[3].Value)) : held ?? StandInData.DefaultFile(database);
+            if (held != null && !Regex.IsMatch(Regex.Replace(piece, Text, "''"), @"\bWITH\b.*\bREPLACE\b", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+                throw Error("The tail of the log for the database \"" + database + "\" has not been backed up. Use BACKUP LOG WITH NORECOVERY to backup the log if it contains work you do not want to lose. Use the WITH REPLACE or WITH STOPAT clause of the RESTORE statement to just overwrite the contents of the log. RESTORE DATABASE is terminating abnormally.");
             File.Copy(backup, target, true);
+            if (held != null && held != target) File.Delete(held);
             StandInData.Register(database, target);
         }
 

@@ -71,8 +71,10 @@ namespace Torvaza.Tests
             Assert.Equal("", app.GetTableKeyWord(app.cn, "无此表"));
             Assert.Equal(",日期,编号", TorvazaADODBApplication.取得表字段名串("localhost", Db, "sa", "pw", "考勤"));
             Assert.Equal(new[] { "员工", "空表", "考勤" }, TorvazaADODBApplication.取得库表名数组("localhost", Db, "sa", "pw").OrderBy(s => s));
-            string nl = Environment.NewLine, fields = "    表名col_name,col_id,col_typename," + nl;
-            Assert.Equal(nl + "员工" + fields + nl + "空表" + fields + nl + "考勤" + fields, app.NamesOfDBTablesAndFields(app.cn));
+            // Slips: the procedure's column headings were listed for every table, and the instance's own connection was read
+            string nl = Environment.NewLine, fields = "    表名";
+            Assert.Equal(nl + "员工" + fields + "编号,姓名,工资," + nl + nl + "空表" + fields + "序号," + nl + nl + "考勤" + fields + "日期,编号,时数," + nl,
+                new TorvazaADODBApplication().NamesOfDBTablesAndFields(app.cn));
         }
 
         [Fact] // D4: Jet's Data Source names a file, opened as SQLite
@@ -96,33 +98,35 @@ namespace Torvaza.Tests
             server.cn.Close();
         }
 
-        [Theory] // D4: without the database, ConnectDB restores BackupDB\绿宇皇化妆品3.mdf into the current folder; with .mdf/.ldf files
-                 // there it attaches them, and when that fails (master has no sysdiagrams) asks, checks sysdatabases on master
-                 // and forgets the connection settings
-        [InlineData(false, 1)]
-        [InlineData(true, 0)]
-        public void ConnectDB_RestoresOrAttaches(bool files, int result)
+        [Theory] // D4: without the database, ConnectDB restores BackupDB\绿宇皇化妆品3.mdf into the current folder, or attaches the
+                 // .mdf/.ldf files there (master has no sysdiagrams); with neither, the restore fails and no connection is had, so it
+                 // asks once: Yes checks sysdatabases on master and forgets the connection settings, No gives up
+        [InlineData("3.mdf", DialogResult.Yes, 1, 0)]
+        [InlineData(".mdf", DialogResult.Yes, 1, 1)]
+        [InlineData("", DialogResult.Yes, 0, 4)]
+        [InlineData("", DialogResult.No, -1, 5)]
+        public void ConnectDB_RestoresOrAttaches(string file, DialogResult answer, int result, int dialogs)
         {
             const string Shop = "绿宇皇化妆品";
             string dir = Ui.TempDir(), saved = Environment.CurrentDirectory, root = @"HKEY_CURRENT_USER\SOFTWARE\Torvaza\ConnectDB";
             Directory.CreateDirectory(Path.Combine(dir, "BackupDB"));
             SqlStandIn.Exec("master", "drop table if exists sysdiagrams");
             SqlStandIn.Drop(Shop);
-            new TorvazaDataBaseApplication().BackupDB(Db, Path.Combine(dir, "BackupDB", Shop + (files ? ".mdf" : "3.mdf")), SqlStandIn.For("master"));
-            if (files) File.WriteAllText(Path.Combine(dir, "BackupDB", Shop + "_log.ldf"), "");
+            if (file != "") new TorvazaDataBaseApplication().BackupDB(Db, Path.Combine(dir, "BackupDB", Shop + file), SqlStandIn.For("master"));
+            if (file == ".mdf") File.WriteAllText(Path.Combine(dir, "BackupDB", Shop + "_log.ldf"), "");
             var server = new TorvazaADODBApplication(SqlStandIn.Server, "", root, Shop, "sa", "pw");
             server.BulitDBLDCmmEDWriteRegedit(SqlStandIn.Server, Shop, "sa", "pw");
             int connected = -2;
             Environment.CurrentDirectory = dir;
             try
             {
-                var shown = SqlStandIn.Dialogs(() => connected = server.ConnectDB(), DialogResult.Yes);
-                Assert.Equal(files ? 4 : 0, shown.Count);
+                var shown = SqlStandIn.Dialogs(() => connected = server.ConnectDB(), answer);
+                Assert.Equal(dialogs, shown.Count);
             }
             finally { Environment.CurrentDirectory = saved; }
             Assert.Equal(result, connected);
-            if (!files) Assert.Equal(Path.Combine(dir, Shop + "_Data.mdf"), new TorvazaDataBaseApplication().DBNameToFullPath(Shop, SqlStandIn.For("master")));
-            Assert.Equal(files, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Torvaza\ConnectDB") == null);
+            if (file == "3.mdf") Assert.Equal(Path.Combine(dir, Shop + "_Data.mdf"), new TorvazaDataBaseApplication().DBNameToFullPath(Shop, SqlStandIn.For("master")));
+            Assert.Equal(result == 0, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Torvaza\ConnectDB") == null);
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Torvaza\ConnectDB", false);
         }
 
@@ -136,6 +140,15 @@ namespace Torvaza.Tests
             Assert.Equal(Db, client.cn.DefaultDatabase);
             Assert.Equal(source, client.cn.Properties["Data Source"].Value);
             client.cn.Close();
+        }
+
+        [Fact] // D4: a database the server does not hold gives no connection, and the client is told so
+        public void ClientConnectDB_MissingDatabase()
+        {
+            var client = new TorvazaADODBApplication("", "h3_无此库", "sa", "pw");
+            bool connected = true;
+            Assert.Contains("无法建立", Assert.Single(SqlStandIn.Dialogs(() => connected = client.ClientConnectDB("服务器", ""))));
+            Assert.False(connected);
         }
     }
 }

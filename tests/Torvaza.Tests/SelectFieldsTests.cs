@@ -82,6 +82,15 @@ namespace Torvaza.Tests
             Assert.Equal(chosen, later.OnTablesFieldsNamePackSQLSentence("customer,Orders"));
         }
 
+        [Fact] // D6: the checked nodes among a table and its sibling tables, with their columns (slip: recursed on the same siblings without end)
+        public void SubNodesRecursionSelectedNumber_CountsTablesAndColumns()
+        {
+            var root = new TreeNode(Db);
+            root.Nodes.Add(new TreeNode("customer", new[] { new TreeNode("id") { Checked = true }, new TreeNode("name") }) { Checked = true });
+            root.Nodes.Add(new TreeNode("Orders", new[] { new TreeNode("no") { Checked = true }, new TreeNode("cust") { Checked = true } }));
+            Assert.Equal(4, new SelectFields().SubNodesRecursionSelectedNumber(root.Nodes[0]));
+        }
+
         [Fact] // D6: the plain-text pair of writer and reader meet as well
         public void PlainTextChoices_SavedAndReadBack()
         {

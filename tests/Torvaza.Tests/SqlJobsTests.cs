@@ -44,15 +44,18 @@ namespace Torvaza.Tests
             Assert.Equal(new[] { "|ONLINE" }, SqlStandIn.Dialogs(() => app.DBStates(Db, master)));
         }
 
-        [Fact] // RestoreMoveDBAsNewDB puts the file under the folder given; DetachDB leaves it there, AttachDBFile and 附加数据库 list it again under new names
+        [Fact] // RestoreMoveDBAsNewDB puts the file under the folder given, over an existing database when Yes is answered; DetachDB leaves
+                // it there, AttachDBFile (master has no sysdiagrams) and 附加数据库 list it again under new names
         public void RestoreMoveDBAsNewDB_DetachDB_AttachDBFile()
         {
             string bak = Path.Combine(dir, "sqladmin.bak"), moved = "sqladmin_移", mdf = Path.Combine(dir, moved + "_Data.mdf");
             foreach (string db in new[] { moved, "sqladmin_附", "sqladmin_附2" }) SqlStandIn.Drop(db);
-            SqlStandIn.Exec("master", "create table if not exists sysdiagrams(name nvarchar(128))");
+            SqlStandIn.Exec("master", "drop table if exists sysdiagrams");
             app.BackupDB(Db, bak, master);
             Assert.Empty(SqlStandIn.Dialogs(() => app.RestoreMoveDBAsNewDB(server, "", "", bak, moved, dir)));
             Assert.Equal(mdf, app.DBNameToFullPath(moved, master));
+            SqlStandIn.Exec(moved, "delete from 成果");
+            Assert.StartsWith("数据库存在|", Assert.Single(SqlStandIn.Dialogs(() => app.RestoreMoveDBAsNewDB(server, "", "", bak, moved, dir), DialogResult.Yes)));
             Assert.Equal(成果(Db), 成果(moved));
 
             Assert.Equal(new[] { "提示|数据库" + mdf + "脱离成功" }, SqlStandIn.Dialogs(() => app.DetachDB(server, "sa", "x", moved, master)));
@@ -104,7 +107,7 @@ namespace Torvaza.Tests
             bool attached = true;
             var shown = SqlStandIn.Dialogs(() => attached = app.AttachDBFile(mdf, server, "无此库"));
             Assert.False(attached);
-            Assert.Contains("Extended properties are not permitted on 'dbo.sysdiagrams'", Assert.Single(shown));
+            Assert.Contains("Unable to open the physical file", Assert.Single(shown));
             Assert.Contains("already exists", Assert.Throws<SqlException>(() => TorvazaDataBaseApplication.附加数据库(server, "master", Db, mdf, mdf)).Message);
             Assert.Contains("Unable to open the physical file", Assert.Throws<SqlException>(() => TorvazaDataBaseApplication.附加数据库(server, "master", "无此库", mdf, mdf)).Message);
             bool built = true;

@@ -162,6 +162,10 @@ namespace Torvaza.Tests
             var shown = SqlStandIn.Dialogs(() => dt = app.GetTabelOfQueryOneString("select 无此列 from 控制点", conn));
             Assert.Null(dt);
             Assert.Contains("no such column: 无此列", Assert.Single(shown));
+            // Slip: a table-name count that differs from the statements' ended the whole process
+            DataSet named = ds;
+            Assert.Contains("查询语句个数与指定数据表个数不一致", Assert.Single(SqlStandIn.Dialogs(() => named = app.GetDataSetOfQueryString("select 1; select 2", new[] { "一" }, SqlStandIn.Server, Db))));
+            Assert.Null(named);
         }
 
         [Fact] // D1 Login: the remote SqlClient string opens; a refused login gives null and a message
