@@ -461,8 +461,6 @@ namespace Torvaza.TorvazaOfficeApplication
                 try
                 {
                     Conn.Open();
-                    //3. 检索 Excel工作簿中的样例  得到工作簿中的工作表名称集合
-                    DataTable DataTableTemp = Conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, null);
                     sheetName = 第一表;   //取第一个工作表
                     //4. 查询该表格工作簿的数据并填充到数据集中
                     string strExcel = "select * from  [" + sheetName.Replace("]", "]]") + "]";
@@ -488,8 +486,6 @@ namespace Torvaza.TorvazaOfficeApplication
                     try
                     {
                         Conn.Open();
-                        //4. 检索 Excel工作簿中的样例  得到工作簿中的工作表名称集合
-                        DataTable DataTableTemp = Conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, null);
                         sheetName = 第一表;   //取第一个工作表
                         //5. 查询该表格工作簿的数据并填充到数据集中
                         string strExcel = "select * from  [" + sheetName.Replace("]", "]]") + "]";
