@@ -17,24 +17,24 @@ namespace Torvaza.TorvazaWindowsApplication
         /// <summary>
         /// Sets the fill flex grid rows and cols.
         /// </summary>
-        /// <param name="x">Flex grid.</param>
-        public static void SetFillFlexGridRowsAndCols(AxMSHFlexGrid x)
+        /// <param name="flexGrid">Flex grid.</param>
+        public static void SetFillFlexGridRowsAndCols(AxMSHFlexGrid flexGrid)
         {
             // The grid gains rows until its last row is no longer visible, so it always ends with
             // one row past the visible area.
-            while (x.get_RowIsVisible(x.Rows - 1))
+            while (flexGrid.get_RowIsVisible(flexGrid.Rows - 1))
             {
-                x.Rows = x.Rows + 1;
+                flexGrid.Rows = flexGrid.Rows + 1;
             }
-            while (x.get_ColIsVisible(x.Cols - 1))
+            while (flexGrid.get_ColIsVisible(flexGrid.Cols - 1))
             {
-                x.Cols = x.Cols + 1;
+                flexGrid.Cols = flexGrid.Cols + 1;
             }
             // Reading cell (1, 1) requires at least two rows and two columns.
-            bool isNotEmptyString = x.get_TextMatrix(1, 1) != "";
+            bool isNotEmptyString = flexGrid.get_TextMatrix(1, 1) != "";
             if (isNotEmptyString)
             {
-                x.ColSel = x.Cols - 1;
+                flexGrid.ColSel = flexGrid.Cols - 1;
             }
         }
 
@@ -45,9 +45,8 @@ namespace Torvaza.TorvazaWindowsApplication
         public static void FieldFillComboBox0(ComboBox comboBox, string strSQL, string displayMember, string valueMember, string serverIPorName, string DBName)
         {
             TorvazaDataBaseApplication ldada = new TorvazaDataBaseApplication();
-            // The cast requires the query helper to return a DataTable; the combo box then binds
-            // to its default view.
-            DataTable table = (DataTable)ldada.GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
+            // The combo box binds to the query result's default view.
+            DataTable table = ldada.GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
             comboBox.DataSource = table.DefaultView;
             comboBox.DisplayMember = displayMember;
             comboBox.ValueMember = valueMember;
@@ -117,9 +116,9 @@ namespace Torvaza.TorvazaWindowsApplication
             int i = 0;
             for (i = 1; i <= MSHFG.Rows - 1; i++)
             {
-                bool isTure = MSHFG.get_TextMatrix(i, j).Trim() == s
+                bool isEqual = MSHFG.get_TextMatrix(i, j).Trim() == s
                     && MSHFG.get_TextMatrix(i, j1).Trim() == s1;
-                if (isTure)
+                if (isEqual)
                 {
                     MSHFG.Row = i;
                     MSHFG.ColSel = MSHFG.Cols - 1;
