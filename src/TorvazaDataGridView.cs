@@ -121,8 +121,7 @@ namespace Torvaza
                 this.dGv.Rows[i].HeaderCell.Value = i.ToString();
                 // The diagonal is only highlighted when data rows equal columns, i.e. a square
                 // matrix; the trailing new row is excluded from the count.
-                bool flag = this.dGv.RowCount - 1 == this.dGv.ColumnCount;
-                if (flag)
+                if (this.dGv.RowCount - 1 == this.dGv.ColumnCount)
                 {
                     for (int j = 0; j < this.dGv.ColumnCount; j++)
                     {
@@ -144,7 +143,7 @@ namespace Torvaza
         {
             // The DataTable replaces any earlier data source, so styles set before this call on
             // bound cells are lost.
-            DataTable dt = (DataTable)TorvazaSys.数组到表(数组, 小数位);
+            DataTable dt = TorvazaSys.数组到表(数组, 小数位);
             this.dGv.DataSource = dt;
         }
         #endregion
@@ -204,8 +203,7 @@ namespace Torvaza
                         // IsNumeric decides the format: numeric text is re-emitted with 数值格式, so
                         // 1.23456 becomes "1.235" (or "1.2346" for 系数/比例 titles); anything else is
                         // copied as text, and an empty cell as empty text.
-                        bool flag3 = !Microsoft.VisualBasic.Information.IsNumeric(Convert.ToString(this.dGv.Rows[i].Cells[j].Value));
-                        if (flag3)
+                        if (!Microsoft.VisualBasic.Information.IsNumeric(Convert.ToString(this.dGv.Rows[i].Cells[j].Value)))
                         {
                             doc.Tables[1].Cell(i + 2, j + 1).Range.Text = Convert.ToString(this.dGv.Rows[i].Cells[j].Value).TrimEnd(new char[0]);
                         }
@@ -269,12 +267,10 @@ namespace Torvaza
         {
             // A missing file returns before Word is started, so the wait loop below never spins on
             // a file that was absent at entry.
-            bool flag = !System.IO.File.Exists(Dwg图路径);
-            if (flag)
+            if (!System.IO.File.Exists(Dwg图路径))
             {
                 return;
             }
-            int num = 1000;
             object fileName = Dwg图路径;
             // Word is quit in the finally below, so an exception in AddOLEObject does not leave
             // this instance running.
@@ -288,7 +284,7 @@ namespace Torvaza
                 //等待文件生成
                 while (!System.IO.File.Exists(Dwg图路径))
                 {
-                    System.Threading.Thread.Sleep(num);
+                    System.Threading.Thread.Sleep(1000);
                 }
                 object classType = "AutoCAD.Drawing";
                 document.InlineShapes.AddOLEObject(ref classType, ref fileName, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing, ref this.missing);
@@ -392,8 +388,7 @@ namespace Torvaza
             // Hidden columns are left out; all values are stored as strings.
             for (int j = 0; j < dGv.Columns.Count; j++)
             {
-                bool flag = dGv.Columns[j].Visible;
-                if (flag)
+                if (dGv.Columns[j].Visible)
                 {
                     //添加列
                     DataColumn dc = new DataColumn(dGv.Columns[j].HeaderText, typeof(string));
@@ -406,8 +401,7 @@ namespace Torvaza
             // when it is visible.
             for (int i = 0; i < dGv.Rows.Count; i++)
             {
-                bool flag = dGv.Rows[i].Visible;
-                if (flag)
+                if (dGv.Rows[i].Visible)
                 {
                     DataRow dr = dt.NewRow();
                     for (int k = 0; k < dt.Columns.Count; k++)
