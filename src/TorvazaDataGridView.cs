@@ -158,7 +158,7 @@ namespace Torvaza
         {
 
             // 8 is passed as the SaveAs format, and the output name is switched to .html to match.
-            object obj = 8;
+            object format = 8;
             Document doc;
             Microsoft.Office.Interop.Word.Application application = new ApplicationClass();
             try
@@ -242,7 +242,7 @@ namespace Torvaza
                 // The name's extension, in any case, is changed to ".html"; the cleanup step below
                 // reads that file.
                 object fileName2 = Path.ChangeExtension(docx文件名, ".html");
-                this.SaveAs多格式(doc, fileName2, obj);// 保存
+                this.SaveAs多格式(doc, fileName2, format);// 保存
                 doc.Close(ref missing, ref missing, ref missing);
 
                 string source = "网页文件\\html模板\\docx打印纠偏.html";
