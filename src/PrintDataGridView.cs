@@ -117,7 +117,7 @@ namespace Torvaza {
         /// 表头行高的附加量
         /// </summary>
         static int rowHeightGap = 15;
-        static float RowHight_Percent = 1.25f;
+        static float rowHeightFactor = 1.25f;
         /// <summary>
         /// 合计行与单据行的行高
         /// </summary>
@@ -149,7 +149,7 @@ namespace Torvaza {
         /// <summary>
         /// 当前页
         /// </summary>
-        static int startpage;
+        static int currentPage;
         /// <summary>
         /// 当前行的行高
         /// </summary>
@@ -265,7 +265,7 @@ namespace Torvaza {
 
                 // These reset the print position so a second job starts from row 0, page 1, with a
                 // header.
-                startpage = 1;
+                currentPage = 1;
                 newPage = true;
                 iCurrentRow = 0;
                 iBlockLinesDone = 0;
@@ -300,7 +300,7 @@ namespace Torvaza {
                 // The offset, width and type lists are only appended to, so they are filled once
                 // per job. BeginPrint clears them; filling them again on later pages would
                 // duplicate every column.
-                if (startpage == 1)
+                if (currentPage == 1)
                     CalculateColumns(e, ref offsetx);
                 // A false return means a page break was taken, so the sums, logo and page number
                 // wait for a later page.
@@ -343,7 +343,7 @@ namespace Torvaza {
                 }
                 // Printed rows are 1.25 times their on-screen height, so a 22-unit row takes 27
                 // units on paper (the cast truncates 27.5).
-                RowHeight = (int)(RowHight_Percent * row.Height);
+                RowHeight = (int)(rowHeightFactor * row.Height);
                 // A row that would reach the bottom margin is not drawn. NextPage sets
                 // HasMorePages, and the next PrintPage call resumes at the same iCurrentRow.
                 if (currentY + RowHeight >= e.MarginBounds.Height + e.MarginBounds.Top) {
@@ -359,7 +359,7 @@ namespace Torvaza {
                 iCurrentRow++;
                 // Only rows on the first page are counted. DrawPageNumber treats that count as the
                 // rows per page for every page.
-                if (startpage == 1)
+                if (currentPage == 1)
                     iPageRows++;
             }
             return true;
@@ -405,12 +405,12 @@ namespace Torvaza {
             currentY = currentY + fontSub.Height;
             currentY = currentY + titleHeightGap;
 
-            string str4 = DateTime.Now.ToLongDateString() + " " + DateTime.Now.ToString("T");
+            string dateText = DateTime.Now.ToLongDateString() + " " + DateTime.Now.ToString("T");
             Font fontDate = new Font(dgv.Font, FontStyle.Regular);
             // The date is right-aligned to the margin: its x is the right margin minus its
             // measured width.
-            x = e.MarginBounds.Left + (e.MarginBounds.Width - e.Graphics.MeasureString(str4, fontDate, e.MarginBounds.Width).Width);
-            e.Graphics.DrawString(str4, fontDate, Brushes.Black, x, currentY);
+            x = e.MarginBounds.Left + (e.MarginBounds.Width - e.Graphics.MeasureString(dateText, fontDate, e.MarginBounds.Width).Width);
+            e.Graphics.DrawString(dateText, fontDate, Brushes.Black, x, currentY);
             currentY = currentY + fontDate.Height;
 
             int i = 0;
@@ -440,7 +440,7 @@ namespace Torvaza {
         static void NextPage(PrintPageEventArgs e) {
             DrawPageNumber(e, iPageRows);
             newPage = true;
-            startpage = startpage + 1;
+            currentPage = currentPage + 1;
             e.HasMorePages = true;
         }
 
@@ -453,7 +453,7 @@ namespace Torvaza {
                 if (!dc.Visible) continue;
                 if (!PrintFields.Contains(dc.HeaderText)) continue;
                 if (FitToPageWidth)
-                    width = (int)Math.Floor(dc.Width * ((double)e.MarginBounds.Width / (double)cw));
+                    width = (int)Math.Floor(dc.Width * ((double)e.MarginBounds.Width / cw));
                 else
                     width = dc.Width;
                 SizeF sizeF = e.Graphics.MeasureString(dc.HeaderText, dc.InheritedStyle.Font, width);
@@ -487,7 +487,7 @@ namespace Torvaza {
             }
             // The page total is the ceiling of rows over first-page rows. For example, 45 rows at
             // 20 per page gives "2/3" on the second page.
-            string pageText = startpage.ToString() + "/" + Math.Ceiling(rowCount / rowsPerPage).ToString();
+            string pageText = currentPage.ToString() + "/" + Math.Ceiling(rowCount / rowsPerPage).ToString();
             float x = e.MarginBounds.Left + (e.MarginBounds.Width - e.Graphics.MeasureString(pageText, dgv.Font, e.MarginBounds.Width).Width) / 2f;
             // The number sits 31 units below the bottom margin, outside the area used for rows.
             e.Graphics.DrawString(pageText, dgv.Font, Brushes.Black, x, e.MarginBounds.Top + e.MarginBounds.Height + 31);
