@@ -43,8 +43,8 @@ namespace Torvaza.torvazaDirectoryFile
             {
                 FileAttributes ft = new FileInfo(pathOfFolder + "\\Desktop.ini").Attributes;
 
-                bool exists = (ft.ToString().IndexOf("Normal") == -1);
-                if (exists)
+                bool notNormal = (ft.ToString().IndexOf("Normal") == -1);
+                if (notNormal)
                 {
                     (new FileInfo(pathOfFolder + "\\Desktop.ini")).Attributes = FileAttributes.Normal;
                 }
@@ -71,8 +71,8 @@ namespace Torvaza.torvazaDirectoryFile
             {
                 FileAttributes ft = new FileInfo(pathOfFolder + "\\Desktop.ini").Attributes;
 
-                bool exists = ft.ToString().IndexOf("Normal") == -1;
-                if (exists)
+                bool notNormal = ft.ToString().IndexOf("Normal") == -1;
+                if (notNormal)
                 {
                     (new FileInfo(pathOfFolder + "\\Desktop.ini")).Attributes = FileAttributes.Normal;
                 }
@@ -101,15 +101,15 @@ namespace Torvaza.torvazaDirectoryFile
             bool exists = (new FileInfo(inipath)).Exists;
             if (exists)
             {
-                FileInfo test = new FileInfo(inipath);
+                FileInfo iniFile = new FileInfo(inipath);
 
-                FileAttributes ft = test.Attributes;
+                FileAttributes ft = iniFile.Attributes;
 
-                bool str = (ft.ToString().IndexOf("Normal") == -1);
+                bool notNormal = (ft.ToString().IndexOf("Normal") == -1);
 
-                if (str)
+                if (notNormal)
                 {
-                    test.Attributes = FileAttributes.Normal;
+                    iniFile.Attributes = FileAttributes.Normal;
                 }
             }
 
@@ -150,12 +150,12 @@ namespace Torvaza.torvazaDirectoryFile
             path = pathOfFolder;
             pwd = UserMd5(password);
 
-            RegistryKey path1 = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
 
-            RegistryKey sl = (RegistryKey)path1.OpenSubKey("SOFTWARE", true);
+            RegistryKey softwareKey = localMachine.OpenSubKey("SOFTWARE", true);
 
-            RegistryKey sl1 = (RegistryKey)sl.CreateSubKey("SOFTWARE");
-            sl1.SetValue(path, pwd);
+            RegistryKey passwordKey = softwareKey.CreateSubKey("SOFTWARE");
+            passwordKey.SetValue(path, pwd);
 
             drive = pathOfFolder.Substring(0, 2);
 
@@ -216,19 +216,19 @@ namespace Torvaza.torvazaDirectoryFile
             string path, name, parent, markFile;
             Process pro;
 
-            RegistryKey pathlocal = Registry.LocalMachine;
-            RegistryKey pathlocals = (RegistryKey)pathlocal.OpenSubKey("SOFTWARE", true);
-            RegistryKey pathloc = (RegistryKey)pathlocals.OpenSubKey("SOFTWARE", true);
+            RegistryKey localMachine = Registry.LocalMachine;
+            RegistryKey softwareKey = localMachine.OpenSubKey("SOFTWARE", true);
+            RegistryKey passwordKey = softwareKey.OpenSubKey("SOFTWARE", true);
 
-            string pathlocalss = pathloc == null ? "none" : (string)pathloc.GetValue(pathOfFolder, "none");
+            string storedPassword = passwordKey == null ? "none" : (string)passwordKey.GetValue(pathOfFolder, "none");
 
-            if (pathlocalss == "none")
+            if (storedPassword == "none")
             {
                 MessageBox.Show("该文件夹未加密");
                 return;
             }
 
-            if (pathlocalss != UserMd5(pwd))
+            if (storedPassword != UserMd5(pwd))
             {
                 MessageBox.Show("密码错误");
                 return;
@@ -280,9 +280,9 @@ namespace Torvaza.torvazaDirectoryFile
                 File.Delete(markFile);
             }
 
-            pathloc.DeleteValue(pathOfFolder);
+            passwordKey.DeleteValue(pathOfFolder);
 
-            if (pathloc.ValueCount == 0)
+            if (passwordKey.ValueCount == 0)
             {
                 pro.StartInfo.FileName = "cmd.exe";
                 pro.StartInfo.UseShellExecute = false;
