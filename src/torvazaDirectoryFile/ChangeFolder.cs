@@ -213,7 +213,7 @@ namespace Torvaza.torvazaDirectoryFile
         public void Decrypt(string pwd)
         {
 
-            string path, name, parent, markFile;
+            string drive, name, parent, markFile;
             Process pro;
 
             RegistryKey localMachine = Registry.LocalMachine;
@@ -234,12 +234,11 @@ namespace Torvaza.torvazaDirectoryFile
                 return;
             }
 
-            path = pathOfFolder.Substring(0, 2);
+            drive = pathOfFolder.Substring(0, 2);
 
-            if (File.Exists(path + "\\FolderSafe\\desktop.ini"))
+            if (File.Exists(drive + "\\FolderSafe\\desktop.ini"))
             {
-                FileInfo f = null;
-                f = new FileInfo(path + "\\FolderSafe\\desktop.ini");
+                FileInfo f = new FileInfo(drive + "\\FolderSafe\\desktop.ini");
                 FileAttributes ft = f.Attributes;
 
                 bool check = (ft.ToString().IndexOf("Normal") == -1);
@@ -263,9 +262,9 @@ namespace Torvaza.torvazaDirectoryFile
             StreamWriter sIn = pro.StandardInput;
 
             string strRst = null;
-            sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Data"));
-            sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Store\\"));
-            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(path + "\\FolderSafe\\Store\\" + name) + " " + Quote(pathOfFolder));
+            sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Data"));
+            sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Store\\"));
+            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(drive + "\\FolderSafe\\Store\\" + name) + " " + Quote(pathOfFolder));
             sIn.WriteLine("cipher /D " + Quote(pathOfFolder));
             sIn.WriteLine("exit");
 
@@ -293,12 +292,12 @@ namespace Torvaza.torvazaDirectoryFile
                 pro.Start();
                 sIn = pro.StandardInput;
 
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Data"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Store\\"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Temp"));
-                sIn.WriteLine("attrib -S -H -R " + Quote(path + "\\FolderSafe\\desktop.ini"));
-                sIn.WriteLine("attrib -S -H " + Quote(path + "\\FolderSafe\\Temp\\"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Temp"));
+                sIn.WriteLine("attrib -S -H -R " + Quote(drive + "\\FolderSafe\\desktop.ini"));
+                sIn.WriteLine("attrib -S -H " + Quote(drive + "\\FolderSafe\\Temp\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe"));
                 sIn.WriteLine("exit");
 
                 strRst = pro.StandardOutput.ReadToEnd();
@@ -317,8 +316,8 @@ namespace Torvaza.torvazaDirectoryFile
                 pro.Start();
                 sIn = pro.StandardInput;
 
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Data"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Store\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
                 sIn.WriteLine("exit");
 
                 strRst = pro.StandardOutput.ReadToEnd();
