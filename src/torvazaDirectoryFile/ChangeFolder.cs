@@ -334,20 +334,14 @@ namespace Torvaza.torvazaDirectoryFile
         public static string UserMd5(string str)
         {
 
-            string userPasswordString;
-            string cl = str;
             string pwd = "";
             MD5 md5 = MD5.Create();
-            byte[] s = md5.ComputeHash(Encoding.UTF8.GetBytes(cl));
-            for (int i = 0; i < s.Length; i++)
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(str));
+            for (int i = 0; i < hash.Length; i++)
             {
-                pwd += s[i].ToString("X");
+                pwd += hash[i].ToString("X");
             }
-            userPasswordString = pwd;
-
-
-
-            return userPasswordString;
+            return pwd;
         }
 
         private static string Quote(string path)
