@@ -1,5 +1,3 @@
-#pragma warning disable 109, 114, 219, 429, 168, 162
-
 namespace Torvaza.torvazaDirectoryFile
 {
     using System;
