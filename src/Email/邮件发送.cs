@@ -13,7 +13,7 @@ namespace Torvaza.Email
     {
         private string to_email_str = "";// 接收邮件地址(可群发,使用,间隔)
         private string from_email_str = "";// 发送邮件地址
-        private string sbject_email_str = "";// 邮件主题
+        private string subject_email_str = "";// 邮件主题
         private string body_email_str = "";// 邮件内容
         private string email_server = "";// 邮箱服务器
         private string email_server_user = "";// 邮件服务器用户
@@ -24,13 +24,13 @@ namespace Torvaza.Email
         private string emailSenderLogFilePathStr = "EmailSenderLog.txt";// 发送过程发生错误时的记录路径
         public static string 发送邮件过程中Windows系统捕获到的错误异常 = "";
         private string reply_email_str = "";// 回复地址
-        private string email_user_alter = "";// 隐含错误信息
+        private string email_user_alert = "";// 隐含错误信息
 
         public 邮件发送(string to, string from, string subject, string body, string host, string userName, string password, string fileName, string replyTo, int port, bool isEnableSsl)
         {
             to_email_str = to;
             from_email_str = from;
-            sbject_email_str = subject;
+            subject_email_str = subject;
             body_email_str = body;
             email_server = host;
             email_server_user = userName;
@@ -55,8 +55,8 @@ namespace Torvaza.Email
 
         public string Subject
         {
-            get { return sbject_email_str; }
-            set { sbject_email_str = value; }
+            get { return subject_email_str; }
+            set { subject_email_str = value; }
         }
 
         public string Body
@@ -150,7 +150,7 @@ namespace Torvaza.Email
                 mail.BodyEncoding = System.Text.Encoding.UTF8;
 
                 //邮件标题
-                mail.Subject = sbject_email_str.Trim();
+                mail.Subject = subject_email_str.Trim();
 
                 //邮件内容
                 mail.Body = body_email_str;
@@ -262,7 +262,7 @@ namespace Torvaza.Email
                     {
                         // The warning is only stored in the field and is not shown to the user
                         // here.
-                        email_user_alter = "发送邮件系统检测到发送邮件出错激,您的邮箱可能被限使用,建议换邮箱取消发送纪录,排错后重置发送纪录重试";// 隐含错误信息
+                        email_user_alert = "发送邮件系统检测到发送邮件出错激,您的邮箱可能被限使用,建议换邮箱取消发送纪录,排错后重置发送纪录重试";// 隐含错误信息
                     }
 
                     result_send = false;
