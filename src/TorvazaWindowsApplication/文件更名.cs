@@ -35,10 +35,10 @@ namespace Torvaza.TorvazaWindowsApplication
         public static void 批量更名文件名(string 新文件名, bool 图号顺序)
         {
             FolderBrowserDialog 浏览文件夹 = new FolderBrowserDialog();
-            string destFileName = null;
+            string 文件目录 = null;
             if (浏览文件夹.ShowDialog() != DialogResult.OK) return;
-            destFileName = 浏览文件夹.SelectedPath;
-            批量更名文件名(新文件名, destFileName, 图号顺序);
+            文件目录 = 浏览文件夹.SelectedPath;
+            批量更名文件名(新文件名, 文件目录, 图号顺序);
         }
         public static void 批量更名文件名(string 新文件名, string 文件目录, bool 图号顺序)
         {
@@ -53,10 +53,9 @@ namespace Torvaza.TorvazaWindowsApplication
                 // 1.
                 Array.Sort(文件名称组);
                 if (图号顺序逆序) Array.Reverse(文件名称组);
-                var var文件名称组 = 文件名称组;
-                for (int i = 0; i < var文件名称组.Length; i++)
+                for (int i = 0; i < 文件名称组.Length; i++)
                 {
-                    var 文件名称 = var文件名称组[i];
+                    var 文件名称 = 文件名称组[i];
                     // String.Format fills {0} with i + 1, so the pattern must hold a {0}
                     // placeholder for names to differ. File.Move throws if the target name already
                     // exists in the folder.
