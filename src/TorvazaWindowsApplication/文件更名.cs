@@ -1,13 +1,8 @@
 using System;
 using System.Linq;
-using System.Web;
-using ADODB;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Torvaza.TorvazaWindowsApplication;
-using System.Data.OleDb;
 using System.IO;
-using System.Data.SqlClient;
 
 
 namespace Torvaza.TorvazaWindowsApplication
