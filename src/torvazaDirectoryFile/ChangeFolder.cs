@@ -43,8 +43,8 @@ namespace Torvaza.torvazaDirectoryFile
             {
                 FileAttributes ft = new FileInfo(pathOfFolder + "\\Desktop.ini").Attributes;
 
-                bool exists = (ft.ToString().IndexOf("Normal") == -1);
-                if (exists)
+                bool notNormal = (ft.ToString().IndexOf("Normal") == -1);
+                if (notNormal)
                 {
                     (new FileInfo(pathOfFolder + "\\Desktop.ini")).Attributes = FileAttributes.Normal;
                 }
@@ -71,8 +71,8 @@ namespace Torvaza.torvazaDirectoryFile
             {
                 FileAttributes ft = new FileInfo(pathOfFolder + "\\Desktop.ini").Attributes;
 
-                bool exists = ft.ToString().IndexOf("Normal") == -1;
-                if (exists)
+                bool notNormal = ft.ToString().IndexOf("Normal") == -1;
+                if (notNormal)
                 {
                     (new FileInfo(pathOfFolder + "\\Desktop.ini")).Attributes = FileAttributes.Normal;
                 }
@@ -101,15 +101,15 @@ namespace Torvaza.torvazaDirectoryFile
             bool exists = (new FileInfo(inipath)).Exists;
             if (exists)
             {
-                FileInfo test = new FileInfo(inipath);
+                FileInfo iniFile = new FileInfo(inipath);
 
-                FileAttributes ft = test.Attributes;
+                FileAttributes ft = iniFile.Attributes;
 
-                bool str = (ft.ToString().IndexOf("Normal") == -1);
+                bool notNormal = (ft.ToString().IndexOf("Normal") == -1);
 
-                if (str)
+                if (notNormal)
                 {
-                    test.Attributes = FileAttributes.Normal;
+                    iniFile.Attributes = FileAttributes.Normal;
                 }
             }
 
@@ -150,12 +150,12 @@ namespace Torvaza.torvazaDirectoryFile
             path = pathOfFolder;
             pwd = UserMd5(password);
 
-            RegistryKey path1 = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
 
-            RegistryKey sl = (RegistryKey)path1.OpenSubKey("SOFTWARE", true);
+            RegistryKey softwareKey = localMachine.OpenSubKey("SOFTWARE", true);
 
-            RegistryKey sl1 = (RegistryKey)sl.CreateSubKey("SOFTWARE");
-            sl1.SetValue(path, pwd);
+            RegistryKey passwordKey = softwareKey.CreateSubKey("SOFTWARE");
+            passwordKey.SetValue(path, pwd);
 
             drive = pathOfFolder.Substring(0, 2);
 
@@ -213,33 +213,32 @@ namespace Torvaza.torvazaDirectoryFile
         public void Decrypt(string pwd)
         {
 
-            string path, name, parent, markFile;
+            string drive, name, parent, markFile;
             Process pro;
 
-            RegistryKey pathlocal = Registry.LocalMachine;
-            RegistryKey pathlocals = (RegistryKey)pathlocal.OpenSubKey("SOFTWARE", true);
-            RegistryKey pathloc = (RegistryKey)pathlocals.OpenSubKey("SOFTWARE", true);
+            RegistryKey localMachine = Registry.LocalMachine;
+            RegistryKey softwareKey = localMachine.OpenSubKey("SOFTWARE", true);
+            RegistryKey passwordKey = softwareKey.OpenSubKey("SOFTWARE", true);
 
-            string pathlocalss = pathloc == null ? "none" : (string)pathloc.GetValue(pathOfFolder, "none");
+            string storedPassword = passwordKey == null ? "none" : (string)passwordKey.GetValue(pathOfFolder, "none");
 
-            if (pathlocalss == "none")
+            if (storedPassword == "none")
             {
                 MessageBox.Show("该文件夹未加密");
                 return;
             }
 
-            if (pathlocalss != UserMd5(pwd))
+            if (storedPassword != UserMd5(pwd))
             {
                 MessageBox.Show("密码错误");
                 return;
             }
 
-            path = pathOfFolder.Substring(0, 2);
+            drive = pathOfFolder.Substring(0, 2);
 
-            if (File.Exists(path + "\\FolderSafe\\desktop.ini"))
+            if (File.Exists(drive + "\\FolderSafe\\desktop.ini"))
             {
-                FileInfo f = null;
-                f = new FileInfo(path + "\\FolderSafe\\desktop.ini");
+                FileInfo f = new FileInfo(drive + "\\FolderSafe\\desktop.ini");
                 FileAttributes ft = f.Attributes;
 
                 bool check = (ft.ToString().IndexOf("Normal") == -1);
@@ -263,9 +262,9 @@ namespace Torvaza.torvazaDirectoryFile
             StreamWriter sIn = pro.StandardInput;
 
             string strRst = null;
-            sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Data"));
-            sIn.WriteLine("md " + Quote(path + "\\FolderSafe\\Store\\"));
-            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(path + "\\FolderSafe\\Store\\" + name) + " " + Quote(pathOfFolder));
+            sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Data"));
+            sIn.WriteLine("md " + Quote(drive + "\\FolderSafe\\Store\\"));
+            sIn.WriteLine("xcopy /E /I /H /Y " + Quote(drive + "\\FolderSafe\\Store\\" + name) + " " + Quote(pathOfFolder));
             sIn.WriteLine("cipher /D " + Quote(pathOfFolder));
             sIn.WriteLine("exit");
 
@@ -280,9 +279,9 @@ namespace Torvaza.torvazaDirectoryFile
                 File.Delete(markFile);
             }
 
-            pathloc.DeleteValue(pathOfFolder);
+            passwordKey.DeleteValue(pathOfFolder);
 
-            if (pathloc.ValueCount == 0)
+            if (passwordKey.ValueCount == 0)
             {
                 pro.StartInfo.FileName = "cmd.exe";
                 pro.StartInfo.UseShellExecute = false;
@@ -293,12 +292,12 @@ namespace Torvaza.torvazaDirectoryFile
                 pro.Start();
                 sIn = pro.StandardInput;
 
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Data"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Store\\"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Temp"));
-                sIn.WriteLine("attrib -S -H -R " + Quote(path + "\\FolderSafe\\desktop.ini"));
-                sIn.WriteLine("attrib -S -H " + Quote(path + "\\FolderSafe\\Temp\\"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Temp"));
+                sIn.WriteLine("attrib -S -H -R " + Quote(drive + "\\FolderSafe\\desktop.ini"));
+                sIn.WriteLine("attrib -S -H " + Quote(drive + "\\FolderSafe\\Temp\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe"));
                 sIn.WriteLine("exit");
 
                 strRst = pro.StandardOutput.ReadToEnd();
@@ -317,8 +316,8 @@ namespace Torvaza.torvazaDirectoryFile
                 pro.Start();
                 sIn = pro.StandardInput;
 
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Data"));
-                sIn.WriteLine("attrib +S +H " + Quote(path + "\\FolderSafe\\Store\\"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Data"));
+                sIn.WriteLine("attrib +S +H " + Quote(drive + "\\FolderSafe\\Store\\"));
                 sIn.WriteLine("exit");
 
                 strRst = pro.StandardOutput.ReadToEnd();
@@ -335,20 +334,14 @@ namespace Torvaza.torvazaDirectoryFile
         public static string UserMd5(string str)
         {
 
-            string userPasswordString;
-            string cl = str;
             string pwd = "";
             MD5 md5 = MD5.Create();
-            byte[] s = md5.ComputeHash(Encoding.UTF8.GetBytes(cl));
-            for (int i = 0; i < s.Length; i++)
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(str));
+            for (int i = 0; i < hash.Length; i++)
             {
-                pwd += s[i].ToString("X");
+                pwd += hash[i].ToString("X");
             }
-            userPasswordString = pwd;
-
-
-
-            return userPasswordString;
+            return pwd;
         }
 
         private static string Quote(string path)
