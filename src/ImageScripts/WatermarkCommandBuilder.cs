@@ -7,7 +7,6 @@ namespace ImageScripts
     {
     #region Methods
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CreateSampleScript()
         {
             WatermarkCommandBuilder builder = new WatermarkCommandBuilder();
@@ -22,7 +21,6 @@ namespace ImageScripts
             builder.WriteScript(header, command, scriptPath);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string FormatTemplate(string f)
         {
             string result = string.Format(LoadString(22098), f);
@@ -30,7 +28,6 @@ namespace ImageScripts
         }
         
         //生成图片文字
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildTextImageCommand(string str, int x, int y, string fontName, string fontColor, double fontSize, string waterMarkBackin)
         {
             string t = LoadString(22124);
@@ -43,7 +40,6 @@ namespace ImageScripts
             return t;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildTextWatermarkCommand(string str, int x, int y, string fontName, string fontColor)
         {
             string t = LoadString(22424);
@@ -57,7 +53,6 @@ namespace ImageScripts
         /// </summary>
         /// <param name="per">百分比，1为原始图片大小</param>
         /// <param name="imagePath">图片路径</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildResizeCommand(double per, string imagePath)
         {
             double w = 0;
@@ -75,7 +70,6 @@ namespace ImageScripts
             return returnStr;
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string FormatResizeArgument(double w, double h, string imagePath)
         {
             string returnStr = "";
@@ -98,7 +92,6 @@ namespace ImageScripts
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void WriteScript(string header, string command, string scriptPath)
         {
             // Any older script at this path is removed first, so the append below starts a fresh
@@ -109,18 +102,15 @@ namespace ImageScripts
             File.AppendAllText(scriptPath, str);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildScriptContent(string header, string command)
         {
             string result = string.Format(LoadString(22788), header, command);
             return result;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WatermarkCommandBuilder() {
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static string LoadString(int id)
         {
             return (string)pTBFgOIJZrlc37S7ER.VY48ebKNHgwDP6EfSo.WTPdOsm7o9(id);
