@@ -23,8 +23,7 @@ namespace ImageScripts
 
         public string FormatTemplate(string f)
         {
-            string result = string.Format(LoadString(22098), f);
-            return result;
+            return string.Format(LoadString(22098), f);
         }
         
         //生成图片文字
@@ -66,24 +65,20 @@ namespace ImageScripts
                 w = per * bit.Width;
                 h = per * bit.Height;
             }
-            string returnStr = FormatResizeArgument(w, h, imagePath);
-            return returnStr;
+            return FormatResizeArgument(w, h, imagePath);
         }
         
         public string FormatResizeArgument(double w, double h, string imagePath)
         {
-            string returnStr = "";
             // Both sizes zero gets its own template, distinct from a real resize. From
             // BuildResizeCommand this happens when per is 0.
             if (w == 0 && h == 0)
             {
-                returnStr = string.Format(LoadString(22610), w, h, imagePath);
-                return returnStr;
+                return string.Format(LoadString(22610), w, h, imagePath);
             }
             if (w > 0 && h > 0)
             {
-                returnStr = string.Format(LoadString(22664), w, h, imagePath);
-                return returnStr;
+                return string.Format(LoadString(22664), w, h, imagePath);
             }
             // A mixed case, such as one size zero and the other positive or any negative size, is
             // rejected. The user is shown a message and an empty string is returned, so the
@@ -104,8 +99,7 @@ namespace ImageScripts
 
         public string BuildScriptContent(string header, string command)
         {
-            string result = string.Format(LoadString(22788), header, command);
-            return result;
+            return string.Format(LoadString(22788), header, command);
         }
 
         public WatermarkCommandBuilder() {
