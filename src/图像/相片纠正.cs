@@ -37,8 +37,7 @@ namespace Torvaza.图像
             // for y (rows 6 to 11). ab must have at least 12 rows; Z is ignored.
             x = ab[0, 0] + ab[1, 0] * X + ab[2, 0] * Y + ab[3, 0] * X * X + ab[4, 0] * X * Y + ab[5, 0] * Y * Y;
             y = ab[6, 0] + ab[7, 0] * X + ab[8, 0] * Y + ab[9, 0] * X * X + ab[10, 0] * X * Y + ab[11, 0] * Y * Y;
-            Point3D result = new Point3D(x, y, 0);
-            return result;
+            return new Point3D(x, y, 0);
         }
 
         /// <summary>
@@ -140,7 +139,7 @@ namespace Torvaza.图像
             double[,] AAA = new double[_参数个数, 1];				// 改正数
             double dErr = 0;						// 误差值
             // Identity weights, so every observation counts equally.
-            Matrix P = (Matrix)Matrix.Eye(2 * nPointCount);
+            Matrix P = Matrix.Eye(2 * nPointCount);
 
             // 解纠正系数
             while (i < _nMaxIterator)
@@ -149,10 +148,10 @@ namespace Torvaza.图像
                 A = A2m12(ptXY, ptXYZ, ref dLXY, a);
                 // Normal equations: N = AᵀPA and L = AᵀPl, correction = N⁻¹L. N is 12×12, so at
                 // least 6 point pairs are needed for it to be invertible.
-                Matrix MN = (Matrix)((Matrix)Matrix.MatrixTurn((Matrix)A) * P * (Matrix)A);
-                Matrix ML = (Matrix)((Matrix)Matrix.MatrixTurn((Matrix)A) * P * (Matrix)dLXY);
-                Matrix MInv = (Matrix)Matrix.实对称矩阵求逆(MN);
-                AAA = (double[,])(MInv * ML);
+                Matrix MN = Matrix.MatrixTurn(A) * P * A;
+                Matrix ML = Matrix.MatrixTurn(A) * P * dLXY;
+                Matrix MInv = Matrix.实对称矩阵求逆(MN);
+                AAA = MInv * ML;
 
                 for (int p = 0; p < _参数个数; p++)
                 {
