@@ -227,12 +227,12 @@ namespace Torvaza.图像
             int newH = 原图像文件.Height;
             // Output has the source's size, is 24-bit RGB, and is initially zero-filled, so
             // output pixels that map outside the source stay black.
-            Bitmap norbenc = new Bitmap(newW, newH, PixelFormat.Format24bppRgb);
+            Bitmap 目标图像 = new Bitmap(newW, newH, PixelFormat.Format24bppRgb);
             //将Bitmap锁定到系统内存中,获得BitmapData
-            BitmapData bmData = norbenc.LockBits(lockRectOld, ImageLockMode.ReadWrite, norbenc.PixelFormat);
+            BitmapData bmData = 目标图像.LockBits(lockRectOld, ImageLockMode.ReadWrite, 目标图像.PixelFormat);
             IntPtr scan0 = bmData.Scan0;
             int stride = bmData.Stride;
-            int length = stride * norbenc.Height;
+            int length = stride * 目标图像.Height;
             byte[] buffer = new byte[length];
             //将位图数据拷贝到buffer
             System.Runtime.InteropServices.Marshal.Copy(scan0, buffer, 0, length);
@@ -274,8 +274,8 @@ namespace Torvaza.图像
 
             // Both bitmaps must be unlocked before Save.
             原图像文件.UnlockBits(bmData_old);
-            norbenc.UnlockBits(bmData);
-            norbenc.Save(目标图像文件路径, ImageFormat.Jpeg);
+            目标图像.UnlockBits(bmData);
+            目标图像.Save(目标图像文件路径, ImageFormat.Jpeg);
             return 目标图像文件路径;
         }
 
@@ -410,14 +410,14 @@ namespace Torvaza.图像
                 //检索文件
                 FileInfo fileInfo = new FileInfo(file);
                 // 是否目标文件类型
-                bool IsTif = fileInfo.Extension == 目标图像文件类型;
+                bool 是目标类型 = fileInfo.Extension == 目标图像文件类型;
                 //是否源文件类型
-                bool IsJgw = false;
-                if (!IsTif)
+                bool 是源类型 = false;
+                if (!是目标类型)
                 {
-                    IsJgw = fileInfo.Extension == 原图像文件类型;
+                    是源类型 = fileInfo.Extension == 原图像文件类型;
                 }
-                if (IsJgw)
+                if (是源类型)
                 {
                     //建立一个Bitmap类
                     Bitmap bitmap = new Bitmap(file);
