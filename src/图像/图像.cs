@@ -37,11 +37,11 @@ namespace Torvaza.图像 {
             int left, right, up, down;
             //左边裁剪=left/4
             //左边裁剪*4=left
-            int one = 4;
+            int multiple = 4;
             // Left and right cuts are rounded to a multiple of 4. Math.Round rounds halves to
             // even, so 10 gives 10/4 = 2.5, then 2, then 8, while 14 gives 3.5, then 4, then 16.
-            left = (int)(Math.Round(左边裁剪 / (double)one) * one);
-            right = (int)(Math.Round(右边裁剪 / (double)one) * one);
+            left = (int)(Math.Round(左边裁剪 / multiple) * multiple);
+            right = (int)(Math.Round(右边裁剪 / multiple) * multiple);
 			// Top and bottom cuts are only rounded to the nearest whole pixel, with no
 			// multiple-of-4 step.
 			up=(int)Math.Round(上边裁剪);
@@ -540,8 +540,7 @@ namespace Torvaza.图像 {
         /// <returns>缩放后的新图像文件路径。</returns>
         public static string 缩放图像(string 原图文件路径, float 宽高倍数)
         {
-            string 缩放后的图像文件路径 = 缩放图像(原图文件路径, 宽高倍数, 宽高倍数);
-            return 缩放后的图像文件路径;
+            return 缩放图像(原图文件路径, 宽高倍数, 宽高倍数);
         }//end 缩放图像
 
         /// <summary>
@@ -595,9 +594,7 @@ namespace Torvaza.图像 {
             int right=(int)(width*右端0);
             int down=(int)(height*下端0);
 
-            string cutFile=剪裁(原图文件路径, left, up, right, down);
-
-            return cutFile;
+            return 剪裁(原图文件路径, left, up, right, down);
         }//end 剪裁
 
         /// <summary>
@@ -618,13 +615,12 @@ namespace Torvaza.图像 {
             // The cuts are measured on a view that is 图宽度 wide and scaled to the real width. With
             // a real width of 4000 and 图宽度 800, the rate is 5, so a left cut of 20 becomes 100 px.
             // Vertical cuts use the same width ratio.
-            double rate = (double)oldWidth / 图宽度;
+            double rate = oldWidth / 图宽度;
             left = (int)(左端1 * rate);
             up = (int)(上端1 * rate);
             right = (int)(右端1 * rate);
             down = (int)(下端1 * rate);
-            string cutFile = 剪裁(原图文件路径, left, up, right, down);
-            return cutFile;
+            return 剪裁(原图文件路径, left, up, right, down);
         }//end 剪裁
 
         /// <summary>
