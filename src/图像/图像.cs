@@ -650,25 +650,25 @@ namespace Torvaza.图像 {
         /// <summary>
         /// 返回图片类型
         /// </summary>
-        /// <param name="a">图片类型名称</param>
+        /// <param name="图像类型名称">图片类型名称</param>
         /// <returns></returns>
-        private static ImageFormat 取得图像类型(object a)
+        private static ImageFormat 取得图像类型(object 图像类型名称)
         {
             ImageFormat imageFormat;
             // The argument must be a string, or this cast throws. Matching ignores case, so "PNG"
             // gives PNG.
-            string b = ((string)a).ToLower();
+            string 类型名 = ((string)图像类型名称).ToLower();
             // 确定图象的类型
-            bool bb_emf = b == "emf";
-            bool bb_Exif = b == "exif";
-            bool bb_gif = b == "gif";
-            bool bb_Icon = b == "icon";
-            bool bb_MemoryBMP = b == "membmp";
-            bool bb_PNG = b == "png";
-            bool bb_TIFF = b == "tiff";
-            bool bb_WMF = b == "wmf";
+            bool bb_emf = 类型名 == "emf";
+            bool bb_Exif = 类型名 == "exif";
+            bool bb_gif = 类型名 == "gif";
+            bool bb_Icon = 类型名 == "icon";
+            bool bb_MemoryBMP = 类型名 == "membmp";
+            bool bb_PNG = 类型名 == "png";
+            bool bb_TIFF = 类型名 == "tiff";
+            bool bb_WMF = 类型名 == "wmf";
             imageFormat = null;
-            if (b == "bmp")
+            if (类型名 == "bmp")
             {
                 imageFormat = ImageFormat.Bmp;
             }
