@@ -69,23 +69,23 @@ namespace Torvaza.图像
         /// <summary>
         /// 压缩图片
         /// </summary>
-        /// <param name="s"></param>
-        private string 塘词成功生成缩略图2(string s)
+        /// <param name="原图路径"></param>
+        private string 生成缩略图(string 原图路径)
         {
             string 缩略图路径 = "";
 
             if (是否覆盖原图.Checked)
             {
-                缩略图路径 = s;
-                FileInfo 原图 = new FileInfo(s);
+                缩略图路径 = 原图路径;
+                FileInfo 原图 = new FileInfo(原图路径);
                 // The original is renamed to name + ".bak" in the same folder (a .bak left by an
-                // earlier run already holds the original and is kept), and s now points at it, so
+                // earlier run already holds the original and is kept), and 原图路径 now points at it, so
                 // the resize reads from the .bak file and writes to the original path.
-                if (!File.Exists(s + ".bak"))
+                if (!File.Exists(原图路径 + ".bak"))
                 {
-                    Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(s, 原图.Name + ".bak");
+                    Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(原图路径, 原图.Name + ".bak");
                 }
-                s = s + ".bak";
+                原图路径 = 原图路径 + ".bak";
                 // When overwriting, the output format is taken from the source pattern, e.g.
                 // "*.JPG" gives "JPG", so the chosen output format is ignored; a name with a
                 // further dot in that text would yield only the part before it.
@@ -96,7 +96,7 @@ namespace Torvaza.图像
                 // String.Replace swaps every occurrence of the extension text, not only the final
                 // one, e.g. "a.jpg.jpg" with suffix "(1500)" and format "jpg" becomes
                 // "a(1500).jpg(1500).jpg".
-                缩略图路径 = s.Replace(new FileInfo(s).Extension, 后缀.Text.Trim() + "." + 拓展名);
+                缩略图路径 = 原图路径.Replace(new FileInfo(原图路径).Extension, 后缀.Text.Trim() + "." + 拓展名);
             }
 
             缩放倍数 = Convert.ToDouble(比例.Text.Trim());
@@ -109,11 +109,11 @@ namespace Torvaza.图像
 
             if (!是否按像素压缩.Checked)
             {
-                图像.图像缩容(s, 缩略图路径, 缩放倍数, 拓展名);
+                图像.图像缩容(原图路径, 缩略图路径, 缩放倍数, 拓展名);
             }
             else
             {
-                图像.图像缩容(s, 缩略图路径, 缩放倍数, Convert.ToInt32(长度.Text.Trim()), Convert.ToInt32(宽度.Text.Trim()), 拓展名);
+                图像.图像缩容(原图路径, 缩略图路径, 缩放倍数, Convert.ToInt32(长度.Text.Trim()), Convert.ToInt32(宽度.Text.Trim()), 拓展名);
             }
 
             return 缩略图路径;
@@ -146,7 +146,7 @@ namespace Torvaza.图像
             // failure on one file leaves earlier outputs in place.
             foreach (string s in 路径串集合)
             {
-                塘词成功生成缩略图2(s);
+                生成缩略图(s);
             }
 
             return 文件夹路径;
@@ -160,7 +160,7 @@ namespace Torvaza.图像
                 MessageBox.Show("没有选择文件");
                 return;
             }
-            塘词成功生成缩略图2(原图路径);
+            生成缩略图(原图路径);
         }
 
         private void 批量_CheckedChanged(object sender, EventArgs e)
