@@ -45,14 +45,14 @@ namespace Torvaza.图像
         }
 
 
-        private string 路径;
+        private string 搜索模式;
         private string 拓展名;
         private double 缩放倍数;
         private void button1_Click(object sender, EventArgs e)
         {
             // Builds the search pattern from the source format, e.g. "JPG" gives "*.JPG"; the
             // overwrite path later splits this on '.'.
-            路径 = "*." + 原扩展名.Text.Trim();
+            搜索模式 = "*." + 原扩展名.Text.Trim();
             拓展名 = (ExtendName.Text.Trim());
 
             if (批量.Checked)
@@ -89,7 +89,7 @@ namespace Torvaza.图像
                 // When overwriting, the output format is taken from the source pattern, e.g.
                 // "*.JPG" gives "JPG", so the chosen output format is ignored; a name with a
                 // further dot in that text would yield only the part before it.
-                拓展名 = 路径.Split('.')[1];
+                拓展名 = 搜索模式.Split('.')[1];
             }
             else
             {
@@ -135,10 +135,10 @@ namespace Torvaza.图像
                 return "";
             }
 
-            string[] 路径串集合 = TorvazaDirectoryFile.得到文件路径串集合(文件夹路径, 路径, 是目录树);
+            string[] 路径串集合 = TorvazaDirectoryFile.得到文件路径串集合(文件夹路径, 搜索模式, 是目录树);
             if (路径串集合.Length == 0)
             {
-                MessageBox.Show(string.Format("文件夹{0}下没有{1}文件", 文件夹路径, 路径));
+                MessageBox.Show(string.Format("文件夹{0}下没有{1}文件", 文件夹路径, 搜索模式));
                 return "";
             }
 
