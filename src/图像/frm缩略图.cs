@@ -53,7 +53,7 @@ namespace Torvaza.图像
             // Builds the search pattern from the source format, e.g. "JPG" gives "*.JPG"; the
             // overwrite path later splits this on '.'.
             搜索模式 = "*." + 原扩展名.Text.Trim();
-            拓展名 = (ExtendName.Text.Trim());
+            拓展名 = ExtendName.Text.Trim();
 
             if (批量.Checked)
             {
