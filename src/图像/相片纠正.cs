@@ -136,7 +136,7 @@ namespace Torvaza.图像
             int i = -1;							// 迭代累加器
             double[,] A = new double[2 * nPointCount, _参数个数];	// 误差矩阵
             double[,] dLXY = new double[2 * nPointCount, 1];		// 误差常数
-            double[,] AAA = new double[_参数个数, 1];				// 改正数
+            double[,] 改正数 = new double[_参数个数, 1];				// 改正数
             double dErr = 0;						// 误差值
             // Identity weights, so every observation counts equally.
             Matrix P = Matrix.Eye(2 * nPointCount);
@@ -151,20 +151,20 @@ namespace Torvaza.图像
                 Matrix MN = Matrix.MatrixTurn(A) * P * A;
                 Matrix ML = Matrix.MatrixTurn(A) * P * dLXY;
                 Matrix MInv = Matrix.实对称矩阵求逆(MN);
-                AAA = MInv * ML;
+                改正数 = MInv * ML;
 
                 for (int p = 0; p < _参数个数; p++)
                 {
                     // Corrections accumulate into a, so the next pass's residuals use the updated
                     // parameters.
-                    a[p, 0] = a[p, 0] + AAA[p, 0];
+                    a[p, 0] = a[p, 0] + 改正数[p, 0];
                 }
 
                 dErr = 0;
                 // Convergence test: the sum of the absolute values of all 12 corrections.
                 for (int r = 0; r < _参数个数; r++)
                 {
-                    dErr = dErr + System.Math.Abs(AAA[r, 0]);
+                    dErr = dErr + System.Math.Abs(改正数[r, 0]);
                 }
 
                 if (dErr <= _dAccuracy)
