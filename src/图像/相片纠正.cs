@@ -120,10 +120,10 @@ namespace Torvaza.图像
         /// <summary>
         /// 求解纠正参数
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="纠正参数"></param>
         /// <param name="ptXY"></param>
         /// <param name="ptXYZ"></param>
-        private void 求解纠正参数(double[,] a, Point3D[] ptXY, Point3D[] ptXYZ)
+        private void 求解纠正参数(double[,] 纠正参数, Point3D[] ptXY, Point3D[] ptXYZ)
         {
             int	nPointCount = ptXY.Length;				// 图像对加入的所有控制点的个数
             // A count mismatch ends the whole process rather than returning.
@@ -145,7 +145,7 @@ namespace Torvaza.图像
             while (i < _nMaxIterator)
             {
                 i = i + 1;
-                A = A2m12(ptXY, ptXYZ, ref dLXY, a);
+                A = A2m12(ptXY, ptXYZ, ref dLXY, 纠正参数);
                 // Normal equations: N = AᵀPA and L = AᵀPl, correction = N⁻¹L. N is 12×12, so at
                 // least 6 point pairs are needed for it to be invertible.
                 Matrix MN = Matrix.MatrixTurn(A) * P * A;
@@ -155,9 +155,9 @@ namespace Torvaza.图像
 
                 for (int p = 0; p < _参数个数; p++)
                 {
-                    // Corrections accumulate into a, so the next pass's residuals use the updated
+                    // Corrections accumulate into 纠正参数, so the next pass's residuals use the updated
                     // parameters.
-                    a[p, 0] = a[p, 0] + 改正数[p, 0];
+                    纠正参数[p, 0] = 纠正参数[p, 0] + 改正数[p, 0];
                 }
 
                 dErr = 0;
