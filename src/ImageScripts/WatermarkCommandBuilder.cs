@@ -7,7 +7,6 @@ namespace ImageScripts
     {
     #region Methods
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CreateSampleScript()
         {
             WatermarkCommandBuilder builder = new WatermarkCommandBuilder();
@@ -22,15 +21,12 @@ namespace ImageScripts
             builder.WriteScript(header, command, scriptPath);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string FormatTemplate(string f)
         {
-            string result = string.Format(LoadString(22098), f);
-            return result;
+            return string.Format(LoadString(22098), f);
         }
         
         //生成图片文字
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildTextImageCommand(string str, int x, int y, string fontName, string fontColor, double fontSize, string waterMarkBackin)
         {
             string t = LoadString(22124);
@@ -43,7 +39,6 @@ namespace ImageScripts
             return t;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildTextWatermarkCommand(string str, int x, int y, string fontName, string fontColor)
         {
             string t = LoadString(22424);
@@ -57,7 +52,6 @@ namespace ImageScripts
         /// </summary>
         /// <param name="per">百分比，1为原始图片大小</param>
         /// <param name="imagePath">图片路径</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildResizeCommand(double per, string imagePath)
         {
             double w = 0;
@@ -71,25 +65,20 @@ namespace ImageScripts
                 w = per * bit.Width;
                 h = per * bit.Height;
             }
-            string returnStr = FormatResizeArgument(w, h, imagePath);
-            return returnStr;
+            return FormatResizeArgument(w, h, imagePath);
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string FormatResizeArgument(double w, double h, string imagePath)
         {
-            string returnStr = "";
             // Both sizes zero gets its own template, distinct from a real resize. From
             // BuildResizeCommand this happens when per is 0.
             if (w == 0 && h == 0)
             {
-                returnStr = string.Format(LoadString(22610), w, h, imagePath);
-                return returnStr;
+                return string.Format(LoadString(22610), w, h, imagePath);
             }
             if (w > 0 && h > 0)
             {
-                returnStr = string.Format(LoadString(22664), w, h, imagePath);
-                return returnStr;
+                return string.Format(LoadString(22664), w, h, imagePath);
             }
             // A mixed case, such as one size zero and the other positive or any negative size, is
             // rejected. The user is shown a message and an empty string is returned, so the
@@ -98,7 +87,6 @@ namespace ImageScripts
             return "";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void WriteScript(string header, string command, string scriptPath)
         {
             // Any older script at this path is removed first, so the append below starts a fresh
@@ -109,18 +97,14 @@ namespace ImageScripts
             File.AppendAllText(scriptPath, str);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string BuildScriptContent(string header, string command)
         {
-            string result = string.Format(LoadString(22788), header, command);
-            return result;
+            return string.Format(LoadString(22788), header, command);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WatermarkCommandBuilder() {
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static string LoadString(int id)
         {
             return (string)pTBFgOIJZrlc37S7ER.VY48ebKNHgwDP6EfSo.WTPdOsm7o9(id);

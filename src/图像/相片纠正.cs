@@ -37,8 +37,7 @@ namespace Torvaza.图像
             // for y (rows 6 to 11). ab must have at least 12 rows; Z is ignored.
             x = ab[0, 0] + ab[1, 0] * X + ab[2, 0] * Y + ab[3, 0] * X * X + ab[4, 0] * X * Y + ab[5, 0] * Y * Y;
             y = ab[6, 0] + ab[7, 0] * X + ab[8, 0] * Y + ab[9, 0] * X * X + ab[10, 0] * X * Y + ab[11, 0] * Y * Y;
-            Point3D result = new Point3D(x, y, 0);
-            return result;
+            return new Point3D(x, y, 0);
         }
 
         /// <summary>
@@ -121,10 +120,10 @@ namespace Torvaza.图像
         /// <summary>
         /// 求解纠正参数
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="纠正参数"></param>
         /// <param name="ptXY"></param>
         /// <param name="ptXYZ"></param>
-        private void 求解纠正参数(double[,] a, Point3D[] ptXY, Point3D[] ptXYZ)
+        private void 求解纠正参数(double[,] 纠正参数, Point3D[] ptXY, Point3D[] ptXYZ)
         {
             int	nPointCount = ptXY.Length;				// 图像对加入的所有控制点的个数
             // A count mismatch ends the whole process rather than returning.
@@ -137,35 +136,35 @@ namespace Torvaza.图像
             int i = -1;							// 迭代累加器
             double[,] A = new double[2 * nPointCount, _参数个数];	// 误差矩阵
             double[,] dLXY = new double[2 * nPointCount, 1];		// 误差常数
-            double[,] AAA = new double[_参数个数, 1];				// 改正数
+            double[,] 改正数 = new double[_参数个数, 1];				// 改正数
             double dErr = 0;						// 误差值
             // Identity weights, so every observation counts equally.
-            Matrix P = (Matrix)Matrix.Eye(2 * nPointCount);
+            Matrix P = Matrix.Eye(2 * nPointCount);
 
             // 解纠正系数
             while (i < _nMaxIterator)
             {
                 i = i + 1;
-                A = A2m12(ptXY, ptXYZ, ref dLXY, a);
+                A = A2m12(ptXY, ptXYZ, ref dLXY, 纠正参数);
                 // Normal equations: N = AᵀPA and L = AᵀPl, correction = N⁻¹L. N is 12×12, so at
                 // least 6 point pairs are needed for it to be invertible.
-                Matrix MN = (Matrix)((Matrix)Matrix.MatrixTurn((Matrix)A) * P * (Matrix)A);
-                Matrix ML = (Matrix)((Matrix)Matrix.MatrixTurn((Matrix)A) * P * (Matrix)dLXY);
-                Matrix MInv = (Matrix)Matrix.实对称矩阵求逆(MN);
-                AAA = (double[,])(MInv * ML);
+                Matrix MN = Matrix.MatrixTurn(A) * P * A;
+                Matrix ML = Matrix.MatrixTurn(A) * P * dLXY;
+                Matrix MInv = Matrix.实对称矩阵求逆(MN);
+                改正数 = MInv * ML;
 
                 for (int p = 0; p < _参数个数; p++)
                 {
-                    // Corrections accumulate into a, so the next pass's residuals use the updated
+                    // Corrections accumulate into 纠正参数, so the next pass's residuals use the updated
                     // parameters.
-                    a[p, 0] = a[p, 0] + AAA[p, 0];
+                    纠正参数[p, 0] = 纠正参数[p, 0] + 改正数[p, 0];
                 }
 
                 dErr = 0;
                 // Convergence test: the sum of the absolute values of all 12 corrections.
                 for (int r = 0; r < _参数个数; r++)
                 {
-                    dErr = dErr + System.Math.Abs(AAA[r, 0]);
+                    dErr = dErr + System.Math.Abs(改正数[r, 0]);
                 }
 
                 if (dErr <= _dAccuracy)
@@ -228,12 +227,12 @@ namespace Torvaza.图像
             int newH = 原图像文件.Height;
             // Output has the source's size, is 24-bit RGB, and is initially zero-filled, so
             // output pixels that map outside the source stay black.
-            Bitmap norbenc = new Bitmap(newW, newH, PixelFormat.Format24bppRgb);
+            Bitmap 目标图像 = new Bitmap(newW, newH, PixelFormat.Format24bppRgb);
             //将Bitmap锁定到系统内存中,获得BitmapData
-            BitmapData bmData = norbenc.LockBits(lockRectOld, ImageLockMode.ReadWrite, norbenc.PixelFormat);
+            BitmapData bmData = 目标图像.LockBits(lockRectOld, ImageLockMode.ReadWrite, 目标图像.PixelFormat);
             IntPtr scan0 = bmData.Scan0;
             int stride = bmData.Stride;
-            int length = stride * norbenc.Height;
+            int length = stride * 目标图像.Height;
             byte[] buffer = new byte[length];
             //将位图数据拷贝到buffer
             System.Runtime.InteropServices.Marshal.Copy(scan0, buffer, 0, length);
@@ -275,8 +274,8 @@ namespace Torvaza.图像
 
             // Both bitmaps must be unlocked before Save.
             原图像文件.UnlockBits(bmData_old);
-            norbenc.UnlockBits(bmData);
-            norbenc.Save(目标图像文件路径, ImageFormat.Jpeg);
+            目标图像.UnlockBits(bmData);
+            目标图像.Save(目标图像文件路径, ImageFormat.Jpeg);
             return 目标图像文件路径;
         }
 
@@ -411,14 +410,14 @@ namespace Torvaza.图像
                 //检索文件
                 FileInfo fileInfo = new FileInfo(file);
                 // 是否目标文件类型
-                bool IsTif = fileInfo.Extension == 目标图像文件类型;
+                bool 是目标类型 = fileInfo.Extension == 目标图像文件类型;
                 //是否源文件类型
-                bool IsJgw = false;
-                if (!IsTif)
+                bool 是源类型 = false;
+                if (!是目标类型)
                 {
-                    IsJgw = fileInfo.Extension == 原图像文件类型;
+                    是源类型 = fileInfo.Extension == 原图像文件类型;
                 }
-                if (IsJgw)
+                if (是源类型)
                 {
                     //建立一个Bitmap类
                     Bitmap bitmap = new Bitmap(file);
