@@ -24,14 +24,14 @@ namespace Torvaza
         /// runtime type throws InvalidCastException here rather than in the caller.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object BZvPiqdYpLPAp0xbZav(object a)
+        internal static  object GetFileDirectoryName(object a)
         {
             // Only a FileInfo passes the cast; a DirectoryInfo does not.
             return ((FileInfo)a).DirectoryName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object M2lmmXdOZ22oiCUSs0g(object a)
+        internal static  object GetFileExtension(object a)
         {
             // Casting to FileSystemInfo accepts both files and folders. The result keeps the
             // leading dot, as in ".txt", and is empty when there is no extension.
@@ -39,14 +39,14 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object wBhJbadA8yLFGYyUdeJ(object a)
+        internal static  object StringListToArray(object a)
         {
             // The array is a copy, so later changes to the list do not reach it.
             return ((List<string>)a).ToArray();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object cOe0I8dN8x33BbCIfTk(object a, object b)
+        internal static  object JoinStrings(object a, object b)
         {
             // A null separator counts as empty, and null elements become empty text. For example,
             // "," with {"a", "b"} gives "a,b".
@@ -54,25 +54,25 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void wWt2YWda1MbP3CulcIm(object a, object b)
+        internal static  void SetControlText(object a, object b)
         {
             ((Control)a).Text = (string)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object jpicNRddcp44djAdIIt(object a)
+        internal static  object TrimString(object a)
         {
             return ((string)a).Trim();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int pWj4NNdmg9Dn8gUVsvT(object a)
+        internal static  int GetStringLength(object a)
         {
             return ((string)a).Length;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  DialogResult SjlKWFdR8IHBi6ffQ4j(object a)
+        internal static  DialogResult ShowMessage(object a)
         {
             // This blocks until the user closes the box.
             return MessageBox.Show((string)a);
@@ -87,7 +87,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void p9PwIAdGnDVpe1d6BeD(object a)
+        internal static  void SetCurrentDirectory(object a)
         {
             // This changes the current directory for the whole process, so every relative path on
             // every thread resolves against the new folder.
@@ -95,14 +95,14 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object lUZ2rGdhr8VlEUnsUIa(object a)
+        internal static  object ConcatStrings(object a)
         {
             // Null elements are treated as empty strings.
             return string.Concat((string[])a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  bool obmbxMdUK4gYRivk7qF(object a)
+        internal static  bool DirectoryExists(object a)
         {
             // This returns false instead of throwing for null, empty or invalid paths, and also
             // when access is denied.
@@ -110,7 +110,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object BR9QqEdnioakYdruVHO(object a)
+        internal static  object CreateDirectory(object a)
         {
             // This creates any missing parent folders and does nothing if the folder already
             // exists.
@@ -118,13 +118,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object MqT0USdvrBUf5gyHtZr(object a)
+        internal static  object ConvertAngleUnit(object a)
         {
             return 角度单位转换((string)a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int LGExuadpNyTcxcDTJVA(object a, int b)
+        internal static  int GetArrayLength(object a, int b)
         {
             // For a string[n, m], dimension 0 gives n and dimension 1 gives m. Any other dimension
             // throws IndexOutOfRangeException.
@@ -132,14 +132,14 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  bool itI0oEdyHDWpMBPTi7l(object a, object b)
+        internal static  bool StringContains(object a, object b)
         {
             // The match is ordinal and case-sensitive, and an empty search string always matches.
             return ((string)a).Contains((string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object jRLRm5dj4XXtTEZRhYl(object a, object b)
+        internal static  object SplitByChars(object a, object b)
         {
             // Empty entries are kept, so "a,,b" split on ',' gives three items with an empty
             // middle one.
@@ -147,33 +147,33 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  DialogResult BYxZ7odLUCbnMCh8svf(object a, object b)
+        internal static  DialogResult ShowMessageWithCaption(object a, object b)
         {
             // The message text comes first and the caption second.
             return MessageBox.Show((string)a, (string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object bg5D9odXydwZHrKUAO0(object a, object b, object c, object d)
+        internal static  object ConcatFourStrings(object a, object b, object c, object d)
         {
             return string.Concat((string)a, (string)b, (string)c, (string)d);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  double ASekd5dc78KcJkkgtye(object a, object b)
+        internal static  double DMSStringToDpMS(object a, object b)
         {
             return ((SimpleSurveyCompute)a).DMSStringToDpMS((string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void Q8AUJSd4axdYQtGDMd2(object a, object b, object c, object d, object e)
+        internal static  void OutputToFile(object a, object b, object c, object d, object e)
         {
             // The cast needs a rectangular string[,]; a jagged string[][] fails it.
             输出到文件((string)a, (string)b, (string)c, (string[,])d, (string)e);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object wG6VKGdbQu7gMQ65eQL(object a, object b, object c)
+        internal static  object ReplaceString(object a, object b, object c)
         {
             // Every occurrence is replaced. An empty search string throws ArgumentException, and a
             // null replacement removes the matches.
@@ -181,50 +181,50 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  double cw7KBBdsTLeLcEtgITZ(object a, double DpMS)
+        internal static  double DpMSToRadin(object a, double DpMS)
         {
             return ((SimpleSurveyCompute)a).DpMSToRadin(DpMS);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  double RAevfod1F0QlYNEjuDE(object a, double radin)
+        internal static  double RadinToDegree(object a, double radin)
         {
             return ((SimpleSurveyCompute)a).RadinToDegree(radin);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object FaKtM9dxicuZynCJbCY(object a)
+        internal static  object StringArrayToTable(object a)
         {
             // This needs the same rectangular string[,] as above.
             return 数组到表((string[,])a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void Oxtcf5dtkHMYvVX1iZ3(object a, object b, object c)
+        internal static  void SaveComputationResult(object a, object b, object c)
         {
             保存计算结果((DataTable)a, (string)b, (string)c);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void ivCRxZdS1Qs8v2oMQXu(object a, object b, object c, object d, object e)
+        internal static  void CoordinateTableToWebPage(object a, object b, object c, object d, object e)
         {
             坐标DataTable表变网页((DataTable)a, (string)b, (string)c, (string)d, (string)e);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object hI3IJ1d5CDZa6cYp0cu(object a)
+        internal static  object GetControlText(object a)
         {
             return ((Control)a).Text;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object aA1RJid7vs5s98WNRTJ(object a, object b)
+        internal static  object SingleSpaceSeparateLine(object a, object b)
         {
             return 单空格分隔行数据((string[])a, (string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  double JZ6YZLdDKM8iteFVJmH(object a)
+        internal static  double StringToDouble(object a)
         {
             // Parsing follows the current culture, so "1.5" and "1,5" read differently depending
             // on the locale. A null string gives 0 and text that is not a number throws
@@ -233,7 +233,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object dt1kbjdeL18ceSengup(object a, object b, StringSplitOptions c)
+        internal static  object SplitByStrings(object a, object b, StringSplitOptions c)
         {
             // With RemoveEmptyEntries, "a  b" split on " " gives two items; with None it gives
             // three.
@@ -241,13 +241,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object inu1xjdPZk6EiGul4CF(object a)
+        internal static  object CollapseSeparatorsToSpace(object a)
         {
             return 连续分隔符变一个空格((string)a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int yot79ad6tL1MN01LkRQ(object a)
+        internal static  int GetStringListCount(object a)
         {
             return ((List<string>)a).Count;
         }
@@ -257,7 +257,7 @@ namespace Torvaza
         /// browsing does not move relative paths.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void z6jaEKd9AMo6SMEOh1f(object a, bool b)
+        internal static  void SetRestoreDirectory(object a, bool b)
         {
             ((FileDialog)a).RestoreDirectory = b;
         }
@@ -269,7 +269,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void MaghtIdFmZ86TsIXJSF(object a, object b)
+        internal static  void SetInitialDirectory(object a, object b)
         {
             ((FileDialog)a).InitialDirectory = (string)b;
         }
@@ -279,7 +279,7 @@ namespace Torvaza
         /// ArgumentException when it is set.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void i0Surqd0nJB3pj84C5P(object a, object b)
+        internal static  void SetFileDialogFilter(object a, object b)
         {
             ((FileDialog)a).Filter = (string)b;
         }
@@ -289,32 +289,32 @@ namespace Torvaza
         /// has none.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void R2lIPgdiWOgDHXsJKeK(object a, object b)
+        internal static  void SetDefaultExt(object a, object b)
         {
             ((FileDialog)a).DefaultExt = (string)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void gbeIWtdTBR6xkKxmnGq(object a, object b)
+        internal static  void SetFileDialogFileName(object a, object b)
         {
             ((FileDialog)a).FileName = (string)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  DialogResult o699DQdlmD9m9FRlfJy(object a)
+        internal static  DialogResult ShowCommonDialog(object a)
         {
             // FileName only holds a chosen path when this returns DialogResult.OK.
             return ((CommonDialog)a).ShowDialog();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object adeqWjdCKS9FKwgKVbb(object a)
+        internal static  object GetFileDialogFileName(object a)
         {
             return ((FileDialog)a).FileName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void XVdrlEduhMWD01sJ4pn(object a, object b)
+        internal static  void WriteAllText(object a, object b)
         {
             // With no encoding given, this writes UTF-8 without a byte order mark. It overwrites
             // any existing file but does not create missing folders.
@@ -322,31 +322,31 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object nTpahwdBHLUn1bJUTxs(object a)
+        internal static  object GetFileDirectory(object a)
         {
             return ((FileInfo)a).Directory;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object bKWoaKdkJXmhAlIytAJ(object a)
+        internal static  object GetFullName(object a)
         {
             return ((FileSystemInfo)a).FullName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object jbFTE2d3kOndWUV5Nmr(object a, object b, object c, object d)
+        internal static  object CoordinateTableToHtml(object a, object b, object c, object d)
         {
             return 坐标DataTableToHtml((DataTable)a, (string)b, (string)c, (string)d);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void i29EL3dqbDvHjbxLgtU(object a, object b, object c)
+        internal static  void WriteAllTextWithEncoding(object a, object b, object c)
         {
             File.WriteAllText((string)a, (string)b, (Encoding)c);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object CZlt2Ud8qFyydpTeDki(object a, object b)
+        internal static  object FormatString(object a, object b)
         {
             // Only index 0 has a value, so a format string that refers to "{1}" throws
             // FormatException.
@@ -354,38 +354,38 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object Y33OFXdKct1kybDaWHH(object a, object b)
+        internal static  object AppendString(object a, object b)
         {
             return ((StringBuilder)a).Append((string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object gTxZ1FdreqBheNvtq6S(object a)
+        internal static  object GetTableColumns(object a)
         {
             return ((DataTable)a).Columns;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object LolH2HdJmAIhaYLMQ2F(object a)
+        internal static  object GetDataCollectionEnumerator(object a)
         {
             // Current is valid only after MoveNext has returned true.
             return ((InternalDataCollectionBase)a).GetEnumerator();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object n4juf8dEeYuereYxNqd(object a)
+        internal static  object GetEnumeratorCurrent(object a)
         {
             return ((IEnumerator)a).Current;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object bdqjM5dzkpuXAxdN9nk(object a)
+        internal static  object GetColumnName(object a)
         {
             return ((DataColumn)a).ColumnName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  bool jplOq5mZKqqurYxRYge(object a)
+        internal static  bool EnumeratorMoveNext(object a)
         {
             return ((IEnumerator)a).MoveNext();
         }
@@ -394,20 +394,20 @@ namespace Torvaza
         /// An object that does not implement IDisposable fails the cast.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void zcfMi8m29rw2738hA15(object a)
+        internal static  void DisposeObject(object a)
         {
             ((IDisposable)a).Dispose();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object sP56uWmIKalxeMXPDPc(object a, int b)
+        internal static  object GetColumnAt(object a, int b)
         {
             // An index outside the column count throws IndexOutOfRangeException.
             return ((DataColumnCollection)a)[b];
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object b4SHpjmgspBXwp1efQK(object a, int b)
+        internal static  object GetRowItem(object a, int b)
         {
             // An empty cell comes back as DBNull.Value, not null, so callers testing for null will
             // miss it.
@@ -429,7 +429,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object PDC5FOmHd6xAOPkKneE(object a, object b)
+        internal static  object TrimStringEnd(object a, object b)
         {
             // Only trailing characters in the set are removed. For example, "1.500" trimmed of '0'
             // gives "1.5", but "100" gives "1".
@@ -437,13 +437,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int rGmSNCmYy69lBHDDAX1(object a)
+        internal static  int GetDataCollectionCount(object a)
         {
             return ((InternalDataCollectionBase)a).Count;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object ceZ19lmOSJ8ykOGFM96(object a, object b, object c, int d, int e)
+        internal static  object ShowInputBox(object a, object b, object c, int d, int e)
         {
             // Cancel returns an empty string, which looks the same as confirming an empty entry.
             // Positions are in twips, and -1 centres the box.
@@ -451,7 +451,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object OSxpBHmA5TrBaBnPEsM(object a, int b, int c)
+        internal static  object SubstringWithLength(object a, int b, int c)
         {
             // For example, "ABCDE".Substring(1, 3) gives "BCD". If start plus length runs past the
             // end, it throws ArgumentOutOfRangeException.
@@ -459,7 +459,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  short sxOrdLmN2NvxQ17kdx6(object a)
+        internal static  short StringToInt16(object a)
         {
             // The range is -32768 to 32767, so larger values throw OverflowException. A null
             // string gives 0.
@@ -467,25 +467,25 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void NZMKuhma1kuylf7VEFg(object a, object b, object c)
+        internal static  void DataTableToExcel(object a, object b, object c)
         {
             ((TorvazaExcelApp)a).DataTabletoExcelkk((DataTable)b, (string)c);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object tiwFnEmdvUKBCOfgICl(object a)
+        internal static  object GetDataSetTables(object a)
         {
             return ((DataSet)a).Tables;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void UTKV3MmmURhVQ6WIQ4W(object a, object b)
+        internal static  void AddTable(object a, object b)
         {
             ((DataTableCollection)a).Add((DataTable)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void CFeJ7AmR8NnQZwGqi0F(object a, object b, object c)
+        internal static  void ExportDataSetToWord(object a, object b, object c)
         {
             ((TorvazaWordApp)a).ExportToWord((DataSet)b, (string)c);
         }
@@ -500,7 +500,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object XHlTBSmGXSjXkiBB0cp(object a, object b)
+        internal static  object ReadAllTextWithEncoding(object a, object b)
         {
             // A byte order mark at the start of the file overrides the encoding passed in, so the
             // argument only matters for files without one.
@@ -508,7 +508,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  DateTime M32vrXmhO3OCeYti0aT(object a)
+        internal static  DateTime StringToDateTime(object a)
         {
             // This follows the current culture's date format. A null string gives
             // DateTime.MinValue.
@@ -538,56 +538,56 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void kXeRB6mvoTfPVyqTyZj(object a, object b)
+        internal static  void SetFolderBrowserDescription(object a, object b)
         {
             ((FolderBrowserDialog)a).Description = (string)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object TfPwXKmWHGKyhfFkB9S(object a)
+        internal static  object GetFolderBrowserSelectedPath(object a)
         {
             return ((FolderBrowserDialog)a).SelectedPath;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object nnmrPDmpovwx0KWrQEW(object a, object b)
+        internal static  object ReadAllLinesWithEncoding(object a, object b)
         {
             // Line terminators are stripped, and a final newline does not add an empty last line.
             return File.ReadAllLines((string)a, (Encoding)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object twmYAImyLLY4rySZ00G(object a)
+        internal static  object ArrayToTwoDimensional(object a)
         {
             return 一维数组变二维数组((double[])a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void oh6rpxmjCXG2OmcbOLC(object a)
+        internal static  void ShowMatrix(object a)
         {
             显示矩阵((double[,])a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void Beygf0mLRR888foC8FH(object a, FormWindowState b)
+        internal static  void SetWindowState(object a, FormWindowState b)
         {
             ((Form)a).WindowState = b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void JEsIALmXRbfnYbWvAWQ(object a, DockStyle b)
+        internal static  void SetDock(object a, DockStyle b)
         {
             ((Control)a).Dock = b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void HBZnJ6mcCVsHDWeymLs(object a, object b)
+        internal static  void SetControlFont(object a, object b)
         {
             ((Control)a).Font = (System.Drawing.Font)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object CIbEIWm4nFU5UiauIWu(object a)
+        internal static  object GetControls(object a)
         {
             return ((Control)a).Controls;
         }
@@ -596,49 +596,49 @@ namespace Torvaza
         /// Adding a control that already has a parent moves it out of that parent.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void OcE4sPmbH5XAIMjAt3g(object a, object b)
+        internal static  void AddControl(object a, object b)
         {
             ((Control.ControlCollection)a).Add((Control)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object XKLXEamsBVdFSsrfSud(object a, int 小数位)
+        internal static  object ArrayToTableWithRowNumbers(object a, int 小数位)
         {
             return 数组到表带行号((double[,])a, 小数位);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object LRlFnim1w3atRCsNTlY(object a)
+        internal static  object GetDefaultCellStyle(object a)
         {
             return ((DataGridView)a).DefaultCellStyle;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void dERA84mxnlZiKUjUNxg(object a, DataGridViewContentAlignment b)
+        internal static  void SetCellAlignment(object a, DataGridViewContentAlignment b)
         {
             ((DataGridViewCellStyle)a).Alignment = b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object uX7vu4mtyc9CVS8pwGH(object a)
+        internal static  object GetRowTemplate(object a)
         {
             return ((DataGridView)a).RowTemplate;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void EPgtk2mSsSTrqr03Y3a(object a, int b)
+        internal static  void SetRowHeight(object a, int b)
         {
             ((DataGridViewRow)a).Height = b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void h2y6nKm5kkiB2fF96F3(object a, object b)
+        internal static  void SetDataSource(object a, object b)
         {
             ((DataGridView)a).DataSource = b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  DialogResult vtiuLXm7GygmQfjAsDi(object a)
+        internal static  DialogResult ShowFormDialog(object a)
         {
             // A form shown modally is not disposed when it closes. The caller still owns it and
             // must dispose it, for example through the Component.Dispose wrapper below.
@@ -646,13 +646,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void L9BOppmDXymm6Lp3apS(object a)
+        internal static  void DisposeComponent(object a)
         {
             ((System.ComponentModel.Component)a).Dispose();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object Ep4OFWmMJfWhCSDX7wM(object a, object b)
+        internal static  object AddColumn(object a, object b)
         {
             // This creates a string column. A duplicate name throws DuplicateNameException, and a
             // null or empty name gets a generated one.
@@ -660,7 +660,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int bv8kWcmeS5Ne7VsDqjs(object a, int b)
+        internal static  int GetArrayUpperBound(object a, int b)
         {
             // This is always GetLength minus one. For a 3 by 2 array, dimension 0 gives 2, and an
             // empty dimension gives -1.
@@ -668,7 +668,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object qX34C8mPihdyLTDn69O(object a)
+        internal static  object NewTableRow(object a)
         {
             // The new row only takes the table's schema. It is not part of the table until it is
             // added to Rows.
@@ -679,13 +679,13 @@ namespace Torvaza
         /// An unknown column name throws ArgumentException.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void B6T0Qum6eRLtDGnxw56(object a, object b, object c)
+        internal static  void SetRowItemByName(object a, object b, object c)
         {
             ((DataRow)a)[(string)b] = c;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void fp1AN3m9ClotJfiWKD7(object a, int b, object c)
+        internal static  void SetRowItem(object a, int b, object c)
         {
             ((DataRow)a)[b] = c;
         }
@@ -694,13 +694,13 @@ namespace Torvaza
         /// A row created by a different table throws ArgumentException here.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void EvxMQOmVOXBDrxYHa6n(object a, object b)
+        internal static  void AddRow(object a, object b)
         {
             ((DataRowCollection)a).Add((DataRow)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object xDo2aMmFFv6o2ltWOM0(object a, object b, object c)
+        internal static  object RegexReplace(object a, object b, object c)
         {
             // The pattern is a regular expression, so '.' matches any character and '$' in the
             // replacement is special. For example, replacing " +" with " " turns "a   b" into "a
@@ -709,13 +709,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void Fjpp7lm0YV6b7XGtRkP(object a, object b)
+        internal static  void SetStartInfoFileName(object a, object b)
         {
             ((ProcessStartInfo)a).FileName = (string)b;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object GEbYohmiWQOGiFyGOPM(object a)
+        internal static  object StartProcessWithInfo(object a)
         {
             // This can return null when no new process is started, for example when an already
             // running application handles the file.
@@ -737,7 +737,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int Gpjs0RmuCRi86SjTbMU(object a, int b, int c)
+        internal static  int NextRandom(object a, int b, int c)
         {
             // The upper bound is exclusive, so Next(1, 7) returns 1 through 6. A lower bound
             // greater than the upper throws ArgumentOutOfRangeException.
@@ -745,20 +745,20 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object k3O7HNmB0pQ3vlxX4Tt(object a, int b)
+        internal static  object AppendInt(object a, int b)
         {
             return ((StringBuilder)a).Append(b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  bool LbxUocmkm4lrtqbIufs(object a)
+        internal static  bool IsNullOrEmptyString(object a)
         {
             // A string of only spaces counts as neither null nor empty.
             return string.IsNullOrEmpty((string)a);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  int meSldtm3Rk3C7p9maKj(object a, object b, bool c)
+        internal static  int CompareStrings(object a, object b, bool c)
         {
             // The result is negative, zero or positive, not only -1 or 1, and the comparison is
             // culture-sensitive.
@@ -766,7 +766,7 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  bool KKv53DmqW9uli1rJT7t(object a, object b)
+        internal static  bool StringEquals(object a, object b)
         {
             // The comparison is ordinal and case-sensitive, and a null receiver throws
             // NullReferenceException.
@@ -774,13 +774,13 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object Irx53Ym8i2WEe7fbGHT(object a, object b)
+        internal static  object GetStringBytes(object a, object b)
         {
             return ((Encoding)a).GetBytes((string)b);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object pu37dQmK5VNYWoSnXGq(object a, object b)
+        internal static  object RegexSplit(object a, object b)
         {
             // Because the separator is a pattern, a delimiter at the start yields an empty first
             // element, and captured groups are added to the result.
@@ -788,25 +788,25 @@ namespace Torvaza
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object TaEIIZmrdNKee54A4xs(object a, object b, object c)
+        internal static  object MatchesBetweenStrings(object a, object b, object c)
         {
             return 取两字串间的串((string)a, (string)b, (string)c);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object xZoSIgmJ7r9Y0u0wZPT(object a)
+        internal static  object GetMatchEnumerator(object a)
         {
             return ((MatchCollection)a).GetEnumerator();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  object dnnhXmmEwLJb5kMtdnc(object a)
+        internal static  object GetCaptureValue(object a)
         {
             return ((Capture)a).Value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static  void U8ZswcmzPOj7OjEQvHL(object a)
+        internal static  void DeleteFile(object a)
         {
             // A missing file is ignored, but a missing folder in the path throws
             // DirectoryNotFoundException.

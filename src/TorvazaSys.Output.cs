@@ -14,7 +14,7 @@ namespace Torvaza
         #region  输出打印类函数
         public static void 输出二维数组(string 文件路径, double[,] x, int n)
         {
-            U8ZswcmzPOj7OjEQvHL(文件路径);
+            System.IO.File.Delete(文件路径);
             //输出没有行列标号的数据体
             for (int i = 0; i < x.GetLength(0); i++)
             {
@@ -34,7 +34,7 @@ namespace Torvaza
         public static void 输出二维数组到D盘(double[,] x, int n)
         {
             string 文件路径 = @"d:\tttt.csv";
-            U8ZswcmzPOj7OjEQvHL(文件路径);
+            System.IO.File.Delete(文件路径);
             for (int i = 0; i < x.GetLength(0); i++)
             {
                 for (int j = 0; j < x.GetLength(1); j++)
@@ -60,7 +60,7 @@ namespace Torvaza
         }
         public static void 输出一维数组(string 文件路径, double[] x, int n)
         {
-            U8ZswcmzPOj7OjEQvHL(文件路径);
+            System.IO.File.Delete(文件路径);
             for (int i = 0; i < x.GetLength(0); i++)
             {
                 System.IO.File.AppendAllText(文件路径, Convert.ToString(计算.四舍六入(x[i], n)) + ", ");
@@ -73,7 +73,7 @@ namespace Torvaza
         public static void 输出一维数组到D盘(double[] x, int n)
         {
             string 文件路径 = @"d:\tttt.csv";
-            U8ZswcmzPOj7OjEQvHL(文件路径);
+            System.IO.File.Delete(文件路径);
             for (int j = 0; j < x.GetLength(0); j++)
             {
                 System.IO.File.AppendAllText(文件路径, Convert.ToString(计算.四舍六入(x[j], n)) + ", ");//列间用","号分隔
@@ -151,13 +151,13 @@ namespace Torvaza
 
             // A point is appended, so strArray[1] exists (empty) also for a number written without
             // one.
-            strArray = ((string)jpicNRddcp44djAdIIt(str) + ".").Split(new Char[] { '.' });
+            strArray = (str.Trim() + ".").Split(new Char[] { '.' });
 
             // The integer part gets i - 1 while the decimal part gets j, so callers pass i one
             // higher than the value used here.
-            strArray[0] = (string)mKnq1awNRsPNabCT6AF(strArray[0], i - 1);
+            strArray[0] = strArray[0].PadLeft(i - 1);
 
-            strArray[1] = (string)TqbrJIwaKnnIlZLbLjk(strArray[1], j);
+            strArray[1] = strArray[1].PadRight(j);
 
             // The two parts are rejoined with a single "." even if the split produced more than
             // two pieces.
