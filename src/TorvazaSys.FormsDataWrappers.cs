@@ -19,18 +19,15 @@ namespace Torvaza
     public partial class TorvazaSys
     {
         /// <summary>
-        /// Every method below carries NoInlining, so the JIT keeps each as its own call frame and
-        /// it shows up by name in stack traces. Each one casts its object arguments, so a wrong
+        /// Each method below casts its object arguments, so a wrong
         /// runtime type throws InvalidCastException here rather than in the caller.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFileDirectoryName(object a)
         {
             // Only a FileInfo passes the cast; a DirectoryInfo does not.
             return ((FileInfo)a).DirectoryName;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFileExtension(object a)
         {
             // Casting to FileSystemInfo accepts both files and folders. The result keeps the
@@ -38,14 +35,12 @@ namespace Torvaza
             return ((FileSystemInfo)a).Extension;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object StringListToArray(object a)
         {
             // The array is a copy, so later changes to the list do not reach it.
             return ((List<string>)a).ToArray();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object JoinStrings(object a, object b)
         {
             // A null separator counts as empty, and null elements become empty text. For example,
@@ -53,32 +48,27 @@ namespace Torvaza
             return string.Join((string)a, (string[])b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetControlText(object a, object b)
         {
             ((Control)a).Text = (string)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object TrimString(object a)
         {
             return ((string)a).Trim();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int GetStringLength(object a)
         {
             return ((string)a).Length;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DialogResult ShowMessage(object a)
         {
             // This blocks until the user closes the box.
             return MessageBox.Show((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void ExitProcessWithCode(int a)
         {
             // The process ends here with this exit code, and nothing after the call in the caller
@@ -86,7 +76,6 @@ namespace Torvaza
             Environment.Exit(a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetCurrentDirectory(object a)
         {
             // This changes the current directory for the whole process, so every relative path on
@@ -94,14 +83,12 @@ namespace Torvaza
             Directory.SetCurrentDirectory((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ConcatStrings(object a)
         {
             // Null elements are treated as empty strings.
             return string.Concat((string[])a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool DirectoryExists(object a)
         {
             // This returns false instead of throwing for null, empty or invalid paths, and also
@@ -109,7 +96,6 @@ namespace Torvaza
             return Directory.Exists((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object CreateDirectory(object a)
         {
             // This creates any missing parent folders and does nothing if the folder already
@@ -117,13 +103,11 @@ namespace Torvaza
             return Directory.CreateDirectory((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ConvertAngleUnit(object a)
         {
             return 角度单位转换((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int GetArrayLength(object a, int b)
         {
             // For a string[n, m], dimension 0 gives n and dimension 1 gives m. Any other dimension
@@ -131,14 +115,12 @@ namespace Torvaza
             return ((Array)a).GetLength(b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool StringContains(object a, object b)
         {
             // The match is ordinal and case-sensitive, and an empty search string always matches.
             return ((string)a).Contains((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object SplitByChars(object a, object b)
         {
             // Empty entries are kept, so "a,,b" split on ',' gives three items with an empty
@@ -146,33 +128,28 @@ namespace Torvaza
             return ((string)a).Split((char[])b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DialogResult ShowMessageWithCaption(object a, object b)
         {
             // The message text comes first and the caption second.
             return MessageBox.Show((string)a, (string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ConcatFourStrings(object a, object b, object c, object d)
         {
             return string.Concat((string)a, (string)b, (string)c, (string)d);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double DMSStringToDpMS(object a, object b)
         {
             return ((SimpleSurveyCompute)a).DMSStringToDpMS((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void OutputToFile(object a, object b, object c, object d, object e)
         {
             // The cast needs a rectangular string[,]; a jagged string[][] fails it.
             输出到文件((string)a, (string)b, (string)c, (string[,])d, (string)e);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ReplaceString(object a, object b, object c)
         {
             // Every occurrence is replaced. An empty search string throws ArgumentException, and a
@@ -180,50 +157,42 @@ namespace Torvaza
             return ((string)a).Replace((string)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double DpMSToRadin(object a, double DpMS)
         {
             return ((SimpleSurveyCompute)a).DpMSToRadin(DpMS);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double RadinToDegree(object a, double radin)
         {
             return ((SimpleSurveyCompute)a).RadinToDegree(radin);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object StringArrayToTable(object a)
         {
             // This needs the same rectangular string[,] as above.
             return 数组到表((string[,])a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SaveComputationResult(object a, object b, object c)
         {
             保存计算结果((DataTable)a, (string)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void CoordinateTableToWebPage(object a, object b, object c, object d, object e)
         {
             坐标DataTable表变网页((DataTable)a, (string)b, (string)c, (string)d, (string)e);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetControlText(object a)
         {
             return ((Control)a).Text;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object SingleSpaceSeparateLine(object a, object b)
         {
             return 单空格分隔行数据((string[])a, (string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double StringToDouble(object a)
         {
             // Parsing follows the current culture, so "1.5" and "1,5" read differently depending
@@ -232,7 +201,6 @@ namespace Torvaza
             return Convert.ToDouble((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object SplitByStrings(object a, object b, StringSplitOptions c)
         {
             // With RemoveEmptyEntries, "a  b" split on " " gives two items; with None it gives
@@ -240,13 +208,11 @@ namespace Torvaza
             return ((string)a).Split((string[])b, c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object CollapseSeparatorsToSpace(object a)
         {
             return 连续分隔符变一个空格((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int GetStringListCount(object a)
         {
             return ((List<string>)a).Count;
@@ -256,19 +222,16 @@ namespace Torvaza
         /// When true, the dialog puts the process current directory back after it closes, so
         /// browsing does not move relative paths.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetRestoreDirectory(object a, bool b)
         {
             ((FileDialog)a).RestoreDirectory = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetSpecialFolderPath(Environment.SpecialFolder a)
         {
             return Environment.GetFolderPath(a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetInitialDirectory(object a, object b)
         {
             ((FileDialog)a).InitialDirectory = (string)b;
@@ -278,7 +241,6 @@ namespace Torvaza
         /// The filter takes the form "Text files|*.txt|All files|*.*". A malformed value throws
         /// ArgumentException when it is set.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetFileDialogFilter(object a, object b)
         {
             ((FileDialog)a).Filter = (string)b;
@@ -288,32 +250,27 @@ namespace Torvaza
         /// The extension is given without the dot and is appended when the user types a name that
         /// has none.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetDefaultExt(object a, object b)
         {
             ((FileDialog)a).DefaultExt = (string)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetFileDialogFileName(object a, object b)
         {
             ((FileDialog)a).FileName = (string)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DialogResult ShowCommonDialog(object a)
         {
             // FileName only holds a chosen path when this returns DialogResult.OK.
             return ((CommonDialog)a).ShowDialog();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFileDialogFileName(object a)
         {
             return ((FileDialog)a).FileName;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void WriteAllText(object a, object b)
         {
             // With no encoding given, this writes UTF-8 without a byte order mark. It overwrites
@@ -321,31 +278,26 @@ namespace Torvaza
             File.WriteAllText((string)a, (string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFileDirectory(object a)
         {
             return ((FileInfo)a).Directory;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFullName(object a)
         {
             return ((FileSystemInfo)a).FullName;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object CoordinateTableToHtml(object a, object b, object c, object d)
         {
             return 坐标DataTableToHtml((DataTable)a, (string)b, (string)c, (string)d);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void WriteAllTextWithEncoding(object a, object b, object c)
         {
             File.WriteAllText((string)a, (string)b, (Encoding)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object FormatString(object a, object b)
         {
             // Only index 0 has a value, so a format string that refers to "{1}" throws
@@ -353,38 +305,32 @@ namespace Torvaza
             return string.Format((string)a, b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object AppendString(object a, object b)
         {
             return ((StringBuilder)a).Append((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetTableColumns(object a)
         {
             return ((DataTable)a).Columns;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetDataCollectionEnumerator(object a)
         {
             // Current is valid only after MoveNext has returned true.
             return ((InternalDataCollectionBase)a).GetEnumerator();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetEnumeratorCurrent(object a)
         {
             return ((IEnumerator)a).Current;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetColumnName(object a)
         {
             return ((DataColumn)a).ColumnName;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool EnumeratorMoveNext(object a)
         {
             return ((IEnumerator)a).MoveNext();
@@ -393,20 +339,17 @@ namespace Torvaza
         /// <summary>
         /// An object that does not implement IDisposable fails the cast.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void DisposeObject(object a)
         {
             ((IDisposable)a).Dispose();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetColumnAt(object a, int b)
         {
             // An index outside the column count throws IndexOutOfRangeException.
             return ((DataColumnCollection)a)[b];
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetRowItem(object a, int b)
         {
             // An empty cell comes back as DBNull.Value, not null, so callers testing for null will
@@ -414,13 +357,11 @@ namespace Torvaza
             return ((DataRow)a)[b];
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool IsNumericValue(object a)
         {
             return Information.IsNumeric(a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double ObjectToDouble(object a)
         {
             // A null argument yields 0, but DBNull.Value throws InvalidCastException, and strings
@@ -428,7 +369,6 @@ namespace Torvaza
             return Convert.ToDouble(a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object TrimStringEnd(object a, object b)
         {
             // Only trailing characters in the set are removed. For example, "1.500" trimmed of '0'
@@ -436,13 +376,11 @@ namespace Torvaza
             return ((string)a).TrimEnd((char[])b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int GetDataCollectionCount(object a)
         {
             return ((InternalDataCollectionBase)a).Count;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ShowInputBox(object a, object b, object c, int d, int e)
         {
             // Cancel returns an empty string, which looks the same as confirming an empty entry.
@@ -450,7 +388,6 @@ namespace Torvaza
             return Interaction.InputBox((string)a, (string)b, (string)c, d, e);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object SubstringWithLength(object a, int b, int c)
         {
             // For example, "ABCDE".Substring(1, 3) gives "BCD". If start plus length runs past the
@@ -458,7 +395,6 @@ namespace Torvaza
             return ((string)a).Substring(b, c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  short StringToInt16(object a)
         {
             // The range is -32768 to 32767, so larger values throw OverflowException. A null
@@ -466,31 +402,26 @@ namespace Torvaza
             return Convert.ToInt16((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void DataTableToExcel(object a, object b, object c)
         {
             ((TorvazaExcelApp)a).DataTabletoExcelkk((DataTable)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetDataSetTables(object a)
         {
             return ((DataSet)a).Tables;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void AddTable(object a, object b)
         {
             ((DataTableCollection)a).Add((DataTable)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void ExportDataSetToWord(object a, object b, object c)
         {
             ((TorvazaWordApp)a).ExportToWord((DataSet)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetDefaultEncoding()
         {
             // On .NET Framework this is the machine's ANSI code page, so text written with it can
@@ -499,7 +430,6 @@ namespace Torvaza
             return Encoding.Default;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ReadAllTextWithEncoding(object a, object b)
         {
             // A byte order mark at the start of the file overrides the encoding passed in, so the
@@ -507,7 +437,6 @@ namespace Torvaza
             return File.ReadAllText((string)a, (Encoding)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DateTime StringToDateTime(object a)
         {
             // This follows the current culture's date format. A null string gives
@@ -515,21 +444,18 @@ namespace Torvaza
             return Convert.ToDateTime((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double TimeDifferenceInMinutes(DateTime 现在时间, DateTime 过去时间)
         {
             // The current time comes first and the earlier time second.
             return 最近与过去时间差分(现在时间, 过去时间);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  double TimeDifferenceInSeconds(DateTime 现在时间, DateTime 过去时间)
         {
             // The argument order matches the minutes version.
             return 最近与过去时间差秒(现在时间, 过去时间);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DateTime GetCurrentDateTime()
         {
             // This is local time, so differences taken across a clock or daylight-saving change
@@ -537,56 +463,47 @@ namespace Torvaza
             return DateTime.Now;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetFolderBrowserDescription(object a, object b)
         {
             ((FolderBrowserDialog)a).Description = (string)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetFolderBrowserSelectedPath(object a)
         {
             return ((FolderBrowserDialog)a).SelectedPath;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ReadAllLinesWithEncoding(object a, object b)
         {
             // Line terminators are stripped, and a final newline does not add an empty last line.
             return File.ReadAllLines((string)a, (Encoding)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ArrayToTwoDimensional(object a)
         {
             return 一维数组变二维数组((double[])a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void ShowMatrix(object a)
         {
             显示矩阵((double[,])a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetWindowState(object a, FormWindowState b)
         {
             ((Form)a).WindowState = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetDock(object a, DockStyle b)
         {
             ((Control)a).Dock = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetControlFont(object a, object b)
         {
             ((Control)a).Font = (System.Drawing.Font)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetControls(object a)
         {
             return ((Control)a).Controls;
@@ -595,49 +512,41 @@ namespace Torvaza
         /// <summary>
         /// Adding a control that already has a parent moves it out of that parent.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void AddControl(object a, object b)
         {
             ((Control.ControlCollection)a).Add((Control)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object ArrayToTableWithRowNumbers(object a, int 小数位)
         {
             return 数组到表带行号((double[,])a, 小数位);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetDefaultCellStyle(object a)
         {
             return ((DataGridView)a).DefaultCellStyle;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetCellAlignment(object a, DataGridViewContentAlignment b)
         {
             ((DataGridViewCellStyle)a).Alignment = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetRowTemplate(object a)
         {
             return ((DataGridView)a).RowTemplate;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetRowHeight(object a, int b)
         {
             ((DataGridViewRow)a).Height = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetDataSource(object a, object b)
         {
             ((DataGridView)a).DataSource = b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  DialogResult ShowFormDialog(object a)
         {
             // A form shown modally is not disposed when it closes. The caller still owns it and
@@ -645,13 +554,11 @@ namespace Torvaza
             return ((Form)a).ShowDialog();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void DisposeComponent(object a)
         {
             ((System.ComponentModel.Component)a).Dispose();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object AddColumn(object a, object b)
         {
             // This creates a string column. A duplicate name throws DuplicateNameException, and a
@@ -659,7 +566,6 @@ namespace Torvaza
             return ((DataColumnCollection)a).Add((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int GetArrayUpperBound(object a, int b)
         {
             // This is always GetLength minus one. For a 3 by 2 array, dimension 0 gives 2, and an
@@ -667,7 +573,6 @@ namespace Torvaza
             return ((Array)a).GetUpperBound(b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object NewTableRow(object a)
         {
             // The new row only takes the table's schema. It is not part of the table until it is
@@ -678,13 +583,11 @@ namespace Torvaza
         /// <summary>
         /// An unknown column name throws ArgumentException.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetRowItemByName(object a, object b, object c)
         {
             ((DataRow)a)[(string)b] = c;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetRowItem(object a, int b, object c)
         {
             ((DataRow)a)[b] = c;
@@ -693,13 +596,11 @@ namespace Torvaza
         /// <summary>
         /// A row created by a different table throws ArgumentException here.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void AddRow(object a, object b)
         {
             ((DataRowCollection)a).Add((DataRow)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object RegexReplace(object a, object b, object c)
         {
             // The pattern is a regular expression, so '.' matches any character and '$' in the
@@ -708,13 +609,11 @@ namespace Torvaza
             return Regex.Replace((string)a, (string)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void SetStartInfoFileName(object a, object b)
         {
             ((ProcessStartInfo)a).FileName = (string)b;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object StartProcessWithInfo(object a)
         {
             // This can return null when no new process is started, for example when an already
@@ -722,7 +621,6 @@ namespace Torvaza
             return Process.Start((ProcessStartInfo)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetInvariantNumberFormat()
         {
             // The invariant format always uses '.' as the decimal point, whatever the user's
@@ -730,13 +628,11 @@ namespace Torvaza
             return NumberFormatInfo.InvariantInfo;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  Guid CreateNewGuid()
         {
             return Guid.NewGuid();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int NextRandom(object a, int b, int c)
         {
             // The upper bound is exclusive, so Next(1, 7) returns 1 through 6. A lower bound
@@ -744,20 +640,17 @@ namespace Torvaza
             return ((Random)a).Next(b, c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object AppendInt(object a, int b)
         {
             return ((StringBuilder)a).Append(b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool IsNullOrEmptyString(object a)
         {
             // A string of only spaces counts as neither null nor empty.
             return string.IsNullOrEmpty((string)a);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  int CompareStrings(object a, object b, bool c)
         {
             // The result is negative, zero or positive, not only -1 or 1, and the comparison is
@@ -765,7 +658,6 @@ namespace Torvaza
             return string.Compare((string)a, (string)b, c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  bool StringEquals(object a, object b)
         {
             // The comparison is ordinal and case-sensitive, and a null receiver throws
@@ -773,13 +665,11 @@ namespace Torvaza
             return ((string)a).Equals((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetStringBytes(object a, object b)
         {
             return ((Encoding)a).GetBytes((string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object RegexSplit(object a, object b)
         {
             // Because the separator is a pattern, a delimiter at the start yields an empty first
@@ -787,25 +677,21 @@ namespace Torvaza
             return Regex.Split((string)a, (string)b);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object MatchesBetweenStrings(object a, object b, object c)
         {
             return 取两字串间的串((string)a, (string)b, (string)c);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetMatchEnumerator(object a)
         {
             return ((MatchCollection)a).GetEnumerator();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  object GetCaptureValue(object a)
         {
             return ((Capture)a).Value;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static  void DeleteFile(object a)
         {
             // A missing file is ignored, but a missing folder in the path throws

@@ -9,7 +9,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -25,10 +24,8 @@ namespace Torvaza
 		/// <summary>
 		/// Each wrapper takes Object and casts it, so a wrong argument type throws
 		/// InvalidCastException inside the wrapper and not at the caller. A null passes the cast,
-		/// and the instance calls then throw NullReferenceException. NoInlining keeps every wrapper
-		/// as its own stack frame.
+		/// and the instance calls then throw NullReferenceException.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RegexMatches (Object a, Object b)
 		{
 			// An invalid pattern in b throws ArgumentException here. The matches themselves are
@@ -36,50 +33,42 @@ namespace Torvaza
 			return Regex.Matches((string) a, (string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ExtractEmails (Object a, Object b)
 		{
 			提取文本串中的邮箱((string) a, (string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object ReadAllText (Object a)
 		{
 			return File.ReadAllText((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RegexInstanceMatches (Object a, Object b)
 		{
 			return((Regex) a).Matches((string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AppendAllText (Object a, Object b)
 		{
 			// Creates the file if it does not exist yet.
 			File.AppendAllText((string) a, (string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RegexReplaceWithEvaluator (Object a, Object b, Object c)
 		{
 			return Regex.Replace((string) a, (string) b, (MatchEvaluator) c);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object ReadAllLines (Object a)
 		{
 			return File.ReadAllLines((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RemoveEmptyAndDuplicateLines (Object a)
 		{
 			return 去空行去重复记录((string[]) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetReaderEncoding (Object a)
 		{
 			// This reports the detected encoding only after the reader has read. Before the first
@@ -87,43 +76,36 @@ namespace Torvaza
 			return((StreamReader) a).CurrentEncoding;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SingleSpaceSeparateLines (Object a, Object b)
 		{
 			单空格分隔行数据((string[]) a, (string[]) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool FileExists (Object a)
 		{
 			return File.Exists((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object SplitAbsolutePath (Object a)
 		{
 			return 绝对路径分项((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double TwoPointDistance (Object a, double startNx, double startEy, double endNx, double endEy)
 		{
 			return((TorvazaSurveyingAndMaping.SimpleSurveyCompute) a).TwoPointDistance(startNx, startEy, endNx, endEy);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double AbsoluteValue (double a)
 		{
 			return Math.Abs(a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetPointListCount (Object a)
 		{
 			return((List<TorvazaSurveyingAndMaping.Point>) a).Count;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int ReadStream (Object a, Object b, int c, int d)
 		{
 			// Read may return fewer than d bytes before the end of the stream, and returns 0 only
@@ -131,31 +113,26 @@ namespace Torvaza
 			return((Stream) a).Read((byte[]) b, c, d);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void CloseStream (Object a)
 		{
 			((Stream) a).Close();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object StringToCharArray (Object a)
 		{
 			return((string) a).ToCharArray();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetCharBytes (Object a, Object b, int c, int d)
 		{
 			return((Encoding) a).GetBytes((char[]) b, c, d);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetByteChars (Object a, Object b)
 		{
 			return((Encoding) a).GetChars((byte[]) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetPrimaryScreen ()
 		{
 			return Screen.PrimaryScreen;
@@ -164,43 +141,36 @@ namespace Torvaza
 		/// <summary>
 		/// Bounds covers the whole screen, taskbar included.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Rectangle GetScreenBounds (Object a)
 		{
 			return((Screen) a).Bounds;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetControlWidth (Object a)
 		{
 			return((Control) a).Width;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetControlLeft (Object a, int b)
 		{
 			((Control) a).Left = b;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetControlHeight (Object a)
 		{
 			return((Control) a).Height;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetControlTop (Object a, int b)
 		{
 			((Control) a).Top = b;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RemoveDuplicateItems (Object a)
 		{
 			return 去掉重复的字符串项((string[]) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RemoveFrom (Object a, int b)
 		{
 			// Keeps only the text before index b: "abcdef" with 3 gives "abc". An index past the
@@ -208,14 +178,12 @@ namespace Torvaza
 			return((string) a).Remove(b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object SubstringFrom (Object a, int b)
 		{
 			// Keeps the text from index b on: "abcdef" with 3 gives "def".
 			return((string) a).Substring(b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object ReplaceChar (Object a, char b, char c)
 		{
 			return((string) a).Replace(b, c);
@@ -223,13 +191,11 @@ namespace Torvaza
 
 		
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object StringArrayToDoubleArray (Object a)
 		{
 			return 字符串数组To双精度数组((string[]) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void CopyFile (Object a, Object b, bool c)
 		{
 			// With c false, an existing target file makes this throw IOException. With c true it
@@ -237,13 +203,11 @@ namespace Torvaza
 			File.Copy((string) a, (string) b, c);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object BackupFile (Object a, Object b, Object c)
 		{
 			return 备份文件((string) a, (string) b, (string) c);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double RoundDouble (double a, int b)
 		{
 			// Midpoints round to even: 0.125 with 2 digits gives 0.12, not 0.13. b must be 0 to
@@ -251,31 +215,26 @@ namespace Torvaza
 			return Math.Round(a, b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SingleSpaceSeparateLinesBy (Object a, Object b)
 		{
 			单空格分隔行数据((string) a, (string[]) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetAllProcesses ()
 		{
 			return Process.GetProcesses();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetProcessName (Object a)
 		{
 			return((Process) a).ProcessName;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetProcessId (Object a)
 		{
 			return((Process) a).Id;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetProcessModules (Object a)
 		{
 			// Reading Modules throws Win32Exception for processes the caller may not inspect, such
@@ -283,25 +242,21 @@ namespace Torvaza
 			return((Process) a).Modules;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetReadOnlyCollectionCount (Object a)
 		{
 			return((ReadOnlyCollectionBase) a).Count;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetModuleAt (Object a, int b)
 		{
 			return((ProcessModuleCollection) a)[b];
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetModuleFileName (Object a)
 		{
 			return((ProcessModule) a).FileName;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetProcessesByName (Object a)
 		{
 			return Process.GetProcessesByName((string) a);
@@ -310,13 +265,11 @@ namespace Torvaza
 		/// <summary>
 		/// Kill ends the process at once, with no chance to save or clean up.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void KillProcess (Object a)
 		{
 			((Process) a).Kill();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetStartInfo (Object a)
 		{
 			return((Process) a).StartInfo;
@@ -325,7 +278,6 @@ namespace Torvaza
 		/// <summary>
 		/// CreateNoWindow takes effect only when UseShellExecute is false.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetCreateNoWindow (Object a, bool b)
 		{
 			((ProcessStartInfo) a).CreateNoWindow = b;
@@ -334,32 +286,27 @@ namespace Torvaza
 		/// <summary>
 		/// Start returns false when an existing process was reused and no new one started.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool StartProcess (Object a)
 		{
 			return((Process) a).Start();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void WriteStream (Object a, Object b, int c, int d)
 		{
 			((Stream) a).Write((byte[]) b, c, d);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetHostEntry (Object a)
 		{
 			// This blocks on the network. An unknown host throws SocketException.
 			return Dns.GetHostEntry((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetAddressList (Object a)
 		{
 			return((IPHostEntry) a).AddressList;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object FromBase64CharArray (Object a, int b, int c)
 		{
 			// b and c are the offset and length within the char array. Text that is not valid
@@ -367,20 +314,17 @@ namespace Torvaza
 			return Convert.FromBase64CharArray((char[]) a, b, c);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetEncodingByName (Object a)
 		{
 			// An unknown encoding name throws ArgumentException.
 			return Encoding.GetEncoding((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetBytesString (Object a, Object b)
 		{
 			return((Encoding) a).GetString((byte[]) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object SplitByCharsWithOptions (Object a, Object b, StringSplitOptions c)
 		{
 			// With RemoveEmptyEntries, runs of separators give no empty items: "a  b" split on
@@ -388,7 +332,6 @@ namespace Torvaza
 			return((string) a).Split((char[]) b, c);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static byte StringToByteInBase (Object a, int b)
 		{
 			// b must be 2, 8, 10 or 16. "ff" in base 16 gives 255, and values above 255 throw
@@ -396,26 +339,22 @@ namespace Torvaza
 			return Convert.ToByte((string) a, b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object ByteListToArray (Object a)
 		{
 			return((List<byte>) a).ToArray();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static byte ParseByte (Object a, NumberStyles b)
 		{
 			// With NumberStyles.HexNumber, "1A" gives 26. A "0x" prefix is not accepted.
 			return byte.Parse((string) a, b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetBytesStringRange (Object a, Object b, int c, int d)
 		{
 			return((Encoding) a).GetString((byte[]) b, c, d);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ReverseArray (Object a)
 		{
 			// Reverses the array in place.
@@ -423,61 +362,51 @@ namespace Torvaza
 		}
 		
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetMatchCount (Object a)
 		{
 			return ((MatchCollection) a).Count;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object RegexMatch (Object a, Object b)
 		{
 			return Regex.Match((string) a, (string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetByteCount (Object a)
 		{
 			return 得到字符串字节数((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetArrangedElementEnumerator (Object a)
 		{
 			return((ArrangedElementCollection) a).GetEnumerator();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetMemberName (Object a)
 		{
 			return((MemberInfo) a).Name;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetControlName (Object a)
 		{
 			return((Control) a).Name;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ConsoleWrite (Object a)
 		{
 			Console.Write((string) a);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetArrangedElementCount (Object a)
 		{
 			return((ArrangedElementCollection) a).Count;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object GetDirectoryFiles (Object a)
 		{
 			return((DirectoryInfo) a).GetFiles();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int StringIndexOf (Object a, Object b)
 		{
 			// This comparison is culture-sensitive. An empty b returns 0, and text that is absent
@@ -485,19 +414,16 @@ namespace Torvaza
 			return((string) a).IndexOf((string) b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ConsoleWriteLine ()
 		{
 			Console.WriteLine();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ConsoleWriteFormat (Object a, Object b)
 		{
 			Console.Write((string) a, b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ConsoleWriteFormat (Object a, Object b, Object c)
 		{
 			Console.Write((string) a, b, c);
@@ -507,13 +433,11 @@ namespace Torvaza
 		/// Pads with spaces on the left to a total width of b. A longer string comes back
 		/// unchanged, and a negative b throws.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object PadLeftString (Object a, int b)
 		{
 			return((string) a).PadLeft(b);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Object PadRightString (Object a, int b)
 		{
 			return((string) a).PadRight(b);
