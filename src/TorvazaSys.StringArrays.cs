@@ -17,7 +17,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 去掉重复的字符串项(string[] x)
         {
             string s = "";
@@ -52,7 +51,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 去掉重复的字符串元素(string[] x)
         {
             // The same whole-item pass as 去掉重复的字符串项, its string then split at the separators.
@@ -67,7 +65,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static List<string> 提取重复字符串(string[] x)
         {
             List<string> 元素u = new List<string> { };//存储唯一元素
@@ -94,7 +91,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static List<string> 提取重复字符串1(List<string> x)
         {
             List<string> 元素u = new List<string> { };//存储唯一元素
@@ -119,7 +115,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 提取重复字符串(List<string> x)
         {
             List<string> 元素u = new List<string> { };//存储唯一元素
@@ -166,7 +161,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="x"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 合并字符串为一个串(string[] x)
         {
             string s = "";
@@ -192,7 +186,6 @@ namespace Torvaza
         /// <param name="参数"></param>
         /// <param name="text参数1"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int 分解字符串(out double[] 参数, TextBox text参数1)
         {
             int n = 0;//数组大小
@@ -246,7 +239,6 @@ namespace Torvaza
         /// <para>   x2   y2   z2  </para>
         /// <para>   x3   y3   z3  </para>
         /// <para>   x4   y4   z4  </para>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string text, out string[] 原坐标s, out int 点数)
         {
             // Text is split only on '\n'; a '\r' left by Windows line endings on inner lines is
@@ -269,7 +261,6 @@ namespace Torvaza
         //<para>   x4   y4   z4  </para>
         //<para>   x5   y5   z5  </para>
         //函数重载1；
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string text, out int 点数)
         {
             string[] 原坐标s = text.Trim().Split(new char[] { '\n' });
@@ -292,7 +283,6 @@ namespace Torvaza
         //<para>   x4   y4   z4  </para>
         //<para>   x5   y5   z5  </para>
         //函数重载2；
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string text, out int 点数, out string[] 点名)
         {
             string[] 原坐标s = text.Trim().Split(new char[] { '\n' });
@@ -312,7 +302,6 @@ namespace Torvaza
         // <para>  11892.950  5789.578  2788.219 </para>
         // <para>  10872.656  6533.878  2567.268 </para>
         // <para>  11646.156   7539.263  2742.999 </para>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 坐标文件得到二维数组(string 坐标文件名)
         {
             string 坐标文件内容;
@@ -357,7 +346,6 @@ namespace Torvaza
         /// <para>   x2   y2   z2  </para>
         /// <para>   x3   y3   z3  </para>
         /// <para>   x4   y4   z4  </para>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string text)
         {
             int 点数;
@@ -368,7 +356,6 @@ namespace Torvaza
             return pa1;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string text, out string[] 点名)
         {
             int 点数;
@@ -392,7 +379,6 @@ namespace Torvaza
         /// <para>   x2   y2   z2  </para>
         /// <para>   x3   y3   z3  </para>
         /// <para>   x4   y4   z4  </para>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string[] 原坐标s, out int 点数)
         {
             // The point count is the number of lines, so a blank line inside the text still counts
@@ -408,7 +394,6 @@ namespace Torvaza
             return outmatrix;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 多行串转换为实数数组(string[] 原坐标s, out int 点数, out string[] 点名)
         {
             点数 = 原坐标s.Length;
@@ -420,7 +405,6 @@ namespace Torvaza
             return outmatrix1;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 字符串数组To双精度数组(string[] 原坐标s)
         {
             double[,] outmatrix = new double[,] { };
@@ -444,7 +428,6 @@ namespace Torvaza
         /// <para>   点名2  x2  y2   z2</para>
         /// <para>   点名3  x3  y3   z3</para>
         /// <para>   点名4  x4  y4   z4</para>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 字符串数组To双精度数组(string[] 原坐标s,string[] 点名)
         {
 
@@ -455,7 +438,6 @@ namespace Torvaza
             return outmatrix;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double[,] 字符串数组To双精度数组(string[] 原坐标s, out string[] 点名)
         {
 
@@ -517,7 +499,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="pa1"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static List<Point3D> 数组转列表(double[,] pa1)
         {
             List<Point3D> xyz = new List<Point3D>();//坐标列表
@@ -539,7 +520,6 @@ namespace Torvaza
         #endregion
 
         #region 列表变数组
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 列表变数组(List<Point3D> xyz,
                                  ref double[] Ax, ref double[] By)
         {
@@ -564,7 +544,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="绝对路径"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 绝对路径分项(string 绝对路径)
         {
             string[] 文件详情 = new string[] { };
@@ -621,7 +600,6 @@ namespace Torvaza
         /// <param name="文件名前缀"></param>
         /// <param name="备份绝对路径"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 备份文件(string 源文件绝对路径, string 文件名前缀, string 备份绝对路径)
         {
             string 目标 = "";
@@ -659,7 +637,6 @@ namespace Torvaza
         /// <param name="文件名绝对路径"></param>
         /// <param name="文件名前缀"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 备份文件(string 文件名绝对路径, string 文件名前缀)
         {
             // Passing "" as the folder makes the backup land in the source file's own directory.

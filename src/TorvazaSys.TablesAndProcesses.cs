@@ -8,7 +8,6 @@ namespace Torvaza
 {
     public partial class TorvazaSys
    {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string[] 字符串数组去冗余并排序(string[] strs)
          {
             // Duplicates are removed and the rest sorted.
@@ -18,7 +17,6 @@ namespace Torvaza
             string[] returnRes = tmpSet.OrderBy(v => v).ToArray();
             return returnRes;
          }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DataTable 数组到表(string[,] 数组)
         {//第0行为列名，其余行为数据
             DataTable dt = new DataTable();
@@ -42,7 +40,6 @@ namespace Torvaza
             }
             return dt;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DataTable 数组到表带行号(double[,] 数组, int 小数位)
         {//仅处理2维矩阵；第0列为行号（从1开始），其余列为有效列。
             DataTable dt = new DataTable();
@@ -68,7 +65,6 @@ namespace Torvaza
             }
             return dt;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DataTable 数组到表(double[,] 数组, int 小数位)
         {
             DataTable dt = new DataTable();
@@ -89,7 +85,6 @@ namespace Torvaza
             }
             return dt;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 单空格分隔行数据(string 分隔符串, string str)
         {
             // Wraps the string in a one-element array so the in-place overload can be reused. The
@@ -99,7 +94,6 @@ namespace Torvaza
             return readText[0].ToString();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 单空格分隔行数据(string 分隔符串, string[] readText)
         {//readText:数组 分隔符串:并列分隔符串
             // Splits the separator list on commas; each part is one separator.
@@ -107,7 +101,6 @@ namespace Torvaza
             单空格分隔行数据(行类型, readText);// 行类型 数组
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 单空格分隔行数据(string[] 分隔符, string[] readText)
         {
             for (var i = 0; i < readText.Length; i++)
@@ -117,7 +110,6 @@ namespace Torvaza
                 readText[i] = readText[i].Trim(); //去首尾空格
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 单空格分隔行数据(string[] 分隔符串, string str)
         {
             string[] readText = new string[] { str };
@@ -126,7 +118,6 @@ namespace Torvaza
         }
 
         //进程相关功能：列出，启动，杀死进程
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 列出所有进程名(string 进程名称路径)
         {
             string carriageRet = "\r\n";
@@ -149,7 +140,6 @@ namespace Torvaza
             return returnTxt;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 列出更多所有进程名(string 进程名称路径)
         {
             System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcesses();
@@ -185,7 +175,6 @@ namespace Torvaza
         }
         //kill所有同名exe的进程
         //进程控制
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 杀有名进程(string 可执行进程名)
         {//Direct Single Process Killing
             System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName(可执行进程名);
@@ -196,7 +185,6 @@ namespace Torvaza
                 processes[i].Kill();
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         //保留一个杀掉
         public static void 全杀留一(string 可执行进程名)
         {
@@ -208,7 +196,6 @@ namespace Torvaza
                 processes[i].Kill();
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void 运行程序(string exe)
         {
             System.Diagnostics.Process extProc;
@@ -217,7 +204,6 @@ namespace Torvaza
             extProc.StartInfo.CreateNoWindow = true;
             extProc.Start();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 日期时间串1()
         {
             string reTxt;
@@ -226,7 +212,6 @@ namespace Torvaza
             reTxt = DateTime.Now.ToLongDateString() + DateTime.Now.ToLongTimeString().Replace(":", "-");
             return reTxt;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string 日期时间串()
         {
             string returnFileName;

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
-using System.Runtime.CompilerServices;
 using System.Web;
 using System.Windows.Forms;
 using System.Windows.Media.Media3D;
@@ -45,7 +44,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="数组"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double[] 一维字符串数组转双精度数组(string[] 数组)
         {
             return 数组.Select(sx => Convert.ToDouble(sx)).ToArray();
@@ -54,7 +52,6 @@ namespace Torvaza
         /// 条件为空或查不到时，返回空字符串。
         /// </summary>
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 通用查询(string 数据库名, string 表名, string 条件字段, string 所求字段)
         {
             string 链接 = GetConnectDatabaseString(数据库名);
@@ -85,7 +82,6 @@ namespace Torvaza
         /// <param name="数据库名"></param>
         /// <param name="表名"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DataTable 通用查询(string 数据库名, string 表名)
         {
             string 链接 = GetConnectDatabaseString(数据库名);
@@ -101,7 +97,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="数据库名"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetConnectDatabaseString(string 数据库名)
         {
             SqlConnectionStringBuilder 链接 = new SqlConnectionStringBuilder(统一约定);
@@ -112,7 +107,6 @@ namespace Torvaza
         /// <summary>
         /// 数据表首行中该列的值。
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static object DataTableFirstRow(DataTable dt, string 列名)
         {
             return dt.Rows[0][列名];
@@ -123,7 +117,6 @@ namespace Torvaza
         /// 内网时内域名/外域名 = 本机名。
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 得到唯一IP()
         {
             // In LAN mode no address is looked up and "" is returned, so system log lines then
@@ -151,7 +144,6 @@ namespace Torvaza
             return 唯一IP;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 写日志文件(string 消息)
         {
             // In LAN mode nothing is written.
@@ -167,7 +159,6 @@ namespace Torvaza
             File.AppendAllText(文件名, 消息 + "\r\n");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 写系统日志文件(string 消息)
         {
             string 路径名="";
@@ -181,7 +172,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="全路径"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 取得文件名(string 全路径)
         {
             FileInfo 文件 = new FileInfo(全路径);
@@ -194,7 +184,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="全路径"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 取得文件路径(string 全路径)
         {
             FileInfo 文件 = new FileInfo(全路径);
@@ -207,7 +196,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="全路径"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 取得文件扩展名(string 全路径)
         {
             FileInfo 文件 = new FileInfo(全路径);
@@ -220,7 +208,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="d"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool 是否BL坐标(double d){
             // A value below 360 is taken as geographic (B/L), so negative numbers also pass. This
             // is a magnitude check only, not a range check.
@@ -236,7 +223,6 @@ namespace Torvaza
         /// 考察原坐标中横坐标和纵坐标的整数位数。
         /// </summary>
         /// <param name="text原坐标"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 文本框中坐标整数位数检查与添加(TextBox text原坐标)
         {
             List<string[]> 原坐标行集;
@@ -253,7 +239,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="text原坐标"></param>
         /// <param name="原坐标行集"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 重新显示添加前缀后的坐标(TextBox text原坐标, List<string[]> 原坐标行集)
         {
             List<string> list = new List<string>();
@@ -280,7 +265,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="原坐标行集"></param>
         /// <param name="NxorEy"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 考察横坐标的整数位数(List<string[]> 原坐标行集, int NxorEy)
         {
             frm数据输入 InputForm = new frm数据输入();
@@ -311,7 +295,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="原坐标行集"></param>
         /// <param name="NxorEy"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 考察纵坐标的整数位数(List<string[]> 原坐标行集, int NxorEy)
         {
 
@@ -337,7 +320,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="原坐标行集"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string[]> 添加Nx或Ey前缀(List<string[]> 原坐标行集, int 最大Nx整数位数, string 前缀整数, int NxorEy)
         {
             string 完整;
@@ -374,7 +356,6 @@ namespace Torvaza
             }
             return 原坐标行集;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int 添加带号或整数前缀(TextBox text原坐标, List<string[]> 原坐标行集)
         {
             string 带号;
@@ -409,7 +390,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="原坐标行集"></param>
         /// <returns>整数位数的最大值</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int 整数位数最大值(List<string[]> 原坐标行集, int NorE)
         {
             // Returns 0 for null or empty input, so callers see 0 digits, not an exception.
@@ -437,7 +417,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="原坐标行集"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool 检查横坐标带号及8位情况(List<string[]> 原坐标行集)
         {
             if (原坐标行集 == null || 原坐标行集.Count == 0)
@@ -478,7 +457,6 @@ namespace Torvaza
         /// </summary>
         /// <param name="text原坐标"></param>
         /// <param name="带号"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 添加带号(TextBox text原坐标, string 带号)
         {
             List<string[]> 原坐标行集;
@@ -497,7 +475,6 @@ namespace Torvaza
         /// <param name="原坐标行集"></param>
         /// <param name="带号"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> 添加带号(List<string[]> 原坐标行集, string 带号)
         {
             string nx;
