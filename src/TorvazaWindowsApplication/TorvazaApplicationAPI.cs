@@ -4,7 +4,6 @@ namespace Torvaza.TorvazaWindowsApplication
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using System.Runtime.Versioning;
-    using System.Runtime.CompilerServices;
     using System.Resources;
 
     using System.Security.Cryptography;
@@ -26,7 +25,6 @@ namespace Torvaza.TorvazaWindowsApplication
         [DllImport("USER32", EntryPoint = "ClipCursor", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int ClipCursor([MarshalAs(UnmanagedType.Struct)] ref object lpRect);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DisableX(System.Windows.Forms.Form Frm)
         {
             IntPtr hWnd = Frm.Handle;
@@ -47,7 +45,6 @@ namespace Torvaza.TorvazaWindowsApplication
         [DllImport("USER32", EntryPoint = "DrawMenuBar", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int DrawMenuBar(int hWnd);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetDisplayDpi(ref int DpiX, ref int DpiY)
         {
             // A device context for window 0 covers the whole screen.
@@ -73,14 +70,12 @@ namespace Torvaza.TorvazaWindowsApplication
 
         [DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int HtmlHelpA(int hwndCaller, string pszFile, int uCommand, int dwData);
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void OpenCHM(Control con, string chmHelp)
         {
             // Command 0 displays a topic; with dwData 0 the help file opens at its default page.
             HtmlHelpA(con.Handle.ToInt32(), chmHelp, 0, 0);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void OpenURL(System.Windows.Forms.Control con, string url)
         {
 

@@ -1,6 +1,5 @@
 namespace Torvaza.TorvazaWindowsApplication {
     using System;
-    using System.Runtime.CompilerServices;
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.CompilerServices;
     using System.Windows.Forms;
@@ -12,7 +11,6 @@ namespace Torvaza.TorvazaWindowsApplication {
     public static class TorvazaConst {
         
         public static float DpiToDpmmX {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 int dpiX = 0;
                 int dpiY = 0;
@@ -22,7 +20,6 @@ namespace Torvaza.TorvazaWindowsApplication {
         }
         
         public static float DpiToDpmmY {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 int dpiX = 0;
                 int dpiY = 0;
@@ -32,7 +29,6 @@ namespace Torvaza.TorvazaWindowsApplication {
         }
         
         public static float DpmmX {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 int dpiX = 0;
                 int dpiY = 0;
@@ -42,7 +38,6 @@ namespace Torvaza.TorvazaWindowsApplication {
         }
         
         public static float DpmmY {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 int dpiX = 0;
                 int dpiY = 0;
@@ -51,7 +46,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             }
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime MonthEndDate() {
             DateTime today = DateAndTime.Today;
             // DateSerial rolls a day of 0 back to the last day of the previous month, so month+1
@@ -60,7 +54,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return DateAndTime.DateSerial(DateAndTime.Year(today), DateAndTime.Month(today) + 1, 0);
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MonthFirstDate() {
             DateTime today = DateAndTime.Today;
             // Conversion.Str puts a leading space before non-negative numbers, so Trim is needed
@@ -68,7 +61,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return Conversion.Str(DateAndTime.Year(today)).Trim() + "<year-month separator>" + Conversion.Str(DateAndTime.Month(today)).Trim() + "<first-day suffix>";
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime MonthEndDate1(string Date1) {
             DateTime date = DateTime.Parse(Date1);
             // Same day-zero rollover as MonthEndDate, applied to the parsed date; a string
@@ -76,18 +68,15 @@ namespace Torvaza.TorvazaWindowsApplication {
             return DateAndTime.DateSerial(DateAndTime.Year(date), DateAndTime.Month(date) + 1, 0);
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MonthFirstDate1(string Date1) {
             DateTime date = DateTime.Parse(Date1);
             return Conversion.Str(DateAndTime.Year(date)).Trim() + "<year-month separator>" + Conversion.Str(DateAndTime.Month(date)).Trim() + "<first-day suffix>";
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int SelectColor() {
             return Information.RGB(128, 223, 186);
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool CheckSingleInstance() {
             Process process = Process.GetCurrentProcess();
             string processName = process.ProcessName;
@@ -111,7 +100,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return true;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsAnotherInstanceRunning() {
             // Any other process with the same name counts, even an unrelated program that shares
             // the executable name.
@@ -126,7 +114,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return false;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AutoExe(string LdREGRoot, string exeFileName, bool isAutoExe) {
             WshShell shell = new WshShellClass();
             object value = "";
@@ -151,7 +138,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             }
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Form 独立窗体(string windowsTitle, string txtboxContent, int 宽度, int 高度) {
             Form form = new Form();
             TextBox box = new TextBox();
@@ -173,7 +159,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return form;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 得到文本框字符串(string 文本框标题, int 宽度, int 高度) {
             Form form = new Form();
             TextBox box = new TextBox();
@@ -193,7 +178,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return box.Text;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void MessageTextBox(string windowsTitle, string txtboxContent) {
             Form form = new Form();
             TextBox box = new TextBox();
@@ -212,7 +196,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             form.ShowDialog();
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string 输入数据框(string 提示) {
             Form form = new Form();
             TextBox box = new TextBox();
@@ -245,7 +228,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return box.Text;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string SelectFontName() {
             string str = "";
             FontFamily[] families = FontFamily.Families;
@@ -258,7 +240,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             return str;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SaveAsBitmap(Control control, string fileName) {
             Bitmap image = new Bitmap(control.Width, control.Height);
             control.DrawToBitmap(image, new Rectangle(0, 0, control.Width, control.Height));
@@ -268,7 +249,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             image.Dispose();
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SaveAsScaledBitmap(Control control, string fileName, double scale) {
             using (Graphics graphics = control.CreateGraphics()) {
                 using (Bitmap bitmap = new Bitmap(control.Width, control.Height)) {
@@ -288,7 +268,6 @@ namespace Torvaza.TorvazaWindowsApplication {
             }
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void 打开网页(string strUrl) {
             Process process = new Process();
             process.StartInfo.FileName = "<browser program>";
