@@ -30,12 +30,12 @@ namespace Torvaza.TorvazaWindowsApplication
             IntPtr hWnd = Frm.Handle;
             // Passing 0 for bRevert returns the window's own modifiable copy of the system menu
             // rather than resetting it to the default.
-            int num2 = GetSystemMenu(hWnd.ToInt32(), 0);
-            int MenuItemCount = GetMenuItemCount(num2);
+            int hMenu = GetSystemMenu(hWnd.ToInt32(), 0);
+            int MenuItemCount = GetMenuItemCount(hMenu);
             // Positions are zero-based under MF_BYPOSITION, so with 7 items this removes position
             // 6, the last entry, which on a standard system menu is Close; removing it also greys
             // the title-bar X.
-            RemoveMenu(num2, MenuItemCount - 1, MF_BYPOSITION | MF_DISABLED);
+            RemoveMenu(hMenu, MenuItemCount - 1, MF_BYPOSITION | MF_DISABLED);
             hWnd = Frm.Handle;
             // The title bar is not repainted until DrawMenuBar is called, so the X would look
             // enabled until the next redraw.
