@@ -125,20 +125,20 @@ namespace Torvaza
             // one.
             difference = 全部坐标列表.Except(去除坐标列表);
 
-            foreach (TorvazaSurveyingAndMaping.Point varForEachVar in difference)
+            foreach (TorvazaSurveyingAndMaping.Point 保留点 in difference)
             {
-                File.AppendAllText(s1, varForEachVar.点名 + "," + varForEachVar.x.ToString() + "," + varForEachVar.y.ToString() + "," + varForEachVar.h.ToString() + "\r\n");
+                File.AppendAllText(s1, 保留点.点名 + "," + 保留点.x.ToString() + "," + 保留点.y.ToString() + "," + 保留点.h.ToString() + "\r\n");
             }
 
-            foreach (TorvazaSurveyingAndMaping.Point varForEachVar2 in 去除坐标列表)
+            foreach (TorvazaSurveyingAndMaping.Point 去除点 in 去除坐标列表)
             {
-                if (varForEachVar2.点名 == "")
+                if (去除点.点名 == "")
                 {
                     File.AppendAllText(s2, "\r\n");
                 }
                 else
                 {
-                    File.AppendAllText(s2, varForEachVar2.点名 + "," + varForEachVar2.x.ToString() + "," + varForEachVar2.y.ToString() + "," + varForEachVar2.h.ToString() + "\r\n");
+                    File.AppendAllText(s2, 去除点.点名 + "," + 去除点.x.ToString() + "," + 去除点.y.ToString() + "," + 去除点.h.ToString() + "\r\n");
                 }
             }
 
