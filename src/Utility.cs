@@ -26,8 +26,7 @@ namespace Torvaza {
             }
             // With iteration 3, x is 1073741824, so "2147483648" gives 2.00. Midpoints round away
             // from zero.
-            decimal d = Math.Round(Convert.ToDecimal(b) / Convert.ToDecimal(x), 2, MidpointRounding.AwayFromZero);
-            return d;
+            return Math.Round(Convert.ToDecimal(b) / Convert.ToDecimal(x), 2, MidpointRounding.AwayFromZero);
 
         }
     }

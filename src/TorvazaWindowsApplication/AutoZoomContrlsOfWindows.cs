@@ -78,7 +78,7 @@ namespace Torvaza.TorvazaWindowsApplication
                 // The Tag holds "Width:Height:Left:Top:FontSize". The resize code splits on ':'
                 // and reads indexes 0 to 4 in this order, so both sides must change together. This
                 // overwrites any Tag the control already had.
-                string strTag = (string)(cons.Width.ToString() + ":" + cons.Height.ToString() + ":" + cons.Left.ToString() + ":" + cons.Top.ToString() + ":" + cons.Font.Size.ToString());
+                string strTag = cons.Width.ToString() + ":" + cons.Height.ToString() + ":" + cons.Left.ToString() + ":" + cons.Top.ToString() + ":" + cons.Font.Size.ToString();
                 cons.Tag = strTag;
                 // With surface-layer mode on, only direct children get a Tag, and the resize code
                 // likewise does not descend. Both checks must use the same flag, or nested
