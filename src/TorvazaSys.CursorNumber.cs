@@ -11,7 +11,7 @@ namespace Torvaza
 string text = 从光标处提取数字(txCode.Text, laCursorPosition.Text);
 if (string.IsNullOrEmpty(text) || !double.TryParse(text, out double d))
 {
-    AA_StatusMsg消息内容("没能找到数字或数字格式不对.");
+    显示状态消息("没能找到数字或数字格式不对.");
 }
 else
 {
@@ -69,7 +69,7 @@ else
 		/// <summary>
 		/// 显示状态消息。
 		/// </summary>
-		private void AA_StatusMsg消息内容(string 消息内容)
+		private void 显示状态消息(string 消息内容)
 		{
 			System.Windows.Forms.MessageBox.Show(消息内容);
 		}
