@@ -4,7 +4,6 @@ namespace Torvaza.TorvazaWindowsApplication
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using System.Runtime.Versioning;
-    using System.Runtime.CompilerServices;
     using System.Resources;
 
     using System.Security.Cryptography;
@@ -26,18 +25,17 @@ namespace Torvaza.TorvazaWindowsApplication
         [DllImport("USER32", EntryPoint = "ClipCursor", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int ClipCursor([MarshalAs(UnmanagedType.Struct)] ref object lpRect);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DisableX(System.Windows.Forms.Form Frm)
         {
             IntPtr hWnd = Frm.Handle;
             // Passing 0 for bRevert returns the window's own modifiable copy of the system menu
             // rather than resetting it to the default.
-            int num2 = GetSystemMenu(hWnd.ToInt32(), 0);
-            int MenuItemCount = GetMenuItemCount(num2);
+            int hMenu = GetSystemMenu(hWnd.ToInt32(), 0);
+            int MenuItemCount = GetMenuItemCount(hMenu);
             // Positions are zero-based under MF_BYPOSITION, so with 7 items this removes position
             // 6, the last entry, which on a standard system menu is Close; removing it also greys
             // the title-bar X.
-            RemoveMenu(num2, MenuItemCount - 1, MF_BYPOSITION | MF_DISABLED);
+            RemoveMenu(hMenu, MenuItemCount - 1, MF_BYPOSITION | MF_DISABLED);
             hWnd = Frm.Handle;
             // The title bar is not repainted until DrawMenuBar is called, so the X would look
             // enabled until the next redraw.
@@ -47,7 +45,6 @@ namespace Torvaza.TorvazaWindowsApplication
         [DllImport("USER32", EntryPoint = "DrawMenuBar", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int DrawMenuBar(int hWnd);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetDisplayDpi(ref int DpiX, ref int DpiY)
         {
             // A device context for window 0 covers the whole screen.
@@ -73,14 +70,12 @@ namespace Torvaza.TorvazaWindowsApplication
 
         [DllImport("hhctrl.ocx", EntryPoint = "HtmlHelpA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int HtmlHelpA(int hwndCaller, string pszFile, int uCommand, int dwData);
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void OpenCHM(Control con, string chmHelp)
         {
             // Command 0 displays a topic; with dwData 0 the help file opens at its default page.
             HtmlHelpA(con.Handle.ToInt32(), chmHelp, 0, 0);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void OpenURL(System.Windows.Forms.Control con, string url)
         {
 
