@@ -16,21 +16,21 @@ namespace Torvaza.OtherSqlHelper
             DataTable dt = null;
             using (SqlConnection con = new SqlConnection(constr))
             {
-                using (SqlDataAdapter cmd = new SqlDataAdapter(sql, con))
+                using (SqlDataAdapter adapter = new SqlDataAdapter(sql, con))
                 {
                     // A SqlParameter can belong to only one command's collection. Passing the same
                     // instances to another call makes AddRange throw.
-                    cmd.SelectCommand.Parameters.AddRange(param);
+                    adapter.SelectCommand.Parameters.AddRange(param);
                     // Fill opens and closes the connection itself, so no explicit Open is needed
                     // here.
-                    cmd.Fill(dt = new DataTable());
+                    adapter.Fill(dt = new DataTable());
                 }
             }
             return dt;
         }
         public static object ExecuteScalar(string sql, params SqlParameter[] param)
         {
-            object dt = null;
+            object result = null;
             using (SqlConnection con = new SqlConnection(constr))
             {
                 using (SqlCommand cmd = new SqlCommand(sql, con))
@@ -39,15 +39,15 @@ namespace Torvaza.OtherSqlHelper
                     con.Open();
                     // This returns null when no row comes back, and DBNull.Value when the first
                     // column is NULL.
-                    dt = cmd.ExecuteScalar();
+                    result = cmd.ExecuteScalar();
                 }
             }
-            return dt;
+            return result;
         }
 
         public static SqlDataReader ExecuteReader(string sql, params SqlParameter[] param)
         {
-            SqlDataReader returnWrite = null;
+            SqlDataReader reader = null;
             SqlConnection con = new SqlConnection(constr);
             try
             {
@@ -58,7 +58,7 @@ namespace Torvaza.OtherSqlHelper
                     // CloseConnection hands the connection to the reader. The caller must dispose
                     // the reader or the connection stays open. Disposing the command does not
                     // close the reader.
-                    returnWrite = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                    reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
             }
             catch
@@ -68,7 +68,7 @@ namespace Torvaza.OtherSqlHelper
                 con.Dispose();
                 throw;
             }
-            return returnWrite;
+            return reader;
         }
         public static int ExecuteNonQuery(string sql, params SqlParameter[] param)
         {
