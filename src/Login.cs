@@ -35,10 +35,9 @@ namespace Torvaza
         public static string ConnectionString(string serverPathAndName, string dbName)
         {
             var text = "Provider = SQLOLEDB.1;Password=" + EncryptString.lansavikBase64("YOUR_SA_PASSWORD");
-            var text2 = text;
             // Server and database names are inserted as-is; a ';' inside either would start a new
             // keyword.
-            return text2 + "; Data Source = " + serverPathAndName + ";User ID = sa;Initial Catalog = " + dbName + "";
+            return text + "; Data Source = " + serverPathAndName + ";User ID = sa;Initial Catalog = " + dbName + "";
         }
 
         /// <summary>
