@@ -218,7 +218,7 @@ namespace Torvaza
                     tn1.SelectedImageIndex = 4;
                 }
 
-                rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(strTables));
+                rs = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(strTables));
 
                 TreeNode tn2;
                 for (int n = 0; n < rs.Fields.Count; n++)
@@ -289,13 +289,13 @@ namespace Torvaza
             strTables = "";
             fieldName = "";
 
-            rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
+            rs = ldadodbap.GetADORecordset(cn, "select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
             if (rs.RecordCount > 0)
             {
                 rs.MoveFirst();
                 while (!rs.EOF)
                 {
-                    rsFields = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
+                    rsFields = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
                     strTables = rs.Fields["TableName"].Value.ToString().Trim();
 
                     TreeNode tntable;
@@ -596,7 +596,7 @@ namespace Torvaza
             Int32 i;
             tableName = tableName.Trim();
             s = "";
-            rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(tableName));
+            rs = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(tableName));
             i = 0;
             while (i < rs.Fields.Count)
             {
