@@ -461,11 +461,11 @@ namespace Torvaza
         public void SaveTableAndFieldsNameToReg_1(string tableName, string filedsName)
         {
             //明码写入注册表中
-            object key = filedsName;
+            object value = filedsName;
 
-            object nullvalue = "";
+            object valueType = "";
 
-            reg.RegWrite(LdREGRoot + "SelectedFields\\" + tableName, ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + tableName, ref value, ref valueType);
         }
         public void GetTableNameFieldNamesFromRegToList_1()
         {
@@ -506,14 +506,14 @@ namespace Torvaza
         /// </summary>
         public void SaveTableAndFieldsNameToReg(string tableName, string filedsName)
         {
-            object key;
-            object nullvalue;
+            object value;
+            object valueType;
             byte[] bs = System.Text.Encoding.UTF8.GetBytes(filedsName);
-            key = Convert.ToBase64String(bs);
+            value = Convert.ToBase64String(bs);
 
-            nullvalue = "";
+            valueType = "";
             bs = System.Text.Encoding.UTF8.GetBytes(tableName);
-            reg.RegWrite(LdREGRoot + "SelectedFields\\" + Convert.ToBase64String(bs), ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + Convert.ToBase64String(bs), ref value, ref valueType);
         }
         public void GetTableNameFieldNamesFromRegToList()
         {
