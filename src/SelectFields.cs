@@ -381,7 +381,7 @@ namespace Torvaza
             }
             
             IEnumerator myEnum = d.Parent.Nodes.GetEnumerator();
-            Boolean blefi;
+            Boolean hasChildren;
             while (myEnum.MoveNext())
             {
                 TreeNode dChild = (TreeNode)myEnum.Current;
@@ -390,8 +390,8 @@ namespace Torvaza
                     c += 1;
                 }
 
-                blefi = dChild.Nodes.Count > 0;
-                if (blefi)
+                hasChildren = dChild.Nodes.Count > 0;
+                if (hasChildren)
                 {
                     c += SubNodesRecursionSelectedNumber(dChild.Nodes[0]);
                 }
