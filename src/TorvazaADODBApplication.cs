@@ -120,8 +120,8 @@ namespace Torvaza
             }
             catch (Exception ex)
             {
-                    string TypeOfDialog = $"win 注册表体系！本软件管理员可以录入服务器ip ,用户名, 数据库 用户密码以 便用于此软件！ \r\n 异常信息：{ex.ToString()}";
-                    System.Windows.Forms.MessageBox.Show(TypeOfDialog, "异常信息");
+                    string message = $"win 注册表体系！本软件管理员可以录入服务器ip ,用户名, 数据库 用户密码以 便用于此软件！ \r\n 异常信息：{ex.ToString()}";
+                    System.Windows.Forms.MessageBox.Show(message, "异常信息");
             }
         }
 
@@ -287,18 +287,18 @@ namespace Torvaza
         public string KeyWordsFromDB(ADODB.Connection cn, string tableName)
         {
             string RetS;
-            string[] Rs, RsStr;
+            string[] tableKeys, parts;
             int I;
-            string strCondition;
-            Rs = GetDBAllKeys(cn);
+            string entry;
+            tableKeys = GetDBAllKeys(cn);
             I = 0;
-            while (I < Rs.Length)
+            while (I < tableKeys.Length)
             {
-                strCondition = Rs[I];
-                RsStr = strCondition.Split('|');
-                if (RsStr[0] == tableName)
+                entry = tableKeys[I];
+                parts = entry.Split('|');
+                if (parts[0] == tableName)
                 {
-                    RetS = RsStr[1];
+                    RetS = parts[1];
                     return RetS;
                 }
 
@@ -311,16 +311,16 @@ namespace Torvaza
         public System.Collections.Generic.List<object> SolveConverges(string strSQL, ADODB.Connection cn)
         {
             ADODB.Recordset Rs = new ADODB.Recordset();
-            System.Collections.Generic.List<object> Re1 = new System.Collections.Generic.List<object>();
+            System.Collections.Generic.List<object> values = new System.Collections.Generic.List<object>();
             Rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, 0);
             int iCount = 0;
             while (iCount < Rs.Fields.Count)
             {
-                Re1.Add(Rs.Fields[iCount].Value);
+                values.Add(Rs.Fields[iCount].Value);
                 iCount = iCount + 1;
             }
 
-            return Re1;
+            return values;
         }
 
         public ADODB.Recordset GetADORecordset(string strSQL)
@@ -440,17 +440,17 @@ namespace Torvaza
         }
         DialogResult AskAttachDatabase()
         {
-            DialogResult Tconnect;
-            string StrackNames;
-            var BB = new ADODB.Recordset();
-            Tconnect = MessageBox.Show("数据库库文件已经被使用,您希望为程序建立共享数据么（一般采用在共享服务器上使用数据库的方式）\r\n选‘是’  软件将连接数据库重新试用 \r\n选‘否 ’程序将尝试创建新数据库文件 如果服务器正在作为不同服务使用请协商暂时选择否\r\n点‘取消’ 本软件将重启!", "附加数据库提示", MessageBoxButtons.YesNo);
-            if (Tconnect == DialogResult.Yes)
+            DialogResult answer;
+            string strSQL;
+            var rs = new ADODB.Recordset();
+            answer = MessageBox.Show("数据库库文件已经被使用,您希望为程序建立共享数据么（一般采用在共享服务器上使用数据库的方式）\r\n选‘是’  软件将连接数据库重新试用 \r\n选‘否 ’程序将尝试创建新数据库文件 如果服务器正在作为不同服务使用请协商暂时选择否\r\n点‘取消’ 本软件将重启!", "附加数据库提示", MessageBoxButtons.YesNo);
+            if (answer == DialogResult.Yes)
             {
                 cn = ADOConnnectionMDF(ServerIPOrName, "master", UserName, UserPassword);
-                StrackNames = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
+                strSQL = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
                 if (cn != null)
                 {
-                    BB.Open(StrackNames, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
+                    rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
                 }
                 reg.RegDelete(LdREGRoot + "\\");
                 if (cn != null)
@@ -458,11 +458,11 @@ namespace Torvaza
                     cn.Close();
                 }
             }
-            else if (Tconnect == DialogResult.No)
+            else if (answer == DialogResult.No)
             {
                 MessageBox.Show("数据库库文件附加成功,请重启本化妆品管理软件!", "附加数据库提示", MessageBoxButtons.OK);
             }
-            return Tconnect;
+            return answer;
         }
         bool TryConnectDatabase()
         {
