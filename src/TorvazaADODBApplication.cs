@@ -195,13 +195,11 @@ namespace Torvaza
 
         public ADODB.Connection ADOConnnectionMDB(string mdbPath)
         {
-            ADODB.Connection ReturnArg;
             ADODB.Connection connection = new ADODB.Connection();
             string sqlCon = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Password=;Data Source= " + mdbPath + "; Mode=Share Deny None";
             connection.CursorLocation = ADODB.CursorLocationEnum.adUseClient;
             connection.Open(sqlCon,"","",0);
-            ReturnArg = connection;
-            return ReturnArg;
+            return connection;
         }
 
         public ADODB.Connection ADOConnnectionMDF(string serverIPorName, string DatabaseName, string UserName, string userPassword)
@@ -326,32 +324,27 @@ namespace Torvaza
         public ADODB.Recordset GetADORecordset(string strSQL)
         {
             ADODB.Recordset Rs = null;
-            ADODB.Recordset ReturnArg;
             if (Rs == null)
             {
                 Rs = new ADODB.Recordset();
                 Rs.Open(strSQL, this.cn, ADODB.CursorTypeEnum.adOpenStatic,ADODB.LockTypeEnum.adLockOptimistic,-1);
             }
-            ReturnArg = Rs;
-            return ReturnArg;
+            return Rs;
         }
 
         public ADODB.Recordset GetADORecordset(ADODB.Connection cn, string strSQL)
         {
             ADODB.Recordset Rs = null;
-            ADODB.Recordset ReturnArg;
             if (Rs == null)
             {
                 Rs = new ADODB.Recordset();
                 Rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
             }
-            ReturnArg = Rs;
-            return ReturnArg;
+            return Rs;
         }
 
         public string GetTableKeyWord1(ADODB.Connection cn, string tableName)
         {
-            string FinalRet;
             ADODB.Recordset RsType = null;
             ADODB.Recordset RsTableKeyWords = null;
             string RetKeyWord;
@@ -367,13 +360,11 @@ namespace Torvaza
             }
             RetKeyWord = RsType.Fields[2].Value.ToString();
 
-            FinalRet = RetKeyWord;
-            return FinalRet;
+            return RetKeyWord;
         }
 
         public string NamesOfDBTablesAndFields(ADODB.Connection cn)
         {
-            string FinalRet;
             int I;
             string SQL;
             ADODB.Recordset RsType, RsTmp;
@@ -402,8 +393,7 @@ namespace Torvaza
             }
             RsType.Close();
 
-            FinalRet = RetS;
-            return FinalRet;
+            return RetS;
         }
 
         public int ConnectDB()
@@ -536,23 +526,21 @@ namespace Torvaza
         public static DataSet ADORstToDataSet(ADODB.Recordset rst)
         {
             System.Data.OleDb.OleDbDataAdapter OleDbDataAp;
-            System.Data.DataSet dd, RetD;
+            System.Data.DataSet dd;
             OleDbDataAp = new System.Data.OleDb.OleDbDataAdapter();
             dd = new System.Data.DataSet();
             OleDbDataAp.Fill(dd, rst, "table1");
-            RetD = dd;
-            return RetD;
+            return dd;
         }
 
         public static System.Data.DataTable ADORstToDataTable(ADODB.Recordset rst)
         {
             System.Data.OleDb.OleDbDataAdapter OleDbDataAp;
-            System.Data.DataTable dd, RetD;
+            System.Data.DataTable dd;
             OleDbDataAp = new System.Data.OleDb.OleDbDataAdapter();
             dd = new System.Data.DataTable();
             OleDbDataAp.Fill(dd, rst);
-            RetD = dd;
-            return RetD;
+            return dd;
         }
 
         public static string 取得表字段名串(string 服务器名, string 数据库名, string 用户名, string 密码, string 表名)
@@ -561,7 +549,6 @@ namespace Torvaza
             string s;
             string sql;
             ADODB.Recordset fs = null;
-            string RetS;
             db = new TorvazaDataBaseApplication();
             s = "";
             sql = "SELECT c.name\r\n                               FROM     sysindexes AS A INNER JOIN\r\n                                         sysindexkeys AS B ON A.indid = B.indid AND A.id = B.id INNER JOIN\r\n                                         syscolumns AS C ON A.id = C.id AND B.colid = C.colid AND B.colorder = C.colorder\r\n                                  WHERE  (A.id = object_id(N'{0}')) AND (objectproperty(A.id, N'IsUserTable') = 1) AND (A.status&16)<>0\r\n                                  order by  c.colorder";
@@ -577,8 +564,7 @@ namespace Torvaza
                 }
             }
 
-            RetS = s;
-            return RetS;
+            return s;
         }
 
         public static string 取得库表名串(string 服务器名, string 数据库名, string 用户名, string 密码)
@@ -608,48 +594,42 @@ namespace Torvaza
         {
             string s;
             char[] delim;
-            string[] aa, RetA;
+            string[] aa;
             s = 取得库表名串(服务器名, 数据库名, 用户名, 密码);
             delim = new char[] { ',' };
             aa = s.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-            RetA = aa;
-            
-            return RetA;
+            return aa;
         }
         public System.Data.DataTable GetDataTable(string sql, string 服务器名, string 数据库名)
         {
             string 连接串;
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             连接串 = "Data Source={0};Initial Catalog={1};Integrated Security=True;MultipleActiveResultSets=True";
             连接串 = string.Format(连接串, 服务器名, 数据库名);
             dtbl = GetDataTable(sql, 连接串);
 
-            RetT = dtbl;
-            
-            return RetT;
+            return dtbl;
         }
         public System.Data.DataTable GetDataTable(string sql, string 连接串)
         {
             SqlConnection sqlCon;
             System.Data.SqlClient.SqlDataAdapter sqlAda;
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             sqlCon = new System.Data.SqlClient.SqlConnection(连接串);
             sqlAda = new System.Data.SqlClient.SqlDataAdapter(sql, sqlCon);
             dtbl = new System.Data.DataTable();
             FillDataTable(sqlAda, dtbl);
 
-            RetT = dtbl;
-            return RetT;
+            return dtbl;
         }
 
         public System.Data.DataTable DataGridView显示查询结果(string sql, string 服务器名, string 数据库名, System.Windows.Forms.DataGridView dGv)
         {
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             dtbl = GetDataTable(sql, 服务器名, 数据库名);
             SetDataSource(dGv, dtbl);
 
-            RetT = dtbl;
-            return RetT;
+            return dtbl;
         }
 
         internal static bool CheckDatabaseExistsAt(object dataBase, object serverName, object databaseName, int row)
