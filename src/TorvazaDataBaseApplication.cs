@@ -106,9 +106,9 @@ namespace Torvaza
         /// </summary>
         public void SQLScriptSaveToFile(string serverName, string userName, string userPassword, string dbName, string sqlScriptFilePath)
         {
-            SQLDMO.SQLServer Mylocalhostname = new SQLDMO.SQLServerClass();
-            Mylocalhostname.Connect(serverName, userName, userPassword);
-            SQLDMO.Databases myDB = (SQLDMO.Databases)Mylocalhostname.Databases;
+            SQLDMO.SQLServer server = new SQLDMO.SQLServerClass();
+            server.Connect(serverName, userName, userPassword);
+            SQLDMO.Databases myDB = server.Databases;
 
             SQLDMO.Database db = new SQLDMO.DatabaseClass();
             // Item throws when the database is not on the server. Nothing here catches that, so it
@@ -438,9 +438,9 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         {
             try
             {
-                SQLDMO.SQLServer Mylocalhostname = new SQLDMO.SQLServerClass();
-                Mylocalhostname.Connect(serverName, userName, userPassword);
-                SQLDMO.Databases myDB = (SQLDMO.Databases)Mylocalhostname.Databases;
+                SQLDMO.SQLServer server = new SQLDMO.SQLServerClass();
+                server.Connect(serverName, userName, userPassword);
+                SQLDMO.Databases myDB = server.Databases;
 
                 SQLDMO.Database db = new SQLDMO.DatabaseClass();
                 // Item throws for an unknown database, and the catch turns that into false. The
@@ -593,9 +593,9 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         {
             try
             {
-                SQLDMO.SQLServer Mylocalhostname = new SQLDMO.SQLServerClass();
-                Mylocalhostname.Connect(serverName, userName, userPassword);
-                SQLDMO.Databases myDB = (SQLDMO.Databases)Mylocalhostname.Databases;
+                SQLDMO.SQLServer server = new SQLDMO.SQLServerClass();
+                server.Connect(serverName, userName, userPassword);
+                SQLDMO.Databases myDB = server.Databases;
                 SQLDMO.Database db = new SQLDMO.DatabaseClass();
                 db = (SQLDMO.Database)myDB.Item(dbName, userName); //数据库名称，和用戶名，默认dbo
                 string strFieldsSQL;
@@ -637,9 +637,9 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         {
             try
             {
-                SQLDMO.SQLServer Mylocalhostname = new SQLDMO.SQLServerClass();
-                Mylocalhostname.Connect(serverName, userName, userPassword);
-                SQLDMO.Databases myDB = (SQLDMO.Databases)Mylocalhostname.Databases;
+                SQLDMO.SQLServer server = new SQLDMO.SQLServerClass();
+                server.Connect(serverName, userName, userPassword);
+                SQLDMO.Databases myDB = server.Databases;
                 SQLDMO.Database db = new SQLDMO.DatabaseClass();
                 db = (SQLDMO.Database)myDB.Item(dbName, userName); //数据库名称，和用戶名，默认dbo
                 string strFieldsSQL;
@@ -718,9 +718,9 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         {
             try
             {
-                SQLDMO.SQLServer Mylocalhostname = new SQLDMO.SQLServerClass();
-                Mylocalhostname.Connect(serverName, userName, userPassword);
-                SQLDMO.Databases myDB = (SQLDMO.Databases)Mylocalhostname.Databases;
+                SQLDMO.SQLServer server = new SQLDMO.SQLServerClass();
+                server.Connect(serverName, userName, userPassword);
+                SQLDMO.Databases myDB = server.Databases;
                 SQLDMO.Database db = new SQLDMO.DatabaseClass();
                 db = (SQLDMO.Database)myDB.Item(dbName, userName); //数据库名称，和用戶名，默认dbo
                 string strDeleteRecorder;
