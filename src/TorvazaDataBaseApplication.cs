@@ -119,7 +119,7 @@ namespace Torvaza
             // A USE batch is appended so the table scripts that follow run in the new database.
             strSQL = strSQL + "\r\nUSE " + QuoteIdentifier(dbName) + "\r\nGO\r\n";
 
-            System.Collections.IEnumerator ienumerator = (System.Collections.IEnumerator)db.Tables.GetEnumerator();
+            System.Collections.IEnumerator ienumerator = db.Tables.GetEnumerator();
             while (ienumerator.MoveNext())
             {
                 SQLDMO.Table msTables;
@@ -604,7 +604,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 // each ending with a comma.
                 strFieldsSQL = "\n";
 
-                System.Collections.IEnumerator ienumerator = (System.Collections.IEnumerator)db.Tables.GetEnumerator();
+                System.Collections.IEnumerator ienumerator = db.Tables.GetEnumerator();
                 while (ienumerator.MoveNext())
                 {
                     SQLDMO.Table msTables;
@@ -613,7 +613,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                     strFieldsSQL = strFieldsSQL + "\n";
                     strFieldsSQL = strFieldsSQL + "【" + msTables.Name + "】";
 
-                    System.Collections.IEnumerator ienumerator2 = (System.Collections.IEnumerator)msTables.Columns.GetEnumerator();
+                    System.Collections.IEnumerator ienumerator2 = msTables.Columns.GetEnumerator();
                     while (ienumerator2.MoveNext())
                     { //列名
                         SQLDMO.Column myColumn;
@@ -645,7 +645,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 string strFieldsSQL;
                 string sfd = "";
                 strFieldsSQL = "\n";
-                System.Collections.IEnumerator ienumerator = (System.Collections.IEnumerator)db.Tables.GetEnumerator();
+                System.Collections.IEnumerator ienumerator = db.Tables.GetEnumerator();
                 while (ienumerator.MoveNext())
                 {
                     SQLDMO.Table msTables;
@@ -662,7 +662,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                         strFieldsSQL = strFieldsSQL + "\n";
                         strFieldsSQL = strFieldsSQL + "【" + msTables.Name + "】";
 
-                        System.Collections.IEnumerator ienumerator2 = (System.Collections.IEnumerator)msTables.Columns.GetEnumerator();
+                        System.Collections.IEnumerator ienumerator2 = msTables.Columns.GetEnumerator();
                         while (ienumerator2.MoveNext())
                         { //列名
                             SQLDMO.Column myColumn;
@@ -727,7 +727,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 string strconn;
                 strconn = "";
                 strDeleteRecorder = "";
-                System.Collections.IEnumerator ienumerator = (System.Collections.IEnumerator)db.Tables.GetEnumerator();
+                System.Collections.IEnumerator ienumerator = db.Tables.GetEnumerator();
                 while (ienumerator.MoveNext())
                 {
                     SQLDMO.Table msTables;
