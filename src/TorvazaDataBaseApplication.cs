@@ -982,15 +982,15 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         public void FieldFillComboBox(string serverIPorName, string DBName, string tabelName, string fieldName, ComboBox comboBox)//依据表名和字段名填充ComboBox
         {
             String strSQL;
-            DataTable myQJ;
+            DataTable myTable;
             // The table and field names are inserted as given; only values elsewhere are quoted.
             // The first column of each row is added as the item.
             strSQL = @"Select " + fieldName + @" From " + tabelName;
-            myQJ = GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
+            myTable = GetTabelOfQueryOneString(strSQL, serverIPorName, DBName);
             // GetTabelOfQueryOneString shows its message and returns null on failure; the box is then left without items.
-            if (myQJ != null && myQJ.Rows.Count > 0)
+            if (myTable != null && myTable.Rows.Count > 0)
             {
-                foreach (DataRow d in myQJ.Rows)
+                foreach (DataRow d in myTable.Rows)
                 {
                     comboBox.Items.Add(d[0]);
                 }
@@ -1027,7 +1027,7 @@ USE MASTER EXEC sp_detach_db '{0}' ";
         public bool RefreshComboBox(string serverIPorName, string DBName, string tableName, string fieldName, ComboBox comboBox)//依据表、列、Combobox的文本检查记录数据是否属于重复，不重复则添加
         {
             String strSQL1;
-            DataTable myDataSet;
+            DataTable myDataTable;
             bool bl;
 
             // Only exact empty text is rejected. Whitespace passes this check and is trimmed to an
@@ -1037,8 +1037,8 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 return false;
             }
             strSQL1 = @"Select * From " + tableName + @" where " + fieldName + "='" + comboBox.Text.Trim().Replace("'", "''") + "'";
-            myDataSet = GetTabelOfQueryOneString(strSQL1, serverIPorName, DBName);
-            if (myDataSet == null || myDataSet.Rows.Count > 0)//若数据表已有记录则返回值为false
+            myDataTable = GetTabelOfQueryOneString(strSQL1, serverIPorName, DBName);
+            if (myDataTable == null || myDataTable.Rows.Count > 0)//若数据表已有记录则返回值为false
             {
                 bl = false;
             }
@@ -1047,11 +1047,11 @@ USE MASTER EXEC sp_detach_db '{0}' ";
                 strSQL1 = @"Insert into " + tableName + "(" + fieldName + @") values('" + comboBox.Text.Trim().Replace("'", "''") + @"')";
                 ExecuteOneSQLString(strSQL1, "Data Source=" + serverIPorName + ";Initial Catalog=" + DBName + ";Integrated Security=True");
                 // The typed text is saved because clearing and refilling the box resets Text.
-                string a = comboBox.Text;
+                string typedText = comboBox.Text;
                 comboBox.DataSource = null;
                 comboBox.Items.Clear(); // 清除原有的数据
                 FieldFillComboBox(serverIPorName, DBName, tableName, fieldName, comboBox);
-                comboBox.Text = a.ToString();
+                comboBox.Text = typedText;
                 bl = true;
             }
             return bl;
