@@ -218,7 +218,7 @@ namespace Torvaza
                     tn1.SelectedImageIndex = 4;
                 }
 
-                rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(strTables));
+                rs = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(strTables));
 
                 TreeNode tn2;
                 for (int n = 0; n < rs.Fields.Count; n++)
@@ -289,13 +289,13 @@ namespace Torvaza
             strTables = "";
             fieldName = "";
 
-            rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
+            rs = ldadodbap.GetADORecordset(cn, "select table_name as [TableName] from information_schema.tables where (table_type = 'BASE TABLE' or table_type = 'VIEW') and table_name != 'sysconstraints' and table_name != 'syssegments'order by table_name asc");
             if (rs.RecordCount > 0)
             {
                 rs.MoveFirst();
                 while (!rs.EOF)
                 {
-                    rsFields = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
+                    rsFields = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(rs.Fields["TableName"].Value.ToString()));
                     strTables = rs.Fields["TableName"].Value.ToString().Trim();
 
                     TreeNode tntable;
@@ -381,7 +381,7 @@ namespace Torvaza
             }
             
             IEnumerator myEnum = d.Parent.Nodes.GetEnumerator();
-            Boolean blefi;
+            Boolean hasChildren;
             while (myEnum.MoveNext())
             {
                 TreeNode dChild = (TreeNode)myEnum.Current;
@@ -390,8 +390,8 @@ namespace Torvaza
                     c += 1;
                 }
 
-                blefi = dChild.Nodes.Count > 0;
-                if (blefi)
+                hasChildren = dChild.Nodes.Count > 0;
+                if (hasChildren)
                 {
                     c += SubNodesRecursionSelectedNumber(dChild.Nodes[0]);
                 }
@@ -461,11 +461,11 @@ namespace Torvaza
         public void SaveTableAndFieldsNameToReg_1(string tableName, string filedsName)
         {
             //明码写入注册表中
-            object key = filedsName;
+            object value = filedsName;
 
-            object nullvalue = "";
+            object valueType = "";
 
-            reg.RegWrite(LdREGRoot + "SelectedFields\\" + tableName, ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + tableName, ref value, ref valueType);
         }
         public void GetTableNameFieldNamesFromRegToList_1()
         {
@@ -506,14 +506,14 @@ namespace Torvaza
         /// </summary>
         public void SaveTableAndFieldsNameToReg(string tableName, string filedsName)
         {
-            object key;
-            object nullvalue;
+            object value;
+            object valueType;
             byte[] bs = System.Text.Encoding.UTF8.GetBytes(filedsName);
-            key = Convert.ToBase64String(bs);
+            value = Convert.ToBase64String(bs);
 
-            nullvalue = "";
+            valueType = "";
             bs = System.Text.Encoding.UTF8.GetBytes(tableName);
-            reg.RegWrite(LdREGRoot + "SelectedFields\\" + Convert.ToBase64String(bs), ref key, ref nullvalue);
+            reg.RegWrite(LdREGRoot + "SelectedFields\\" + Convert.ToBase64String(bs), ref value, ref valueType);
         }
         public void GetTableNameFieldNamesFromRegToList()
         {
@@ -596,7 +596,7 @@ namespace Torvaza
             Int32 i;
             tableName = tableName.Trim();
             s = "";
-            rs = (ADODB.Recordset)ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(tableName));
+            rs = ldadodbap.GetADORecordset(cn, "select * from  " + QuoteIdentifier(tableName));
             i = 0;
             while (i < rs.Fields.Count)
             {

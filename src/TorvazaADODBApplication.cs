@@ -120,8 +120,8 @@ namespace Torvaza
             }
             catch (Exception ex)
             {
-                    string TypeOfDialog = $"win 注册表体系！本软件管理员可以录入服务器ip ,用户名, 数据库 用户密码以 便用于此软件！ \r\n 异常信息：{ex.ToString()}";
-                    System.Windows.Forms.MessageBox.Show(TypeOfDialog, "异常信息");
+                    string message = $"win 注册表体系！本软件管理员可以录入服务器ip ,用户名, 数据库 用户密码以 便用于此软件！ \r\n 异常信息：{ex.ToString()}";
+                    System.Windows.Forms.MessageBox.Show(message, "异常信息");
             }
         }
 
@@ -195,13 +195,11 @@ namespace Torvaza
 
         public ADODB.Connection ADOConnnectionMDB(string mdbPath)
         {
-            ADODB.Connection ReturnArg;
             ADODB.Connection connection = new ADODB.Connection();
             string sqlCon = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Password=;Data Source= " + mdbPath + "; Mode=Share Deny None";
             connection.CursorLocation = ADODB.CursorLocationEnum.adUseClient;
             connection.Open(sqlCon,"","",0);
-            ReturnArg = connection;
-            return ReturnArg;
+            return connection;
         }
 
         public ADODB.Connection ADOConnnectionMDF(string serverIPorName, string DatabaseName, string UserName, string userPassword)
@@ -287,18 +285,18 @@ namespace Torvaza
         public string KeyWordsFromDB(ADODB.Connection cn, string tableName)
         {
             string RetS;
-            string[] Rs, RsStr;
+            string[] tableKeys, parts;
             int I;
-            string strCondition;
-            Rs = GetDBAllKeys(cn);
+            string entry;
+            tableKeys = GetDBAllKeys(cn);
             I = 0;
-            while (I < Rs.Length)
+            while (I < tableKeys.Length)
             {
-                strCondition = Rs[I];
-                RsStr = strCondition.Split('|');
-                if (RsStr[0] == tableName)
+                entry = tableKeys[I];
+                parts = entry.Split('|');
+                if (parts[0] == tableName)
                 {
-                    RetS = RsStr[1];
+                    RetS = parts[1];
                     return RetS;
                 }
 
@@ -311,47 +309,42 @@ namespace Torvaza
         public System.Collections.Generic.List<object> SolveConverges(string strSQL, ADODB.Connection cn)
         {
             ADODB.Recordset Rs = new ADODB.Recordset();
-            System.Collections.Generic.List<object> Re1 = new System.Collections.Generic.List<object>();
+            System.Collections.Generic.List<object> values = new System.Collections.Generic.List<object>();
             Rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, 0);
             int iCount = 0;
             while (iCount < Rs.Fields.Count)
             {
-                Re1.Add(Rs.Fields[iCount].Value);
+                values.Add(Rs.Fields[iCount].Value);
                 iCount = iCount + 1;
             }
 
-            return Re1;
+            return values;
         }
 
         public ADODB.Recordset GetADORecordset(string strSQL)
         {
             ADODB.Recordset Rs = null;
-            ADODB.Recordset ReturnArg;
             if (Rs == null)
             {
                 Rs = new ADODB.Recordset();
                 Rs.Open(strSQL, this.cn, ADODB.CursorTypeEnum.adOpenStatic,ADODB.LockTypeEnum.adLockOptimistic,-1);
             }
-            ReturnArg = Rs;
-            return ReturnArg;
+            return Rs;
         }
 
         public ADODB.Recordset GetADORecordset(ADODB.Connection cn, string strSQL)
         {
             ADODB.Recordset Rs = null;
-            ADODB.Recordset ReturnArg;
             if (Rs == null)
             {
                 Rs = new ADODB.Recordset();
                 Rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
             }
-            ReturnArg = Rs;
-            return ReturnArg;
+            return Rs;
         }
 
         public string GetTableKeyWord1(ADODB.Connection cn, string tableName)
         {
-            string FinalRet;
             ADODB.Recordset RsType = null;
             ADODB.Recordset RsTableKeyWords = null;
             string RetKeyWord;
@@ -367,13 +360,11 @@ namespace Torvaza
             }
             RetKeyWord = RsType.Fields[2].Value.ToString();
 
-            FinalRet = RetKeyWord;
-            return FinalRet;
+            return RetKeyWord;
         }
 
         public string NamesOfDBTablesAndFields(ADODB.Connection cn)
         {
-            string FinalRet;
             int I;
             string SQL;
             ADODB.Recordset RsType, RsTmp;
@@ -402,8 +393,7 @@ namespace Torvaza
             }
             RsType.Close();
 
-            FinalRet = RetS;
-            return FinalRet;
+            return RetS;
         }
 
         public int ConnectDB()
@@ -440,17 +430,17 @@ namespace Torvaza
         }
         DialogResult AskAttachDatabase()
         {
-            DialogResult Tconnect;
-            string StrackNames;
-            var BB = new ADODB.Recordset();
-            Tconnect = MessageBox.Show("数据库库文件已经被使用,您希望为程序建立共享数据么（一般采用在共享服务器上使用数据库的方式）\r\n选‘是’  软件将连接数据库重新试用 \r\n选‘否 ’程序将尝试创建新数据库文件 如果服务器正在作为不同服务使用请协商暂时选择否\r\n点‘取消’ 本软件将重启!", "附加数据库提示", MessageBoxButtons.YesNo);
-            if (Tconnect == DialogResult.Yes)
+            DialogResult answer;
+            string strSQL;
+            var rs = new ADODB.Recordset();
+            answer = MessageBox.Show("数据库库文件已经被使用,您希望为程序建立共享数据么（一般采用在共享服务器上使用数据库的方式）\r\n选‘是’  软件将连接数据库重新试用 \r\n选‘否 ’程序将尝试创建新数据库文件 如果服务器正在作为不同服务使用请协商暂时选择否\r\n点‘取消’ 本软件将重启!", "附加数据库提示", MessageBoxButtons.YesNo);
+            if (answer == DialogResult.Yes)
             {
                 cn = ADOConnnectionMDF(ServerIPOrName, "master", UserName, UserPassword);
-                StrackNames = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
+                strSQL = "if exists (select name from master.dbo.sysdatabases where name = N'" + (DatabaseName ?? "").Replace("'", "''") + "')" + Constants.vbCrLf + " SELECT 1 AS res ELSE SELECT 0 AS res";
                 if (cn != null)
                 {
-                    BB.Open(StrackNames, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
+                    rs.Open(strSQL, cn, ADODB.CursorTypeEnum.adOpenStatic, ADODB.LockTypeEnum.adLockOptimistic, -1);
                 }
                 reg.RegDelete(LdREGRoot + "\\");
                 if (cn != null)
@@ -458,11 +448,11 @@ namespace Torvaza
                     cn.Close();
                 }
             }
-            else if (Tconnect == DialogResult.No)
+            else if (answer == DialogResult.No)
             {
                 MessageBox.Show("数据库库文件附加成功,请重启本化妆品管理软件!", "附加数据库提示", MessageBoxButtons.OK);
             }
-            return Tconnect;
+            return answer;
         }
         bool TryConnectDatabase()
         {
@@ -536,23 +526,21 @@ namespace Torvaza
         public static DataSet ADORstToDataSet(ADODB.Recordset rst)
         {
             System.Data.OleDb.OleDbDataAdapter OleDbDataAp;
-            System.Data.DataSet dd, RetD;
+            System.Data.DataSet dd;
             OleDbDataAp = new System.Data.OleDb.OleDbDataAdapter();
             dd = new System.Data.DataSet();
             OleDbDataAp.Fill(dd, rst, "table1");
-            RetD = dd;
-            return RetD;
+            return dd;
         }
 
         public static System.Data.DataTable ADORstToDataTable(ADODB.Recordset rst)
         {
             System.Data.OleDb.OleDbDataAdapter OleDbDataAp;
-            System.Data.DataTable dd, RetD;
+            System.Data.DataTable dd;
             OleDbDataAp = new System.Data.OleDb.OleDbDataAdapter();
             dd = new System.Data.DataTable();
             OleDbDataAp.Fill(dd, rst);
-            RetD = dd;
-            return RetD;
+            return dd;
         }
 
         public static string 取得表字段名串(string 服务器名, string 数据库名, string 用户名, string 密码, string 表名)
@@ -561,7 +549,6 @@ namespace Torvaza
             string s;
             string sql;
             ADODB.Recordset fs = null;
-            string RetS;
             db = new TorvazaDataBaseApplication();
             s = "";
             sql = "SELECT c.name\r\n                               FROM     sysindexes AS A INNER JOIN\r\n                                         sysindexkeys AS B ON A.indid = B.indid AND A.id = B.id INNER JOIN\r\n                                         syscolumns AS C ON A.id = C.id AND B.colid = C.colid AND B.colorder = C.colorder\r\n                                  WHERE  (A.id = object_id(N'{0}')) AND (objectproperty(A.id, N'IsUserTable') = 1) AND (A.status&16)<>0\r\n                                  order by  c.colorder";
@@ -577,8 +564,7 @@ namespace Torvaza
                 }
             }
 
-            RetS = s;
-            return RetS;
+            return s;
         }
 
         public static string 取得库表名串(string 服务器名, string 数据库名, string 用户名, string 密码)
@@ -608,48 +594,42 @@ namespace Torvaza
         {
             string s;
             char[] delim;
-            string[] aa, RetA;
+            string[] aa;
             s = 取得库表名串(服务器名, 数据库名, 用户名, 密码);
             delim = new char[] { ',' };
             aa = s.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-            RetA = aa;
-            
-            return RetA;
+            return aa;
         }
         public System.Data.DataTable GetDataTable(string sql, string 服务器名, string 数据库名)
         {
             string 连接串;
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             连接串 = "Data Source={0};Initial Catalog={1};Integrated Security=True;MultipleActiveResultSets=True";
             连接串 = string.Format(连接串, 服务器名, 数据库名);
             dtbl = GetDataTable(sql, 连接串);
 
-            RetT = dtbl;
-            
-            return RetT;
+            return dtbl;
         }
         public System.Data.DataTable GetDataTable(string sql, string 连接串)
         {
             SqlConnection sqlCon;
             System.Data.SqlClient.SqlDataAdapter sqlAda;
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             sqlCon = new System.Data.SqlClient.SqlConnection(连接串);
             sqlAda = new System.Data.SqlClient.SqlDataAdapter(sql, sqlCon);
             dtbl = new System.Data.DataTable();
             FillDataTable(sqlAda, dtbl);
 
-            RetT = dtbl;
-            return RetT;
+            return dtbl;
         }
 
         public System.Data.DataTable DataGridView显示查询结果(string sql, string 服务器名, string 数据库名, System.Windows.Forms.DataGridView dGv)
         {
-            System.Data.DataTable dtbl, RetT;
+            System.Data.DataTable dtbl;
             dtbl = GetDataTable(sql, 服务器名, 数据库名);
             SetDataSource(dGv, dtbl);
 
-            RetT = dtbl;
-            return RetT;
+            return dtbl;
         }
 
         internal static bool CheckDatabaseExistsAt(object dataBase, object serverName, object databaseName, int row)
