@@ -1,12 +1,10 @@
 using System;
 using Torvaza;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
   public partial class SimpleSurveyCompute
   {
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double D_M_SToRadin(string D_M_S)
     {
       // Order matters: the first separator is mapped onto the second, and then every one is
@@ -16,13 +14,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.DpMSToRadin(TorvazaADODBApplication.ParseDouble(D_M_S));
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double RadinToDegree(double radin) => radin * 180.0 / 3.1415926535897931;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double DegreeToRadin(double Degree) => Degree * 3.1415926535897931 / 180.0;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(double dx, double dy)
     {
       // Returns a bearing in [0, 2π), clockwise from the x (north) axis. Axis-aligned differences
@@ -51,7 +46,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return num1 + Math.PI;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(double 起点Nx, double 起点Ey, double 终点Nx, double 终点Ey)
     {
       double dx = 终点Nx - 起点Nx;
@@ -59,10 +53,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.AzimuthAngle(dx, dy);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(Point 起点, Point 终点) => this.AzimuthAngle(起点.x, 起点.y, 终点.x, 终点.y);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double fwj(double dx, double dy)
     {
       double fwj;
@@ -86,7 +78,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return fwj;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public string AngleOfAB(double a, double b, out string DMS, out string DMS1, int d)
     {
       // The turn from a to b is wrapped into [0, 2π). a=350°, b=10° gives -340°+360° = 20°.
@@ -105,7 +96,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return str;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AngleOfAB(double a, double b)
     {
       double num = this.DpMSToRadin(b) - this.DpMSToRadin(a);
@@ -114,7 +104,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return num;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double DpMSs平均值(double[] DpMSs, int 秒小数位数)
     {
       // Averaging is done in radians, not on packed degree-minute-second values, whose minute and
@@ -125,22 +114,17 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.RadinToDpMS(b / (double) DpMSs.Length, 秒小数位数);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double DMSStringToDpMS(string t1) => TorvazaADODBApplication.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度加法(double a, double b, int i) => this.RadinToDpMS(this.DpMSToRadin(a) + this.DpMSToRadin(b), i);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度加法(double a, double b) => this.RadinToDpMS(this.DpMSToRadin(a) + this.DpMSToRadin(b));
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度减法(double a, double b, int i) => this.RadinToDpMS(this.DpMSToRadin(a) - this.DpMSToRadin(b), i);
 
     /// <summary>
     /// The difference is not wrapped, so a smaller a gives a negative result.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度减法(double a, double b) => this.RadinToDpMS(this.DpMSToRadin(a) - this.DpMSToRadin(b));
   }
 }

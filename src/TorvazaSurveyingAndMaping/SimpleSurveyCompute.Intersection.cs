@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
@@ -20,7 +19,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="r">AP的距离</param>
         /// <param name="xp">算出来要的P的X坐标</param>
         /// <param name="yp">算出来要的P的Y坐标</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void 两边交会2(double xb, double yb, double xa, double ya, //已知A（xa，ya），B（xb，yb），求P（xp，yp）
             double l, double r, out double xp, out double yp)
         {
@@ -51,7 +49,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xp = xa + cosA * Math.Cos(azimuth) - sinA * Math.Sin(azimuth);
             yp = ya + cosA * Math.Sin(azimuth) + sinA * Math.Cos(azimuth);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 两边交会2(Point a, Point b, double l, double r)
         {
             Point p, point;
@@ -74,7 +71,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="Mxy">出参，y+N，x+M</param>
         /// <param name="Mx2y2">出参，My*(Mxy+My)+Mx*(Nxy+Mx)</param>
         /// <param name="Nxy">出参，-x-N，y+M</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void 控制点计算y_N_x_M(double Mx, double My, double Nx, double Ny, double ab, out double Nxy, out double Mxy, out double Mx2y2)
         {
             Mxy = -My - Ny + (Mx - Nx) / Math.Tan(DpMSToRadin(ab));
@@ -95,7 +91,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="n">B、C之间的角度，单位度分秒</param>
         /// <param name="cx">已知点C的X坐标</param>
         /// <param name="cy">已知点C的Y坐标</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pxy(double ax, double ay, double m,
             double bx, double by, double n,
             double cx, double cy, out double Px, out double Py)
@@ -114,7 +109,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             Py = -m2 - num3 * (Mxy - m2) - by;
             Px = -n2 - num3 * (Ba - n2) - bx;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy(Point a, double m, Point b, double n, Point c)
         {
             Point p, point;
@@ -123,7 +117,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             point = p;
             return point;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy(Point a, double af, Point b, double bf, Point c, double cf)
         {
             double n, m;
@@ -139,7 +132,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <summary>
         /// 三边交会计算内业计算
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void 三边交会例子()
         {
             Point a, b, c;
@@ -161,7 +153,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 Point point = this.三边交会(a, b, c, sPA, sPC, sPB);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 三边交会(Point A, Point B, Point C, double sPA, double sPB, double sPC)
         {
             Point p;
@@ -185,7 +176,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             return p;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double P点在P1到P2有向直线的那一侧(Point p1, Point p2, Point p3)
         {
             double a, b, c, value;
@@ -207,7 +197,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="sap">待求点P到A点的距离</param>
         /// <param name="sbp">待求点P到B点的距离</param>
         /// <param name="scp">待求点P到C点的距离</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 三边交会计算(Point Pa, Point Pb, Point Pc,
             double sap, double sbp, double scp)
         {
@@ -219,7 +208,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyTmp.y = 返回值[1];
             return xyTmp;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] 三边交会计算(double Xa, double Ya, double Xb, double Yb, double Xc, double Yc,
             double sap, double sbp, double scp)
         {
@@ -251,7 +239,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="ss">角时字符串，形如nn°nn′nn.nn″</param>
         /// <returns>角度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double 角时转角度(string ss)
         {
             double function;
@@ -284,7 +271,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static double 时分转角度(object a)
         {
             char[] sss;
@@ -313,7 +299,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="s">度分秒字符串，形如nn°nn′或nnhnn</param>
         /// <returns>十进制度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double ConvertToDegree(string s)
         {
             string[] parts = s.Trim().TrimStart('-').Split(new char[] { '°', 'h', '′', 'm', '″', 's' }, StringSplitOptions.RemoveEmptyEntries);
@@ -330,7 +315,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="ss">角时字符串，形如nn°nn′nn.nn″</param>
         /// <returns>角度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double ConvertHMSTo度(string ss)
         {
             return ConvertToDegree(ss) * 15;
@@ -341,7 +325,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="radin">实数，弧度数。</param>
         /// <returns>将radin转换成度、分、秒格式的字符串表示。</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string RadinToDMSString(double radin)
         {
             string funStr;

@@ -15,7 +15,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// 由图幅号得到带号及中央子午线
         /// </summary>
         /// <param name="图幅号">图幅号</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string 图幅号_带号中央子午线(string 图幅号)
         {
             int 百万列号N = 0, 行号N = 0, 列号N = 0, 六度带号N = 0, 六度中央子午线N = 0;

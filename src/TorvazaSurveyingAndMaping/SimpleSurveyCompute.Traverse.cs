@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
@@ -22,7 +21,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="数据文件路径"></param>
         /// <param name="数据文件格式">输零或不输零</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Point> 读数据文件返回点集(string 数据文件路径, string 数据文件格式)
         {
             List<Point> 点集 = new List<Point>();
@@ -77,7 +75,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="数据文件路径"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Point> 读数据文件返回点集(string 数据文件路径)
         {
             // With no format given, the file is read as named points (name x y h).
@@ -91,7 +88,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="数据文件路径"></param>
         /// <param name="输零"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Point> 读数据文件返回点集(string 数据文件路径, int 输零)
         {
             // The int value is ignored. Only choosing this overload matters, and it selects the
@@ -114,7 +110,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="方位角">后视方位角</param>
         /// <param name="左角"></param>
         /// <returns>前视方位角</returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public double 推算方位角(double 方位角, double 左角)
         {
             // The forward azimuth is the back azimuth plus the left angle ±180°. First wrap the
@@ -147,7 +142,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="frontNx">返回前视点Nx</param>
         /// <param name="frontEy">返回前视点的Ey</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] BranchLead(bool isRadian, double stationNx, double stationEy, double backsightAzimuthAngle, double backsightLevelAngle, double frontLevelAngle, double frontLevelDistance, out double frontNx, out double frontEy)
         {
             double frontAzimuthAngle;//   前视方位角
@@ -191,7 +185,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="前视平距"></param>
         /// <param name="设站到前视点的高差">正为上仰，负为俯视（设站高度-照准高度）</param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public double[] 简单支导线(double 设站Nx, double 设站Ey, double 设站H, double 前视方位角, double 前视平距, double 设站到前视点的高差)
         {
             double dx;
@@ -215,7 +208,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="前视平距"></param>
         /// <param name="设站到前视点的高差">正为上仰，负为俯视（设站高度-照准高度）</param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public string 简单支导线1(double 设站Nx, double 设站Ey, double 设站H, double 前视方位角, double 前视平距, double 设站到前视点的高差)
         {
             double[] b = 简单支导线(设站Nx, 设站Ey, 设站H, 前视方位角, 前视平距, 设站到前视点的高差);
@@ -230,7 +222,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="前视平距"></param>
         /// <param name="设站到前视点的高差">正为上仰，负为俯视（设站高度-照准高度）</param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public string 简单支导线1(Point 设站点, double 前视方位角, double 前视平距, double 设站到前视点的高差)
         {
             string rs = 简单支导线1(设站点.x, 设站点.y, 设站点.h, 前视方位角, 前视平距, 设站到前视点的高差);
@@ -249,7 +240,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //frontLevelDistance='水平距离
         //frontNx='前视点Nx
         //frontEy='前视点Ey
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] BranchLead(double stationNx, double stationEy, double backsightNx, double backsightEy, double backsightLevelAngle, double frontLevelAngle, double frontLevelDistance, out double frontNx, out double frontEy)
         {
             double dy;//后视点到设站点的Nx
@@ -281,7 +271,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //''frontNx、''左视点Nx
         //''frontEy、''左视点Ey
         //''frontH、''左视点高
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] BranchLead(double stationNx, double stationEy, double stationH, double backsightAzimuthAngle, double backsightLevelAngle, double frontLevelAngle, double frontLevelDistance, double frontVerticalAngle, double i, double v, double kv, out double frontNx, out double frontEy, out double frontH)
         {
             double[] branchLead;
@@ -303,7 +292,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return result;
         }
         //重载-已知后视点和水平角计算前视高程
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] BranchLead(double stationNx, double stationEy, double stationH, double backsightNx, double backsightEy, double backsightLevelAngle, double frontLevelAngle, double frontLevelDistance, double frontVerticalAngle, double i, double v, double kv, out double frontNx, out double frontEy, out double frontH)
         {
             double[] branchLead;
@@ -322,7 +310,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
 
         //重载-已知方位角计算前视高程
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] BranchLead(bool isAadian, double stationNx, double stationEy, double stationH, double backsightAzimuthAngle, double backsightLevelAngle, double frontLevelAngle, double frontLevelDistance, double frontVerticalAngle, double i, double v, double kv, out double frontNx, out double frontEy, out double frontH)
         {
             double[] branchLead;
@@ -344,7 +331,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
 
         //点交会法求计算点
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pxy(double aNx, double aEy, double a, double bNx, double bEy, double b, out double pNx, out double pEy)
         {    //aNx、''A点Nx
              //aEy、''A点Ey
@@ -366,7 +352,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pxy(bool isAadian, double aNx, double aEy, double a, double bNx, double bEy, double b, out double pNx, out double pEy)
         {    //aNx、''A点Nx
              //aEy、''A点Ey
@@ -394,7 +379,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             pEy = (aEy * m + bEy * n - (bNx - aNx)) / (m + n);
         }
         //点交会法求计算点的高程
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] Pxyh(double aNx, double aEy, double aH, double a, double verticalAngleA, double bNx, double bEy, double bH, double b, double verticalAngleB, double i, double v, double kv, out double pNx, out double pEy, out double pH)
         {
             /*用点交会法求计算点的高程
@@ -462,7 +446,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="spb">b点到待定点的距离</param>
         /// <param name="pNx"></param>
         /// <param name="pEy"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pxy1(double aNx, double aEy, double bNx, double bEy, double spa, double spb, out double pNx, out double pEy)
         {/*已知已知点坐标与距离算计算点坐标
             aNx、aEy、 bNx、bEy、spa、spb、pNx、pEy:a,b--已知点坐标
@@ -487,7 +470,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // order after the cotangent-formula pairing.
             Pxy(aNx, aEy, b, bNx, bEy, a, out pNx, out pEy);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy1(Point a, Point b, double l, double r)
         {
             Point p = new Point();
@@ -496,7 +478,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // Pxy1 here returns only x and y. The height of p is left at its default.
             return p;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy(Point a, Point b, double l, double r)
         {
             Point p = new Point();
@@ -505,7 +486,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return p;
         }
         //两边交会法求计算点
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void 两边交会1(double xa, double ya, double xb, double yb, double l, double r, out double xp, out double yp)
         {//xa、xb、ya、yb、l、r、xp、yp:xa,ya--A点坐标xb,yb--B点坐标l--B到Pm的距离r--A到Pz的距离xp,yp--计算点坐标
             SimpleSurveyCompute topology;
