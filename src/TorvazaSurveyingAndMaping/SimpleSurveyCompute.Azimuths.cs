@@ -14,9 +14,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.DpMSToRadin(TorvazaADODBApplication.ParseDouble(D_M_S));
     }
 
-    public double RadinToDegree(double radin) => radin * 180.0 / 3.1415926535897931;
+    public double RadinToDegree(double radin) => radin * 180.0 / Math.PI;
 
-    public double DegreeToRadin(double Degree) => Degree * 3.1415926535897931 / 180.0;
+    public double DegreeToRadin(double Degree) => Degree * Math.PI / 180.0;
 
     public double AzimuthAngle(double dx, double dy)
     {
@@ -60,7 +60,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       double fwj;
       // A dx within 1E-10 of zero counts as due east or west, so tiny dx values never blow up the
       // division.
-      if (Math.Abs(dx) < 1E-10)
+      if (Math.Abs(dx) < Const.Teeny)
       {
         fwj = Math.PI / 2.0 * (double) Math.Sign(dy);
       }

@@ -340,7 +340,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // turned back to radians, π is subtracted and the excess is multiplied by
             // 206264.806247096 seconds per radian. For an exact triangle the result is near zero;
             // a sum 0.0001 rad over π gives about 20.6″.
-            list.Add(((DpMSToRadin(list[3]) + DpMSToRadin(list[4]) + DpMSToRadin(list[5]) - Math.PI) * 206264.806247096));
+            list.Add(((DpMSToRadin(list[3]) + DpMSToRadin(list[4]) + DpMSToRadin(list[5]) - Math.PI) * Const.P206265));
             return list;
         }
         /// <summary>
@@ -355,7 +355,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             list.Add(RadinToDpMS(两边夹小角(B, C, A), 4));//C
             // Misclosure in arc-seconds, the same as in 三角形三边三内角; because each angle is the
             // smaller one (at most π), a wrongly oriented vertex cannot push the sum toward 2π.
-            list.Add(((DpMSToRadin(list[0]) + DpMSToRadin(list[1]) + DpMSToRadin(list[2]) - Math.PI) * 206264.806247096));
+            list.Add(((DpMSToRadin(list[0]) + DpMSToRadin(list[1]) + DpMSToRadin(list[2]) - Math.PI) * Const.P206265));
             return list;
         }
         /// <summary>

@@ -30,7 +30,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             // The tiny bias keeps a value such as 30.0 minutes, held as 29.9999999…, from flooring
             // to 29′ with 60″ seconds.
-            DMS = RadinToDegree(radin) + 0.0000000001;
+            DMS = RadinToDegree(radin) + Const.Teeny;
             a = Convert.ToInt32(Math.Floor(DMS));
             b = Convert.ToInt32(Math.Floor((DMS - a) * 60));
             // Seconds are rounded to d places here, and a result such as 59.99995 rounded to 60 is
@@ -259,7 +259,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
                 // Example: 8.3040 gives 8 + 30/60 + 40/3600 = 8.51111 degrees.
                 f = a + b / 60d + (e + d) / 3600d;
-                g = f * 3.141592653589793 / 180;
+                g = f * Math.PI / 180;
                 if (c == 1)
                 {
                     g = double.Parse("-" + g.ToString());
@@ -283,19 +283,19 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             s = Math.Abs(DpMS).ToString("0.000000000000000");
             sArray = s.Split(new char[] { '.' });
             a = sArray[0];
-            A = Convert.ToDouble(a) * 3.141592653589793 / 180;
+            A = Convert.ToDouble(a) * Math.PI / 180;
             Yes = sArray.Length == 1;
             if (Yes)
             { r = A; }
             else
             {
                 b = sArray[1].Substring(0, 2);
-                Ay = Convert.ToDouble(b) / 60 * 3.141592653589793 / 180;
+                Ay = Convert.ToDouble(b) / 60 * Math.PI / 180;
                 c = sArray[1].Substring(2);
                 // The remaining digits are SSfff…; a point after the first two turns them into
                 // seconds with a fraction.
                 c = c.Insert(2, ".");
-                B = Convert.ToDouble(c) / 3600 * 3.141592653589793 / 180;
+                B = Convert.ToDouble(c) / 3600 * Math.PI / 180;
                 r = A + Ay + B;
             }
             return DpMS < 0 ? -r : r;

@@ -338,7 +338,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             // The 1E-10 nudge keeps values such as 29.9999999999 from flooring into the wrong
             // degree or minute.
-            dblRadToD = RadinToDegree(radin) + 1E-10;
+            dblRadToD = RadinToDegree(radin) + Const.Teeny;
             intDMS = (int)Math.Floor(dblRadToD);
             intMin = (int)Math.Floor((dblRadToD - intDMS) * 60);
             dblSec = Math.Round(((dblRadToD - intDMS) * 60 - intMin) * 60);

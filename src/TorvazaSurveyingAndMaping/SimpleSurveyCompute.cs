@@ -209,14 +209,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 // arcseconds. When the right-face reading is under π, π is added to it before
                 // comparing with the left face; otherwise π is subtracted. This keeps both faces
                 // in the same half-turn.
-                value2C = 206264.806247096 * (DpMSToRadin(dL) - (DpMSToRadin(dR) + Math.PI));
+                value2C = Const.P206265 * (DpMSToRadin(dL) - (DpMSToRadin(dR) + Math.PI));
                 // This is the mean of the left face and the π-shifted right face, in radians. It
                 // uses the same branch as value2C, so the two outputs always agree.
                 levelAngle = (DpMSToRadin(dL) + DpMSToRadin(dR) + Math.PI) / 2.0;
             }
             else
             {
-                value2C = 206264.806247096 * (DpMSToRadin(dL) - (DpMSToRadin(dR) - Math.PI));
+                value2C = Const.P206265 * (DpMSToRadin(dL) - (DpMSToRadin(dR) - Math.PI));
                 levelAngle = (DpMSToRadin(dL) + DpMSToRadin(dR) - Math.PI) / 2.0;
             }
         }
@@ -232,8 +232,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This is the same rule as LevelAngleAnd2CValue. Keep both in step if the half-turn
             // test changes.
             if (DpMSToRadin(R) < Math.PI)
-                return 206264.806247096 * (DpMSToRadin(L) - (DpMSToRadin(R) + Math.PI));//under 180.
-            else return 206264.806247096 * (DpMSToRadin(L) - (DpMSToRadin(R) - Math.PI));//over 180.
+                return Const.P206265 * (DpMSToRadin(L) - (DpMSToRadin(R) + Math.PI));//under 180.
+            else return Const.P206265 * (DpMSToRadin(L) - (DpMSToRadin(R) - Math.PI));//over 180.
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // The index error is half of (L + R − 2π), converted to arcseconds. For example, L + R
             // = 360°00'20" gives +10".
-            double 垂直角指标差1 = (206264.806247096) * ((DpMSToRadin(盘左) + DpMSToRadin(盘右) - 2.0 * Math.PI) / 2.0);//指标差计算
+            double 垂直角指标差1 = Const.P206265 * ((DpMSToRadin(盘左) + DpMSToRadin(盘右) - 2.0 * Math.PI) / 2.0);//指标差计算
             return 垂直角指标差1;
         }
         

@@ -191,11 +191,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                         // The angles of a triangle sum to π, so the left angle is π − right −
                         // apex. For example, right 1.0 and apex 0.8 give a left angle of 3.1416 −
                         // 1.8 = 1.3416.
-                        if (bi && pi) p = ForwardIntersectionPxy(A, B, P, 3.141592653589793 - 到前视方向 - 到顶角前交方向, 到前视方向);
+                        if (bi && pi) p = ForwardIntersectionPxy(A, B, P, Math.PI - 到前视方向 - 到顶角前交方向, 到前视方向);
                         else
                         {
                             // Same angle-sum rule: right angle = π − left − apex.
-                            if (ai && pi) p = ForwardIntersectionPxy(A, B, P, 前视方向, 3.141592653589793 - 前视方向 - 到顶角前交方向);
+                            if (ai && pi) p = ForwardIntersectionPxy(A, B, P, 前视方向, Math.PI - 前视方向 - 到顶角前交方向);
                             else
                             {
                                 // This test comes before the plain left-and-right-side case. Both
@@ -275,12 +275,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到顶角前交方向, AB边长, 前视边, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到前视方向 = 正弦定理角;
             // The remaining angle follows from the triangle angles summing to π. It is only
             // positive when the angle from the sine rule plus the apex angle stay below π.
-            前视方向 = 3.141592653589793 - 到前视方向 - 到顶角前交方向;
+            前视方向 = Math.PI - 到前视方向 - 到顶角前交方向;
 
             return OBranchLead();
         }
@@ -294,10 +294,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到顶角前交方向, AB边长, 到前视边, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             前视方向 = 正弦定理角;
-            到前视方向 = 3.141592653589793 - 前视方向 - 到顶角前交方向;
+            到前视方向 = Math.PI - 前视方向 - 到顶角前交方向;
 
             return BranchLead();
         }
@@ -313,10 +313,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(前视方向, 到前视边, AB边长, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到顶角前交方向 = 正弦定理角;
-            到前视方向 = 3.141592653589793 - 前视方向 - 到顶角前交方向;
+            到前视方向 = Math.PI - 前视方向 - 到顶角前交方向;
 
             return BranchLead();
         }
@@ -333,10 +333,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到前视方向, 前视边, AB边长, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到顶角前交方向 = 正弦定理角;
-            前视方向 = 3.141592653589793 - 到前视方向 - 到顶角前交方向;
+            前视方向 = Math.PI - 到前视方向 - 到顶角前交方向;
 
             return OBranchLead();
         }
@@ -426,7 +426,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // The branch starts at A facing B. The left angle is turned the opposite way, 2π − a,
             // so P falls on the same side of AB as in the right-hand branch. For example, a = 0.5
             // gives a turn of 5.7832.
-            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * 3.141592653589793 - aAngle, l, out x, out y);
+            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * Math.PI - aAngle, l, out x, out y);
             p.x = x;
             p.y = y;
             p.点名 = pName;
@@ -435,7 +435,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Point OBranchLead(Point A, Point B, Point P, double aAngle, double l)
         {
             double x, y;
-            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * 3.141592653589793 - aAngle, l, out x, out y);
+            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * Math.PI - aAngle, l, out x, out y);
             P.x = x;
             P.y = y;
             return P;
@@ -559,7 +559,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             { a -= 6.283185307179586; }
             // An angle above π is reflected to 2π − a, so a always ends up in [0, π]. The false
             // return marks this reflection.
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 b = false;
@@ -652,12 +652,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             a = 求三角形左角(Ax, Ay, Bx, By, Cx, Cy, AC, AP);
             // Unlike 判断三角形左点, this variant shows no message box. A negative angle is moved up by
             // 2π, and one above π is reflected to 2π − a.
-            if (a < 0 || a > 3.141592653589793)
+            if (a < 0 || a > Math.PI)
             {
                 b = false;
                 if (a < 0)
                 { a += 6.283185307179586; }
-                if (a > 3.141592653589793)
+                if (a > Math.PI)
                 { a = 6.283185307179586 - a; }
             }
             return b;
@@ -690,7 +690,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 a = -a;
                 return false;
             }
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -809,15 +809,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // the result is 4.6416. A sum exactly equal to π is left unchanged by both branches.
             x = x3y3x1y1 + y;
 
-            if (x > 3.141592653589793)
+            if (x > Math.PI)
             {
-                x -= 3.141592653589793;
+                x -= Math.PI;
             }
             else
             {
-                if (x < 3.141592653589793)
+                if (x < Math.PI)
                 {
-                    x += 3.141592653589793;
+                    x += Math.PI;
                 }
             }
 
@@ -915,23 +915,23 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // pointing the same way as the ray from the station toward P, flipped about the
             // station.
             p = sA + simpleSurveyCompute.DpMSToRadin(A);
-            if (p >= 3.141592653589793)
+            if (p >= Math.PI)
             {
-                p -= 3.141592653589793;
+                p -= Math.PI;
             }
             else
             {
-                p += 3.141592653589793;
+                p += Math.PI;
             }
 
             q = sB + simpleSurveyCompute.DpMSToRadin(B);
-            if (q >= 3.141592653589793)
+            if (q >= Math.PI)
             {
-                q -= 3.141592653589793;
+                q -= Math.PI;
             }
             else
             {
-                q += 3.141592653589793;
+                q += Math.PI;
             }
 
             // P is found by intersecting the line through A with direction p and the line through
@@ -982,12 +982,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
 
             p = sA + A;
-            if (p >= 3.141592653589793) { p -= 3.141592653589793; }
-            else { p += 3.141592653589793; }
+            if (p >= Math.PI) { p -= Math.PI; }
+            else { p += Math.PI; }
 
             q = sB + B;
-            if (q >= 3.141592653589793) { q -= 3.141592653589793; }
-            else { q += 3.141592653589793; }
+            if (q >= Math.PI) { q -= Math.PI; }
+            else { q += Math.PI; }
 
             c = Math.Sin(p) * (设站点A.x - 设站点B.x) - Math.Cos(p) * (设站点A.y - 设站点B.y);
             b = Math.Sin(p) * Math.Cos(q) - Math.Cos(p) * Math.Sin(q);
@@ -1053,7 +1053,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 return false;
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -1123,7 +1123,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 return false;
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -1177,7 +1177,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
