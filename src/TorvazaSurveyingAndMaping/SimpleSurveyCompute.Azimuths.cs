@@ -62,7 +62,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       // division.
       if (Math.Abs(dx) < Const.Teeny)
       {
-        fwj = Math.PI / 2.0 * (double) Math.Sign(dy);
+        fwj = Math.PI / 2.0 * Math.Sign(dy);
       }
       else
       {
@@ -111,7 +111,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       double b = 0.0;
       for (int index = 0; index < DpMSs.Length; ++index)
         b += this.DpMSToRadin(DpMSs[index]);
-      return this.RadinToDpMS(b / (double) DpMSs.Length, 秒小数位数);
+      return this.RadinToDpMS(b / DpMSs.Length, 秒小数位数);
     }
 
     public double DMSStringToDpMS(string t1) => TorvazaADODBApplication.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));

@@ -46,7 +46,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 TorvazaDataBaseApplication1 = new TorvazaDataBaseApplication(); 
                 // Only the first table of the returned DataSet is counted. Any later result sets
                 // are ignored.
-                dt = (DataTable)TorvazaDataBaseApplication1.QueryDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
+                dt = TorvazaDataBaseApplication1.QueryDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
                 recordCount = dt.Rows.Count;
                 
             }

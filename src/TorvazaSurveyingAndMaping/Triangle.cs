@@ -352,7 +352,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             // The result is copied into the existing P, so P keeps its name and other members and
             // any holder of P sees the new coordinates.
-            p = (Point)simpleSurveyCompute.Pxy(A, B, 前视边, 到前视边);
+            p = simpleSurveyCompute.Pxy(A, B, 前视边, 到前视边);
             P.x = p.x;
             P.y = p.y;
             return P;
@@ -514,13 +514,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point Pxy(Point a, double af, Point b, double bf, Point c, double cf)
         {
-            Point p = (Point)simpleSurveyCompute.Pxy(a, af, b, bf, c, cf);
+            Point p = simpleSurveyCompute.Pxy(a, af, b, bf, c, cf);
             return p;
         }
 
         public Point Pxy(Point a, Point b, double l, double r)
         {
-            Point p = (Point)simpleSurveyCompute.Pxy1(a, b, l, r);
+            Point p = simpleSurveyCompute.Pxy1(a, b, l, r);
             return p;
         }
 

@@ -112,8 +112,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			种子 = (long)((uint)种子 % 模数);
 			种子 = 乘数 * 种子 + 增值;
 			种子 = (long)((uint)种子 % 模数);
-			double psh = (double)种子 / 模数;
-			return psh;
+			return 种子 / 模数;
 		}
 
 		public List<double> rand_01_Series(ref double 种子, int 个数)

@@ -296,7 +296,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 // Plane input is projected back to BL on the source datum and zone. The result
                 // replaces the field used by every BLH-based model.
-                目标坐标 = (double[,])abt.NxEyToBL(原坐标NxEy, 原坐标系, 原分带);
+                目标坐标 = abt.NxEyToBL(原坐标NxEy, 原坐标系, 原分带);
                 return;
             }
 
@@ -371,7 +371,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public List<Media.Media3D.Point3D> 九参数转换BLH(List<Media.Media3D.Point3D> 原坐标BLH1, double[] 九参)
         {
             List<Media.Media3D.Point3D> 目标坐标 = new List<Media.Media3D.Point3D>();
-            int TotalSize = this.点个数 * 3;
 
             // Earth parameters Earth_a, Earth_f, Earth_e
 
@@ -462,7 +461,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public List<Media.Media3D.Point3D> 五参1转换(List<Media.Media3D.Point3D> 原坐标BLH1, double[] 五参)
         {
             List<Media.Media3D.Point3D> 目标坐标 = new List<Media.Media3D.Point3D>();
-            int TotalSize = this.点个数 * 3;
 
             // Earth parameters Earth_a, Earth_f, Earth_e
 
@@ -544,7 +542,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public List<Media.Media3D.Point3D> 三参1转换(List<Media.Media3D.Point3D> 原坐标BLH1, double[] 三参1)
         {
             List<Media.Media3D.Point3D> 目标坐标 = new List<Media.Media3D.Point3D>();
-            int TotalSize = this.点个数 * 3;
 
             // Earth parameters Earth_a, Earth_f, Earth_e
             double OldEarth_a, OldEarth_f, OldEarth_e;
@@ -643,7 +640,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public List<Media.Media3D.Point3D> 七参1转换BLH(List<Media.Media3D.Point3D> 原坐标BLH1, double[] 七参1)
         {
             List<Media.Media3D.Point3D> 目标坐标 = new List<Media.Media3D.Point3D>();
-            int TotalSize = this.点个数 * 3;
 
             // Earth parameters Earth_a, Earth_f, Earth_e
             double OldEarth_a, OldEarth_f, OldEarth_e;

@@ -46,7 +46,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyh = new List<double[]>();
             // Reads the static 坐标系串 as it stands at construction; if no earlier instance or caller
             // has set it, the ellipsoid is chosen from whatever value it holds.
-            ClsEllip = (椭球)GeodeticSurvey类.选择椭球(坐标系串);
+            ClsEllip = GeodeticSurvey类.选择椭球(坐标系串);
             SimpleSurveyCompute类 = new SimpleSurveyCompute();
         }
         /// <summary>
@@ -63,7 +63,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyh = new List<double[]>();
             // The ellipsoid created here is replaced at once by the one 选择椭球 returns.
             ClsEllip = new 椭球();
-            ClsEllip = (椭球)GeodeticSurvey类.选择椭球(坐标系串);
+            ClsEllip = GeodeticSurvey类.选择椭球(坐标系串);
 
             SimpleSurveyCompute类 = new SimpleSurveyCompute();
         }
