@@ -135,7 +135,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public void 三边交会例子()
         {
             Point a, b, c;
-            double sPA, sPB, sPC, m3jja;
+            double sPA, sPB, sPC, 最大角;
             bool b1;
             a = new Point(7205.660, 2638.895);
             b = new Point(8131.747, 2453.212);
@@ -143,10 +143,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             sPA = 1991.5065;
             sPB = 1429.2569;
             sPC = 1092.3112; //AP=1991.5065 BP=1429.2569 CP=1092.3112
-            m3jja = this.三角形最大角(a, b, c);
+            最大角 = this.三角形最大角(a, b, c);
             // An intersection is only computed when the largest angle of the triangle is 175 or
             // less, since a nearly straight triangle gives a poor fix.
-            b1 = m3jja > 175;
+            b1 = 最大角 > 175;
             if (!b1)
             {
                 // The distances are passed in the order A, C, B, so sPC lands in the sPB slot.
@@ -273,25 +273,25 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         private static double 时分转角度(object a)
         {
-            char[] sss;
-            string[] splitss;
-            int dd, dddd, ddd, d3, d2, d2353, d1235;
+            char[] 时分号;
+            string[] 时分;
+            int 时, 分, 分的角分, 时的度数, 分的整度, 度数, 余下角分;
             string s;
-            double dond1;
-            sss = new char[] { 'h', 'm' };
-            splitss = a.ToString().Split(sss, StringSplitOptions.RemoveEmptyEntries);
-            dd = Convert.ToInt32(splitss[0]);
-            dddd = Convert.ToInt32(splitss[1]);
-            d3 = dd * 15;
-            ddd = dddd * 15;
+            double 十进制度;
+            时分号 = new char[] { 'h', 'm' };
+            时分 = a.ToString().Split(时分号, StringSplitOptions.RemoveEmptyEntries);
+            时 = Convert.ToInt32(时分[0]);
+            分 = Convert.ToInt32(时分[1]);
+            时的度数 = 时 * 15;
+            分的角分 = 分 * 15;
             // Minutes times 15 are split into whole degrees and remaining minutes; for example
             // 2h10m gives 30 + 150/60 = 32 with 30 left over, which yields the string "32h30".
-            d2 = ddd / 60;
-            d1235 = ddd - d2 * 60;
-            d2353 = d3 + d2;
-            s = d2353.ToString() + "h" + d1235.ToString();
-            dond1 = ConvertToDegree(s);
-            return dond1;
+            分的整度 = 分的角分 / 60;
+            余下角分 = 分的角分 - 分的整度 * 60;
+            度数 = 时的度数 + 分的整度;
+            s = 度数.ToString() + "h" + 余下角分.ToString();
+            十进制度 = ConvertToDegree(s);
+            return 十进制度;
         }
 
         /// <summary>

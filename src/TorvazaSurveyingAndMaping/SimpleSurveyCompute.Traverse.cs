@@ -488,15 +488,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //两边交会法求计算点
         public void 两边交会1(double xa, double ya, double xb, double yb, double l, double r, out double xp, out double yp)
         {//xa、xb、ya、yb、l、r、xp、yp:xa,ya--A点坐标xb,yb--B点坐标l--B到Pm的距离r--A到Pz的距离xp,yp--计算点坐标
-            SimpleSurveyCompute topology;
+            SimpleSurveyCompute 计算;
             double af;
             double a;
             double H;
             double offset;
             // A separate instance is created just to call TwoPointDistance; the current instance's
             // state is not used.
-            topology = new SimpleSurveyCompute();
-            af = topology.TwoPointDistance(xa, ya, xb, yb);
+            计算 = new SimpleSurveyCompute();
+            af = 计算.TwoPointDistance(xa, ya, xb, yb);
             // a is the fraction of the A→B baseline from A to the foot of the perpendicular from
             // P, from (l² + AB² − r²)/(2·AB²). With AB = 10, l = 6, r = 8 it gives (36 + 100 −
             // 64)/200 = 0.36, so H = 0.36 − 0.1296 = 0.2304 and offset = 0.48.
