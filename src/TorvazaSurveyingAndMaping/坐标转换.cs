@@ -17,7 +17,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         SimpleSurveyCompute SS = new SimpleSurveyCompute();
         GeodeticSurvey GS = new GeodeticSurvey();
 
-        坐标转换参数 abt = new 坐标转换参数();
+        坐标转换参数 换算 = new 坐标转换参数();
         string 原坐标系;
 
         string 目标坐标系;
@@ -28,7 +28,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
         double[] 转换参数;
 
-        int 转换参数1;
+        int 转换参数个数;
         double[,] 原坐标NxEy;
         bool 原是几度带;
         /// <summary>
@@ -66,7 +66,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             原分带 = 原分带1;
             目标分带 = 目标分带1;
             转换参数 = 转换参数1;
-            this.转换参数1 = 转换参数.Length;
+            this.转换参数个数 = 转换参数.Length;
             原坐标NxEy = 原坐标1;
             // GetUpperBound(0) + 1 is the row count. For example, a 4x3 array gives 4 points.
             点个数 = 原坐标1.GetUpperBound(0) + 1;
@@ -148,13 +148,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // The shift is applied in geocentric XYZ. The point is converted on the source
             // ellipsoid and then converted back on the target one, so the two datums may differ in
             // shape.
-            Media.Media3D.Point3D XYZ = abt.BLH_XYZ(原BLH, 原坐标系);
+            Media.Media3D.Point3D XYZ = 换算.BLH_XYZ(原BLH, 原坐标系);
             // For example, XYZ (1000, 2000, 3000) with shifts (10, -5, 2) gives (1010, 1995, 3002)
             // before the conversion back to BLH.
             double XX = XYZ.X + dX;
             double YY = XYZ.Y + dY;
             double ZZ = XYZ.Z + dZ;
-            Media.Media3D.Point3D BLH = abt.XYZ_BLH(new Media.Media3D.Point3D(XX, YY, ZZ), 目标坐标系);
+            Media.Media3D.Point3D BLH = 换算.XYZ_BLH(new Media.Media3D.Point3D(XX, YY, ZZ), 目标坐标系);
             return BLH;
         }
 
@@ -256,14 +256,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             double Dz = 七参[5];
             double k = 七参[6];
 
-            Media.Media3D.Point3D XYZ = abt.BLH_XYZ(BLH, 原坐标系);
+            Media.Media3D.Point3D XYZ = 换算.BLH_XYZ(BLH, 原坐标系);
             // This is the small-angle Bursa form. Dx, Dy and Dz are rotations in radians used
             // directly as sines, and k is the scale offset. With k = 1e-6 and X = 4000000, the
             // scale term adds 4.
             double XX = dX - XYZ.Z * Dy + XYZ.Y * Dz + XYZ.X + XYZ.X * k;
             double YY = dY + XYZ.Z * Dx - XYZ.X * Dz + XYZ.Y + XYZ.Y * k;
             double ZZ = dZ - XYZ.Y * Dx + XYZ.X * Dy + XYZ.Z + XYZ.Z * k;
-            Media.Media3D.Point3D BLH1 = abt.XYZ_BLH(new Media.Media3D.Point3D(XX, YY, ZZ), 目标坐标系);
+            Media.Media3D.Point3D BLH1 = 换算.XYZ_BLH(new Media.Media3D.Point3D(XX, YY, ZZ), 目标坐标系);
             return BLH1;
         }
         /// <summary>
@@ -296,7 +296,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 // Plane input is projected back to BL on the source datum and zone. The result
                 // replaces the field used by every BLH-based model.
-                目标坐标 = abt.NxEyToBL(原坐标NxEy, 原坐标系, 原分带);
+                目标坐标 = 换算.NxEyToBL(原坐标NxEy, 原坐标系, 原分带);
                 return;
             }
 
