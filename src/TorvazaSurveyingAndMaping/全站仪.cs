@@ -18,7 +18,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public 全站仪(string 全站仪Xml文件)
         {
             // The working copy of the XML is made here, so constructing the object writes a file.
-            this.Xml文件路径 = this.Xml观测值集(全站仪Xml文件);
+            this.Xml文件路径 = this.复制Xml文件(全站仪Xml文件);
             this.文件路径输出 = 全站仪Xml文件 + ".txt";
         }
 
@@ -229,16 +229,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// Copies the export to a new file beside it (extension .copy.xml), rereading it with the
         /// system default encoding; later loads read this copy and the input is left as it is.
         /// </summary>
-        string Xml观测值集(string xmlText)
+        string 复制Xml文件(string xml文件)
         {
 
 
-            string text = xmlText;
-            string[] array = File.ReadAllLines(text, Encoding.Default);
-            string text2 = Path.ChangeExtension(text.Replace("<", ""), ".copy.xml");
-            File.WriteAllLines(text2, array);
+            string[] 行集 = File.ReadAllLines(xml文件, Encoding.Default);
+            string 副本文件 = Path.ChangeExtension(xml文件.Replace("<", ""), ".copy.xml");
+            File.WriteAllLines(副本文件, 行集);
 
-            return text2;
+            return 副本文件;
         }
 
         public struct NDHVv

@@ -222,13 +222,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             概算子午线收敛角 = r;
             return 概算子午线收敛角;
         }
-        void PopWindow(string a)
+        void PopWindow(string 提示)
         {
             // A null 坐标系串 throws here on Trim rather than reaching the message box, so only an
             // empty or all-blank string gets the exit path.
             if (坐标系串.Trim() == "")
             {
-                MessageBox.Show("通讯处坐标系异常:" + a);
+                MessageBox.Show("通讯处坐标系异常:" + 提示);
                 Environment.Exit(0);
                 return;
             }
