@@ -1,6 +1,4 @@
 using System;
-using System.Data.SqlClient;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 

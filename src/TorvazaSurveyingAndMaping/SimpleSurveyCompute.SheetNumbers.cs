@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 namespace Torvaza.TorvazaSurveyingAndMaping

@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Timers;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using System.Data.Sql;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {

@@ -1,13 +1,3 @@
-using System.Windows.Forms;
-using System.Web.Security;
-using System.Web.UI;
-using System.Web.UI.HtmlControls;
-using System.Web.UI.WebControls;
-using System.Web.UI.WebControls.WebParts;
-using System.Data.Linq;
-
-
-
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
     /// <summary>
