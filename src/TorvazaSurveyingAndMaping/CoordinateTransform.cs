@@ -126,7 +126,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public double[] ABToXY4Parameter(double[] Nx, double[] Ey, double[] a, double[] b)//初始的XY坐标点是相对的，且XY比eg（1：5）k是一样的，α是倾斜角，y是平移值。
         {
             double aEyNx, aNxEy, aNxNx;
-            double[] xy, Nxx, Eyy, Nx0, Ey0, c;//Nxx，Eyy平移之后的ab坐标，Nx0，Ey0平移之后的源坐标
+            double[] Nxx, Eyy, Nx0, Ey0, c;//Nxx，Eyy平移之后的ab坐标，Nx0，Ey0平移之后的源坐标
             double c0, c1, ABAzimuthAngle, k, X0, Y0, NxMean, EyMean, NxMean1, EyMean1;
 
             int nLen;
@@ -165,8 +165,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             c[1] = ABAzimuthAngle;
             c[2] = X0;
             c[3] = Y0;
-            xy = c;
-            return xy;
+            return c;
         }
     }
 }

@@ -49,13 +49,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
         public Point 两边交会2(Point a, Point b, double l, double r)
         {
-            Point p, point;
+            Point p;
             p = new Point();
             // A is passed in the xb, yb slots and B in the xa, ya slots, so this overload uses the
             // point order (a, b) against the arguments of the method above.
             this.两边交会2(a.x, a.y, b.x, b.y, l, r, out p.x, out p.y);
-            point = p;
-            return point;
+            return p;
         }
 
         /// <summary>
@@ -109,11 +108,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         }
         public Point Pxy(Point a, double m, Point b, double n, Point c)
         {
-            Point p, point;
+            Point p;
             p = new Point();
             this.Pxy(a.x, a.y, m, b.x, b.y, n, c.x, c.y, out p.x, out p.y);
-            point = p;
-            return point;
+            return p;
         }
         public Point Pxy(Point a, double af, Point b, double bf, Point c, double cf)
         {

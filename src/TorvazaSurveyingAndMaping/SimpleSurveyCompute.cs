@@ -109,14 +109,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public DataTable 返回查询结果表(ref string strSQL, SqlConnection conn)
         {
             SqlDataAdapter sda;
-            DataTable dt, objresult;
+            DataTable dt;
             // The SQL text runs exactly as given, with no parameters. Fill opens and closes the
             // connection itself when it is closed.
             sda = new SqlDataAdapter(strSQL, conn);
             dt = new DataTable();
             sda.Fill(dt);
-            objresult = dt;
-            return objresult;
+            return dt;
         }
 
         /// <summary>
@@ -300,7 +299,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="指标差">输出垂直角指标差</param>
         public double 垂直角计算(double 垂直角盘左, double 垂直角盘右, out double 指标差)
         {
-            double a, b;
+            double a;
             try
             {
 
@@ -325,13 +324,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 // with the old message and stack trace in its text.
                 throw new Exception(e.Message + "\n" + e.StackTrace);
             }
-            b = a;
-            return b;
+            return a;
         }
 
         public double 垂直角计算(double 垂直角盘左, double 垂直角盘右)
         {
-            double a, b;
+            double a;
             double 指标差;
             try
             {
@@ -342,8 +340,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 throw new Exception(e.Message + "\n" + e.StackTrace);
             }
-            b = a;
-            return b;
+            return a;
         }
          
 
@@ -559,14 +556,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns>平距</returns>
         public double 平距(double 斜距, double 垂直角)
         {
-            double d, s;
+            double d;
             // The angle arrives in the reading form and is converted with DpMSToRadin, unlike
             // SlantToLevelDistance.
             垂直角 = DpMSToRadin(垂直角);
             d = 斜距 * Math.Cos(垂直角);
           
-            s = d;
-            return s;
+            return d;
         }
 
         /// <summary>
@@ -577,13 +573,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns>斜距</returns>
         public double 斜距(double 平距, double 垂直角)
         {
-            double d, s;
+            double d;
             垂直角 = DpMSToRadin(垂直角);
             // This is undefined at a vertical angle of ±90°, where the cosine is zero.
             d = 平距 / Math.Cos(垂直角);
 
-            s = d;
-            return s;
+            return d;
         }
         /// <summary>
         /// 平距计算斜距
@@ -624,15 +619,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             double o;
             double h;
-            double sum;
             // The correction is always positive and is added to the height difference. It uses the
             // horizontal distance.
             o = 球气差改正(大气遮光系数, 平距);          
             h = 平距 * Math.Tan(垂直角) + i - v + o;
            
-            sum = h;
 
-            return  sum;
+            return h;
         }
 
     }
