@@ -542,12 +542,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public bool 可化为前方交会(double Ax, double Ay, double Bx, double By, double Cx, double Cy, double AC, double AP, ref double a)
         {
             bool b = true;
-            double c = 0, x1y1x2y2, x3y3x1y1;
+            double c = 0, AB方位角, AC方位角;
 
             // The two azimuths from A are first differenced and wrapped into [0, 2π).
-            x1y1x2y2 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
-            x3y3x1y1 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Cx, Cy);
-            c = x1y1x2y2 - x3y3x1y1;
+            AB方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
+            AC方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Cx, Cy);
+            c = AB方位角 - AC方位角;
             if (c < 0)
             { c += 6.283185307179586; }
             // AP and AC are converted from degrees-minutes-seconds before they are combined with
@@ -759,13 +759,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public double 求三角形左角(double Ax, double Ay, double Bx, double By, double Cx, double Cy, double AC, double AP)
         {
-            double x1y1x2y2, x3y3x1y1;
+            double AB方位角, AP方位角;
 
-            x1y1x2y2 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
-            x3y3x1y1 = 求支导线方位角(Ax, Ay, Cx, Cy, AC, AP);
+            AB方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
+            AP方位角 = 求支导线方位角(Ax, Ay, Cx, Cy, AC, AP);
             // This has a side effect: it overwrites the field 前视方向, which Pxy later reads as the
             // observed left direction.
-            前视方向 = x1y1x2y2 - x3y3x1y1;
+            前视方向 = AB方位角 - AP方位角;
             return 前视方向;
         }
         public double 求三角形左角(Point A, Point B, Point C, double AC, double AP)
@@ -793,9 +793,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public double 求支导线方位角(double Ax, double Ay, double Cx, double Cy, double AC, double AP)
         {
-            double x3y3x1y1, x, y;
+            double CA方位角, x, y;
 
-            x3y3x1y1 = simpleSurveyCompute.AzimuthAngle(Cx, Cy, Ax, Ay);
+            CA方位角 = simpleSurveyCompute.AzimuthAngle(Cx, Cy, Ax, Ay);
             // The turned angle AP − AC is wrapped into [0, 2π).
             y = AP - AC;
 
@@ -807,7 +807,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This adds the turned angle to the azimuth from C to A, then reverses the result by
             // π. For example, an azimuth of 0.5 and a turn of 1.0 give 1.5, which is below π, so
             // the result is 4.6416. A sum exactly equal to π is left unchanged by both branches.
-            x = x3y3x1y1 + y;
+            x = CA方位角 + y;
 
             if (x > Math.PI)
             {
