@@ -22,7 +22,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             c = 0;
             // The sign is taken off first and put back as a leading "-" at the end, so floor works
             // on the positive value and -8°30′40″ is not built from floors of negative parts.
-            bool IsMinus = radin < 0 ? true : false;
+            bool IsMinus = radin < 0;
             if (IsMinus)
             {
                 radin = -radin;
@@ -183,7 +183,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             { g = 0; }
             else
             {
-                Yes2 = DpMS < 0 ? true : false;
+                Yes2 = DpMS < 0;
                 c = 0;
                 if (Yes2)
                 {
