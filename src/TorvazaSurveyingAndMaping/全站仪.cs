@@ -161,10 +161,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// Fills a line from an observation's attributes; a slope distance gets "-" appended, a
         /// horizontal-only distance gets "-L", and none gives "0.00".
         /// </summary>
-        private static void NDHVUp(List<NDHVv> list, object item3)
+        private static void NDHVUp(List<NDHVv> list, XmlNode 观测节点)
         {
             NDHVv value = new NDHVv();
-            XmlNodeList PointOrPoleChild = ((XmlNode)item3).ChildNodes;
+            XmlNodeList PointOrPoleChild = 观测节点.ChildNodes;
             foreach (XmlNode item4 in PointOrPoleChild)
             {
                 if (item4.Name == "PointOrPole")
@@ -174,30 +174,30 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
             }
 
-            XmlAttributeCollection ObsAttributes = ((XmlNode)item3).Attributes;
+            XmlAttributeCollection ObsAttributes = 观测节点.Attributes;
             foreach (XmlAttribute item5 in ObsAttributes)
             {
                 if (item5.Name == "Hz")
                 {
                     // Each attribute is stored in the field that matches the output column order,
                     // not the field its name suggests.
-                    value.标高 = ((XmlNode)item3).Attributes["Hz"].Value;
+                    value.标高 = 观测节点.Attributes["Hz"].Value;
                 }
                 else if (item5.Name == "V")
                 {
-                    value.水平角 = ((XmlNode)item3).Attributes["V"].Value;
+                    value.水平角 = 观测节点.Attributes["V"].Value;
                 }
                 else if (item5.Name == "SD")
                 {
-                    value.斜距 = ((XmlNode)item3).Attributes["SD"].Value;
+                    value.斜距 = 观测节点.Attributes["SD"].Value;
                 }
                 else if (item5.Name == "HD")
                 {
-                    value.平距 = ((XmlNode)item3).Attributes["HD"].Value;
+                    value.平距 = 观测节点.Attributes["HD"].Value;
                 }
                 else if (item5.Name == "D")
                 {
-                    value.垂直角 = ((XmlNode)item3).Attributes["D"].Value;
+                    value.垂直角 = 观测节点.Attributes["D"].Value;
                 }
 
             }
