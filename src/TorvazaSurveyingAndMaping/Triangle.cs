@@ -887,7 +887,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point 四点交会计算(Point 设站点A, Point 后视点C, double 后视方向AC, double 前视方向AP, Point 设站点B, Point 后视点D, double 后视方向BD, double 前视方向BP)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double sA, sB, A, B, p, q, b, c, l;
             Point point;
 
@@ -961,7 +960,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point 四点交会0(Point 设站点A, Point 后视点C, double 后视方向AC, double 前视方向AP, Point 设站点B, Point 后视点D, double 后视方向BD, double 前视方向BP)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double sA, sB, A, B, b, c, p, q, l;
             Point p计算点0;
 
@@ -1073,7 +1071,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 角边交会1(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t2, t3, tf;
 
             t2 = simpleSurveyCompute.AzimuthAngle(A, C);
@@ -1107,7 +1104,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 角边交会11(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t2, t3, tf;
 
             t2 = simpleSurveyCompute.AzimuthAngle(A, C);
@@ -1143,7 +1139,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 外角交会(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t1, t2, t4, t5;
 
             //求出其它方向

@@ -30,7 +30,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <remarks> 根据初测坐标成果表生成添加新点后的GPS数据GPX文件, 对边跑时发现新点状态的不识别点使用 </remarks>
         public void 生成添加新点后的GPS数据GPX文件(string 大地84坐标文件, string GPS数据XML文件框架, string 添加一点的XML串框架, string 添加新点后的GPS数据GPX文件)
         {
-            SimpleSurveyCompute surveyCompute = new SimpleSurveyCompute();
             string[] 行数组 = System.IO.File.ReadAllLines(大地84坐标文件);
             string[] 数组 = null;
             List<点名BLH> 新点集 = null;
