@@ -38,12 +38,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       }
       // Atan gives (-π/2, π/2), so the quadrant is restored below. dx=-1, dy=1 gives -π/4+π =
       // 3π/4. dx=1, dy=-1 gives -π/4+2π = 7π/4.
-      double num1 = Math.Atan(dy / dx);
+      double angle = Math.Atan(dy / dx);
       if (dx > 0.0 && dy > 0.0)
-        return num1;
+        return angle;
       if (dx > 0.0 && dy < 0.0)
-        return num1 + Math.PI * 2.0;
-      return num1 + Math.PI;
+        return angle + Math.PI * 2.0;
+      return angle + Math.PI;
     }
 
     public double AzimuthAngle(double 起点Nx, double 起点Ey, double 终点Nx, double 终点Ey)
@@ -81,10 +81,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     public string AngleOfAB(double a, double b, out string DMS, out string DMS1, int d)
     {
       // The turn from a to b is wrapped into [0, 2π). a=350°, b=10° gives -340°+360° = 20°.
-      double num = this.DpMSToRadin(b) - this.DpMSToRadin(a);
-      if (num < 0.0)
-        num += Math.PI * 2.0;
-      DMS = this.RadinToDMSString(num, d);
+      double angle = this.DpMSToRadin(b) - this.DpMSToRadin(a);
+      if (angle < 0.0)
+        angle += Math.PI * 2.0;
+      DMS = this.RadinToDMSString(angle, d);
       DMS1 = DMS;
       bool flag = DMS.IndexOf(StaticProjectData.DecodeString(1500)) >= 0;
       if (flag)
@@ -92,26 +92,25 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         DMS1 = DMS.Replace(StaticProjectData.DecodeString(13342), "");
         DMS1 = DMS1.Replace(StaticProjectData.DecodeString(1500), StaticProjectData.DecodeString(28272));
       }
-      string str = this.RadinToDpMS(num, 4).ToString();
-      return str;
+      return this.RadinToDpMS(angle, 4).ToString();
     }
 
     public double AngleOfAB(double a, double b)
     {
-      double num = this.DpMSToRadin(b) - this.DpMSToRadin(a);
-      if (num < 0.0)
-        num += Math.PI * 2.0;
-      return num;
+      double angle = this.DpMSToRadin(b) - this.DpMSToRadin(a);
+      if (angle < 0.0)
+        angle += Math.PI * 2.0;
+      return angle;
     }
 
     public double DpMSs平均值(double[] DpMSs, int 秒小数位数)
     {
       // Averaging is done in radians, not on packed degree-minute-second values, whose minute and
       // second digits would not add linearly.
-      double b = 0.0;
+      double sum = 0.0;
       for (int index = 0; index < DpMSs.Length; ++index)
-        b += this.DpMSToRadin(DpMSs[index]);
-      return this.RadinToDpMS(b / DpMSs.Length, 秒小数位数);
+        sum += this.DpMSToRadin(DpMSs[index]);
+      return this.RadinToDpMS(sum / DpMSs.Length, 秒小数位数);
     }
 
     public double DMSStringToDpMS(string t1) => TorvazaADODBApplication.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));
