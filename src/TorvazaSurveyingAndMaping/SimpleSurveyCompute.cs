@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Timers;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using System.Data.Sql;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
@@ -46,7 +44,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 TorvazaDataBaseApplication1 = new TorvazaDataBaseApplication(); 
                 // Only the first table of the returned DataSet is counted. Any later result sets
                 // are ignored.
-                dt = (DataTable)TorvazaDataBaseApplication1.QueryDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
+                dt = TorvazaDataBaseApplication1.QueryDataSet(sql, 数据库连接串).Tables[0];//获取dataset对象 
                 recordCount = dt.Rows.Count;
                 
             }
@@ -111,14 +109,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public DataTable 返回查询结果表(ref string strSQL, SqlConnection conn)
         {
             SqlDataAdapter sda;
-            DataTable dt, objresult;
+            DataTable dt;
             // The SQL text runs exactly as given, with no parameters. Fill opens and closes the
             // connection itself when it is closed.
             sda = new SqlDataAdapter(strSQL, conn);
             dt = new DataTable();
             sda.Fill(dt);
-            objresult = dt;
-            return objresult;
+            return dt;
         }
 
         /// <summary>
@@ -209,14 +206,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 // arcseconds. When the right-face reading is under π, π is added to it before
                 // comparing with the left face; otherwise π is subtracted. This keeps both faces
                 // in the same half-turn.
-                value2C = 206264.806247096 * (DpMSToRadin(dL) - (DpMSToRadin(dR) + Math.PI));
+                value2C = Const.P206265 * (DpMSToRadin(dL) - (DpMSToRadin(dR) + Math.PI));
                 // This is the mean of the left face and the π-shifted right face, in radians. It
                 // uses the same branch as value2C, so the two outputs always agree.
                 levelAngle = (DpMSToRadin(dL) + DpMSToRadin(dR) + Math.PI) / 2.0;
             }
             else
             {
-                value2C = 206264.806247096 * (DpMSToRadin(dL) - (DpMSToRadin(dR) - Math.PI));
+                value2C = Const.P206265 * (DpMSToRadin(dL) - (DpMSToRadin(dR) - Math.PI));
                 levelAngle = (DpMSToRadin(dL) + DpMSToRadin(dR) - Math.PI) / 2.0;
             }
         }
@@ -232,8 +229,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This is the same rule as LevelAngleAnd2CValue. Keep both in step if the half-turn
             // test changes.
             if (DpMSToRadin(R) < Math.PI)
-                return 206264.806247096 * (DpMSToRadin(L) - (DpMSToRadin(R) + Math.PI));//under 180.
-            else return 206264.806247096 * (DpMSToRadin(L) - (DpMSToRadin(R) - Math.PI));//over 180.
+                return Const.P206265 * (DpMSToRadin(L) - (DpMSToRadin(R) + Math.PI));//under 180.
+            else return Const.P206265 * (DpMSToRadin(L) - (DpMSToRadin(R) - Math.PI));//over 180.
         }
 
         /// <summary>
@@ -290,7 +287,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // The index error is half of (L + R − 2π), converted to arcseconds. For example, L + R
             // = 360°00'20" gives +10".
-            double 垂直角指标差1 = (206264.806247096) * ((DpMSToRadin(盘左) + DpMSToRadin(盘右) - 2.0 * Math.PI) / 2.0);//指标差计算
+            double 垂直角指标差1 = Const.P206265 * ((DpMSToRadin(盘左) + DpMSToRadin(盘右) - 2.0 * Math.PI) / 2.0);//指标差计算
             return 垂直角指标差1;
         }
         
@@ -302,7 +299,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="指标差">输出垂直角指标差</param>
         public double 垂直角计算(double 垂直角盘左, double 垂直角盘右, out double 指标差)
         {
-            double a, b;
+            double a;
             try
             {
 
@@ -327,13 +324,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 // with the old message and stack trace in its text.
                 throw new Exception(e.Message + "\n" + e.StackTrace);
             }
-            b = a;
-            return b;
+            return a;
         }
 
         public double 垂直角计算(double 垂直角盘左, double 垂直角盘右)
         {
-            double a, b;
+            double a;
             double 指标差;
             try
             {
@@ -344,8 +340,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             {
                 throw new Exception(e.Message + "\n" + e.StackTrace);
             }
-            b = a;
-            return b;
+            return a;
         }
          
 
@@ -561,14 +556,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns>平距</returns>
         public double 平距(double 斜距, double 垂直角)
         {
-            double d, s;
+            double d;
             // The angle arrives in the reading form and is converted with DpMSToRadin, unlike
             // SlantToLevelDistance.
             垂直角 = DpMSToRadin(垂直角);
             d = 斜距 * Math.Cos(垂直角);
           
-            s = d;
-            return s;
+            return d;
         }
 
         /// <summary>
@@ -579,13 +573,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns>斜距</returns>
         public double 斜距(double 平距, double 垂直角)
         {
-            double d, s;
+            double d;
             垂直角 = DpMSToRadin(垂直角);
             // This is undefined at a vertical angle of ±90°, where the cosine is zero.
             d = 平距 / Math.Cos(垂直角);
 
-            s = d;
-            return s;
+            return d;
         }
         /// <summary>
         /// 平距计算斜距
@@ -626,15 +619,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             double o;
             double h;
-            double sum;
             // The correction is always positive and is added to the height difference. It uses the
             // horizontal distance.
             o = 球气差改正(大气遮光系数, 平距);          
             h = 平距 * Math.Tan(垂直角) + i - v + o;
            
-            sum = h;
 
-            return  sum;
+            return h;
         }
 
     }

@@ -191,11 +191,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                         // The angles of a triangle sum to π, so the left angle is π − right −
                         // apex. For example, right 1.0 and apex 0.8 give a left angle of 3.1416 −
                         // 1.8 = 1.3416.
-                        if (bi && pi) p = ForwardIntersectionPxy(A, B, P, 3.141592653589793 - 到前视方向 - 到顶角前交方向, 到前视方向);
+                        if (bi && pi) p = ForwardIntersectionPxy(A, B, P, Math.PI - 到前视方向 - 到顶角前交方向, 到前视方向);
                         else
                         {
                             // Same angle-sum rule: right angle = π − left − apex.
-                            if (ai && pi) p = ForwardIntersectionPxy(A, B, P, 前视方向, 3.141592653589793 - 前视方向 - 到顶角前交方向);
+                            if (ai && pi) p = ForwardIntersectionPxy(A, B, P, 前视方向, Math.PI - 前视方向 - 到顶角前交方向);
                             else
                             {
                                 // This test comes before the plain left-and-right-side case. Both
@@ -275,12 +275,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到顶角前交方向, AB边长, 前视边, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到前视方向 = 正弦定理角;
             // The remaining angle follows from the triangle angles summing to π. It is only
             // positive when the angle from the sine rule plus the apex angle stay below π.
-            前视方向 = 3.141592653589793 - 到前视方向 - 到顶角前交方向;
+            前视方向 = Math.PI - 到前视方向 - 到顶角前交方向;
 
             return OBranchLead();
         }
@@ -294,10 +294,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到顶角前交方向, AB边长, 到前视边, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             前视方向 = 正弦定理角;
-            到前视方向 = 3.141592653589793 - 前视方向 - 到顶角前交方向;
+            到前视方向 = Math.PI - 前视方向 - 到顶角前交方向;
 
             return BranchLead();
         }
@@ -313,10 +313,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(前视方向, 到前视边, AB边长, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到顶角前交方向 = 正弦定理角;
-            到前视方向 = 3.141592653589793 - 前视方向 - 到顶角前交方向;
+            到前视方向 = Math.PI - 前视方向 - 到顶角前交方向;
 
             return BranchLead();
         }
@@ -333,10 +333,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             simpleSurveyCompute.正弦定理(到前视方向, 前视边, AB边长, ref 正弦定理角);
             if (bl == "求PA和PB边")
             {
-                正弦定理角 = 3.141592653589793 - 正弦定理角;
+                正弦定理角 = Math.PI - 正弦定理角;
             }
             到顶角前交方向 = 正弦定理角;
-            前视方向 = 3.141592653589793 - 到前视方向 - 到顶角前交方向;
+            前视方向 = Math.PI - 到前视方向 - 到顶角前交方向;
 
             return OBranchLead();
         }
@@ -352,7 +352,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
             // The result is copied into the existing P, so P keeps its name and other members and
             // any holder of P sees the new coordinates.
-            p = (Point)simpleSurveyCompute.Pxy(A, B, 前视边, 到前视边);
+            p = simpleSurveyCompute.Pxy(A, B, 前视边, 到前视边);
             P.x = p.x;
             P.y = p.y;
             return P;
@@ -426,7 +426,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // The branch starts at A facing B. The left angle is turned the opposite way, 2π − a,
             // so P falls on the same side of AB as in the right-hand branch. For example, a = 0.5
             // gives a turn of 5.7832.
-            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * 3.141592653589793 - aAngle, l, out x, out y);
+            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * Math.PI - aAngle, l, out x, out y);
             p.x = x;
             p.y = y;
             p.点名 = pName;
@@ -435,7 +435,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Point OBranchLead(Point A, Point B, Point P, double aAngle, double l)
         {
             double x, y;
-            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * 3.141592653589793 - aAngle, l, out x, out y);
+            simpleSurveyCompute.BranchLead(true, A.x, A.y, TwoPointAzimuthAngle(A, B), 0d, 2 * Math.PI - aAngle, l, out x, out y);
             P.x = x;
             P.y = y;
             return P;
@@ -514,13 +514,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point Pxy(Point a, double af, Point b, double bf, Point c, double cf)
         {
-            Point p = (Point)simpleSurveyCompute.Pxy(a, af, b, bf, c, cf);
+            Point p = simpleSurveyCompute.Pxy(a, af, b, bf, c, cf);
             return p;
         }
 
         public Point Pxy(Point a, Point b, double l, double r)
         {
-            Point p = (Point)simpleSurveyCompute.Pxy1(a, b, l, r);
+            Point p = simpleSurveyCompute.Pxy1(a, b, l, r);
             return p;
         }
 
@@ -542,12 +542,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public bool 可化为前方交会(double Ax, double Ay, double Bx, double By, double Cx, double Cy, double AC, double AP, ref double a)
         {
             bool b = true;
-            double c = 0, x1y1x2y2, x3y3x1y1;
+            double c = 0, AB方位角, AC方位角;
 
             // The two azimuths from A are first differenced and wrapped into [0, 2π).
-            x1y1x2y2 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
-            x3y3x1y1 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Cx, Cy);
-            c = x1y1x2y2 - x3y3x1y1;
+            AB方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
+            AC方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Cx, Cy);
+            c = AB方位角 - AC方位角;
             if (c < 0)
             { c += 6.283185307179586; }
             // AP and AC are converted from degrees-minutes-seconds before they are combined with
@@ -559,7 +559,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             { a -= 6.283185307179586; }
             // An angle above π is reflected to 2π − a, so a always ends up in [0, π]. The false
             // return marks this reflection.
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 b = false;
@@ -652,12 +652,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             a = 求三角形左角(Ax, Ay, Bx, By, Cx, Cy, AC, AP);
             // Unlike 判断三角形左点, this variant shows no message box. A negative angle is moved up by
             // 2π, and one above π is reflected to 2π − a.
-            if (a < 0 || a > 3.141592653589793)
+            if (a < 0 || a > Math.PI)
             {
                 b = false;
                 if (a < 0)
                 { a += 6.283185307179586; }
-                if (a > 3.141592653589793)
+                if (a > Math.PI)
                 { a = 6.283185307179586 - a; }
             }
             return b;
@@ -690,7 +690,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 a = -a;
                 return false;
             }
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -759,13 +759,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public double 求三角形左角(double Ax, double Ay, double Bx, double By, double Cx, double Cy, double AC, double AP)
         {
-            double x1y1x2y2, x3y3x1y1;
+            double AB方位角, AP方位角;
 
-            x1y1x2y2 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
-            x3y3x1y1 = 求支导线方位角(Ax, Ay, Cx, Cy, AC, AP);
+            AB方位角 = simpleSurveyCompute.AzimuthAngle(Ax, Ay, Bx, By);
+            AP方位角 = 求支导线方位角(Ax, Ay, Cx, Cy, AC, AP);
             // This has a side effect: it overwrites the field 前视方向, which Pxy later reads as the
             // observed left direction.
-            前视方向 = x1y1x2y2 - x3y3x1y1;
+            前视方向 = AB方位角 - AP方位角;
             return 前视方向;
         }
         public double 求三角形左角(Point A, Point B, Point C, double AC, double AP)
@@ -793,9 +793,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public double 求支导线方位角(double Ax, double Ay, double Cx, double Cy, double AC, double AP)
         {
-            double x3y3x1y1, x, y;
+            double CA方位角, x, y;
 
-            x3y3x1y1 = simpleSurveyCompute.AzimuthAngle(Cx, Cy, Ax, Ay);
+            CA方位角 = simpleSurveyCompute.AzimuthAngle(Cx, Cy, Ax, Ay);
             // The turned angle AP − AC is wrapped into [0, 2π).
             y = AP - AC;
 
@@ -807,17 +807,17 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This adds the turned angle to the azimuth from C to A, then reverses the result by
             // π. For example, an azimuth of 0.5 and a turn of 1.0 give 1.5, which is below π, so
             // the result is 4.6416. A sum exactly equal to π is left unchanged by both branches.
-            x = x3y3x1y1 + y;
+            x = CA方位角 + y;
 
-            if (x > 3.141592653589793)
+            if (x > Math.PI)
             {
-                x -= 3.141592653589793;
+                x -= Math.PI;
             }
             else
             {
-                if (x < 3.141592653589793)
+                if (x < Math.PI)
                 {
-                    x += 3.141592653589793;
+                    x += Math.PI;
                 }
             }
 
@@ -887,7 +887,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point 四点交会计算(Point 设站点A, Point 后视点C, double 后视方向AC, double 前视方向AP, Point 设站点B, Point 后视点D, double 后视方向BD, double 前视方向BP)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double sA, sB, A, B, p, q, b, c, l;
             Point point;
 
@@ -915,23 +914,23 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // pointing the same way as the ray from the station toward P, flipped about the
             // station.
             p = sA + simpleSurveyCompute.DpMSToRadin(A);
-            if (p >= 3.141592653589793)
+            if (p >= Math.PI)
             {
-                p -= 3.141592653589793;
+                p -= Math.PI;
             }
             else
             {
-                p += 3.141592653589793;
+                p += Math.PI;
             }
 
             q = sB + simpleSurveyCompute.DpMSToRadin(B);
-            if (q >= 3.141592653589793)
+            if (q >= Math.PI)
             {
-                q -= 3.141592653589793;
+                q -= Math.PI;
             }
             else
             {
-                q += 3.141592653589793;
+                q += Math.PI;
             }
 
             // P is found by intersecting the line through A with direction p and the line through
@@ -961,7 +960,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public Point 四点交会0(Point 设站点A, Point 后视点C, double 后视方向AC, double 前视方向AP, Point 设站点B, Point 后视点D, double 后视方向BD, double 前视方向BP)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double sA, sB, A, B, b, c, p, q, l;
             Point p计算点0;
 
@@ -982,12 +980,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
 
             p = sA + A;
-            if (p >= 3.141592653589793) { p -= 3.141592653589793; }
-            else { p += 3.141592653589793; }
+            if (p >= Math.PI) { p -= Math.PI; }
+            else { p += Math.PI; }
 
             q = sB + B;
-            if (q >= 3.141592653589793) { q -= 3.141592653589793; }
-            else { q += 3.141592653589793; }
+            if (q >= Math.PI) { q -= Math.PI; }
+            else { q += Math.PI; }
 
             c = Math.Sin(p) * (设站点A.x - 设站点B.x) - Math.Cos(p) * (设站点A.y - 设站点B.y);
             b = Math.Sin(p) * Math.Cos(q) - Math.Cos(p) * Math.Sin(q);
@@ -1053,7 +1051,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 return false;
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -1073,7 +1071,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 角边交会1(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t2, t3, tf;
 
             t2 = simpleSurveyCompute.AzimuthAngle(A, C);
@@ -1107,7 +1104,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 角边交会11(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t2, t3, tf;
 
             t2 = simpleSurveyCompute.AzimuthAngle(A, C);
@@ -1123,7 +1119,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 return false;
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;
@@ -1143,7 +1139,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <returns></returns>
         public bool 外角交会(Point A, Point B, Point C, double AC, double AP, ref double a)
         {
-            SimpleSurveyCompute simpleSurveyCompute = new SimpleSurveyCompute();
             double t1, t2, t4, t5;
 
             //求出其它方向
@@ -1177,7 +1172,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
             }
 
-            if (a > 3.141592653589793)
+            if (a > Math.PI)
             {
                 a = 6.283185307179586 - a;
                 return false;

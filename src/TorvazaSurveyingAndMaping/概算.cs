@@ -46,7 +46,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyh = new List<double[]>();
             // Reads the static 坐标系串 as it stands at construction; if no earlier instance or caller
             // has set it, the ellipsoid is chosen from whatever value it holds.
-            ClsEllip = (椭球)GeodeticSurvey类.选择椭球(坐标系串);
+            ClsEllip = GeodeticSurvey类.选择椭球(坐标系串);
             SimpleSurveyCompute类 = new SimpleSurveyCompute();
         }
         /// <summary>
@@ -63,7 +63,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyh = new List<double[]>();
             // The ellipsoid created here is replaced at once by the one 选择椭球 returns.
             ClsEllip = new 椭球();
-            ClsEllip = (椭球)GeodeticSurvey类.选择椭球(坐标系串);
+            ClsEllip = GeodeticSurvey类.选择椭球(坐标系串);
 
             SimpleSurveyCompute类 = new SimpleSurveyCompute();
         }
@@ -222,13 +222,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             概算子午线收敛角 = r;
             return 概算子午线收敛角;
         }
-        void PopWindow(string a)
+        void PopWindow(string 提示)
         {
             // A null 坐标系串 throws here on Trim rather than reaching the message box, so only an
             // empty or all-blank string gets the exit path.
             if (坐标系串.Trim() == "")
             {
-                MessageBox.Show("通讯处坐标系异常:" + a);
+                MessageBox.Show("通讯处坐标系异常:" + 提示);
                 Environment.Exit(0);
                 return;
             }

@@ -1,12 +1,10 @@
 using System;
 using Torvaza;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
   public partial class SimpleSurveyCompute
   {
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double D_M_SToRadin(string D_M_S)
     {
       // Order matters: the first separator is mapped onto the second, and then every one is
@@ -16,13 +14,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.DpMSToRadin(TorvazaADODBApplication.ParseDouble(D_M_S));
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    public double RadinToDegree(double radin) => radin * 180.0 / 3.1415926535897931;
+    public double RadinToDegree(double radin) => radin * 180.0 / Math.PI;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    public double DegreeToRadin(double Degree) => Degree * 3.1415926535897931 / 180.0;
+    public double DegreeToRadin(double Degree) => Degree * Math.PI / 180.0;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(double dx, double dy)
     {
       // Returns a bearing in [0, 2π), clockwise from the x (north) axis. Axis-aligned differences
@@ -43,15 +38,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       }
       // Atan gives (-π/2, π/2), so the quadrant is restored below. dx=-1, dy=1 gives -π/4+π =
       // 3π/4. dx=1, dy=-1 gives -π/4+2π = 7π/4.
-      double num1 = Math.Atan(dy / dx);
+      double angle = Math.Atan(dy / dx);
       if (dx > 0.0 && dy > 0.0)
-        return num1;
+        return angle;
       if (dx > 0.0 && dy < 0.0)
-        return num1 + Math.PI * 2.0;
-      return num1 + Math.PI;
+        return angle + Math.PI * 2.0;
+      return angle + Math.PI;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(double 起点Nx, double 起点Ey, double 终点Nx, double 终点Ey)
     {
       double dx = 终点Nx - 起点Nx;
@@ -59,18 +53,16 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return this.AzimuthAngle(dx, dy);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AzimuthAngle(Point 起点, Point 终点) => this.AzimuthAngle(起点.x, 起点.y, 终点.x, 终点.y);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double fwj(double dx, double dy)
     {
       double fwj;
       // A dx within 1E-10 of zero counts as due east or west, so tiny dx values never blow up the
       // division.
-      if (Math.Abs(dx) < 1E-10)
+      if (Math.Abs(dx) < Const.Teeny)
       {
-        fwj = Math.PI / 2.0 * (double) Math.Sign(dy);
+        fwj = Math.PI / 2.0 * Math.Sign(dy);
       }
       else
       {
@@ -86,14 +78,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
       return fwj;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public string AngleOfAB(double a, double b, out string DMS, out string DMS1, int d)
     {
       // The turn from a to b is wrapped into [0, 2π). a=350°, b=10° gives -340°+360° = 20°.
-      double num = this.DpMSToRadin(b) - this.DpMSToRadin(a);
-      if (num < 0.0)
-        num += Math.PI * 2.0;
-      DMS = this.RadinToDMSString(num, d);
+      double angle = this.DpMSToRadin(b) - this.DpMSToRadin(a);
+      if (angle < 0.0)
+        angle += Math.PI * 2.0;
+      DMS = this.RadinToDMSString(angle, d);
       DMS1 = DMS;
       bool flag = DMS.IndexOf(StaticProjectData.DecodeString(1500)) >= 0;
       if (flag)
@@ -101,46 +92,38 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         DMS1 = DMS.Replace(StaticProjectData.DecodeString(13342), "");
         DMS1 = DMS1.Replace(StaticProjectData.DecodeString(1500), StaticProjectData.DecodeString(28272));
       }
-      string str = this.RadinToDpMS(num, 4).ToString();
-      return str;
+      return this.RadinToDpMS(angle, 4).ToString();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double AngleOfAB(double a, double b)
     {
-      double num = this.DpMSToRadin(b) - this.DpMSToRadin(a);
-      if (num < 0.0)
-        num += Math.PI * 2.0;
-      return num;
+      double angle = this.DpMSToRadin(b) - this.DpMSToRadin(a);
+      if (angle < 0.0)
+        angle += Math.PI * 2.0;
+      return angle;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double DpMSs平均值(double[] DpMSs, int 秒小数位数)
     {
       // Averaging is done in radians, not on packed degree-minute-second values, whose minute and
       // second digits would not add linearly.
-      double b = 0.0;
+      double sum = 0.0;
       for (int index = 0; index < DpMSs.Length; ++index)
-        b += this.DpMSToRadin(DpMSs[index]);
-      return this.RadinToDpMS(b / (double) DpMSs.Length, 秒小数位数);
+        sum += this.DpMSToRadin(DpMSs[index]);
+      return this.RadinToDpMS(sum / DpMSs.Length, 秒小数位数);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double DMSStringToDpMS(string t1) => TorvazaADODBApplication.ParseDouble(t1.Replace(StaticProjectData.DecodeString(1500), "").Replace(StaticProjectData.DecodeString(13330), StaticProjectData.DecodeString(1500)).Replace(StaticProjectData.DecodeString(13336), "").Replace(StaticProjectData.DecodeString(13342), ""));
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度加法(double a, double b, int i) => this.RadinToDpMS(this.DpMSToRadin(a) + this.DpMSToRadin(b), i);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度加法(double a, double b) => this.RadinToDpMS(this.DpMSToRadin(a) + this.DpMSToRadin(b));
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度减法(double a, double b, int i) => this.RadinToDpMS(this.DpMSToRadin(a) - this.DpMSToRadin(b), i);
 
     /// <summary>
     /// The difference is not wrapped, so a smaller a gives a negative result.
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public double 度分秒角度减法(double a, double b) => this.RadinToDpMS(this.DpMSToRadin(a) - this.DpMSToRadin(b));
   }
 }

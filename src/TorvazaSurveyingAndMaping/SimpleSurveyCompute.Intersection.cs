@@ -1,9 +1,6 @@
 using System;
-using System.Data.SqlClient;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
@@ -20,7 +17,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="r">AP的距离</param>
         /// <param name="xp">算出来要的P的X坐标</param>
         /// <param name="yp">算出来要的P的Y坐标</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void 两边交会2(double xb, double yb, double xa, double ya, //已知A（xa，ya），B（xb，yb），求P（xp，yp）
             double l, double r, out double xp, out double yp)
         {
@@ -51,16 +47,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xp = xa + cosA * Math.Cos(azimuth) - sinA * Math.Sin(azimuth);
             yp = ya + cosA * Math.Sin(azimuth) + sinA * Math.Cos(azimuth);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 两边交会2(Point a, Point b, double l, double r)
         {
-            Point p, point;
+            Point p;
             p = new Point();
             // A is passed in the xb, yb slots and B in the xa, ya slots, so this overload uses the
             // point order (a, b) against the arguments of the method above.
             this.两边交会2(a.x, a.y, b.x, b.y, l, r, out p.x, out p.y);
-            point = p;
-            return point;
+            return p;
         }
 
         /// <summary>
@@ -74,7 +68,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="Mxy">出参，y+N，x+M</param>
         /// <param name="Mx2y2">出参，My*(Mxy+My)+Mx*(Nxy+Mx)</param>
         /// <param name="Nxy">出参，-x-N，y+M</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void 控制点计算y_N_x_M(double Mx, double My, double Nx, double Ny, double ab, out double Nxy, out double Mxy, out double Mx2y2)
         {
             Mxy = -My - Ny + (Mx - Nx) / Math.Tan(DpMSToRadin(ab));
@@ -95,7 +88,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="n">B、C之间的角度，单位度分秒</param>
         /// <param name="cx">已知点C的X坐标</param>
         /// <param name="cy">已知点C的Y坐标</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pxy(double ax, double ay, double m,
             double bx, double by, double n,
             double cx, double cy, out double Px, out double Py)
@@ -114,16 +106,13 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             Py = -m2 - num3 * (Mxy - m2) - by;
             Px = -n2 - num3 * (Ba - n2) - bx;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy(Point a, double m, Point b, double n, Point c)
         {
-            Point p, point;
+            Point p;
             p = new Point();
             this.Pxy(a.x, a.y, m, b.x, b.y, n, c.x, c.y, out p.x, out p.y);
-            point = p;
-            return point;
+            return p;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point Pxy(Point a, double af, Point b, double bf, Point c, double cf)
         {
             double n, m;
@@ -139,11 +128,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <summary>
         /// 三边交会计算内业计算
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void 三边交会例子()
         {
             Point a, b, c;
-            double sPA, sPB, sPC, m3jja;
+            double sPA, sPB, sPC, 最大角;
             bool b1;
             a = new Point(7205.660, 2638.895);
             b = new Point(8131.747, 2453.212);
@@ -151,17 +139,16 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             sPA = 1991.5065;
             sPB = 1429.2569;
             sPC = 1092.3112; //AP=1991.5065 BP=1429.2569 CP=1092.3112
-            m3jja = this.三角形最大角(a, b, c);
+            最大角 = this.三角形最大角(a, b, c);
             // An intersection is only computed when the largest angle of the triangle is 175 or
             // less, since a nearly straight triangle gives a poor fix.
-            b1 = m3jja > 175;
+            b1 = 最大角 > 175;
             if (!b1)
             {
                 // The distances are passed in the order A, C, B, so sPC lands in the sPB slot.
                 Point point = this.三边交会(a, b, c, sPA, sPC, sPB);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 三边交会(Point A, Point B, Point C, double sPA, double sPB, double sPC)
         {
             Point p;
@@ -185,7 +172,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             return p;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double P点在P1到P2有向直线的那一侧(Point p1, Point p2, Point p3)
         {
             double a, b, c, value;
@@ -207,7 +193,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="sap">待求点P到A点的距离</param>
         /// <param name="sbp">待求点P到B点的距离</param>
         /// <param name="scp">待求点P到C点的距离</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Point 三边交会计算(Point Pa, Point Pb, Point Pc,
             double sap, double sbp, double scp)
         {
@@ -219,7 +204,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             xyTmp.y = 返回值[1];
             return xyTmp;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double[] 三边交会计算(double Xa, double Ya, double Xb, double Yb, double Xc, double Yc,
             double sap, double sbp, double scp)
         {
@@ -251,7 +235,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="ss">角时字符串，形如nn°nn′nn.nn″</param>
         /// <returns>角度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double 角时转角度(string ss)
         {
             double function;
@@ -284,28 +267,27 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static double 时分转角度(object a)
         {
-            char[] sss;
-            string[] splitss;
-            int dd, dddd, ddd, d3, d2, d2353, d1235;
+            char[] 时分号;
+            string[] 时分;
+            int 时, 分, 分的角分, 时的度数, 分的整度, 度数, 余下角分;
             string s;
-            double dond1;
-            sss = new char[] { 'h', 'm' };
-            splitss = a.ToString().Split(sss, StringSplitOptions.RemoveEmptyEntries);
-            dd = Convert.ToInt32(splitss[0]);
-            dddd = Convert.ToInt32(splitss[1]);
-            d3 = dd * 15;
-            ddd = dddd * 15;
+            double 十进制度;
+            时分号 = new char[] { 'h', 'm' };
+            时分 = a.ToString().Split(时分号, StringSplitOptions.RemoveEmptyEntries);
+            时 = Convert.ToInt32(时分[0]);
+            分 = Convert.ToInt32(时分[1]);
+            时的度数 = 时 * 15;
+            分的角分 = 分 * 15;
             // Minutes times 15 are split into whole degrees and remaining minutes; for example
             // 2h10m gives 30 + 150/60 = 32 with 30 left over, which yields the string "32h30".
-            d2 = ddd / 60;
-            d1235 = ddd - d2 * 60;
-            d2353 = d3 + d2;
-            s = d2353.ToString() + "h" + d1235.ToString();
-            dond1 = ConvertToDegree(s);
-            return dond1;
+            分的整度 = 分的角分 / 60;
+            余下角分 = 分的角分 - 分的整度 * 60;
+            度数 = 时的度数 + 分的整度;
+            s = 度数.ToString() + "h" + 余下角分.ToString();
+            十进制度 = ConvertToDegree(s);
+            return 十进制度;
         }
 
         /// <summary>
@@ -313,7 +295,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="s">度分秒字符串，形如nn°nn′或nnhnn</param>
         /// <returns>十进制度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double ConvertToDegree(string s)
         {
             string[] parts = s.Trim().TrimStart('-').Split(new char[] { '°', 'h', '′', 'm', '″', 's' }, StringSplitOptions.RemoveEmptyEntries);
@@ -330,7 +311,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="ss">角时字符串，形如nn°nn′nn.nn″</param>
         /// <returns>角度</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double ConvertHMSTo度(string ss)
         {
             return ConvertToDegree(ss) * 15;
@@ -341,7 +321,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         /// <param name="radin">实数，弧度数。</param>
         /// <returns>将radin转换成度、分、秒格式的字符串表示。</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string RadinToDMSString(double radin)
         {
             string funStr;
@@ -355,7 +334,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             }
             // The 1E-10 nudge keeps values such as 29.9999999999 from flooring into the wrong
             // degree or minute.
-            dblRadToD = RadinToDegree(radin) + 1E-10;
+            dblRadToD = RadinToDegree(radin) + Const.Teeny;
             intDMS = (int)Math.Floor(dblRadToD);
             intMin = (int)Math.Floor((dblRadToD - intDMS) * 60);
             dblSec = Math.Round(((dblRadToD - intDMS) * 60 - intMin) * 60);

@@ -18,7 +18,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public 全站仪(string 全站仪Xml文件)
         {
             // The working copy of the XML is made here, so constructing the object writes a file.
-            this.Xml文件路径 = this.Xml观测值集(全站仪Xml文件);
+            this.Xml文件路径 = this.复制Xml文件(全站仪Xml文件);
             this.文件路径输出 = 全站仪Xml文件 + ".txt";
         }
 
@@ -161,10 +161,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// Fills a line from an observation's attributes; a slope distance gets "-" appended, a
         /// horizontal-only distance gets "-L", and none gives "0.00".
         /// </summary>
-        private static void NDHVUp(List<NDHVv> list, object item3)
+        private static void NDHVUp(List<NDHVv> list, XmlNode 观测节点)
         {
             NDHVv value = new NDHVv();
-            XmlNodeList PointOrPoleChild = ((XmlNode)item3).ChildNodes;
+            XmlNodeList PointOrPoleChild = 观测节点.ChildNodes;
             foreach (XmlNode item4 in PointOrPoleChild)
             {
                 if (item4.Name == "PointOrPole")
@@ -174,30 +174,30 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
             }
 
-            XmlAttributeCollection ObsAttributes = ((XmlNode)item3).Attributes;
+            XmlAttributeCollection ObsAttributes = 观测节点.Attributes;
             foreach (XmlAttribute item5 in ObsAttributes)
             {
                 if (item5.Name == "Hz")
                 {
                     // Each attribute is stored in the field that matches the output column order,
                     // not the field its name suggests.
-                    value.标高 = ((XmlNode)item3).Attributes["Hz"].Value;
+                    value.标高 = 观测节点.Attributes["Hz"].Value;
                 }
                 else if (item5.Name == "V")
                 {
-                    value.水平角 = ((XmlNode)item3).Attributes["V"].Value;
+                    value.水平角 = 观测节点.Attributes["V"].Value;
                 }
                 else if (item5.Name == "SD")
                 {
-                    value.斜距 = ((XmlNode)item3).Attributes["SD"].Value;
+                    value.斜距 = 观测节点.Attributes["SD"].Value;
                 }
                 else if (item5.Name == "HD")
                 {
-                    value.平距 = ((XmlNode)item3).Attributes["HD"].Value;
+                    value.平距 = 观测节点.Attributes["HD"].Value;
                 }
                 else if (item5.Name == "D")
                 {
-                    value.垂直角 = ((XmlNode)item3).Attributes["D"].Value;
+                    value.垂直角 = 观测节点.Attributes["D"].Value;
                 }
 
             }
@@ -229,16 +229,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// Copies the export to a new file beside it (extension .copy.xml), rereading it with the
         /// system default encoding; later loads read this copy and the input is left as it is.
         /// </summary>
-        string Xml观测值集(string xmlText)
+        string 复制Xml文件(string xml文件)
         {
 
 
-            string text = xmlText;
-            string[] array = File.ReadAllLines(text, Encoding.Default);
-            string text2 = Path.ChangeExtension(text.Replace("<", ""), ".copy.xml");
-            File.WriteAllLines(text2, array);
+            string[] 行集 = File.ReadAllLines(xml文件, Encoding.Default);
+            string 副本文件 = Path.ChangeExtension(xml文件.Replace("<", ""), ".copy.xml");
+            File.WriteAllLines(副本文件, 行集);
 
-            return text2;
+            return 副本文件;
         }
 
         public struct NDHVv
