@@ -17,7 +17,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // The elimination works on a copy, so the caller's matrix is left as it was. For a
             // one-by-one matrix the loop is skipped and the single element is returned.
             a = new Matrix(a);
-            int n = a.pLvTKFhRj6;
+            int n = a.rows;
             int pivotRow = 0;
             int pivotCol = 0;
             double det;
@@ -25,7 +25,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             double max;
             double temp;
 
-            if (a.pLvTKFhRj6 != a.FsJTxC8eZj)
+            if (a.rows != a.cols)
             {
                 Console.WriteLine("error!");
                 Environment.Exit(0);
@@ -46,9 +46,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     {
                         // Because of >=, ties go to the last matching element in scan order, and
                         // an all-zero block still sets a pivot position.
-                        if (Math.Abs(a.jj2TGoAwDD[l, m]) >= max)
+                        if (Math.Abs(a.elements[l, m]) >= max)
                         {
-                            max = Math.Abs(a.jj2TGoAwDD[l, m]);
+                            max = Math.Abs(a.elements[l, m]);
                             pivotRow = l;
                             pivotCol = m;
                         }
@@ -72,9 +72,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     // Columns before k are no longer read, so only columns from k on are swapped.
                     for (int t = k; t < n; t++)
                     {
-                        temp = a.jj2TGoAwDD[k, t];
-                        a.jj2TGoAwDD[k, t] = a.jj2TGoAwDD[pivotRow, t];
-                        a.jj2TGoAwDD[pivotRow, t] = temp;
+                        temp = a.elements[k, t];
+                        a.elements[k, t] = a.elements[pivotRow, t];
+                        a.elements[pivotRow, t] = temp;
                     }
                 }
 
@@ -83,47 +83,47 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     sign = -sign;
                     for (int w = k; w < n; w++)
                     {
-                        temp = a.jj2TGoAwDD[w, pivotCol];
-                        a.jj2TGoAwDD[w, pivotCol] = a.jj2TGoAwDD[w, k];
-                        a.jj2TGoAwDD[w, k] = temp;
+                        temp = a.elements[w, pivotCol];
+                        a.elements[w, pivotCol] = a.elements[w, k];
+                        a.elements[w, k] = temp;
                     }
                 }
 
                 // The pivot now sits on the diagonal, and its product over all steps gives the
                 // determinant up to sign.
-                det = det * a.jj2TGoAwDD[k, k];
+                det = det * a.elements[k, k];
                 for (int y = k + 1; y < n; y++)
                 {
-                    temp = a.jj2TGoAwDD[y, k] / a.jj2TGoAwDD[k, k];
+                    temp = a.elements[y, k] / a.elements[k, k];
                     // Column k below the diagonal is not cleared, because later pivot searches
                     // start at k+1 and never read it.
                     for (int x = k + 1; x < n; x++)
                     {
-                        a.jj2TGoAwDD[y, x] = a.jj2TGoAwDD[y, x] - temp * a.jj2TGoAwDD[k, x];
+                        a.elements[y, x] = a.elements[y, x] - temp * a.elements[k, x];
                     }
                 }
             }
 
             // The last diagonal element is the final pivot, which the loop never multiplies in.
-            det = sign * det * a.jj2TGoAwDD[n - 1, n - 1];
+            det = sign * det * a.elements[n - 1, n - 1];
             return det;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix MUL(Matrix A, Matrix B)
         {
-            if (A.FsJTxC8eZj != B.FsJTxC8eZj)
+            if (A.cols != B.cols)
             {
                 Console.WriteLine("error!");
                 Environment.Exit(0);
             }
 
-            Matrix k = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
-            for (int i = 0; i < A.pLvTKFhRj6; i++)
+            Matrix k = new Matrix(A.rows, A.cols);
+            for (int i = 0; i < A.rows; i++)
             {
-                for (int j = 0; j < A.FsJTxC8eZj; j++)
+                for (int j = 0; j < A.cols; j++)
                 {
-                    k.jj2TGoAwDD[i, j] = B.jj2TGoAwDD[0, j] * A.jj2TGoAwDD[i, j];
+                    k.elements[i, j] = B.elements[0, j] * A.elements[i, j];
                 }
             }
 
@@ -139,14 +139,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             double b = 0.0;
 
             // Only a square matrix has a trace. For any other shape the process exits.
-            if (a.pLvTKFhRj6 != a.FsJTxC8eZj) // 不是方阵
+            if (a.rows != a.cols) // 不是方阵
             {
                 Console.WriteLine("error!");
                 Environment.Exit(0);
             }
-            for (int i = 0; i < a.pLvTKFhRj6; i++)
+            for (int i = 0; i < a.rows; i++)
             {
-                b += a.jj2TGoAwDD[i, i];
+                b += a.elements[i, i];
             }
 
             return b;
@@ -159,7 +159,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             for (int i = 0; i < n; i++)
             {
                 // A new Matrix is relied on to start at zero, so only the diagonal is set.
-                a.jj2TGoAwDD[i, i] = 1d;
+                a.elements[i, i] = 1d;
             }
             return a;
         }
@@ -183,7 +183,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return pLvTKFhRj6;
+                return rows;
             }
         }
 
@@ -192,30 +192,30 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FsJTxC8eZj;
+                return cols;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsSquare()
         {
-            return pLvTKFhRj6 == FsJTxC8eZj;
+            return rows == cols;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsSymmetric()
         {
-            if (pLvTKFhRj6 != FsJTxC8eZj)
+            if (rows != cols)
             {
                 return false;
             }
-            for (int i = 0; i < pLvTKFhRj6; i++)
+            for (int i = 0; i < rows; i++)
             {
                 // Starting at j = i + 1 checks each off-diagonal pair once and skips the diagonal.
                 // The comparison is exact, with no tolerance.
-                for (int j = i + 1; j < FsJTxC8eZj; j++)
+                for (int j = i + 1; j < cols; j++)
                 {
-                    if (jj2TGoAwDD[i, j] != jj2TGoAwDD[j, i])
+                    if (elements[i, j] != elements[j, i])
                     {
                         return false;
                     }
@@ -228,11 +228,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public override string ToString()
         {
             string s = "";
-            for (int i = 0; i < pLvTKFhRj6; i++)
+            for (int i = 0; i < rows; i++)
             {
-                for (int j = 0; j < FsJTxC8eZj; j++)
+                for (int j = 0; j < cols; j++)
                 {
-                    s = s + string.Format("{0}\t", jj2TGoAwDD[i, j]);
+                    s = s + string.Format("{0}\t", elements[i, j]);
                 }
                 // Each row ends with a tab before the line break.
                 s = s + "\r\n";
@@ -243,11 +243,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Matrix MatrixElemRound(Matrix a, int d)
         {
-            for (int i = 0; i < a.pLvTKFhRj6; i++)
+            for (int i = 0; i < a.rows; i++)
             {
-                for (int j = 0; j < a.FsJTxC8eZj; j++)
+                for (int j = 0; j < a.cols; j++)
                 {
-                    a.jj2TGoAwDD[i, j] = Math.Round(a.jj2TGoAwDD[i, j], d);
+                    a.elements[i, j] = Math.Round(a.elements[i, j], d);
                 }
             }
             return a;
@@ -258,7 +258,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // The size is checked only in debug builds.
             Debug.Assert(Row == 1 && Col == 1);
-            return jj2TGoAwDD[0, 0];
+            return elements[0, 0];
         }
     }
     #endregion

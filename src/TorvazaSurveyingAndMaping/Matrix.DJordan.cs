@@ -46,7 +46,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
 
                 //主元小于精度，系数矩阵秩为h
-                if (dMax < QXkTcJSjqC)
+                if (dMax < precision)
                 {
                     break;
                 }
@@ -131,7 +131,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
                 // Residues below the rank are tested with the same precision as the pivots, so
                 // rounding leftovers do not make a consistent column count as unsolvable.
-                if (dMax < QXkTcJSjqC)
+                if (dMax < precision)
                 {
                     // The matrix has one column per free unknown plus a final particular column.
                     // For example, 3 unknowns at rank 2 give a 3×2 matrix.

@@ -12,14 +12,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         static public Matrix 任意矩阵求逆(Matrix AA)
         {
             Matrix copy = new Matrix(AA);
-            int size = copy.pLvTKFhRj6;
+            int size = copy.rows;
 
             for (int row = 0; row < size; row++)
             {
                 // Adding 1 and comparing with 1 treats any diagonal value below about 1e-16 in
                 // size as zero; such values are replaced before elimination.
                 if (Math.Abs(copy[row, row]) + 1d == 1d)
-                    copy[row, row] = QXkTcJSjqC;
+                    copy[row, row] = precision;
             }
 
             for (int row = 0; row < size; row++)
@@ -27,7 +27,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 for (int col = 0; col < size; col++)
                 {
                     if (Math.Abs(copy[row, col]) + 1d == 1d && row != col)
-                        copy[row, col] = QVsT452Je0;
+                        copy[row, col] = offDiagonalPrecision;
                 }
             }
 
@@ -126,15 +126,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </remarks>
         static public Matrix 实对称矩阵求逆(Matrix C)
         {
-            if (C.pLvTKFhRj6 != C.FsJTxC8eZj)
+            if (C.rows != C.cols)
             {
-                Interaction.MsgBox(C.pLvTKFhRj6.ToString() + "" + C.FsJTxC8eZj.ToString() + "");
+                Interaction.MsgBox(C.rows.ToString() + "" + C.cols.ToString() + "");
                 Environment.Exit(0);
             }
 
             Matrix work = new Matrix(C);
-            double[] factors = new double[C.pLvTKFhRj6];
-            int size = C.pLvTKFhRj6;
+            double[] factors = new double[C.rows];
+            int size = C.rows;
 
             for (int step = 0; step < size; step++)
             {

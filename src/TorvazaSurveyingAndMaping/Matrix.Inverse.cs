@@ -30,7 +30,7 @@ namespace Torvaza {
 				Matrix InvA;
 
 				n = A.Row;
-				InvA = new Matrix((double[,])A.jj2TGoAwDD.Clone());
+				InvA = new Matrix((double[,])A.elements.Clone());
 				JS = new int[n];
 				IS3 = new int[n];
 
@@ -53,7 +53,7 @@ namespace Torvaza {
 
 					// If even the largest remaining entry is below the tolerance, the matrix
 					// counts as singular and an empty matrix is returned; A itself is left as it was.
-					if (dT0 < EVrTo3hiBZ) {
+					if (dT0 < singularTolerance) {
 						return new Matrix();
 					}
 

@@ -7,21 +7,21 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     {
         static Matrix()
         {
-            QXkTcJSjqC = 1e-08;
-            QVsT452Je0 = 1e-10;
-            EVrTo3hiBZ = 1e-08;
+            precision = 1e-08;
+            offDiagonalPrecision = 1e-10;
+            singularTolerance = 1e-08;
         }
 
         public bool IsIdentity()
         {
-            if (pLvTKFhRj6 != FsJTxC8eZj)
+            if (rows != cols)
             {
                 return false;
             }
             bool flag = true;
-            for (var i = 0; i < pLvTKFhRj6; i++)
+            for (var i = 0; i < rows; i++)
             {
-                for (var j = 0; j < FsJTxC8eZj; j++)
+                for (var j = 0; j < cols; j++)
                 {
                     // A cell passes only if it is 1 on the diagonal and 0 everywhere else.
                     if ((this[i, j] == 1) != (i == j) || (this[i, j] == 0) != (i != j))
@@ -181,15 +181,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static Matrix 矩阵向量乘(Matrix A, Matrix B)
         {
-            if (A.FsJTxC8eZj != B.FsJTxC8eZj)
+            if (A.cols != B.cols)
             {
                 MessageBox.Show("矩阵列数不一致");
                 Environment.Exit(0);
             }
-            Matrix C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
-            for (var i = 0; i < A.pLvTKFhRj6; i++)
+            Matrix C = new Matrix(A.rows, A.cols);
+            for (var i = 0; i < A.rows; i++)
             {
-                for (var j = 0; j < A.FsJTxC8eZj; j++)
+                for (var j = 0; j < A.cols; j++)
                 {
                     C[i, j] = B[0, j] * A[i, j];
 

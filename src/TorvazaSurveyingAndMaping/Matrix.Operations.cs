@@ -80,7 +80,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
 		public static Matrix operator ^(Matrix mtx, float val)
 		{
-			if (mtx.pLvTKFhRj6 != mtx.FsJTxC8eZj)
+			if (mtx.rows != mtx.cols)
 			{
 				MessageBox.Show("The matrix is not square.");
 				return null;
@@ -97,10 +97,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
 		public static Matrix operator ~(Matrix A)
 		{
-			Matrix matrix = new Matrix(A.FsJTxC8eZj, A.pLvTKFhRj6);
-			for (int i = 0; i < A.pLvTKFhRj6; i++)
+			Matrix matrix = new Matrix(A.cols, A.rows);
+			for (int i = 0; i < A.rows; i++)
 			{
-				for (int j = 0; j < A.FsJTxC8eZj; j++)
+				for (int j = 0; j < A.cols; j++)
 				{
 					matrix[j, i] = A[i, j];
 				}
@@ -110,10 +110,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
 		public static Matrix MatrixTurn(Matrix mtx)
 		{
-			Matrix matrix = new Matrix(mtx.FsJTxC8eZj, mtx.pLvTKFhRj6);
-			for (int i = 0; i < mtx.pLvTKFhRj6; i++)
+			Matrix matrix = new Matrix(mtx.cols, mtx.rows);
+			for (int i = 0; i < mtx.rows; i++)
 			{
-				for (int j = 0; j < mtx.FsJTxC8eZj; j++)
+				for (int j = 0; j < mtx.cols; j++)
 				{
 					matrix[j, i] = mtx[i, j];
 				}
@@ -128,7 +128,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			{
 				for (int j = 0; j < Col; j++)
 				{
-					matrix[j, i] = jj2TGoAwDD[i, j];
+					matrix[j, i] = elements[i, j];
 				}
 			}
 			return matrix;
@@ -138,9 +138,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		{
 			string text = "";
 			double num;
-			for (int i = 0; i < x.pLvTKFhRj6; i++)
+			for (int i = 0; i < x.rows; i++)
 			{
-				for (int j = 0; j < x.FsJTxC8eZj; j++)
+				for (int j = 0; j < x.cols; j++)
 				{
 					num = Math.Round(x[i, j], n);
 					text = text + num.ToString("G32") + " ";
@@ -173,8 +173,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
 		public static Matrix 查看方阵对角线元素(Matrix x)
 		{
-			double[] array = new double[x.pLvTKFhRj6];
-			for (int i = 0; i < x.pLvTKFhRj6; i++)
+			double[] array = new double[x.rows];
+			for (int i = 0; i < x.rows; i++)
 			{
 				array[i] = x[i, i];
 			}
@@ -185,9 +185,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		{
 			for (int k = 0; k < Col; k++)
 			{
-				double num = jj2TGoAwDD[i, k];
-				jj2TGoAwDD[i, k] = jj2TGoAwDD[j, k];
-				jj2TGoAwDD[j, k] = num;
+				double num = elements[i, k];
+				elements[i, k] = elements[j, k];
+				elements[j, k] = num;
 			}
 			return this;
 		}
@@ -196,7 +196,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		{
 			for (int i = 0; i < Col; i++)
 			{
-				jj2TGoAwDD[row, i] *= factor;
+				elements[row, i] *= factor;
 			}
 			return this;
 		}
@@ -205,7 +205,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		{
 			for (int i = 0; i < Col; i++)
 			{
-				jj2TGoAwDD[targetRow, i] += jj2TGoAwDD[sourceRow, i] * factor;
+				elements[targetRow, i] += elements[sourceRow, i] * factor;
 			}
 			return this;
 		}
@@ -226,14 +226,14 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			// equality.
 			Matrix matrix = (Matrix)obj;
 			bool result;
-			if (pLvTKFhRj6 != matrix.pLvTKFhRj6 || FsJTxC8eZj != matrix.FsJTxC8eZj)
+			if (rows != matrix.rows || cols != matrix.cols)
 			{
 				result = false;
 				return result;
 			}
-			for (int i = 0; i < pLvTKFhRj6; i++)
+			for (int i = 0; i < rows; i++)
 			{
-				for (int j = 0; j < FsJTxC8eZj; j++)
+				for (int j = 0; j < cols; j++)
 				{
 					if (this[i, j] != matrix[i, j])
 					{

@@ -9,18 +9,18 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     /// </summary>
     public partial class Matrix
     {
-        private static double QXkTcJSjqC;
-        private static double QVsT452Je0;
-        double[,] jj2TGoAwDD;
+        private static double precision;
+        private static double offDiagonalPrecision;
+        double[,] elements;
         /// <summary>
         /// 矩阵的行数
         /// </summary>
-        int pLvTKFhRj6;
+        int rows;
         /// <summary>
         /// 矩阵的列数
         /// </summary>
-        int FsJTxC8eZj;
-        private static double EVrTo3hiBZ;
+        int cols;
+        private static double singularTolerance;
 
         /// <summary>
         /// 构造函数。
@@ -34,9 +34,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public Matrix(int m, int n)
         {
-            this.pLvTKFhRj6 = m;
-            this.FsJTxC8eZj = n;
-            jj2TGoAwDD = new double[this.pLvTKFhRj6, this.FsJTxC8eZj];
+            this.rows = m;
+            this.cols = n;
+            elements = new double[this.rows, this.cols];
         }
 
         /// <summary>
@@ -45,9 +45,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <param name="n"></param>
         public Matrix(int n)
         {
-            this.pLvTKFhRj6 = n;
-            this.FsJTxC8eZj = n;
-            jj2TGoAwDD = new double[this.pLvTKFhRj6, this.FsJTxC8eZj];
+            this.rows = n;
+            this.cols = n;
+            elements = new double[this.rows, this.cols];
         }
 
         /// <summary>
@@ -57,12 +57,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Matrix(double[,] a)
         {
             // Sizes come from the array bounds, so a 3×2 array gives m = 3 and n = 2.
-            this.pLvTKFhRj6 = a.GetUpperBound(0) + 1;
-            this.FsJTxC8eZj = a.GetUpperBound(1) + 1;
-            jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
+            this.rows = a.GetUpperBound(0) + 1;
+            this.cols = a.GetUpperBound(1) + 1;
+            elements = new double[rows, cols];
             // The array passed in is kept, not copied, so later writes through either the matrix
             // or the caller's array show in both; the array allocated just above is discarded.
-            jj2TGoAwDD = a;
+            elements = a;
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public Matrix(double[] a)
         {
             //由一维数据创建一个矩阵
-            this.pLvTKFhRj6 = 1;
-            this.FsJTxC8eZj = a.GetUpperBound(0) + 1;
-            this.jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
-            for (int i = 0; i < FsJTxC8eZj; i++)
-                jj2TGoAwDD[0, i] = a[i];
+            this.rows = 1;
+            this.cols = a.GetUpperBound(0) + 1;
+            this.elements = new double[rows, cols];
+            for (int i = 0; i < cols; i++)
+                elements[0, i] = a[i];
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // A null matrix converts to a null array instead of throwing; the returned array is
             // the matrix's own storage, not a copy.
             if (!ReferenceEquals(a, null))
-                return a.jj2TGoAwDD;
+                return a.elements;
             else
                 return null;
         }
@@ -118,9 +118,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // Only row 0 is read, so for a 2×3 matrix the result holds the 3 elements of the first
             // row and the other rows are dropped.
-            double[] aa = new double[a.FsJTxC8eZj];
-            for (int i = 0; i < a.FsJTxC8eZj; i++)
-                aa[i] = a.jj2TGoAwDD[0, i];
+            double[] aa = new double[a.cols];
+            for (int i = 0; i < a.cols; i++)
+                aa[i] = a.elements[0, i];
             return aa;
         }
 
@@ -131,11 +131,11 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             get
             {
-                return jj2TGoAwDD[x, y];
+                return elements[x, y];
             }
             set
             {
-                jj2TGoAwDD[x, y] = value;
+                elements[x, y] = value;
             }
         }
 
@@ -148,12 +148,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             // This makes an element-by-element deep copy, so the new matrix does not share storage
             // with A.
             int i, j;
-            this.pLvTKFhRj6 = A.pLvTKFhRj6;
-            this.FsJTxC8eZj = A.FsJTxC8eZj;
-            this.jj2TGoAwDD = new double[pLvTKFhRj6, FsJTxC8eZj];
-            for (i = 0; i < pLvTKFhRj6; i++)
-                for (j = 0; j < FsJTxC8eZj; j++)
-                    jj2TGoAwDD[i, j] = A.jj2TGoAwDD[i, j];
+            this.rows = A.rows;
+            this.cols = A.cols;
+            this.elements = new double[rows, cols];
+            for (i = 0; i < rows; i++)
+                for (j = 0; j < cols; j++)
+                    elements[i, j] = A.elements[i, j];
         }
 
         /// <summary>
@@ -165,15 +165,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             int i, j;
             // Both matrices must have the same number of rows and columns; a mismatch shows a
             // message and ends the program instead of throwing.
-            if (A.pLvTKFhRj6 != B.pLvTKFhRj6 || A.FsJTxC8eZj != B.FsJTxC8eZj)
+            if (A.rows != B.rows || A.cols != B.cols)
             {
                 MessageBox.Show("Matrix dimensions do not match (addition).");
                 Environment.Exit(0);
             }
-            C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
+            C = new Matrix(A.rows, A.cols);
 
-            for (i = 0; i < A.pLvTKFhRj6; i++)
-                for (j = 0; j < A.FsJTxC8eZj; j++)
+            for (i = 0; i < A.rows; i++)
+                for (j = 0; j < A.cols; j++)
                     C[i, j] = A[i, j] + B[i, j];
             return C;
         }
@@ -185,15 +185,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             Matrix C;
             int i, j;
-            if (A.pLvTKFhRj6 != B.pLvTKFhRj6 || A.FsJTxC8eZj != B.FsJTxC8eZj)
+            if (A.rows != B.rows || A.cols != B.cols)
             {
                 MessageBox.Show("Matrix dimensions do not match (subtraction).");
                 Environment.Exit(0);
             }
-            C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
+            C = new Matrix(A.rows, A.cols);
 
-            for (i = 0; i < A.pLvTKFhRj6; i++)
-                for (j = 0; j < A.FsJTxC8eZj; j++)
+            for (i = 0; i < A.rows; i++)
+                for (j = 0; j < A.cols; j++)
                     C[i, j] = A[i, j] - B[i, j];
             return C;
         }
@@ -212,20 +212,20 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public static Matrix operator *(Matrix A, Matrix B)
         {
             // The result is sized before the dimension check, from A's rows and B's columns.
-            Matrix C = new Matrix(A.pLvTKFhRj6, B.FsJTxC8eZj);
+            Matrix C = new Matrix(A.rows, B.cols);
             int i, j, k;
             // The product needs A's column count to equal B's row count; otherwise a message is
             // shown and the whole process exits, so this never returns to the caller.
-            if (A.FsJTxC8eZj != B.pLvTKFhRj6)
+            if (A.cols != B.rows)
             {
                 MessageBox.Show("Matrix dimensions do not match (multiplication).");
                 Environment.Exit(0);
             }
-            for (i = 0; i < A.pLvTKFhRj6; i++)
-                for (j = 0; j < B.FsJTxC8eZj; j++)
+            for (i = 0; i < A.rows; i++)
+                for (j = 0; j < B.cols; j++)
                 {
                     C[i, j] = 0.0;
-                    for (k = 0; k < A.FsJTxC8eZj; k++)
+                    for (k = 0; k < A.cols; k++)
                         C[i, j] = C[i, j] + A[i, k] * B[k, j];
                 }
             return C;
@@ -234,10 +234,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //矩阵-数乘法
         public static Matrix operator *(Matrix A, double k)
         {
-            Matrix C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
+            Matrix C = new Matrix(A.rows, A.cols);
             int i, j;
-            for (i = 0; i < A.pLvTKFhRj6; i++)
-                for (j = 0; j < A.FsJTxC8eZj; j++)
+            for (i = 0; i < A.rows; i++)
+                for (j = 0; j < A.cols; j++)
                     C[i, j] = k * A[i, j];
             return C;
         }

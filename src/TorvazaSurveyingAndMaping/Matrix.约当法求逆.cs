@@ -20,7 +20,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         {
             // The work is done on a copy, so aa is left unchanged.
             Matrix a = new Matrix(aa);
-            int nn = a.pLvTKFhRj6;
+            int nn = a.rows;
             int[] i_row = new int[nn];
             int[] i_column = new int[nn];
             // Example: for [[4,0],[0,2]], step 0 turns 4 into 0.25 and step 1 turns 2 into 0.5.
@@ -126,7 +126,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         //===========================================================
         {
             Matrix a = new Matrix(aa);
-            int nn = a.pLvTKFhRj6;
+            int nn = a.rows;
             int[] i_row = new int[nn];
             int[] i_column = new int[nn];
             double t = 0.0, d = 0.0;
@@ -138,12 +138,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                     for (int j = k; j < nn; j++)
                     {
                         // Near-zero elements of the remaining submatrix are overwritten with
-                        // QXkTcJSjqC before the pivot comparison, so they can be chosen as a
+                        // precision before the pivot comparison, so they can be chosen as a
                         // pivot. Elements in rows or columns that are already eliminated are left
                         // as they are.
                         if ((Math.Abs(a[i, j]) + 1.0) == 1.0)
                         {
-                            a[i, j] = QXkTcJSjqC;
+                            a[i, j] = precision;
                         }
                         if (Math.Abs(a[i, j]) > d)
                         {
@@ -153,7 +153,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                         }
                     }
                 }
-                // This check can still fail if QXkTcJSjqC itself is below the 1.0 threshold.
+                // This check can still fail if precision itself is below the 1.0 threshold.
                 if ((d + 1.0) == 1.0)
                 {
                     System.Windows.Forms.MessageBox.Show("正刚阵。");

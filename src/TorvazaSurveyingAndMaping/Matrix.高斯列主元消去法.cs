@@ -10,7 +10,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		public static Matrix 高斯列主元消去法求逆(Matrix a)
 		{
 			// The matrix is changed in place, and the same object is returned.
-			int n = a.pLvTKFhRj6;  //结果矩阵的行数
+			int n = a.rows;  //结果矩阵的行数
 			int k = 0;
 
 			for (int i = 0; i <= n - 2; i++)
@@ -48,7 +48,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix 高斯列主元消去法求逆1(Matrix a)
 		{
-			int n = a.pLvTKFhRj6;
+			int n = a.rows;
 			for (int i = 0; i < n - 1; i++)
 			{
 				//逐行消元
@@ -82,7 +82,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			int[] js;
 
 
-			n = A.pLvTKFhRj6;
+			n = A.rows;
 			js = new int[n];
 			for (i = 0; i < n; i++)
 			{
