@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 
 namespace Torvaza.TorvazaSurveyingAndMaping
 {
@@ -11,7 +10,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <summary> 返回矩阵值 </summary>
         /// <param name="a">矩阵</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Det(Matrix a)
         {
             // The elimination works on a copy, so the caller's matrix is left as it was. For a
@@ -109,7 +107,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return det;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix MUL(Matrix A, Matrix B)
         {
             if (A.cols != B.cols)
@@ -133,7 +130,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// <summary> 返回矩阵的迹 </summary>
         /// <param name="a">矩阵</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double MatrixTrace(Matrix a)
         {
             double b = 0.0;
@@ -152,7 +148,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return b;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix Eye(int n)
         {
             Matrix a = new Matrix(n, n);
@@ -164,14 +159,12 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return a;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix Zero(int n)
         {
             Matrix a = new Matrix(n, n);
             return a;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Matrix Zero(int m, int n)
         {
             Matrix a = new Matrix(m, n);
@@ -180,7 +173,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
         public int Row
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return rows;
@@ -189,20 +181,17 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
         public int Col
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return cols;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsSquare()
         {
             return rows == cols;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsSymmetric()
         {
             if (rows != cols)
@@ -224,7 +213,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
             string s = "";
@@ -240,7 +228,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return s;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Matrix MatrixElemRound(Matrix a, int d)
         {
             for (int i = 0; i < a.rows; i++)
@@ -253,7 +240,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             return a;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public double ToDouble()
         {
             // The size is checked only in debug builds.

@@ -5,7 +5,6 @@ using System.CodeDom.Compiler;
 using System.Security.Cryptography;
 using System.Security;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
@@ -17,7 +16,6 @@ namespace Torvaza {
 		/// </summary>
 		public partial class Matrix {
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static Matrix Inverse(Matrix A) {
 				int n;
 				double dT0;

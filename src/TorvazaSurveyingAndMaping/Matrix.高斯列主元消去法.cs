@@ -6,7 +6,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 	{
 		/// <summary> 高斯列主元消去法 </summary>
 		/// <param name="a"> 矩阵 </param>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix 高斯列主元消去法求逆(Matrix a)
 		{
 			// The matrix is changed in place, and the same object is returned.
@@ -45,7 +44,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			return a;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix 高斯列主元消去法求逆1(Matrix a)
 		{
 			int n = a.rows;
@@ -72,7 +70,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		/// <summary>
 		/// 用高斯约当法列主元消去法求逆，方阵
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix invertMatrix(Matrix A)
 		{
 			int n;
