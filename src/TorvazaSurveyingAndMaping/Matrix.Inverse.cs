@@ -1,13 +1,3 @@
-using Microsoft.VisualBasic;
-using Microsoft.Win32;
-using System.CodeDom;
-using System.CodeDom.Compiler;
-using System.Security.Cryptography;
-using System.Security;
-using System.Net.Sockets;
-using System.Windows.Forms;
-using System.Data.SqlClient;
-
 namespace Torvaza {
 	namespace TorvazaSurveyingAndMaping {
 
