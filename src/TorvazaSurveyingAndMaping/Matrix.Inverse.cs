@@ -8,32 +8,32 @@ namespace Torvaza {
 
 			public static Matrix Inverse(Matrix A) {
 				int n;
-				double dT0;
+				double max;
 				double pivot;
 				double temp;
-				int[] JS;
-				int[] IS3;
+				int[] pivotRows;
+				int[] pivotCols;
 				int i, j, k;
 				int c;
 				Matrix InvA;
 
 				n = A.Row;
 				InvA = new Matrix((double[,])A.elements.Clone());
-				JS = new int[n];
-				IS3 = new int[n];
+				pivotRows = new int[n];
+				pivotCols = new int[n];
 
 				for (k = 0; k < n; k++) {
-					dT0 = 0;
+					max = 0;
 					// Full pivoting searches the whole remaining submatrix for the entry of
 					// largest magnitude, which limits rounding growth.
 					for (i = k; i < n; i++) {
 						for (j = k; j < n; j++) {
 							temp = System.Math.Abs(InvA[i, j]);
-							if (temp > dT0) {
-								dT0 = temp;
-								JS[k] = i;
+							if (temp > max) {
+								max = temp;
+								pivotRows[k] = i;
 								// 主行
-								IS3[k] = j;
+								pivotCols[k] = j;
 								// 主列
 							}
 						}
@@ -41,11 +41,11 @@ namespace Torvaza {
 
 					// If even the largest remaining entry is below the tolerance, the matrix
 					// counts as singular and an empty matrix is returned; A itself is left as it was.
-					if (dT0 < singularTolerance) {
+					if (max < singularTolerance) {
 						return new Matrix();
 					}
 
-					c = JS[k];
+					c = pivotRows[k];
 					if (c != k) {
 						for (j = 0; j < n; j++) {
 							temp = InvA[k, j];
@@ -54,7 +54,7 @@ namespace Torvaza {
 						}
 					}
 
-					c = IS3[k];
+					c = pivotCols[k];
 					if (c != k) {
 						for (i = 0; i < n; i++) {
 							temp = InvA[i, k];
@@ -94,7 +94,7 @@ namespace Torvaza {
 				// Undo the swaps in reverse order of k, with rows and columns traded: a row swap
 				// at step k becomes a column swap of the inverse and vice versa.
 				for (k = n - 1; k >= 0; k--) {
-					c = IS3[k];
+					c = pivotCols[k];
 					if (c != k) {
 						for (j = 0; j < n; j++) {
 							temp = InvA[k, j];
@@ -103,7 +103,7 @@ namespace Torvaza {
 						}
 					}
 
-					c = JS[k];
+					c = pivotRows[k];
 					if (c != k) {
 						for (i = 0; i < n; i++) {
 							temp = InvA[i, k];
