@@ -49,7 +49,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             try
             {
                 B = 法方程系数阵(A, P);
-                double[,] N_ = (double[,])任意矩阵求逆((Matrix)B);
+                double[,] N_ = 任意矩阵求逆(B);
                 if (N_ == null)
                 {
                     MessageBox.Show("法方程系数阵不可逆");
@@ -57,8 +57,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
                 else
                 {
-                    Matrix W = 任意矩阵求逆((Matrix)P) - (Matrix)A * (Matrix)N_ * MatrixTurn((Matrix)A);
-                    B_ = (double[,])W;
+                    Matrix W = 任意矩阵求逆(P) - (Matrix)A * N_ * MatrixTurn(A);
+                    B_ = W;
                 }
                 return B_;
             }
@@ -71,7 +71,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         #region 法方程系数阵
         public static double[,] 法方程系数阵(double[,] A, double[,] P)
         {
-            double[,] B = (double[,])((Matrix)MatrixTurn((Matrix)A) * (Matrix)P * (Matrix)A);
+            double[,] B = MatrixTurn(A) * P * A;
             return B;
         }
         #endregion
@@ -87,7 +87,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             try
             {
                 B = 法方程系数阵1(A, P);
-                double[,] N_ = (double[,])任意矩阵求逆((Matrix)B);
+                double[,] N_ = 任意矩阵求逆(B);
                 if (N_ == null)
                 {
                     MessageBox.Show("法方程系数阵不可逆");
@@ -96,15 +96,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 else
                 {
                     int N = ((Matrix)A).Row;
-                    Matrix LQ = (Matrix)Eye(N);
+                    Matrix LQ = Eye(N);
                     for (var i = 0; i < N; i++)
                     {
                         // P here is one row of weights, so the cofactor of each observation is the
                         // reciprocal weight. A zero weight gives infinity, not an exception.
                         LQ[i, i] = 1.0f / P[0, i];
                     }
-                    Matrix W = LQ - (Matrix)A * (Matrix)N_ * MatrixTurn((Matrix)A);
-                    B_ = (double[,])W;
+                    Matrix W = LQ - (Matrix)A * N_ * MatrixTurn(A);
+                    B_ = W;
                 }
                 return B_;
             }
@@ -129,7 +129,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 var N = new double[1, M1];
                 var M_ = new double[1, M1];
                 var M = 法方程系数阵1(A, P);
-                B_ = (double[,])任意矩阵求逆((Matrix)M);
+                B_ = 任意矩阵求逆(M);
 
                 if (B_ == null)
                 {
@@ -139,7 +139,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
                 else
                 {
-                    Matrix K1 = (Matrix)B_ * MatrixTurn((Matrix)A);
+                    Matrix K1 = B_ * MatrixTurn(A);
 
                     for (var i = 0; i < M1; i++)
                     {
@@ -169,7 +169,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static double[,] 法方程系数阵1(double[,] A, double[,] P)
         {
-            double[,] B = (double[,])(矩阵向量乘((Matrix)MatrixTurn((Matrix)A), (Matrix)P) * (Matrix)A);
+            double[,] B = 矩阵向量乘(MatrixTurn(A), P) * A;
             return B;
         }
 
