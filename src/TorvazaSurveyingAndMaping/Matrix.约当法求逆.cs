@@ -66,7 +66,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
                 // The inverse is built in place. The pivot is replaced by its reciprocal, and the
                 // pivot row is scaled by it. All other rows are then reduced using the unscaled
-                // a[i, k]. The pivot column is rewritten last. Moving step 87 before step 78 would
+                // a[i, k]. The pivot column is rewritten last. Rewriting it any earlier would
                 // corrupt the reduction.
                 a[k, k] = 1.0 / a[k, k];
                 for (int j = 0; j < nn; j++)
@@ -129,7 +129,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             int nn = a.rows;
             int[] i_row = new int[nn];
             int[] i_column = new int[nn];
-            double t = 0.0, d = 0.0;
+            double t = (double)0, d = (double)0;
             for (int k = 0; k < nn; k++)
             {
                 d = 0.0;
