@@ -25,7 +25,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             int[] i_column = new int[nn];
             // Example: for [[4,0],[0,2]], step 0 turns 4 into 0.25 and step 1 turns 2 into 0.5.
             // The result is diag(0.25, 0.5).
-            double t = (double)0, d = (double)0;
+            double t = 0.0, d = 0.0;
             for (int k = 0; k < nn; k++)
             {
                 d = 0.0;
