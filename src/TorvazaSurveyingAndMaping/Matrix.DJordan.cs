@@ -192,10 +192,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public static Matrix Zeros(int row, int col)//赋值零矩阵
         {
             // No explicit filling is done; zeros depend on the constructor's initial values.
-            var mRet = new Matrix(row, col);
-            Matrix mZeros = mRet;
-
-            return mZeros;
+            return new Matrix(row, col);
         }
     }
 }

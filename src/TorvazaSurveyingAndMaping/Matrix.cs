@@ -85,8 +85,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         public static implicit operator Matrix(double[,] a)
         {
             //从二维数组隐式到矩阵的转换
-            Matrix r = new Matrix(a);
-            return r;
+            return new Matrix(a);
         }
 
         /// <summary>
@@ -94,8 +93,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static implicit operator Matrix(double[] a)
         {
-            Matrix r = new Matrix(a);
-            return r;
+            return new Matrix(a);
         }
 
         /// <summary>
