@@ -71,8 +71,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         #region 法方程系数阵
         public static double[,] 法方程系数阵(double[,] A, double[,] P)
         {
-            double[,] B = MatrixTurn(A) * P * A;
-            return B;
+            return MatrixTurn(A) * P * A;
         }
         #endregion
 
@@ -169,8 +168,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static double[,] 法方程系数阵1(double[,] A, double[,] P)
         {
-            double[,] B = 矩阵向量乘(MatrixTurn(A), P) * A;
-            return B;
+            return 矩阵向量乘(MatrixTurn(A), P) * A;
         }
 
 
