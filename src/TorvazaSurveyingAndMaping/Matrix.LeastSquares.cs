@@ -7,21 +7,21 @@ namespace Torvaza.TorvazaSurveyingAndMaping
     {
         static Matrix()
         {
-            QXkTcJSjqC = 1e-08;
-            QVsT452Je0 = 1e-10;
-            EVrTo3hiBZ = 1e-08;
+            precision = 1e-08;
+            offDiagonalPrecision = 1e-10;
+            singularTolerance = 1e-08;
         }
 
         public bool IsIdentity()
         {
-            if (pLvTKFhRj6 != FsJTxC8eZj)
+            if (rows != cols)
             {
                 return false;
             }
             bool flag = true;
-            for (var i = 0; i < pLvTKFhRj6; i++)
+            for (var i = 0; i < rows; i++)
             {
-                for (var j = 0; j < FsJTxC8eZj; j++)
+                for (var j = 0; j < cols; j++)
                 {
                     // A cell passes only if it is 1 on the diagonal and 0 everywhere else.
                     if ((this[i, j] == 1) != (i == j) || (this[i, j] == 0) != (i != j))
@@ -49,7 +49,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             try
             {
                 B = 法方程系数阵(A, P);
-                double[,] N_ = (double[,])任意矩阵求逆((Matrix)B);
+                double[,] N_ = 任意矩阵求逆(B);
                 if (N_ == null)
                 {
                     MessageBox.Show("法方程系数阵不可逆");
@@ -57,8 +57,8 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 }
                 else
                 {
-                    Matrix W = 任意矩阵求逆((Matrix)P) - (Matrix)A * (Matrix)N_ * MatrixTurn((Matrix)A);
-                    B_ = (double[,])W;
+                    Matrix W = 任意矩阵求逆(P) - (Matrix)A * N_ * MatrixTurn(A);
+                    B_ = W;
                 }
                 return B_;
             }
@@ -71,8 +71,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         #region 法方程系数阵
         public static double[,] 法方程系数阵(double[,] A, double[,] P)
         {
-            double[,] B = (double[,])((Matrix)MatrixTurn((Matrix)A) * (Matrix)P * (Matrix)A);
-            return B;
+            return MatrixTurn(A) * P * A;
         }
         #endregion
 
@@ -87,7 +86,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
             try
             {
                 B = 法方程系数阵1(A, P);
-                double[,] N_ = (double[,])任意矩阵求逆((Matrix)B);
+                double[,] N_ = 任意矩阵求逆(B);
                 if (N_ == null)
                 {
                     MessageBox.Show("法方程系数阵不可逆");
@@ -96,15 +95,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 else
                 {
                     int N = ((Matrix)A).Row;
-                    Matrix LQ = (Matrix)Eye(N);
+                    Matrix LQ = Eye(N);
                     for (var i = 0; i < N; i++)
                     {
                         // P here is one row of weights, so the cofactor of each observation is the
                         // reciprocal weight. A zero weight gives infinity, not an exception.
                         LQ[i, i] = 1.0f / P[0, i];
                     }
-                    Matrix W = LQ - (Matrix)A * (Matrix)N_ * MatrixTurn((Matrix)A);
-                    B_ = (double[,])W;
+                    Matrix W = LQ - (Matrix)A * N_ * MatrixTurn(A);
+                    B_ = W;
                 }
                 return B_;
             }
@@ -129,7 +128,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
                 var N = new double[1, M1];
                 var M_ = new double[1, M1];
                 var M = 法方程系数阵1(A, P);
-                B_ = (double[,])任意矩阵求逆((Matrix)M);
+                B_ = 任意矩阵求逆(M);
 
                 if (B_ == null)
                 {
@@ -139,7 +138,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 
                 else
                 {
-                    Matrix K1 = (Matrix)B_ * MatrixTurn((Matrix)A);
+                    Matrix K1 = B_ * MatrixTurn(A);
 
                     for (var i = 0; i < M1; i++)
                     {
@@ -169,8 +168,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static double[,] 法方程系数阵1(double[,] A, double[,] P)
         {
-            double[,] B = (double[,])(矩阵向量乘((Matrix)MatrixTurn((Matrix)A), (Matrix)P) * (Matrix)A);
-            return B;
+            return 矩阵向量乘(MatrixTurn(A), P) * A;
         }
 
 
@@ -181,15 +179,15 @@ namespace Torvaza.TorvazaSurveyingAndMaping
         /// </summary>
         public static Matrix 矩阵向量乘(Matrix A, Matrix B)
         {
-            if (A.FsJTxC8eZj != B.FsJTxC8eZj)
+            if (A.cols != B.cols)
             {
                 MessageBox.Show("矩阵列数不一致");
                 Environment.Exit(0);
             }
-            Matrix C = new Matrix(A.pLvTKFhRj6, A.FsJTxC8eZj);
-            for (var i = 0; i < A.pLvTKFhRj6; i++)
+            Matrix C = new Matrix(A.rows, A.cols);
+            for (var i = 0; i < A.rows; i++)
             {
-                for (var j = 0; j < A.FsJTxC8eZj; j++)
+                for (var j = 0; j < A.cols; j++)
                 {
                     C[i, j] = B[0, j] * A[i, j];
 

@@ -6,11 +6,10 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 	{
 		/// <summary> 高斯列主元消去法 </summary>
 		/// <param name="a"> 矩阵 </param>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix 高斯列主元消去法求逆(Matrix a)
 		{
 			// The matrix is changed in place, and the same object is returned.
-			int n = a.pLvTKFhRj6;  //结果矩阵的行数
+			int n = a.rows;  //结果矩阵的行数
 			int k = 0;
 
 			for (int i = 0; i <= n - 2; i++)
@@ -45,10 +44,9 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			return a;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix 高斯列主元消去法求逆1(Matrix a)
 		{
-			int n = a.pLvTKFhRj6;
+			int n = a.rows;
 			for (int i = 0; i < n - 1; i++)
 			{
 				//逐行消元
@@ -72,7 +70,6 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 		/// <summary>
 		/// 用高斯约当法列主元消去法求逆，方阵
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Matrix invertMatrix(Matrix A)
 		{
 			int n;
@@ -82,7 +79,7 @@ namespace Torvaza.TorvazaSurveyingAndMaping
 			int[] js;
 
 
-			n = A.pLvTKFhRj6;
+			n = A.rows;
 			js = new int[n];
 			for (i = 0; i < n; i++)
 			{
