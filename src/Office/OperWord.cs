@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Data;
-using AxMSHierarchicalFlexGridLib;
 
 namespace Office
 {
