@@ -47,7 +47,7 @@ namespace Office
         /// <param name="para">第几段</param>
         public void SelectRange(int para)
         {
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[para].Range;
+            docRan = wordDoc.Paragraphs[para].Range;
             this.docRan.Select();
         }
 
@@ -59,8 +59,7 @@ namespace Office
         {
             // The count reflects Word's current pagination of wordDoc, so it can change after
             // edits.
-            int Pages = wordDoc.ComputeStatistics(WdStatistic.wdStatisticPages, ref nullobj);
-            return Pages;
+            return wordDoc.ComputeStatistics(WdStatistic.wdStatisticPages, ref nullobj);
         }
 
         /// <summary>
@@ -108,7 +107,7 @@ namespace Office
         public void SelectRange(int para, int Sentences)
         {
             // Both the paragraph index and the sentence index within it start at 1.
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[para].Range.Sentences[Sentences];
+            docRan = wordDoc.Paragraphs[para].Range.Sentences[Sentences];
             this.docRan.Select();
         }
 
@@ -231,7 +230,7 @@ namespace Office
             {
                 // Failures come back as the exception message rather than a throw. An empty string
                 // means the save succeeded.
-                result = e.Message.ToString();
+                result = e.Message;
                 return result;
             }
             result = "";
@@ -357,9 +356,8 @@ namespace Office
         {
             // This also overwrites docRan, so the last range stored by SelectRange is replaced.
             // Table indexes start at 1.
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Tables[TableIndex].Range;
-            Microsoft.Office.Interop.Word.Range TablePosition = docRan;
-            return TablePosition;
+            docRan = wordDoc.Tables[TableIndex].Range;
+            return docRan;
         }
 
         /// <summary>
@@ -368,8 +366,7 @@ namespace Office
         /// <returns>个数</returns>
         public int TableCount()
         {
-            int count = wordDoc.Tables.Count;
-            return count;
+            return wordDoc.Tables.Count;
         }
 
         /// <summary>
@@ -379,8 +376,7 @@ namespace Office
         /// <returns>读取的表格</returns>
         public Microsoft.Office.Interop.Word.Table Read(int TableIndex)
         {
-            Microsoft.Office.Interop.Word.Table tab = (Microsoft.Office.Interop.Word.Table)wordDoc.Tables[TableIndex];
-            return tab;
+            return wordDoc.Tables[TableIndex];
         }
 
         /// <summary>
@@ -390,8 +386,7 @@ namespace Office
         /// <returns>段落位置</returns>
         public Microsoft.Office.Interop.Word.Range ParagraphLocation(int ParaIndex)
         {
-            Microsoft.Office.Interop.Word.Range TablePosition = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[ParaIndex].Range;
-            return TablePosition;
+            return wordDoc.Paragraphs[ParaIndex].Range;
         }
 
         /// <summary>
@@ -400,8 +395,7 @@ namespace Office
         /// <returns>个数</returns>
         public int ParagraphCount()
         {
-            int count = wordDoc.Paragraphs.Count;
-            return count;
+            return wordDoc.Paragraphs.Count;
         }
 
 
@@ -413,8 +407,7 @@ namespace Office
         public string ParagraphText(int ParaIndex)
         {
             // As in Read, the text ends with the paragraph mark, and the index starts at 1.
-            string elt = (string)wordDoc.Paragraphs[ParaIndex].Range.Text;
-            return elt;
+            return wordDoc.Paragraphs[ParaIndex].Range.Text;
         }
 
         /// <summary>
@@ -425,9 +418,7 @@ namespace Office
         public Microsoft.Office.Interop.Word.Font ParagraphFont(int ParaIndex)
         {
             // The returned Font is the live Word object, so changing it reformats the paragraph.
-            Microsoft.Office.Interop.Word.Font fnt = (Microsoft.Office.Interop.Word.Font)wordDoc.Paragraphs[ParaIndex].Range.Font;
-
-            return fnt;
+            return wordDoc.Paragraphs[ParaIndex].Range.Font;
         }
 
         #endregion
