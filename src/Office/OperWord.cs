@@ -150,9 +150,9 @@ namespace Office
             object Nothing = System.Reflection.Missing.Value;
             // The fourth argument of Documents.Add is Visible, and true creates the new document
             // visible.
-            object NullTemplate = true;
+            object Visible = true;
             object Template = FileName;
-            wordDoc = wordApp.Documents.Add(ref Template, ref Nothing, ref Nothing, ref NullTemplate);
+            wordDoc = wordApp.Documents.Add(ref Template, ref Nothing, ref Nothing, ref Visible);
             ((_Document)wordDoc).Activate();
         }
 
@@ -214,17 +214,17 @@ namespace Office
         /// <returns>结果</returns>
         public string SaveFile(string FileName)
         {
-            object oPoint;
-            object FormatHtml;
+            object oFileName;
+            object oMissing;
             string result;
 
-            oPoint = FileName;
-            FormatHtml = System.Type.Missing;
+            oFileName = FileName;
+            oMissing = System.Type.Missing;
             try
             {
                 // Only the file name is given, so format and every other save option fall back to
                 // Word's defaults.
-                wordDoc.SaveAs(ref oPoint, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml);
+                wordDoc.SaveAs(ref oFileName, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             }
             catch (System.Exception e)
             {
