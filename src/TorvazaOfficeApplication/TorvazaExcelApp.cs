@@ -42,7 +42,6 @@ namespace Torvaza.TorvazaOfficeApplication
                  Type.Missing,
                  Type.Missing,
                  Type.Missing,
-                 Type.Missing,
                  Type.Missing);
 #pragma warning disable CS0618 // Type or member is obsolete
             // Alerts are turned off so SaveAs in a text format does not stop on the feature-loss

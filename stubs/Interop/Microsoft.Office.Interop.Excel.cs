@@ -80,7 +80,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null,
             object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null,
             object Delimiter = null, object Editable = null, object Notify = null, object Converter = null,
-            object AddToMru = null, object Local = null, object CorruptLoad = null, object 其余 = null)
+            object AddToMru = null, object Local = null, object CorruptLoad = null)
         {
             Workbook b = new Workbook(this, 1);
             b.第一表.读入(Filename);
