@@ -28,7 +28,7 @@ namespace Torvaza.TorvazaOfficeApplication
         {
             Excel.Application xlsApp = null;
             xlsApp = new Excel.ApplicationClass();
-            Excel.Workbook xlsBook = (Excel.Workbook)xlsApp.Workbooks.Open(excPath,
+            Excel.Workbook xlsBook = xlsApp.Workbooks.Open(excPath,
                 Type.Missing,
                  Type.Missing,
                  Type.Missing,
@@ -76,8 +76,7 @@ namespace Torvaza.TorvazaOfficeApplication
         public static List<string> ExcelToText1(string Excel文件名, string Txt文件名)//将excle转换为Txt文格式
         {
             System.Data.DataTable dt = ExcelToDataTable(Excel文件名);
-            List<string> dataList = TorvazaWordApp.DataTableToText(dt, Txt文件名);
-            return dataList;
+            return TorvazaWordApp.DataTableToText(dt, Txt文件名);
         }
 
         public static void ExcelOrWordToTxt(string Txt文件名, System.Data.DataTable dt)//将Excel转换为Txt文格式
@@ -323,8 +322,7 @@ namespace Torvaza.TorvazaOfficeApplication
                     Qty1.Add(v);
                 }
             }
-            List<List<string>> ref2 = Qty1;
-            return ref2;
+            return Qty1;
         }
 
         /// <summary>
@@ -412,7 +410,7 @@ namespace Torvaza.TorvazaOfficeApplication
             Excel.Workbook workbook = null;
             Excel.Worksheet worksheet = null;
             app = new Excel.ApplicationClass();
-            workbook = (Excel.Workbook)app.Workbooks.Open(filepath, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
+            workbook = app.Workbooks.Open(filepath, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
             worksheet = (Excel.Worksheet)workbook.Sheets[1];
             worksheet.Cells.NumberFormat = "@";
 #pragma warning disable CS0618 // Type or member is obsolete
@@ -508,8 +506,7 @@ namespace Torvaza.TorvazaOfficeApplication
                 }
             }
             // The table is looked up by the sheet name used in Fill.
-            System.Data.DataTable dtExcel = DataSetTemp.Tables[sheetName];
-            return dtExcel;
+            return DataSetTemp.Tables[sheetName];
         }
 
         public static void ExcelToTxt1(string Excel文件名, string Txt文件名)
@@ -587,7 +584,7 @@ namespace Torvaza.TorvazaOfficeApplication
             Excel.Workbooks xlsBooks = excelApp.Workbooks;
             // Workbooks.Add with a path opens a new workbook based on that file as a template. The
             // result is then saved over the same path below.
-            Excel._Workbook xlsBook = (Excel._Workbook)xlsBooks.Add(pathExcel);
+            Excel._Workbook xlsBook = xlsBooks.Add(pathExcel);
             object missingValue = Type.Missing;
             Excel.Sheets xlsSheets = xlsBook.Sheets;
             Excel._Worksheet xlsSheet = (Excel._Worksheet)xlsSheets.get_Item(1);
@@ -753,7 +750,7 @@ namespace Torvaza.TorvazaOfficeApplication
             xlsApp.DefaultFilePath = "";
             xlsApp.DisplayAlerts = true;
             xlsApp.SheetsInNewWorkbook = 1;
-            Excel.Workbook xlWorkbook = (Excel.Workbook)xlsApp.Workbooks.Add(true);
+            Excel.Workbook xlWorkbook = xlsApp.Workbooks.Add(true);
             Excel.Worksheet xlWorksheet = (Excel.Worksheet)xlWorkbook.Worksheets[1];
             int colCount = tmpDataTable.Columns.Count;//列数
             // One array of the same length is used for the header row and every data row.
