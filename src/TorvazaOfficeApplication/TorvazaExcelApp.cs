@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Data.OleDb;
-using System.Runtime.InteropServices;
 
 namespace Torvaza.TorvazaOfficeApplication
 {
