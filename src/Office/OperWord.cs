@@ -317,11 +317,9 @@ namespace Office
         /// <returns>读取的字符串</returns>
         public string Read(int ParaCount, bool ReadOnly)
         {
-            string chr;
             // Paragraph indexes start at 1, and the returned text includes the trailing paragraph
             // mark.
-            chr = Convert.ToString(wordDoc.Paragraphs[ParaCount].Range.Text);
-            return chr;
+            return wordDoc.Paragraphs[ParaCount].Range.Text;
         }
 
         /// <summary>
