@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Data;
-using AxMSHierarchicalFlexGridLib;
 
 namespace Office
 {
@@ -48,7 +47,7 @@ namespace Office
         /// <param name="para">第几段</param>
         public void SelectRange(int para)
         {
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[para].Range;
+            docRan = wordDoc.Paragraphs[para].Range;
             this.docRan.Select();
         }
 
@@ -60,8 +59,7 @@ namespace Office
         {
             // The count reflects Word's current pagination of wordDoc, so it can change after
             // edits.
-            int Pages = wordDoc.ComputeStatistics(WdStatistic.wdStatisticPages, ref nullobj);
-            return Pages;
+            return wordDoc.ComputeStatistics(WdStatistic.wdStatisticPages, ref nullobj);
         }
 
         /// <summary>
@@ -109,7 +107,7 @@ namespace Office
         public void SelectRange(int para, int Sentences)
         {
             // Both the paragraph index and the sentence index within it start at 1.
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[para].Range.Sentences[Sentences];
+            docRan = wordDoc.Paragraphs[para].Range.Sentences[Sentences];
             this.docRan.Select();
         }
 
@@ -152,9 +150,9 @@ namespace Office
             object Nothing = System.Reflection.Missing.Value;
             // The fourth argument of Documents.Add is Visible, and true creates the new document
             // visible.
-            object NullTemplate = true;
+            object Visible = true;
             object Template = FileName;
-            wordDoc = wordApp.Documents.Add(ref Template, ref Nothing, ref Nothing, ref NullTemplate);
+            wordDoc = wordApp.Documents.Add(ref Template, ref Nothing, ref Nothing, ref Visible);
             ((_Document)wordDoc).Activate();
         }
 
@@ -216,23 +214,23 @@ namespace Office
         /// <returns>结果</returns>
         public string SaveFile(string FileName)
         {
-            object oPoint;
-            object FormatHtml;
+            object oFileName;
+            object oMissing;
             string result;
 
-            oPoint = FileName;
-            FormatHtml = System.Type.Missing;
+            oFileName = FileName;
+            oMissing = System.Type.Missing;
             try
             {
                 // Only the file name is given, so format and every other save option fall back to
                 // Word's defaults.
-                wordDoc.SaveAs(ref oPoint, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml, ref FormatHtml);
+                wordDoc.SaveAs(ref oFileName, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             }
             catch (System.Exception e)
             {
                 // Failures come back as the exception message rather than a throw. An empty string
                 // means the save succeeded.
-                result = e.Message.ToString();
+                result = e.Message;
                 return result;
             }
             result = "";
@@ -319,11 +317,9 @@ namespace Office
         /// <returns>读取的字符串</returns>
         public string Read(int ParaCount, bool ReadOnly)
         {
-            string chr;
             // Paragraph indexes start at 1, and the returned text includes the trailing paragraph
             // mark.
-            chr = Convert.ToString(wordDoc.Paragraphs[ParaCount].Range.Text);
-            return chr;
+            return wordDoc.Paragraphs[ParaCount].Range.Text;
         }
 
         /// <summary>
@@ -358,9 +354,8 @@ namespace Office
         {
             // This also overwrites docRan, so the last range stored by SelectRange is replaced.
             // Table indexes start at 1.
-            docRan = (Microsoft.Office.Interop.Word.Range)wordDoc.Tables[TableIndex].Range;
-            Microsoft.Office.Interop.Word.Range TablePosition = docRan;
-            return TablePosition;
+            docRan = wordDoc.Tables[TableIndex].Range;
+            return docRan;
         }
 
         /// <summary>
@@ -369,8 +364,7 @@ namespace Office
         /// <returns>个数</returns>
         public int TableCount()
         {
-            int count = wordDoc.Tables.Count;
-            return count;
+            return wordDoc.Tables.Count;
         }
 
         /// <summary>
@@ -380,8 +374,7 @@ namespace Office
         /// <returns>读取的表格</returns>
         public Microsoft.Office.Interop.Word.Table Read(int TableIndex)
         {
-            Microsoft.Office.Interop.Word.Table tab = (Microsoft.Office.Interop.Word.Table)wordDoc.Tables[TableIndex];
-            return tab;
+            return wordDoc.Tables[TableIndex];
         }
 
         /// <summary>
@@ -391,8 +384,7 @@ namespace Office
         /// <returns>段落位置</returns>
         public Microsoft.Office.Interop.Word.Range ParagraphLocation(int ParaIndex)
         {
-            Microsoft.Office.Interop.Word.Range TablePosition = (Microsoft.Office.Interop.Word.Range)wordDoc.Paragraphs[ParaIndex].Range;
-            return TablePosition;
+            return wordDoc.Paragraphs[ParaIndex].Range;
         }
 
         /// <summary>
@@ -401,8 +393,7 @@ namespace Office
         /// <returns>个数</returns>
         public int ParagraphCount()
         {
-            int count = wordDoc.Paragraphs.Count;
-            return count;
+            return wordDoc.Paragraphs.Count;
         }
 
 
@@ -414,8 +405,7 @@ namespace Office
         public string ParagraphText(int ParaIndex)
         {
             // As in Read, the text ends with the paragraph mark, and the index starts at 1.
-            string elt = (string)wordDoc.Paragraphs[ParaIndex].Range.Text;
-            return elt;
+            return wordDoc.Paragraphs[ParaIndex].Range.Text;
         }
 
         /// <summary>
@@ -426,9 +416,7 @@ namespace Office
         public Microsoft.Office.Interop.Word.Font ParagraphFont(int ParaIndex)
         {
             // The returned Font is the live Word object, so changing it reformats the paragraph.
-            Microsoft.Office.Interop.Word.Font fnt = (Microsoft.Office.Interop.Word.Font)wordDoc.Paragraphs[ParaIndex].Range.Font;
-
-            return fnt;
+            return wordDoc.Paragraphs[ParaIndex].Range.Font;
         }
 
         #endregion
